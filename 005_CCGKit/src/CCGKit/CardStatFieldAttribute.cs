@@ -1,0 +1,19 @@
+using UnityEngine;
+
+namespace CCGKit
+{
+    /// <summary>
+    /// Represents a field that retrieves a predefined card stat.
+    /// </summary>
+    public class CardStatFieldAttribute : FieldAttribute
+    {
+        /// <summary>
+        /// Uses a width of 100 rather than the base default of 30, leaving room for a stat
+        /// selector.
+        /// </summary>
+        public CardStatFieldAttribute(string prefix) : base(prefix)
+        {
+            width = 100;
+        }
+    }
+}

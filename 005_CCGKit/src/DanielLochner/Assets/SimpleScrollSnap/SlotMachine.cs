@@ -1,0 +1,17 @@
+using UnityEngine;
+namespace DanielLochner.Assets.SimpleScrollSnap;
+public class SlotMachine : MonoBehaviour
+{
+	[SerializeField]
+	private SimpleScrollSnap[] slots;
+	public void Spin()
+	{
+		SimpleScrollSnap[] array = slots;
+		foreach (SimpleScrollSnap simpleScrollSnap in array)
+		{
+			// Each slot gets its own random upward kick of 2500 to 4999, since the int max is
+			// exclusive.
+			simpleScrollSnap.Velocity += (float)Random.Range(2500, 5000) * Vector2.up;
+		}
+	}
+}

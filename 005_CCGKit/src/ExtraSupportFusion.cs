@@ -1,0 +1,48 @@
+using UnityEngine;
+using CCGKit;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+/// <summary>
+/// Adds value to the Life of one random card on the target player's board. An empty board throws.
+/// </summary>
+[CreateAssetMenu(fileName = "ExtraSupport", menuName = "CreatureAbility/Fusion/ExtraSupport")]
+public class ExtraSupportFusion : CreatureAbilities
+{
+    public override  void CardAbilityInvoke(RuntimeCard invokerCard, PlayerInfo invokerPlayer, RuntimeCard targetCard, PlayerInfo targetPlayer)
+    {
+        base.CardAbilityInvoke(invokerCard, invokerPlayer, targetCard, targetPlayer);
+
+        List<RuntimeCard> cardList = targetPlayer.namedZones["Board"].cards;
+
+        int index = Random.Range(0, cardList.Count);
+        Modifier buff = new Modifier((int)value);
+
+        cardList[index].namedStats["Life"].AddModifier(buff);
+
+        int[] values1 = new int [1];
+        int[] values2 = new int[1];
+        values1[0] = cardList[index].instanceId;
+        values2[0] = Mathf.RoundToInt(value);
+
+        SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, values1, null, null, values2, null);
+
+
+        //delay play invoke
+
+        var x = Task.Run(async () => {
+
+
+            await Task.Delay(2000);
+            return 42; // value is discarded
+        });
+
+        // Blocks the calling thread for two seconds, which stalls the frame if this runs on
+        // Unity's main thread.
+        x.Wait(); // waits until the Task completes
+
+
+        //end delay
+    }
+
+}

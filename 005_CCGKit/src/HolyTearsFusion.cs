@@ -1,0 +1,123 @@
+using UnityEngine;
+using CCGKit;
+using System.Collections.Generic;
+
+/// <summary>
+/// Runs three stages in order: a Life hit on every enemy card, an Attack change on random enemy
+/// cards, and an Attack boost on random own cards other than the invoker.
+/// </summary>
+[CreateAssetMenu(fileName = "HolyTears", menuName = "CreatureAbility/Fusion/HolyTears")]
+public class HolyTearsFusion : CreatureAbilities
+{
+    public int DebuffCardCount = 1;
+    public int DebuffAttackAmount = 10;
+    public int BuffCardCount = 1;
+    public int BuffAttackAmount = 10;
+
+    public override  void CardAbilityInvoke(RuntimeCard invokerCard, PlayerInfo invokerPlayer, RuntimeCard targetCard, PlayerInfo targetPlayer)
+    {
+        base.CardAbilityInvoke(invokerCard, invokerPlayer, targetCard, targetPlayer);
+
+        List<RuntimeCard> otherPlayerCards = targetPlayer.namedZones["Board"].cards;
+        List<RuntimeCard> PlayerCards = invokerPlayer.namedZones["Board"].cards;
+
+        //All Debuff part
+
+        int[] values1 = new int[otherPlayerCards.Count];
+        int[] values2 = new int[otherPlayerCards.Count];
+
+        Modifier debuff1 = new Modifier((int)value);
+        for (int i = otherPlayerCards.Count - 1; i >= 0; i--)
+        {
+            values1[i] = otherPlayerCards[i].instanceId;
+            values2[i] = Mathf.RoundToInt(value);
+            otherPlayerCards[i].namedStats["Life"].AddModifier(debuff1);
+        }
+        SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, values1, null, null, values2, null);
+
+        //randomDebuff part
+        int val = 0;
+        int valCount = 0;
+        Dictionary<int, RuntimeCard> dupCard = new Dictionary<int, RuntimeCard>();
+        List<RuntimeCard> cardChosen = new List<RuntimeCard>();
+
+        // The clamp overwrites the asset field, so it carries over to later invokes. The retry
+        // loop below needs it to terminate.
+        if(DebuffCardCount> otherPlayerCards.Count)
+        {
+            DebuffCardCount = otherPlayerCards.Count;
+        }
+            
+        
+        while (val < DebuffCardCount)
+        {
+
+            valCount = UnityEngine.Random.Range(0, otherPlayerCards.Count);
+
+            if (!dupCard.ContainsKey(valCount))
+            {
+                dupCard.Add(valCount, otherPlayerCards[valCount]);
+                cardChosen.Add(otherPlayerCards[valCount]);
+                val++;
+            }
+        
+        }
+        Modifier debuff = new Modifier(DebuffAttackAmount);
+
+        values1 = new int[cardChosen.Count];
+        values2 = new int[cardChosen.Count];
+
+        // dupCard and cardChosen always hold the same number of entries, so either count bounds
+        // this loop.
+        for (int i = dupCard.Count-1; i >= 0; i--)
+        {
+            values1[i] = cardChosen[i].instanceId;
+            values2[i] = DebuffAttackAmount;
+            cardChosen[i].namedStats["Attack"].AddModifier(debuff);
+        }
+        SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, values1, null, null, null, values2);
+        
+        //Random Buff part
+        val = 0;
+        valCount = 0;
+        dupCard = new Dictionary<int, RuntimeCard>();
+        cardChosen = new List<RuntimeCard>();
+        // The invoker is never chosen, so at least one other own card is needed.
+        if (PlayerCards.Count <= 1)
+        {
+            Debug.Log("No other Cards found");
+            return;
+        }
+        // The cap is Count-1 because the invoker is excluded. Without it the draw loop would never
+        // finish.
+        if (BuffCardCount > PlayerCards.Count-1)
+        {
+            BuffCardCount = PlayerCards.Count-1;
+        }
+        while (val < BuffCardCount)
+        {
+
+            valCount = UnityEngine.Random.Range(0, PlayerCards.Count);
+
+            if (!dupCard.ContainsKey(valCount)  && PlayerCards[valCount]!=invokerCard)
+            {
+                dupCard.Add(valCount, PlayerCards[valCount]);
+                cardChosen.Add(PlayerCards[valCount]);
+                val++;
+            }
+            
+        }
+        Modifier buff = new Modifier(BuffAttackAmount);
+
+        values1 = new int[cardChosen.Count];
+        values2 = new int[cardChosen.Count];
+
+        for (int i = cardChosen.Count -1; i >= 0; i--)
+        {
+            values1[i] = cardChosen[i].instanceId;
+            values2[i] = BuffAttackAmount;
+            cardChosen[i].namedStats["Attack"].AddModifier(buff);
+        }
+        SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, null, values1, null, null, values2);
+    }
+}

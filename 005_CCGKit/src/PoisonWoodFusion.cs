@@ -1,0 +1,31 @@
+using CCGKit;
+using UnityEngine;
+
+/// <summary>
+/// Editor asset that adds value as a life modifier to every card on the target player's board.
+/// </summary>
+[CreateAssetMenu(fileName = "PoisonWood", menuName = "CreatureAbility/Fusion/PoisonWood")]
+public class PoisonWoodFusion : CreatureAbilities
+{
+    public override void CardAbilityInvoke(RuntimeCard invokerCard, PlayerInfo invokerPlayer, RuntimeCard targetCard, PlayerInfo targetPlayer)
+    {
+        base.CardAbilityInvoke(invokerCard, invokerPlayer, targetCard, targetPlayer);
+
+        var cards = targetPlayer.namedZones["Board"].cards;
+        // Both arrays are sized to the board, so an empty board sends empty arrays.
+        int[] cardsId=new int[cards.Count];
+        int[] tempVals=new int[cards.Count];
+        // One modifier instance is shared by all targets. The cast truncates while the report
+        // rounds.
+        Modifier modifier = new Modifier((int)value, 0);
+        for (int i = cards.Count - 1; i >= 0; i--)
+        {
+            cardsId[i] =cards[i].instanceId;
+            tempVals[i] = Mathf.RoundToInt(value);
+            cards[i].namedStats["Life"].AddModifier(modifier);
+        }
+        // The affected cards go in the first id slot with their values in the fourth slot,
+        // matching the other board-wide life effects.
+        SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, cardsId, null, null, tempVals, null);
+    }
+}

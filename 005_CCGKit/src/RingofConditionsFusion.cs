@@ -1,0 +1,68 @@
+using CCGKit;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Editor asset. It applies value to up to TargetCardNumber distinct random board cards, then
+/// applies ExtraDamageAmount to one more random card.
+/// </summary>
+[CreateAssetMenu(fileName ="RingofConditions",menuName ="CreatureAbility/Fusion/RingofConditions")]
+public class RingofConditionsFusion : CreatureAbilities
+{
+    public int TargetCardNumber=2;
+    public int ExtraDamageAmount=20;
+    public override void CardAbilityInvoke(RuntimeCard invokerCard, PlayerInfo invokerPlayer, RuntimeCard targetCard, PlayerInfo targetPlayer)
+    {
+        base.CardAbilityInvoke(invokerCard, invokerPlayer, targetCard, targetPlayer);
+
+        var cards = targetPlayer.namedZones["Board"].cards;
+
+        Dictionary<int, RuntimeCard> targetCards = new Dictionary<int, RuntimeCard>();
+        List<RuntimeCard> selectedCards = new List<RuntimeCard>();
+        int l = 0;
+        int index = 0;
+        // This clamp writes to the asset field itself, so a small board lowers TargetCardNumber
+        // for every later invoke of this asset.
+        if (cards.Count < TargetCardNumber)
+            TargetCardNumber = cards.Count;
+        // Draws are repeated until unique indices are found. The clamp above guarantees the loop
+        // can finish; with an empty board it never runs.
+        while(l < TargetCardNumber)
+        {
+            index = Random.Range(0, cards.Count);
+
+            // The dictionary only serves as a used-index set, so no card is picked twice.
+            if (!targetCards.ContainsKey(index))
+            {
+                targetCards.Add(index, cards[index]);
+
+                selectedCards.Add(cards[index]);
+                l++;
+            }
+        }
+
+        Modifier modifier = new Modifier((int)value, 0);
+        int[] cardsId = new int[targetCards.Count];
+        int[] tempVals = new int[targetCards.Count];
+        for (int i = selectedCards.Count - 1; i >= 0; i--)
+        {         
+            cardsId[i] = selectedCards[i].instanceId;
+            tempVals[i] = Mathf.RoundToInt(value);
+            selectedCards[i].namedStats["Life"].AddModifier(modifier);
+        }
+        SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, cardsId, null, null, tempVals, null);
+        // The extra target is drawn independently, so it may be a card already hit above. An empty
+        // board throws here.
+        index = Random.Range(0, cards.Count);
+        // ExtraDamageAmount is applied as given. Whether it heals or hurts depends on its sign.
+        modifier = new Modifier(ExtraDamageAmount, 0);
+        cardsId = new int[1];
+        tempVals = new int[1];
+        cardsId[0] = cards[index].instanceId;
+        tempVals[0] = ExtraDamageAmount;
+        cards[index].namedStats["Life"].AddModifier(modifier);
+        // Sent as a second, separate ability report after the first.
+        SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, cardsId, null, null, tempVals, null);
+
+    }
+}

@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using System.Linq;
+using CCGKit;
+using UnityEngine;
+
+[CreateAssetMenu(fileName = "WaveOfLuck", menuName = "CreatureAbility/WaveOfLuck")]
+public class WaveOfLuck : CreatureAbilities
+{
+	/// <summary>
+	///                       CheckCards does the script stuff on each card
+	///CheckCards returns boolean value which help when card wants to disable
+	/// </summary>
+	/// <param name="creature">creature that needs to be check</param>
+	/// <returns>returns true for run card ability otherwise false</returns>
+	public override bool CheckCards(BoardCreature creature, List<BoardCreature> opponentCards, List<BoardCreature> ownerCard = null, int h = 0)
+	{
+
+		DammageCards(opponentCards, creature);
+
+		// The result depends only on the opponent list being non-empty.
+		if (opponentCards.Count == 0)
+			return false;
+		return true;
+	}
+	/// <summary>
+	/// At most one hit: the first living opponent creature in rank order loses ConstantValue life.
+	/// </summary>
+	public void DammageCards(List<BoardCreature> opponentCards, BoardCreature creature)
+	{
+		// If the board list is empty, all creatures sorted by CardRank are walked instead.
+		var sortedCard = ItemsGenerator.instance.cards;
+		if (sortedCard.Count == 0 && ItemsGenerator.instance.returnAllCreature().Count > 0)
+		{
+			var itemsToSort = ItemsGenerator.instance.returnAllCreature();
+			itemsToSort.Sort((x, y) => x.CardRank.CompareTo(y.CardRank));
+			sortedCard = itemsToSort;
+		}
+		foreach (var card in sortedCard)
+		{
+			if (opponentCards.Contains(card))
+			{
+				RuntimeCard runtimecard = card.card;
+
+
+				if (runtimecard.namedStats["Life"].effectiveValue > 0)
+				{
+					UpdateLife(-ConstantValue, runtimecard, creature.card);
+					break;
+				}
+			}
+		}
+	}	
+}

@@ -1,0 +1,7 @@
+namespace Your.Namespace.Here.UniqueStringHereToAvoidNamespaceConflicts.Lists
+{
+	// Your custom item class
+	public class MyListItemModel
+	{
+	}
+}

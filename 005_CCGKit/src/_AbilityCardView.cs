@@ -1,0 +1,128 @@
+using CCGKit;
+using DG.Tweening;
+using System.Collections;
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+
+public class _AbilityCardView : CardView
+{
+    public Stat defenseStat { get; protected set; }
+
+    [SerializeField]
+    protected SpriteRenderer defenseSprite;
+
+    [SerializeField]
+    protected TextMeshPro defenseText;
+
+    public Card actualCard;
+
+    public CardClass cardClass;
+
+    private Element element;
+
+    protected override void Awake()
+    {
+        base.Awake();
+    }
+
+    void Start()
+    {
+        // Pulses the glow to scale 2.62 over one second and back, looping until the tween is
+        // killed.
+        glowSprite.transform.DOScale(2.62f, 1f).SetLoops(-1, LoopType.Yoyo);
+    }
+
+    public override void PopulateWithInfo(RuntimeCard card)
+    {
+        base.PopulateWithInfo(card);
+        defenseStat = card.namedStats["Life"];
+        defenseText.text = defenseStat.effectiveValue.ToString();
+
+        // Shows effectiveValue rather than newValue, so the text always matches the stat's current
+        // effective value.
+        defenseStat.onValueChanged += (int oldValue, int newValue) =>
+        {
+            defenseText.text = defenseStat.effectiveValue.ToString();
+        };
+    }
+
+    public override void PopulateWithLibraryInfo(Card card)
+    {
+        actualCard = card;
+        // The first keyword with valueId 2 to 6 sets the element and ends the loop. If none
+        // matches, element keeps its previous value.
+        foreach (RuntimeKeyword keyword in card.keywords)
+        {
+            if (keyword.valueId == 2)
+            {
+                element = Element.Fire;
+                break;
+            }
+            if (keyword.valueId == 3)
+            {
+                element = Element.Water;
+                break;
+            }
+            if (keyword.valueId == 4)
+            {
+                element = Element.Tree;
+                break;
+            }
+            if (keyword.valueId == 5)
+            {
+                element = Element.Earth;
+                break;
+            }
+
+            if (keyword.valueId == 6)
+            {
+                element = Element.Metal;
+                break;
+            }
+        }
+        string cardClassKeyword = card.GetStringProperty("Kind");
+        // An unknown or missing Kind leaves cardClass unchanged.
+        switch (cardClassKeyword)
+        {
+            case "V1":
+                cardClass = CardClass.V1;
+                break;
+            case "V2":
+                cardClass = CardClass.V2;
+                break;
+            case "V3":
+                cardClass = CardClass.V3;
+                break;
+            case "X1":
+                cardClass = CardClass.X1;
+                break;
+            case "X2":
+                cardClass = CardClass.X2;
+                break;
+            case "X3":
+                cardClass = CardClass.X3;
+                break;
+            case "Z":
+                cardClass = CardClass.Z;
+                break;
+        }
+        // Element and class are set before the base call and before the registration below.
+        base.PopulateWithLibraryInfo(card);
+        // The library path shows stats[0], while the runtime path uses the named Life stat.
+        defenseText.text = card.stats[0].effectiveValue.ToString();
+        // Registers with DeckFilter after 0.2 s. If no DeckFilter is in the scene, the card is
+        // never added to the filter lists.
+        StartCoroutine(WaitForInfo());
+    }
+
+    private IEnumerator WaitForInfo()
+    {
+        yield return new WaitForSeconds(0.2f);
+        DeckFilter deckFilter = FindObjectOfType<DeckFilter>();
+        if (deckFilter != null)
+        {
+            deckFilter.AddCardToList(cardClass, element, gameObject, this);
+        }
+    }
+}
