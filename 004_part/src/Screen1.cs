@@ -1,10 +1,9 @@
-/// <summary>
-/// Both handlers are empty, so neither button changes the screen here.
-/// </summary>
 public class Screen1 : View {
     public void OnClickBtnBack() {
+        viewManager.CloseScreen();
     }
 
     public void OnClickBtnNext() {
+        viewManager.OpenScreen(ViewManager.ScreenType.Screen2, false);
     }
 }

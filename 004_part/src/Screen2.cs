@@ -6,6 +6,6 @@ public class Screen2 : View {
 
     public void OnClickBtnNext() {
         // Passes true, unlike the later hops from Screen3 and Screen4, which pass false.
-        viewManager.OpenScreen(ViewManager.ScreenType.SCREEN3, true);
+        viewManager.OpenScreen(ViewManager.ScreenType.Screen3, true);
     }
 }

@@ -5,6 +5,6 @@ public class Screen3 : View {
 
     public void OnClickBtnNext() {
         // Passes false, unlike Screen2's hop, which passes true.
-        viewManager.OpenScreen(ViewManager.ScreenType.SCREEN4, false);
+        viewManager.OpenScreen(ViewManager.ScreenType.Screen4, false);
     }
 }

@@ -5,6 +5,6 @@ public class Screen4 : View {
 
     public void OnClickBtnNext() {
         // Passes false, the same as Screen3's hop to Screen4.
-        viewManager.OpenScreen(ViewManager.ScreenType.SCREEN5, false);
+        viewManager.OpenScreen(ViewManager.ScreenType.Screen5, false);
     }
 }

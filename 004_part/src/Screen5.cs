@@ -3,9 +3,7 @@ public class Screen5 : View {
         viewManager.CloseScreen();
     }
 
-    /// <summary>
-    /// Left empty, so the chain stops here and nothing opens Screen6.
-    /// </summary>
     public void OnClickBtnNext() {
+        viewManager.OpenScreen(ViewManager.ScreenType.Screen6, false);
     }
 }

@@ -1,5 +1,8 @@
 /// <summary>
-/// Declares no button handlers, so this screen has no back or next.
+/// The last screen: it only goes back.
 /// </summary>
 public class Screen6 : View {
+    public void OnClickBtnBack() {
+        viewManager.CloseScreen();
+    }
 }
