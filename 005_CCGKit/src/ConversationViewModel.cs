@@ -1,16 +1,7 @@
-using BestHTTP.Core;
 using BestHTTP.SocketIO3;
 using Newtonsoft.Json;
 using System;
 using UnityEngine;
-using ValreVio.Common.APICalls;
-using static GameData;
-using Controller;
-using TMPro;
-using consts;
-using SimpleScrollSnap;
-using com.valrevio.model;
-using UnityEngine.UI;
 
 /// <summary>
 /// The tokens and user arrive nested under data, so deserialise the reply into this wrapper.

@@ -72,6 +72,7 @@ public class GameLogger : MonoBehaviour
     {
         if (logWriter != null)
         {
+            Application.logMessageReceived -= HandleLog;
             logWriter.Close();
         }
 
@@ -94,13 +95,14 @@ public class GameLogger : MonoBehaviour
 
 
     /// <summary>
-    /// Closes the writer so the file can be read for upload; the log is cleared only if the server
-    /// returns a non-empty response.
+    /// Stops logging to the file and closes the writer so the file can be read for upload; the log
+    /// is cleared only if the server returns a non-empty response, otherwise logging goes on in it.
     /// </summary>
     public async void UploadLogFile()
     {
         if(logWriter != null)
         {
+            Application.logMessageReceived -= HandleLog;
             logWriter.Close();
         }
         
@@ -111,6 +113,10 @@ public class GameLogger : MonoBehaviour
         if (!string.IsNullOrEmpty(response))
         {
             ClearLogs();
+        }
+        else
+        {
+            InitializeLogger();
         }
     }
 }

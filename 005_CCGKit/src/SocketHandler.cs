@@ -1,0 +1,29 @@
+using System;
+using BestHTTP.SocketIO3;
+using UnityEngine;
+
+/// <summary>
+/// Owns the socket connection to the game server for the whole session.
+/// </summary>
+public class SocketHandler : Singleton<SocketHandler>
+{
+    private SocketManager manager;
+
+    /// <summary>
+    /// Connects, sends the device id once connected, and hands the server's login reply to onLogin
+    /// on the main thread.
+    /// </summary>
+    public void Login(Uri server, DeviceIdData device, Action<SocketLoginResponse> onLogin)
+    {
+        manager = new SocketManager(server);
+        manager.Socket.On(SocketIOEventTypes.Connect, () => manager.Socket.Emit("login", device));
+        manager.Socket.On<SocketLoginResponse>("login", onLogin);
+        manager.Socket.On<Error>(SocketIOEventTypes.Error, error => Debug.LogError("Socket error : " + error));
+        manager.Open();
+    }
+
+    private void OnDestroy()
+    {
+        manager?.Close();
+    }
+}

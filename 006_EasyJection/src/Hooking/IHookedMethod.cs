@@ -1,0 +1,9 @@
+using System;
+
+namespace EasyJection.Hooking
+{
+    public interface IHookedMethod : IDisposable
+    {
+        IHookManager HookManager { get; }
+    }
+}

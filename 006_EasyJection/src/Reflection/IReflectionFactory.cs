@@ -1,0 +1,9 @@
+using System;
+
+namespace EasyJection.Reflection
+{
+    public interface IReflectionFactory
+    {
+        IReflectedData Create(Type type);
+    }
+}
