@@ -17,10 +17,9 @@ public static class Program
 
         Host.SceneBuilders["SplashScene"] = () =>
         {
-            var managers = new GameObject("Managers");
-            managers.AddComponent<GameLogger>();
-            managers.AddComponent<UserDataManager>();
-            managers.AddComponent<UserRegisterationManager>();
+            new GameObject("GameLogger").AddComponent<GameLogger>();
+            new GameObject("UserDataManager").AddComponent<UserDataManager>();
+            new GameObject("UserRegisterationManager").AddComponent<UserRegisterationManager>();
             Host.Fill(new GameObject("SplashScreenUiController").AddComponent<SplashScreenUiController>());
             Host.Fill(new GameObject("VideoSplash").AddComponent<VideoSplash>());
         };
