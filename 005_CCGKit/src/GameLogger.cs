@@ -96,7 +96,7 @@ public class GameLogger : MonoBehaviour
 
     /// <summary>
     /// Stops logging to the file and closes the writer so the file can be read for upload; the log
-    /// is cleared only if the server returns a non-empty response, otherwise logging goes on in it.
+    /// is cleared, and logging starts again, only if the server returns a non-empty response.
     /// </summary>
     public async void UploadLogFile()
     {
@@ -113,10 +113,6 @@ public class GameLogger : MonoBehaviour
         if (!string.IsNullOrEmpty(response))
         {
             ClearLogs();
-        }
-        else
-        {
-            InitializeLogger();
         }
     }
 }
