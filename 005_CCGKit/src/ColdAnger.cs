@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Serialization;
-using Element = RuntimeElementType.Element;
 
 [CreateAssetMenu(fileName = "ColdAnger", menuName = "CreatureAbility/ColdAnger")]
 public class ColdAnger : CreatureAbilities

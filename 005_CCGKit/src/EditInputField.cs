@@ -12,7 +12,6 @@ using UnityEngine.Events;
 using UnityEngine.Events;
 
 using CCGKit;
-using UnityEngine.Device;
 public class EditInputField : BaseScene
 {
     public TMP_InputField deckName;
@@ -28,6 +27,7 @@ public class EditInputField : BaseScene
     public TMP_InputField DestinationInputField;
 
     private HomeScene _homeScene;
+    private Vector3 inputFieldTransform;
 
     public static EditInputField instance;
     private void Awake()

@@ -4,7 +4,6 @@ using System.IO;
 using UnityEngine.Networking;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using ExitGames.Client.Photon;
 using System.Linq;
 
 public class GetCharacterFromWELRANIX : MonoBehaviour

@@ -1,5 +1,3 @@
-using Aks.Wallet.Sdk.Core;
-using com.noborderz.view;
 using System;
 using System.Collections;
 using System.Collections.Generic;

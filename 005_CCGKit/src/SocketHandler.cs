@@ -22,6 +22,16 @@ public class SocketHandler : Singleton<SocketHandler>
         manager.Open();
     }
 
+    /// <summary>Reports to the server whether the player is online (true) or leaving (false).</summary>
+    public void AnalyticsEvent(bool online) => manager?.Socket.Emit("analytics", online);
+
+    /// <summary>Closes the connection, so the server sees the player leave.</summary>
+    public void SendDisconnect()
+    {
+        manager?.Close();
+        manager = null;
+    }
+
     private void OnDestroy()
     {
         manager?.Close();

@@ -1,7 +1,7 @@
 /// <summary>
 /// Persistent holder of the player's session state between scenes.
 /// </summary>
-public class UserDataManager : Singleton<UserDataManager>
+public partial class UserDataManager : Singleton<UserDataManager>
 {
     /// <summary>
     /// Set once the player has already been through a login on this run.

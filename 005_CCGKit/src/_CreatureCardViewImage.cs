@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using static GeneralFilter;
 
 /// <summary>
 /// Creature variant that adds attack and defense text, plus the element and class used by the deck

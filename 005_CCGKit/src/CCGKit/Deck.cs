@@ -6,6 +6,79 @@ using System.Text;
 namespace CCGKit
 {
     /// <summary>
+    /// Represents a deck of the player: its cards and what it is built for. The deck builder writes
+    /// the list of decks to decks.json with Newtonsoft and the home scene reads it back with
+    /// FullSerializer.
+    /// </summary>
+    [Serializable]
+    public class Deck
+    {
+        public string name = "New deck";
+
+        public List<DeckEntry> cards = new List<DeckEntry>();
+
+        public CardSerie cardSerie;
+
+        public DecksLeague league;
+
+        public string gameMode;
+
+        public string casualModeType;
+
+        public int deckSize;
+
+        public Deck()
+        {
+        }
+
+        /// <summary>
+        /// Rebuilds a deck from a stored one, with new entry objects.
+        /// </summary>
+        public Deck(StoredDeck storedDeck)
+        {
+            name = storedDeck.name;
+            cardSerie = storedDeck.cardSerie;
+            league = storedDeck.league;
+            gameMode = storedDeck.gameMode;
+            casualModeType = storedDeck.casualModeType;
+            deckSize = storedDeck.deckSize;
+            foreach (var entry in storedDeck.cards)
+            {
+                cards.Add(new DeckEntry { id = entry.id, amount = entry.amount, attack = entry.attack, life = entry.life });
+            }
+        }
+
+        /// <summary>
+        /// The number of cards, counting each entry's amount.
+        /// </summary>
+        public int GetNumCards()
+        {
+            var numCards = 0;
+            foreach (var entry in cards)
+            {
+                numCards += entry.amount;
+            }
+            return numCards;
+        }
+
+        /// <summary>
+        /// Removes the card's entry, all its copies: the one with the card's id and the attack and
+        /// life of the card's stats, else the first with the card's id.
+        /// </summary>
+        public void RemoveCards(Card card)
+        {
+            var attack = card.stats.Find(x => x.name == "Attack");
+            var life = card.stats.Find(x => x.name == "Life");
+            var entry = cards.Find(x => x.id == card.id && (attack == null || x.attack == attack.baseValue) && (life == null || x.life == life.baseValue))
+                ?? cards.Find(x => x.id == card.id);
+            if (entry != null)
+            {
+                cards.Remove(entry);
+            }
+        }
+    }
+
+    /// <summary>
     /// Represents a deck entry.
     /// </summary>
     [Serializable]

@@ -20,7 +20,23 @@ namespace CCGKit
         /// <param name="player">The target player.</param>
         public override void Resolve(GameState state, PlayerInfo player)
         {
-            
+            Draw(player, numCards);
+        }
+
+        /// <summary>
+        /// Moves up to numCards cards from the top of the player's deck to its hand, stopping when
+        /// the deck is empty or the hand is full.
+        /// </summary>
+        internal static void Draw(PlayerInfo player, int numCards)
+        {
+            var deck = player.namedZones["Deck"];
+            var hand = player.namedZones["Hand"];
+            for (var i = 0; i < numCards && deck.cards.Count > 0 && hand.cards.Count < hand.maxCards; i++)
+            {
+                var card = deck.cards[0];
+                deck.RemoveCard(card);
+                hand.AddCard(card);
+            }
         }
     }
 }

@@ -1,7 +1,8 @@
 namespace CCGKit
 {
     /// <summary>
-    /// Represents an effect that makes the target player draw cards from the deck.
+    /// Represents an effect that makes the target player draw as many cards from the deck as
+    /// there are cards in a zone.
     /// </summary>
     [PlayerTarget]
     public class DrawCardsEffectEqualToPresentInZone : PlayerEffect
@@ -21,6 +22,8 @@ namespace CCGKit
         public override void Resolve(GameState state, PlayerInfo player)
         {
             var zone = player.zones[zoneId];
+            // For example, three cards on the board draw three cards.
+            DrawCardsEffect.Draw(player, zone.cards.Count);
         }
     }
 }

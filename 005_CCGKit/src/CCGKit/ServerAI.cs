@@ -430,9 +430,9 @@ namespace CCGKit
                         // iStat is reused as the write index for card stats and keywords, and
                         // reset to 0 before each fill.
                         iStat = 0;
-                        foreach (var kvp in card.stats)
+                        foreach (var cardStat in card.stats)
                         {
-                            netCard.stats[iStat++] = NetworkingUtils.GetNetStat(kvp.Value);
+                            netCard.stats[iStat++] = NetworkingUtils.GetNetStat(cardStat.Value);
                         }
 
                         netCard.keywords = new NetKeyword[card.keywords.Count];
@@ -526,9 +526,9 @@ namespace CCGKit
 
                             netCard.stats = new NetStat[card.stats.Count];
                             iStat = 0;
-                            foreach (var kvp in card.stats)
+                            foreach (var cardStat in card.stats)
                             {
-                                netCard.stats[iStat++] = NetworkingUtils.GetNetStat(kvp.Value);
+                                netCard.stats[iStat++] = NetworkingUtils.GetNetStat(cardStat.Value);
                             }
 
                             netCard.keywords = new NetKeyword[card.keywords.Count];

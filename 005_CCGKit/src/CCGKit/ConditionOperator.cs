@@ -1,0 +1,14 @@
+namespace CCGKit
+{
+    /// <summary>
+    /// A comparison of a stat with a value.
+    /// </summary>
+    public enum ConditionOperator
+    {
+        LessThan,
+        LessThanOrEqualTo,
+        EqualTo,
+        GreaterThanOrEqualTo,
+        GreaterThan
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+
+namespace CCGKit
+{
+    /// <summary>
+    /// Sent by the server when a creature attacked a creature, with the damage each took.
+    /// </summary>
+    [Serializable]
+    public class CreatureAttackedMessage
+    {
+        public int attackingPlayerNetId;
+
+        public int attackingCardInstanceId;
+
+        public int attackedCardInstanceId;
+
+        public int attackingdamage;
+
+        public int attackedamage;
+    }
+}

@@ -1,0 +1,73 @@
+using System.Collections.Generic;
+using TCGServerClasses;
+using UnityEngine;
+
+namespace CCGKit
+{
+    /// <summary>
+    /// Holds, for the whole run, the game configuration, the player's decks and the values of the
+    /// player's league.
+    /// </summary>
+    public class GameManager
+    {
+        static GameManager instance;
+
+        public static GameManager Instance
+        {
+            get
+            {
+                if (instance == null)
+                {
+                    instance = new GameManager();
+                }
+                return instance;
+            }
+        }
+
+        public GameConfiguration config;
+
+        public List<Deck> playerDecks = new List<Deck>();
+
+        /// <summary>
+        /// Set when the deck builder is opened from the play button rather than from the decks
+        /// button.
+        /// </summary>
+        public bool IsLeftDeck;
+
+        /// <summary>
+        /// The player's league values for the match: life, starting mana and mana gained per turn.
+        /// </summary>
+        public League UserLeagues = new League();
+
+        /// <summary>
+        /// The deck at the index saved as "default_deck", or the first deck; null when there is
+        /// none.
+        /// </summary>
+        public Deck defaultDeck
+        {
+            get
+            {
+                if (playerDecks.Count == 0)
+                {
+                    return null;
+                }
+                var index = PlayerPrefs.GetInt("default_deck");
+                return playerDecks[index >= 0 && index < playerDecks.Count ? index : 0];
+            }
+        }
+
+        /// <summary>
+        /// Loads the game configuration from Resources/game_configuration.
+        /// </summary>
+        public void Initialize()
+        {
+            var text = Resources.Load<TextAsset>("game_configuration");
+            if (text == null || string.IsNullOrEmpty(text.text))
+            {
+                Debug.LogError("The game configuration (Resources/game_configuration) is missing.");
+                return;
+            }
+            config = GameConfiguration.FromJson(text.text);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace CCGKit
+{
+    /// <summary>
+    /// A stat modifier in a message.
+    /// </summary>
+    [Serializable]
+    public class NetModifier
+    {
+        public int value;
+
+        public int duration;
+    }
+}

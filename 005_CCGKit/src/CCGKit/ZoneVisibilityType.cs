@@ -1,0 +1,12 @@
+namespace CCGKit
+{
+    /// <summary>
+    /// How much of a zone a player sees.
+    /// </summary>
+    public enum ZoneVisibilityType
+    {
+        Full,
+        Partial,
+        None
+    }
+}

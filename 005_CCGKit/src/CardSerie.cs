@@ -1,0 +1,7 @@
+/// <summary>
+/// The card series a deck is built from.
+/// </summary>
+public enum CardSerie
+{
+    MIXDECK
+}

@@ -1,0 +1,5 @@
+/// <summary>One row of the recyclable scroller example.</summary>
+public class ContactInfoTest
+{
+    public string Name;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public partial class EnvMapAnimator
+{
+    /// <summary>Degrees per second about each axis.</summary>
+    public Vector3 RotationSpeeds;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public partial class ParticleForceFieldsDemo_CameraRig
+{
+    private Vector3 startRotation;
+    private Vector3 targetRotation;
+}

@@ -1,0 +1,2 @@
+/// <summary>Which game server a build talks to (ProjectConfig.ServerStatus).</summary>
+public enum ServerType { Testnet, Mainnet }

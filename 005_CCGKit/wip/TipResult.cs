@@ -1,0 +1,10 @@
+/// <summary>Reply of users/random-tips.</summary>
+public class TipResult
+{
+    public Tip data;
+
+    public class Tip
+    {
+        public string tips;
+    }
+}
