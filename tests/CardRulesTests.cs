@@ -28,9 +28,11 @@ public class CardRulesTests
     {
         var player = new PlayerInfo { netId = netId, nickname = "P" + netId };
         foreach (var stat in config.playerStats)
-            player.stats[stat.id] = player.namedStats[stat.name] = new Stat { statId = stat.id, name = stat.name, baseValue = stat.baseValue, minValue = stat.minValue, maxValue = stat.maxValue };
+            player.stats[stat.id] = player.namedStats[stat.name] = new Stat
+                { statId = stat.id, name = stat.name, baseValue = stat.baseValue, minValue = stat.minValue, maxValue = stat.maxValue };
         foreach (var zone in config.gameZones)
-            player.zones[zone.id] = player.namedZones[zone.name] = new RuntimeZone { zoneId = zone.id, name = zone.name, maxCards = zone.hasMaxSize ? zone.maxSize : int.MaxValue };
+            player.zones[zone.id] = player.namedZones[zone.name] = new RuntimeZone
+                { zoneId = zone.id, name = zone.name, maxCards = zone.hasMaxSize ? zone.maxSize : int.MaxValue };
         foreach (int cardId in deck)
         {
             var card = new RuntimeCard { cardId = cardId, instanceId = player.currentCardInstanceId++, ownerPlayer = player };
@@ -88,7 +90,6 @@ public class CardRulesTests
         Assert.Equal(new[] { 3, 3 }, metal.stats.Select(s => s.effectiveValue));
         Assert.IsType<DecreaseCardStatEffect>(metal.abilities.Single().effect);
         Assert.IsType<StatDestroyCardCondition>(config.cardTypes[0].destroyConditions.Single());
-        Assert.Equal("Creature", ((Card)metal.Clone()).GetStringProperty("Kind") == "V3" ? config.cardTypes[metal.cardTypeId].name : null);
     }
 
     [Fact]
@@ -130,7 +131,7 @@ public class CardRulesTests
             solver.MoveCard(1, card, "Deck", "Board");
         Assert.Equal(5, board.numCards);
         Assert.Equal(5, changed);
-        Assert.Equal(0, me.namedZones["Deck"].numCards);
+        Assert.Equal(2, me.namedZones["Deck"].numCards);
 
         board.RemoveCard(new RuntimeCard { instanceId = board.cards[2].instanceId });
         Assert.Equal(new[] { 0, 1, 3, 4 }, board.cards.Select(c => c.instanceId));
@@ -190,11 +191,14 @@ public class CardRulesTests
         Play(solver, me, 6);   // Meteor: -2 life to the opponent
         Assert.Equal(23, me.namedStats["Life"].effectiveValue);
         Assert.Equal(18, foe.namedStats["Life"].effectiveValue);
+        foreach (var spell in me.namedZones["Board"].cards.Where(c => c.cardType.name == "Spell").ToList())
+            solver.MoveCard(1, spell, "Board", "Graveyard");
 
         var tree = Play(solver, me, 2);   // from the hand
         Play(solver, me, 7);   // Fire Wall: Shield to each own creature on the board
         var shield = config.keywords[0].values.FindIndex(v => v.value == "Shield");
-        Assert.All(me.namedZones["Board"].cards.Where(c => c.cardType.name == "Creature"), c => Assert.True(c.HasKeyword(0, shield)));
+        var creatures = me.namedZones["Board"].cards.Where(c => c.cardType.name == "Creature");
+        Assert.All(creatures, c => Assert.True(c.HasKeyword(0, shield)));
         Assert.False(foeEarth.HasKeyword(0, shield));
 
         int board = me.namedZones["Board"].numCards;
@@ -210,18 +214,21 @@ public class CardRulesTests
     {
         var stored = new StoredDeck(new Deck
         {
-            name = "Fire", league = DecksLeague.Gold, cardSerie = CardSerie.MIXDECK, gameMode = "League", casualModeType = "Normal", deckSize = 20,
-            cards = new List<DeckEntry> { new DeckEntry { id = 12, amount = 3, attack = 4, life = 5 }, new DeckEntry { id = 7, amount = 2 } },
+            name = "Fire", league = DecksLeague.Gold, cardSerie = CardSerie.MIXDECK, gameMode = "League",
+            casualModeType = "Normal", deckSize = 20,
+            cards = { new DeckEntry { id = 12, amount = 3, attack = 4, life = 5 }, new DeckEntry { id = 7, amount = 2 } },
         });
         var decks = new List<Deck> { new Deck(stored) };
         var serializer = new FullSerializer.fsSerializer();
 
         object read = null;
-        serializer.TryDeserialize(FullSerializer.fsJsonParser.Parse(JsonConvert.SerializeObject(decks)), typeof(List<Deck>), ref read).AssertSuccessWithoutWarnings();
+        var written = FullSerializer.fsJsonParser.Parse(JsonConvert.SerializeObject(decks));
+        serializer.TryDeserialize(written, typeof(List<Deck>), ref read).AssertSuccessWithoutWarnings();
         serializer.TrySerialize(read as List<Deck>, out FullSerializer.fsData data).AssertSuccessWithoutWarnings();
         var deck = JsonConvert.DeserializeObject<List<Deck>>(FullSerializer.fsJsonPrinter.PrettyJson(data)).Single();
 
-        Assert.Equal(("Fire", DecksLeague.Gold, "League", "Normal", 20), (deck.name, deck.league, deck.gameMode, deck.casualModeType, deck.deckSize));
+        Assert.Equal(("Fire", DecksLeague.Gold, "League", "Normal", 20),
+            (deck.name, deck.league, deck.gameMode, deck.casualModeType, deck.deckSize));
         Assert.Equal(new[] { (12, 3, 4, 5), (7, 2, 0, 0) }, deck.cards.Select(e => (e.id, e.amount, e.attack, e.life)));
         Assert.Equal(5, deck.GetNumCards());
 

@@ -1,7 +1,8 @@
 using System;
 
 /// <summary>
-/// Sent by the server when a creature ability changed cards: the values are paired by index with the instance ids.
+/// Sent by the server when a creature ability changed cards: the values are paired by index with
+/// the instance ids.
 /// </summary>
 [Serializable]
 public class AbilityData

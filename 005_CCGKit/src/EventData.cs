@@ -1,7 +1,8 @@
 using System;
 
 /// <summary>
-/// The envelope of every event sent between server and clients: the message's JSON in obj, the event code and the sequence number.
+/// The envelope of every event sent between server and clients: the message's JSON in obj, the
+/// event code and the sequence number.
 /// </summary>
 [Serializable]
 public class EventData

@@ -1,6 +1,5 @@
 using UnityEngine;
 using BestHTTP.SocketIO3;
-using BestHTTP.WebSocket;
 
 internal class CustomError : Error
 {

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using CCGKit;
 using frame8.Logic.Misc.Visual.UI.MonoBehaviours;
 using Com.TheFallenGames.OSA.CustomAdapters.GridView;
-using Com.TheFallenGames.OSA.Util;
 using PolyAndCode.UI;
 using UnityEngine;
 using Your.Namespace.Here.UniqueStringHereToAvoidNamespaceConflicts.Grids;

@@ -1,5 +1,6 @@
 /// <summary>
-/// The icon shown for a card state. Every state name is also an icon name, since a removed state is looked up here by its name.
+/// The icon shown for a card state. Every state name is also an icon name, since a removed state is
+/// looked up here by its name.
 /// </summary>
 public enum StateIcons
 {

@@ -4,8 +4,8 @@ using CCGKit;
 using UnityEngine;
 
 /// <summary>
-/// The home screen's deck section: picks the deck the player plays with in the current mode and
-/// league (saved index "default_deck" among those decks) and counts its Genesis cards.
+/// The home screen's deck section: keeps the saved default deck ("default_deck") one of the current
+/// mode's and league's decks, and counts the Genesis cards in it.
 /// </summary>
 public class DeckSection : MonoBehaviour
 {
@@ -18,12 +18,13 @@ public class DeckSection : MonoBehaviour
     {
         // The league is known once the user details have arrived.
         yield return new WaitUntil(() => LeagueManager.Instance.playerLeagueData?.currentLeague != null);
-        var decks = GameManager.Instance.playerDecks.Where(d => d.gameMode == OnlineMultiplayerManager.mode.ToString()
-            && d.league == LeagueManager.Instance.GetLeague(LeagueManager.Instance.playerLeagueData.currentLeague.name.ToString())
+        DecksLeague league = LeagueManager.Instance.GetLeague(LeagueManager.Instance.playerLeagueData.currentLeague.name.ToString());
+        var decks = GameManager.Instance.playerDecks.Where(d => d.gameMode == OnlineMultiplayerManager.mode.ToString() && d.league == league
             && (OnlineMultiplayerManager.mode != OnlineMultiplayerManager.GameMode.Causual || d.casualModeType == OnlineMultiplayerManager.casualModeType.ToString())).ToList();
-        int index = Mathf.Clamp(PlayerPrefs.GetInt("default_deck"), 0, Mathf.Max(0, decks.Count - 1));
-        GameManager.Instance.defaultDeck = decks.Count > 0 ? decks[index] : new Deck();
-        genesisCardValue = GameManager.Instance.defaultDeck.cards
+        if (decks.Count > 0 && !decks.Contains(GameManager.Instance.defaultDeck))
+            PlayerPrefs.SetInt("default_deck", GameManager.Instance.playerDecks.IndexOf(decks[0]));
+        Deck deck = GameManager.Instance.defaultDeck;
+        genesisCardValue = deck == null ? 0 : deck.cards
             .Where(e => GameManager.Instance.config.GetCard(e.id)?.GetStringProperty("SerieName")?.Contains("Genesis") == true)
             .Sum(e => e.amount);
     }

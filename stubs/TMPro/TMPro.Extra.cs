@@ -117,6 +117,9 @@ namespace TMPro
         int current;
         public List<OptionData> options { get; set; } = new List<OptionData>();
         public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
+        /// <summary>Show opens the list; nothing draws, the state is recorded.</summary>
+        public bool IsExpanded { get; private set; }
+        public void Show() => IsExpanded = true;
         /// <summary>With a placeholder the dropdown may show no choice (-1).</summary>
         public Graphic placeholder { get; set; }
         /// <summary>Kept within the options (-1 allowed with a placeholder), onValueChanged raised on a change.</summary>

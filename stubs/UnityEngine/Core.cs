@@ -41,8 +41,8 @@ namespace UnityEngine
         public static void LogException(Exception exception) => Write(LogType.Exception, exception);
     }
 
-    public enum RuntimePlatform { WindowsPlayer = 2, WindowsEditor = 7, LinuxPlayer = 13, WebGLPlayer = 17, Android = 11, IPhonePlayer = 8 }
-    public enum SystemLanguage { English = 10 }
+    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, LinuxPlayer = 13, WebGLPlayer = 17, Android = 11, IPhonePlayer = 8 }
+    public enum SystemLanguage { English = 10, Japanese = 22 }
 
     public static partial class Application
     {

@@ -190,6 +190,7 @@ namespace UnityEngine
         public static float Cos(float f) => (float)Math.Cos(f);
         public static float Log(float f) => (float)Math.Log(f);
         public static float Log(float f, float p) => (float)Math.Log(f, p);
+        public static float Log10(float f) => (float)Math.Log10(f);
         public static float Sign(float f) => f >= 0 ? 1f : -1f;
         // Unity rounds halves to even.
         public static float Round(float f) => (float)Math.Round(f);

@@ -35,7 +35,12 @@ namespace UnityEngine
 
     public partial class MeshRenderer : Renderer { }
 
-    public partial class LineRenderer : Renderer { }
+    public partial class LineRenderer : Renderer
+    {
+        readonly System.Collections.Generic.Dictionary<int, Vector3> positions = new System.Collections.Generic.Dictionary<int, Vector3>();
+        public void SetPosition(int index, Vector3 position) => positions[index] = position;
+        public Vector3 GetPosition(int index) => positions.TryGetValue(index, out Vector3 p) ? p : Vector3.zero;
+    }
 
     public partial class SpriteRenderer : Renderer
     {

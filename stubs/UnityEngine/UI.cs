@@ -14,7 +14,13 @@ namespace UnityEngine
         public void Stop() => playing = null;
     }
 
-    public partial class Sprite : Object { }
+    public partial class Sprite : Object
+    {
+        public Texture2D texture { get; private set; }
+        public Rect rect { get; private set; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) =>
+            new Sprite { texture = texture, rect = rect, name = texture != null ? texture.name : "" };
+    }
 }
 
 namespace UnityEngine.EventSystems

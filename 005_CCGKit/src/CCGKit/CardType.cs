@@ -23,6 +23,7 @@ namespace CCGKit
         /// <summary>
         /// Throws NullReferenceException if no StringProperty has this name, as Card's does.
         /// </summary>
-        public string GetStringProperty(string name) => (properties.Find(x => x.name == name && x is StringProperty) as StringProperty).value;
+        public string GetStringProperty(string name) =>
+            (properties.Find(x => x.name == name && x is StringProperty) as StringProperty).value;
     }
 }

@@ -69,7 +69,8 @@ namespace CCGKit
         {
             var attack = card.stats.Find(x => x.name == "Attack");
             var life = card.stats.Find(x => x.name == "Life");
-            var entry = cards.Find(x => x.id == card.id && (attack == null || x.attack == attack.baseValue) && (life == null || x.life == life.baseValue))
+            var entry = cards.Find(x => x.id == card.id && (attack == null || x.attack == attack.baseValue)
+                    && (life == null || x.life == life.baseValue))
                 ?? cards.Find(x => x.id == card.id);
             if (entry != null)
             {

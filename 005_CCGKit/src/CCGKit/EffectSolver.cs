@@ -21,6 +21,11 @@ namespace CCGKit
         /// </summary>
         public bool isClient;
 
+        /// <summary>
+        /// The targets chosen for the move being made, handed to the abilities it triggers.
+        /// </summary>
+        List<int> pendingTargetInfo;
+
         public EffectSolver(GameState gameState, int rngSeed, bool isClient)
         {
             this.gameState = gameState;
@@ -30,24 +35,24 @@ namespace CCGKit
 
         /// <summary>
         /// Moves the card of the player with the given net id from one of its zones to another,
-        /// by zone name. Abilities triggered by the card entering the destination zone get
-        /// targetInfo: [net id of the target's owner, instance id] for a target card, [net id]
-        /// for a target player.
+        /// by zone name, unless the destination is full. Abilities triggered by the card entering
+        /// the destination zone get targetInfo: [net id of the target's owner, instance id] for a
+        /// target card, [net id] for a target player.
         /// </summary>
-        public void MoveCard(int playerNetId, RuntimeCard card, string originZone, string destinationZone, List<int> targetInfo = null)
+        public void MoveCard(int playerNetId, RuntimeCard card, string originZone, string destinationZone,
+            List<int> targetInfo = null)
         {
             var player = gameState.players.Find(x => x.netId == playerNetId);
-            if (player == null || card == null)
+            var destination = player?.namedZones[destinationZone];
+            if (card == null || destination == null || destination.numCards >= destination.maxCards)
             {
                 return;
             }
             pendingTargetInfo = targetInfo;
             player.namedZones[originZone].RemoveCard(card);
-            player.namedZones[destinationZone].AddCard(card);
+            destination.AddCard(card);
             pendingTargetInfo = null;
         }
-
-        List<int> pendingTargetInfo;
 
         /// <summary>
         /// Each creature takes the other's attack; one left at 0 life is destroyed by its destroy
@@ -78,15 +83,16 @@ namespace CCGKit
         }
 
         /// <summary>
-        /// Makes the player's cards resolve their OnCardEnteredZoneTrigger abilities when they enter
-        /// one of the player's zones.
+        /// Makes the player's cards resolve their OnCardEnteredZoneTrigger abilities when they
+        /// enter one of the player's zones.
         /// </summary>
         public void SetTriggers(PlayerInfo player)
         {
             foreach (var zone in player.zones.Values)
             {
                 var zoneId = zone.zoneId;
-                zone.onCardAdded += card => ResolveTriggeredAbilities<OnCardEnteredZoneTrigger>(card, zoneId, pendingTargetInfo);
+                zone.onCardAdded += card =>
+                    ResolveTriggeredAbilities<OnCardEnteredZoneTrigger>(card, zoneId, pendingTargetInfo);
             }
         }
 
@@ -158,7 +164,8 @@ namespace CCGKit
 
         void ResolveTriggeredAbilities<T>(RuntimeCard card, int zoneId, List<int> targetInfo) where T : Trigger
         {
-            foreach (var ability in GetTriggeredAbilities<T>(card).Where(x => x.trigger.zoneId == zoneId).ToList())
+            var abilities = GetTriggeredAbilities<T>(card).Where(x => x.trigger.zoneId == zoneId);
+            foreach (var ability in abilities.ToList())
             {
                 ResolveAbility(ability, card, targetInfo);
             }
@@ -173,21 +180,24 @@ namespace CCGKit
             var opponent = gameState.players.Find(x => x != owner);
             if (ability.effect is PlayerEffect playerEffect)
             {
-                foreach (var player in GetPlayerTargets(ability.target as PlayerTargetBase, owner, opponent, targetInfo))
+                var target = ability.target as PlayerTargetBase;
+                foreach (var player in GetPlayerTargets(target, owner, opponent, targetInfo))
                 {
                     playerEffect.Resolve(gameState, player);
                 }
             }
             else if (ability.effect is CardEffect cardEffect)
             {
-                foreach (var card in GetCardTargets(cardEffect, ability.target as CardTargetBase, sourceCard, owner, opponent, targetInfo))
+                var target = ability.target as CardTargetBase;
+                foreach (var card in GetCardTargets(cardEffect, target, sourceCard, owner, opponent, targetInfo))
                 {
                     cardEffect.Resolve(gameState, card);
                 }
             }
         }
 
-        List<PlayerInfo> GetPlayerTargets(PlayerTargetBase target, PlayerInfo owner, PlayerInfo opponent, List<int> targetInfo)
+        List<PlayerInfo> GetPlayerTargets(PlayerTargetBase target, PlayerInfo owner, PlayerInfo opponent,
+            List<int> targetInfo)
         {
             var effectTarget = target.GetTarget();
             var players = effectTarget == EffectTarget.Player ? new List<PlayerInfo> { owner }
@@ -205,7 +215,8 @@ namespace CCGKit
         /// The cards of the effect's zone and card type on the target's side that fulfil the
         /// conditions: all of them, a random one, or the one chosen in targetInfo.
         /// </summary>
-        List<RuntimeCard> GetCardTargets(CardEffect effect, CardTargetBase target, RuntimeCard sourceCard, PlayerInfo owner, PlayerInfo opponent, List<int> targetInfo)
+        List<RuntimeCard> GetCardTargets(CardEffect effect, CardTargetBase target, RuntimeCard sourceCard,
+            PlayerInfo owner, PlayerInfo opponent, List<int> targetInfo)
         {
             var effectTarget = target.GetTarget();
             var cards = new List<RuntimeCard>();
@@ -215,6 +226,8 @@ namespace CCGKit
             }
             else
             {
+                // PlayerCard, RandomPlayerCard and AllPlayerCards look at the owner's side, the
+                // Opponent kinds at the opponent's, TargetCard, RandomCard and AllCards at both.
                 var side = effectTarget.ToString();
                 if (!side.Contains("Opponent"))
                 {
@@ -231,7 +244,8 @@ namespace CCGKit
                 case EffectTarget.PlayerCard:
                 case EffectTarget.OpponentCard:
                 case EffectTarget.TargetCard:
-                    cards.RemoveAll(x => targetInfo == null || targetInfo.Count < 2 || x.ownerPlayer.netId != targetInfo[0] || x.instanceId != targetInfo[1]);
+                    cards.RemoveAll(x => targetInfo == null || targetInfo.Count < 2
+                        || x.ownerPlayer.netId != targetInfo[0] || x.instanceId != targetInfo[1]);
                     break;
                 case EffectTarget.RandomPlayerCard:
                 case EffectTarget.RandomOpponentCard:

@@ -3,7 +3,8 @@ using System;
 namespace CCGKit
 {
     /// <summary>
-    /// Sent by a client to move one of its cards between zones (such as playing it from the hand to the board).
+    /// Sent by a client to move one of its cards between zones (such as playing it from the hand to
+    /// the board).
     /// </summary>
     [Serializable]
     public class MoveCardMessage

@@ -14,7 +14,8 @@ namespace CCGKit
             netStat.originalValue = stat.originalValue;
             netStat.minValue = stat.minValue;
             netStat.maxValue = stat.maxValue;
-            netStat.modifiers = stat.modifiers.ConvertAll(x => new NetModifier { value = x.value, duration = x.duration }).ToArray();
+            netStat.modifiers = stat.modifiers
+                .ConvertAll(x => new NetModifier { value = x.value, duration = x.duration }).ToArray();
             return netStat;
         }
 

@@ -49,8 +49,9 @@ namespace CCGKit
             foreach (var keyword in keywords)
             {
                 var values = config.keywords.Find(x => x.id == keyword.keywordId)?.values;
-                if (values != null && keyword.valueId >= 0 && keyword.valueId < values.Count
-                    && System.Enum.TryParse(values[keyword.valueId].value, out Element element) && element != Element.None)
+                var value = values != null && keyword.valueId >= 0 && keyword.valueId < values.Count
+                    ? values[keyword.valueId].value : null;
+                if (System.Enum.TryParse(value, out Element element) && element != Element.None)
                 {
                     elementType = new RuntimeElementType(element);
                     break;
@@ -70,7 +71,8 @@ namespace CCGKit
         public void SetupCreatureAbilitie()
         {
             var name = GameManager.Instance.config.GetCard(cardId).name;
-            creatureAbilities = System.Array.Find(Resources.LoadAll<CreatureAbilities>("CreatureAbilities"), x => x.CardName == name);
+            var abilities = Resources.LoadAll<CreatureAbilities>("CreatureAbilities");
+            creatureAbilities = System.Array.Find(abilities, x => x.CardName == name);
         }
     }
 }

@@ -3,7 +3,8 @@ using System;
 namespace CCGKit
 {
     /// <summary>
-    /// Sent by the server to each player when the game starts, with both players' states as that player may see them.
+    /// Sent by the server to each player when the game starts, with both players' states as that
+    /// player may see them.
     /// </summary>
     [Serializable]
     public class StartGameMessage

@@ -1,7 +1,8 @@
 namespace CCGKit
 {
     /// <summary>
-    /// Static zones (deck, hand) send card ids only; dynamic zones (board) send cards with their stats.
+    /// Static zones (deck, hand) send card ids only; dynamic zones (board) send cards with their
+    /// stats.
     /// </summary>
     public enum ZoneType
     {
