@@ -1,3 +1,4 @@
+using CCGKit;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Serialization;

@@ -149,7 +149,7 @@ public class MuliganCard : MonoBehaviour
 		bool isOwnpalyerCard = false;
 		if (player.playernetId == playerid)
 		{
-			GameObject[] playerMulliganCardParent = component.playerMulliganCardParent;
+			var playerMulliganCardParent = component.playerMulliganCardParent;
 			// Takes the first slot with no children. If every slot is filled, the card keeps its
 			// current parent and is still scaled and re-centred below.
 			foreach (GameObject gameObject in playerMulliganCardParent)
@@ -178,7 +178,7 @@ public class MuliganCard : MonoBehaviour
 			iconBorderSpriteHealth.gameObject.SetActive(value: false);
 			iconBorderSpriteMana.gameObject.SetActive(value: false);
 			component.GetCard(this, "opponent");
-			GameObject[] opponentMulliganCardParent = component.opponentMulliganCardParent;
+			var opponentMulliganCardParent = component.opponentMulliganCardParent;
 			foreach (GameObject gameObject2 in opponentMulliganCardParent)
 			{
 				if (gameObject2.transform.childCount <= 0)

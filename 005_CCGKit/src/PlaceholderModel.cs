@@ -132,7 +132,7 @@ public class PlaceholderModel
         // When league locking is off, or in casual all-cards mode, the fixed mana cap applies
         // instead of the league limit.
         if (ShouldLockCard == 0 ||
-            (OnlineMultiplayerManager.mode == GameMode.Casual &&
+            (OnlineMultiplayerManager.mode == OnlineMultiplayerManager.GameMode.Casual &&
              OnlineMultiplayerManager.casualModeType == OnlineMultiplayerManager.CasualMode.AllCards))
         {
             var cost = card.costs.Find(x => x is PayResourceCost) as PayResourceCost;

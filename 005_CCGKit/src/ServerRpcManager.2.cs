@@ -4,10 +4,8 @@ using TMPro;
 using Fusion;
 using UnityEngine;
 using UnityEngine.UI;
-using Photon.Voice.Unity;
 using System.Collections.Generic;
 
-using FootStepStudio.DynamicUi;
 
 using Newtonsoft.Json;
 using Fusion.Sample.DedicatedServer;

@@ -1,14 +1,10 @@
 using UnityEngine;
-using GalviRia;
 using CCGKit;
 using Newtonsoft.Json;
 using Fusion;
 using Fusion.Sample.DedicatedServer;
-using NoBorderz;
 using DG.Tweening;
 using TMPro;
-using Fusion.Addons.ConnectionManagerAddon;
-using static NoBorderz.AudioManager;
 
 public partial class ServerRpcManager : NetworkBehaviour
 {
@@ -185,7 +181,7 @@ public partial class ServerRpcManager : NetworkBehaviour
       // The authentication token from the start message replaces the client's stored token.
       ClientManager.Singleton.mAuthenticationToken = startGameMessage.m_AuthenticationToken;
         bool mIsPrivateMatch = false;
-        if (OnlineMultiplayerManager.mode==MatchMode.PRIVATE) {
+        if (OnlineMultiplayerManager.mode==OnlineMultiplayerManager.GameMode.PRIVATE) {
             mIsPrivateMatch = true;
         }
         // A start message with startgame false reports match creation: recipient 99 reports an AI

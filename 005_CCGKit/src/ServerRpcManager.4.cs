@@ -166,7 +166,7 @@ public partial class ServerRpcManager : NetworkBehaviour
         SplashTossController.Singleton.CurrentOpponentrWinStreak.text = streak;
 
         // AI matches hide both win-streak displays after the streak text has been set.
-        if (OnlineMultiplayerManager.mode == CCGKit.GameMode.AI)
+        if (OnlineMultiplayerManager.mode == OnlineMultiplayerManager.GameMode.AI)
         {
             GameUI.Instance.PlayerStreakObject.SetActive(false);
             GameUI.Instance.OpponentStreakObject.SetActive(false);

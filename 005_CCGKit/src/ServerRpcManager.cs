@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using static OnlineMultiplayerManager;
 using static ServerRpcManager;
-using static UnityEngine.GraphicsBuffer;
 
 public partial class ServerRpcManager : NetworkBehaviour
 {
@@ -483,7 +482,7 @@ public partial class ServerRpcManager : NetworkBehaviour
 
             if (attackingCard.creatureAbilities != null)
             {
-                for (int i = 0; i < attackingCard.creatureAbilities.IDAbilities.Length; i++)
+                for (int i = 0; i < attackingCard.creatureAbilities.IDAbilities.Count; i++)
                 {
 
                     IDAbility cr = attackingCard.creatureAbilities.IDAbilities[i];
@@ -500,7 +499,7 @@ public partial class ServerRpcManager : NetworkBehaviour
                 RuntimeCard c = attackingCard.ownerPlayer.namedZones["Board"].cards[j];
                 if (c.creatureAbilities != null)
                 {
-                    for (int i = 0; i < c.creatureAbilities.IDAbilities.Length; i++)
+                    for (int i = 0; i < c.creatureAbilities.IDAbilities.Count; i++)
                     {
 
                         IDAbility cr = c.creatureAbilities.IDAbilities[i];
@@ -517,7 +516,7 @@ public partial class ServerRpcManager : NetworkBehaviour
 
             if (attackedCard.creatureAbilities != null)
             {
-                for (int i = 0; i < attackedCard.creatureAbilities.IDAbilities.Length; i++)
+                for (int i = 0; i < attackedCard.creatureAbilities.IDAbilities.Count; i++)
                 {
 
                     IDAbility cr = attackedCard.creatureAbilities.IDAbilities[i];
@@ -535,7 +534,7 @@ public partial class ServerRpcManager : NetworkBehaviour
                 RuntimeCard c = attackedCard.ownerPlayer.namedZones["Board"].cards[j];
                 if (c.creatureAbilities != null)
                 {
-                    for (int i = 0; i < c.creatureAbilities.IDAbilities.Length; i++)
+                    for (int i = 0; i < c.creatureAbilities.IDAbilities.Count; i++)
                     {
 
                         IDAbility cr = c.creatureAbilities.IDAbilities[i];

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Fusion;
-using BestHTTP.SecureProtocol.Org.BouncyCastle.Tls.Crypto;
 
 public class StateHandler : MonoBehaviour
 {

@@ -130,7 +130,7 @@ public class _BoardAbilityCard : BoardCreature
                 }
             }
 
-            uint ownernetId = ItemsGenerator.instance.returnCurrentPlayer().netId;
+            int ownernetId = ItemsGenerator.instance.returnCurrentPlayer().netId;
             // SupportCard abilities fire once at placement here and again at each OnStartTurn.
             StartAbility();
            

@@ -24,6 +24,7 @@ public class DemoHumanPlayer : Player
     public List<BoardCreature> playerBoardCards = new List<BoardCreature>();
     public List<BoardCreature> opponentBoardCards = new List<BoardCreature>();
 
+    public RuntimeZone boardZone;
     public RuntimeZone opponentBoardZone;
 
     bool gameStarted;
@@ -116,7 +117,9 @@ public class DemoHumanPlayer : Player
     /// <summary>Whether the local board has room for one more card.</summary>
     public bool ReturnZoneCount()
     {
-        var board = playerInfo.namedZones["Board"];
+        RuntimeZone board;
+        if (!playerInfo.namedZones.TryGetValue("Board", out board))
+            return false;
         return board.cards.Count < board.maxCards;
     }
 

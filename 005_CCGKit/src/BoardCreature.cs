@@ -18,7 +18,8 @@ public class BoardCreature : MonoBehaviour
     public DemoHumanPlayer ownerPlayer;
     public GameUI gameUI;
 
-    public CreatureAbilitiesList allCreatureAbilities;
+    [SerializeField]
+    CreatureAbilitiesList _allCreatureAbilities;
     public CreatureAbilities creatureAbilities;
     public List<IDAbility> idAbilities = new List<IDAbility>();
     public int lastInvokId = -1;
@@ -31,7 +32,7 @@ public class BoardCreature : MonoBehaviour
     public SpriteRenderer backgroundSprite;
     public SpriteRenderer glowSprite;
     public SpriteRenderer shieldSprite;
-    public ParticleSystem sleepingParticles;
+    public GameObject sleepingParticles;
 
     public bool isPlayable;
     public bool isAttacked;
@@ -50,6 +51,23 @@ public class BoardCreature : MonoBehaviour
     protected Action<int, int> onAttackStatChangedDelegate;
     protected Action<int, int> onHealthStatChangedDelegate;
 
+    /// <summary>
+    /// Every creature ability; without one set in the scene, the assets under
+    /// Resources/CreatureAbilities.
+    /// </summary>
+    public CreatureAbilitiesList allCreatureAbilities
+    {
+        get
+        {
+            if (_allCreatureAbilities == null)
+            {
+                _allCreatureAbilities = ScriptableObject.CreateInstance<CreatureAbilitiesList>();
+                _allCreatureAbilities.allAcreaturesabilities.AddRange(Resources.LoadAll<CreatureAbilities>("CreatureAbilities"));
+            }
+            return _allCreatureAbilities;
+        }
+    }
+
     protected virtual void Awake()
     {
         gameUI = FindObjectOfType<GameUI>();
@@ -60,9 +78,9 @@ public class BoardCreature : MonoBehaviour
         this.card = card;
         var _card = GameManager.Instance.config.GetCard(card.cardId);
 
-        var abilityName = _card.GetStringProperty("AbilityName");
-        if (!string.IsNullOrEmpty(abilityName) && allCreatureAbilities != null)
-            creatureAbilities = allCreatureAbilities.allAcreaturesabilities.Find(x => x.CardName == abilityName);
+        if (card.creatureAbilities == null)
+            card.SetupCreatureAbilitie();
+        creatureAbilities = card.creatureAbilities;
         if (creatureAbilities != null && creatureAbilities.IDAbilities != null)
             idAbilities = new List<IDAbility>(creatureAbilities.IDAbilities);
 
@@ -99,7 +117,7 @@ public class BoardCreature : MonoBehaviour
     public void StopSleepingParticles()
     {
         if (sleepingParticles != null)
-            sleepingParticles.Stop();
+            sleepingParticles.SetActive(false);
     }
 
     public virtual void OnStartTurn()

@@ -12,7 +12,7 @@ public class OnlineMultiplayerManager : MonoBehaviour
 
     public enum GameType { Player1, GameType1, GameType2, GameType3 }
 
-    public enum CasualMode { AllCards, OwnedCards }
+    public enum CasualMode { AllCards }
 
     public static OnlineMultiplayerManager Instance;
     public static GameMode mode = GameMode.Casual;

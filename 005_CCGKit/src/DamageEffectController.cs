@@ -16,17 +16,18 @@ public class DamageEffectController : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows value on target, as a buff or as damage, with the effect travelling from source.
+    /// Shows abilityValMin on target, as a buff or as damage, with the effect travelling from source;
+    /// when attackupdated, the attack change abilityAttackVal is shown too.
     /// </summary>
-    public void vfxCreatureablilityAttack(GameObject source, GameObject target, int value, bool isBuff, bool isPlayer)
+    public void vfxCreatureablilityAttack(GameObject source, GameObject target, int abilityValMin, bool increase, bool attackupdated, int abilityAttackVal = 0)
     {
-        var prefab = isBuff ? buffEffectPrefab : damageEffectPrefab;
+        var prefab = increase ? buffEffectPrefab : damageEffectPrefab;
         if (prefab != null && target != null)
         {
             var effect = Instantiate(prefab, source != null ? source.transform.position : target.transform.position, Quaternion.identity);
             effect.transform.position = target.transform.position;
             Destroy(effect, 2f);
         }
-        Debug.Log((isBuff ? "Buff " : "Damage ") + value + " on " + (target != null ? target.name : "nothing"));
+        Debug.Log((increase ? "Buff " : "Damage ") + abilityValMin + (attackupdated ? " attack " + abilityAttackVal : "") + " on " + (target != null ? target.name : "nothing"));
     }
 }

@@ -52,12 +52,11 @@ public class ItemsGenerator : MonoBehaviour
             ?? returnAllCreature().Find(x => x.card != null && x.card.instanceId == card.instanceId);
     }
 
-    /// <summary>The board views of the given player's cards.</summary>
-    public List<BoardCreature> returnCards(PlayerInfo player)
+    /// <summary>The cards on the given player's board.</summary>
+    public List<RuntimeCard> returnCards(PlayerInfo player)
     {
-        var local = LocalPlayer;
-        if (local == null || player == null) return new List<BoardCreature>();
-        return local.playerInfo.netId == player.netId ? local.playerBoardCards : local.opponentBoardCards;
+        if (player == null || !player.namedZones.ContainsKey("Board")) return new List<RuntimeCard>();
+        return player.namedZones["Board"].cards;
     }
 
     public GameState returnGameState()

@@ -25,6 +25,16 @@ namespace CCGKit
         public CardKind cardKind;
 
         /// <summary>
+        /// Set by DoubleAttack on the card it picks; SandNumb's stopped cards are skipped by it.
+        /// </summary>
+        public bool isDoubleAttack;
+
+        /// <summary>
+        /// Set by SandNumb on the card it stops.
+        /// </summary>
+        public bool isStopping;
+
+        /// <summary>
         /// How many times a creature ability has changed this card.
         /// </summary>
         public int currentEffectCreature;

@@ -1,0 +1,4 @@
+/// <summary>The effect kind an ability asset is marked with.</summary>
+public enum CardEffects
+{
+}

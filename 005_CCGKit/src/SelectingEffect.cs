@@ -1,0 +1,4 @@
+/// <summary>How a selecting ability applies to the picked cards.</summary>
+public enum SelectingEffect
+{
+}

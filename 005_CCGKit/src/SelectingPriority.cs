@@ -1,0 +1,4 @@
+/// <summary>The order in which a selecting ability picks cards.</summary>
+public enum SelectingPriority
+{
+}

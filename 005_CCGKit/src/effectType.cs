@@ -1,0 +1,12 @@
+/// <summary>What a permanent support card does.</summary>
+public enum effectType
+{
+    IncreaseAttack,
+    DecreaseAttack,
+    IncreaseDefence,
+    DecreaseDefence,
+    IncreaseAttackAndDefence,
+    DecreaseattackAndDefence,
+    DrawCard,
+    DestroyAndDrawing
+}
