@@ -17,7 +17,7 @@ using Newtonsoft.Json.Linq;
 
 namespace Backend
 {
-    public class BackendServer
+    public partial class BackendServer
     {
         // Seed data: the league ladder (name and lowest rating), the series, the matching times.
         static readonly string[] LeagueNames = { "Trial", "Bronze 1", "Bronze 2", "Bronze 3", "Silver 1", "Silver 2", "Silver 3",
@@ -27,7 +27,7 @@ namespace Backend
         static readonly object[] Series = { new { id = 1, name = "Series 1" } };
         public int LeagueMatchingTime = 30, FreeMatchingTime = 16;
 
-        class User
+        partial class User
         {
             public int id, avatarIndex, seriesId = 1, rating, battles, wins, loses, draws, maxStreak, rewards, battleCount, duelId;
             public string device, type, wallet, name = "", email = "", avatarName = "", opponent;
@@ -161,7 +161,7 @@ namespace Backend
                 };
                 return (200, new[] { new { @event = "login", args = new object[] { login } } });
             }
-            return (200, new object[0]);
+            return MatchSocket(sessions[sid], name, arg) ?? (200, new object[0]);
         }
 
         static string NewToken(int bytes)
@@ -264,7 +264,19 @@ namespace Backend
                 reward.claimed_at = DateTime.UtcNow;
                 return (200, new { success = true, data = (object)reward, error = (object)null, message = "Reward claimed" });
             }
-            return (404, new { success = false, msg = "No such endpoint: " + route });
+            var call = new Call { route = route, path = path, last = last, me = me, form = form, files = files, request = request };
+            (int, object)? answer = HomeApi(call) ?? DeckApi(call) ?? CharacterApi(call) ?? MatchApi(call);
+            return answer ?? (404, new { success = false, msg = "No such endpoint: " + route });
+        }
+
+        /// <summary>One authorized REST call, as the area files (BackendServer.*.cs) see it.</summary>
+        class Call
+        {
+            public string route, path, last;
+            public User me;
+            public Dictionary<string, string> form;
+            public Dictionary<string, byte[]> files;
+            public HttpListenerRequest request;
         }
 
         static void ReadForm(string contentType, byte[] body, Dictionary<string, string> form, Dictionary<string, byte[]> files)
