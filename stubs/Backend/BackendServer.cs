@@ -265,7 +265,7 @@ namespace Backend
                 return (200, new { success = true, data = (object)reward, error = (object)null, message = "Reward claimed" });
             }
             var call = new Call { route = route, path = path, last = last, me = me, form = form, files = files, request = request };
-            (int, object)? answer = HomeApi(call) ?? DeckApi(call) ?? CharacterApi(call) ?? MatchApi(call);
+            (int, object)? answer = HomeApi(call) ?? LeaderboardApi(call) ?? DeckApi(call) ?? CharacterApi(call) ?? MatchApi(call);
             return answer ?? (404, new { success = false, msg = "No such endpoint: " + route });
         }
 
