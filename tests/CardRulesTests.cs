@@ -15,10 +15,6 @@ public class CardRulesTests
     static GameConfiguration Config()
     {
         Engine.Fresh();
-        var dir = new DirectoryInfo(AppContext.BaseDirectory);
-        while (!Directory.Exists(Path.Combine(dir.FullName, "005_CCGKit", "Resources"))) dir = dir.Parent;
-        string folder = Path.Combine(dir.FullName, "005_CCGKit", "Resources");
-        if (!Resources.Folders.Contains(folder)) Resources.Folders.Add(folder);
         GameManager.Instance.Initialize();
         return GameManager.Instance.config;
     }

@@ -139,8 +139,8 @@ namespace UnityEngine
 
     public static partial class Resources
     {
-        /// <summary>Folders holding the shipped Resources/ data; the host adds them.</summary>
-        public static readonly List<string> Folders = new List<string>();
+        /// <summary>Folders holding the shipped Resources/ data: the build copies the game's beside the program.</summary>
+        public static readonly List<string> Folders = new List<string> { Path.Combine(AppContext.BaseDirectory, "Resources") };
 
         /// <summary>Data files (text, JSON) come from a Resources/ folder; art is a blank placeholder.</summary>
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
