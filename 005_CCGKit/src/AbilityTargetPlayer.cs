@@ -1,5 +1,6 @@
-/// <summary>First segment of an ability code: A targets the current opponent.</summary>
+/// <summary>First segment of an ability code: A targets the current opponent, S the invoker's own side.</summary>
 public enum AbilityTargetPlayer
 {
-    A
+    A,
+    S
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using CCGKit;
 using DG.Tweening;
 using TMPro;
@@ -33,6 +34,8 @@ public class BoardCreature : MonoBehaviour
     public SpriteRenderer glowSprite;
     public SpriteRenderer shieldSprite;
     public GameObject sleepingParticles;
+    public GameObject targetingArrowPrefab;
+    TargetingArrow targetingArrow;
 
     public bool isPlayable;
     public bool isAttacked;
@@ -73,10 +76,23 @@ public class BoardCreature : MonoBehaviour
         gameUI = FindObjectOfType<GameUI>();
     }
 
+    /// <summary>
+    /// On the board the creature gets its state icon slots, and an ability used on entering the
+    /// board sets it up.
+    /// </summary>
+    void Start()
+    {
+        var states = FindObjectOfType<StateHandler>();
+        if (states != null) states.AddCard(ownerPlayer != null, card.instanceId);
+        if (creatureAbilities != null && creatureAbilities.timeToUseAbilties == TimeToUseAbilties.OnEnterBattleZone)
+            creatureAbilities.Init(this);
+    }
+
     public virtual void PopulateWithInfo(RuntimeCard card)
     {
         this.card = card;
-        var _card = GameManager.Instance.config.GetCard(card.cardId);
+        var config = GameManager.Instance.config;
+        var _card = config.GetCard(card.cardId);
 
         if (card.creatureAbilities == null)
             card.SetupCreatureAbilitie();
@@ -88,17 +104,79 @@ public class BoardCreature : MonoBehaviour
         var cost = _card.costs.Find(x => x is PayResourceCost) as PayResourceCost;
         if (manaText != null && cost != null) manaText.text = cost.value.ToString();
 
-        attackStat = card.namedStats["Attack"];
-        healthStat = card.namedStats["Life"];
+        attackStat = card.namedStats.GetValueOrDefault("Attack");
+        healthStat = card.namedStats.GetValueOrDefault("Life");
         UpdateStatText(attackText, attackStat);
         UpdateStatText(healthText, healthStat);
         onAttackStatChangedDelegate = (oldValue, newValue) => UpdateStatText(attackText, attackStat);
-        onHealthStatChangedDelegate = (oldValue, newValue) => UpdateStatText(healthText, healthStat);
-        attackStat.onValueChanged += onAttackStatChangedDelegate;
-        healthStat.onValueChanged += onHealthStatChangedDelegate;
+        onHealthStatChangedDelegate = (oldValue, newValue) =>
+        {
+            UpdateStatText(healthText, healthStat);
+            if (healthStat.effectiveValue <= 0) Die();
+        };
+        if (attackStat != null) attackStat.onValueChanged += onAttackStatChangedDelegate;
+        if (healthStat != null) healthStat.onValueChanged += onHealthStatChangedDelegate;
+
+        var subtypes = config.keywords.Find(x => x.name == "Subtypes");
+        foreach (var keyword in card.keywords.Where(x => subtypes != null && x.keywordId == subtypes.id))
+        {
+            var value = subtypes.values[keyword.valueId].value;
+            hasImpetus |= value == "Impetus";
+            hasProvoke |= value == "Provoke";
+            hasshield |= value == "Shield";
+            hasexternal |= value == "External";
+        }
+        if (shieldSprite != null) shieldSprite.gameObject.SetActive(hasProvoke);
 
         _cardOwner = ownerPlayer != null ? CardOwner.Player : CardOwner.Opponent;
-        SetHighlightingEnabled(false);
+        // A creature acts from its owner's next turn on; one with Impetus at once.
+        isPlayable = hasImpetus && ownerPlayer != null;
+        if (isPlayable) StopSleepingParticles();
+        SetHighlightingEnabled(isPlayable);
+        if (gameUI != null)
+            gameUI.SetCardInfoPopup(_card.name, _card.GetStringProperty("Text"), ownerPlayer != null ? gameUI.playerPlayedCardInfoPopupPrefab : gameUI.enemyPlayedCardInfoPopupPrefab, ownerPlayer != null, 6.0f, false);
+    }
+
+    /// <summary>At 0 life the creature leaves its board.</summary>
+    void Die()
+    {
+        var local = ownerPlayer != null ? ownerPlayer : DemoHumanPlayer.Instance;
+        if (ownerPlayer != null) local.NewArrangmentPlayer(this);
+        else if (local != null) local.NewArrangmentOpponent(this);
+        (ownerPlayer != null ? EventManager.PlayerCardDestorySoundEvent : EventManager.CardDestorySoundEvent)?.Invoke();
+        Destroy(gameObject, 0.5f);
+    }
+
+    /// <summary>Pressing the local player's ready creature starts aiming its attack.</summary>
+    public void OnMouseDown()
+    {
+        if (ownerPlayer == null || !ownerPlayer.CanAct() || !isPlayable || targetingArrowPrefab == null) return;
+        targetingArrow = Instantiate(targetingArrowPrefab, transform.position, Quaternion.identity).GetComponent<TargetingArrow>();
+    }
+
+    /// <summary>Releasing the arrow attacks the opponent or the opponent's creature it points at.</summary>
+    public void OnMouseUp()
+    {
+        if (targetingArrow == null) return;
+        if (targetingArrow.selectedPlayer != null && !targetingArrow.selectedPlayer.IsBottom)
+            ownerPlayer.FightPlayer(this);
+        else if (targetingArrow.selectedCard != null && targetingArrow.selectedCard.ownerPlayer == null)
+            ownerPlayer.FightCreature(this, targetingArrow.selectedCard);
+        Destroy(targetingArrow.gameObject);
+        targetingArrow = null;
+    }
+
+    /// <summary>An arrow's target entering this creature selects it.</summary>
+    void OnTriggerEnter2D(Collider2D collider)
+    {
+        var arrow = collider.transform.parent != null ? collider.transform.parent.GetComponent<TargetingArrow>() : null;
+        if (arrow != null) arrow.OnCardSelected(this);
+    }
+
+    void OnTriggerExit2D(Collider2D collider)
+    {
+        var arrow = collider.transform.parent != null ? collider.transform.parent.GetComponent<TargetingArrow>() : null;
+        if (arrow != null) arrow.OnCardUnselected(this);
     }
 
     /// <summary>Shows the stat's current value in the text.</summary>
@@ -175,5 +253,7 @@ public class BoardCreature : MonoBehaviour
         if (attackStat != null) attackStat.onValueChanged -= onAttackStatChangedDelegate;
         if (healthStat != null) healthStat.onValueChanged -= onHealthStatChangedDelegate;
         if (ItemsGenerator.instance != null) ItemsGenerator.instance.cards.Remove(this);
+        var states = FindObjectOfType<StateHandler>();
+        if (states != null && card != null) states.ClearCardIcon(ownerPlayer != null, card.instanceId);
     }
 }

@@ -13,7 +13,7 @@ using static ServerRpcManager;
 [Serializable]
 public class CardDisadvantageStates : CardStates
 {
-    public List<CardDisadvantageState> disadvantageStatesList;
+    public List<CardDisadvantageState> disadvantageStatesList = new List<CardDisadvantageState>();
     public bool canCounterAttack = true;
     /// <summary>
     /// Every call appends to disadvantageStatesList, so applying the same state twice leaves a

@@ -52,4 +52,15 @@ public class CardView : MonoBehaviour
             if (costText != null) costText.text = manaCost.ToString();
         }
     }
+
+    /// <summary>
+    /// Whether the owner can play this card now: on its turn with enough mana, a spell when it is
+    /// available, any other card when the board has room.
+    /// </summary>
+    public virtual bool CanBePlayed(DemoHumanPlayer owner)
+    {
+        if (card.cardType.name == "Spell" ? !owner.returnAvalibility(card) : !owner.ReturnZoneCount())
+            return false;
+        return owner.isActivePlayer && owner.manaStat.effectiveValue >= manaCost;
+    }
 }

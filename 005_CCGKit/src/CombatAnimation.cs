@@ -39,6 +39,12 @@ public static class CombatAnimation
                     {
                         onHitCallback();
                     }
+                    // The attacker goes back to its place and drawing order, then the fight is over.
+                    source.transform.DOMove(originalPosition, 0.35f).OnComplete(() =>
+                    {
+                        sourceSortingGroup.sortingOrder = originalSortingLayer;
+                        onCompleteCallback?.Invoke();
+                    });
                 });
 
 
@@ -54,10 +60,11 @@ public static class CombatAnimation
         Action onCompleteCallback = null
     )
     {
-        // The player variant has no motion; the hit callback runs at once.
+        // The player variant has no motion; the hit and completion callbacks run at once.
         if (onHitCallback != null)
         {
             onHitCallback();
         }
+        onCompleteCallback?.Invoke();
     }
 }

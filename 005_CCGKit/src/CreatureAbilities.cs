@@ -622,22 +622,24 @@ public class CreatureAbilities : ScriptableObject
     /// Packs an ability result and broadcasts it. Card ids and values are parallel arrays, so index
     /// i of the values belongs to index i of the ids.
     /// </summary>
-    public void SetAbilityData(int playerID, int CardId,string abilityName, int[] targetCardIds = null,  int[] invokerCardIds = null, int[] healVals = null, int[] damageVals = null, int[] attackVals = null,int invokerMana=0,int targetMana=0,int invokerHp=0,int targetHp = 0)
+    public void SetAbilityData(int playerID, int CardId,string abilityName, int[] targetCardIds = null,  int[] invokerCardIds = null, int[] healVals = null, int[] damageVals = null, int[] attackVals = null,int invokerMana=0,int targetMana=0,int invokerHp=0,int targetHp = 0, int targetPlayerId = -1)
     {
         Debug.Log("Preparing Data to be sent to Client");
         AbilityData data=new AbilityData();
         data.invokerPlayerId = playerID;
         data.invokerCardInstanceId = CardId;
         data.AbilityName = abilityName;
-        data.invokerCardsInstanceId = invokerCardIds;
-        data.targetCardsInstanceId = targetCardIds;
-        data.healVal = healVals;
-        data.damageVal = damageVals;
-        data.attackVal = attackVals;
+        // Left-out lists go as empty ones, which is how the clients' JsonUtility reads them.
+        data.invokerCardsInstanceId = invokerCardIds ?? new int[0];
+        data.targetCardsInstanceId = targetCardIds ?? new int[0];
+        data.healVal = healVals ?? new int[0];
+        data.damageVal = damageVals ?? new int[0];
+        data.attackVal = attackVals ?? new int[0];
         data.invokerMana = invokerMana;
         data.targetMana = targetMana;
         data.invokerHP = invokerHp;
         data.targetHP = targetHp;
+        data.targetPlayerId = targetPlayerId;
         SendRPC(data);
     }
     
@@ -824,10 +826,11 @@ public class CreatureAbilities : ScriptableObject
             float rand = UnityEngine.Random.Range(0f, 1f);
             Modifier modifier = new Modifier(0);
             float abilityVal = (float)AbilityValue;
-            float BuffValue = 0f;
+            float BuffValue = abilityVal;
             float CalculatedValue = 0f;
-            // Only this branch sets BuffValue. For any other valueType the amount is 0. For
-            // example, base attack 4 at +50 gives 6, and with current attack 5 the buff is 1.
+            // This branch derives the buff from the base attack; any other valueType keeps the
+            // value as it is. For example, base attack 4 at +50 gives 6, and with current attack
+            // 5 the buff is 1.
             if (valueType == ValueType.Absolute)       //checking percentage or absolute
             {
                 Debug.Log("Ability Value=" + AbilityValue);
@@ -918,13 +921,11 @@ public class CreatureAbilities : ScriptableObject
         float rand= UnityEngine.Random.Range(0f, 1f);
         if (rand >= 1 - AbilitySuccessRate/100f)
         {
-            // The ceiling is checked against AbilityValue. The below-ceiling branch adds and sends
-            // the value field instead.
             if (AbilityValue < 10 - TargetPlayer.namedStats["Mana"].effectiveValue)
             {
-                Debug.Log("Less then 10" + value);
-                modifier = new Modifier((int) value, 1);
-                listmana = (int)value;
+                Debug.Log("Less then 10" + AbilityValue);
+                modifier = new Modifier(AbilityValue, 1);
+                listmana = AbilityValue;
             }
             else
             {
@@ -993,7 +994,7 @@ public class CreatureAbilities : ScriptableObject
         }
         else
         {
-            SetAbilityData(InvokerCard.ownerPlayer.netId, InvokerCard.instanceId, CardName, null, null, null, null, null, 0, 0, 0, AbilityValue);
+            SetAbilityData(InvokerCard.ownerPlayer.netId, InvokerCard.instanceId, CardName, null, null, null, null, null, 0, 0, 0, AbilityValue, TargetPlayer.netId);
         }
     }
 

@@ -40,6 +40,11 @@ public class DeckBuilderScene : BaseScene
     protected override void Start()
     {
         base.Start();
+        // The library: the player's crafted cards, with their card types.
+        var config = GameManager.Instance.config;
+        LeagueManager.Instance.DataCards = CardRepository.GetLibraryCards(false)
+            .Select(c => System.Tuple.Create(config.cardTypes.Find(t => t.id == c.card.cardTypeId), c)).ToList();
+        LibraryCardRecyclableDataSource.Singleton.ShowAllCards();
         foreach (Deck deck in ModeDecks()) AddDeckButton(deck);
         DeckButton first = deckListContent.GetComponentInChildren<DeckButton>();
         if (first != null) first.OnButtonPressed();
@@ -106,6 +111,7 @@ public class DeckBuilderScene : BaseScene
         if (currentDeckInfo == null) currentDeckInfo = button.gameObject.AddComponent<DeckInfo>();
         currentDeckInfo.deck = button.deck;
         if (deckNameInputField != null) deckNameInputField.text = button.deck.name;
+        if (DeckBuilderSceneManager.singleton != null) DeckBuilderSceneManager.singleton.selectedDeck = new StoredDeck(button.deck);
         ActivateAllPlayerDeckCards();
         UpdateCounters();
     }
@@ -163,13 +169,9 @@ public class DeckBuilderScene : BaseScene
             attack = card.stats.Find(x => x.name == "Attack")?.baseValue ?? 0,
             life = card.stats.Find(x => x.name == "Life")?.baseValue ?? 0
         });
-        CardListItem item = PlaceCard(card, slot, cardObject);
-        PlaceholderLibraryCardItem cell = cardObject.GetComponentInParent<PlaceholderLibraryCardItem>();
-        if (cell != null && cell.model != null)
-        {
-            cell.model.IsSelectedActive = true;
-            item.PlaceholderModel = cell.model;
-        }
+        // The dragged card hangs on the main canvas now; its library cell is where it came from.
+        PlaceholderLibraryCardItem cell = previousParent.GetComponentInParent<PlaceholderLibraryCardItem>();
+        PlaceCard(card, slot, cardObject, cell != null ? cell.model : null);
         _CardViewImage view = cardObject.GetComponent<_CardViewImage>();
         if (view != null) view.Selected.enabled = true;
         if (DeckBuilderSceneManager.singleton != null) DeckBuilderSceneManager.singleton.isDeckSaved = false;
@@ -177,26 +179,35 @@ public class DeckBuilderScene : BaseScene
         UpdateCounters();
     }
 
-    CardListItem PlaceCard(Card card, CardPlaceHolderForDeckCardsRef slot, GameObject displayed)
+    /// <summary>Shows the card in the slot; its library model, if any, is marked selected.</summary>
+    void PlaceCard(Card card, CardPlaceHolderForDeckCardsRef slot, GameObject displayed, PlaceholderModel model)
     {
         CardListItem item = Instantiate(cardListItemPrefab, slot.transform).GetComponent<CardListItem>();
         item.card = card;
         item.deckInfo = currentDeckInfo;
         item.deckButton = currentDeckButton;
         item.displayedCardGameObject = displayed;
+        item.PlaceholderModel = model;
+        if (model != null) model.IsSelectedActive = true;
         item.InitData(deckFilter, deckSectionInfo, this);
         item.UpdateCardInfo();
         slot.cardListItem = item;
         if (slot.boxCollider2D != null) slot.boxCollider2D.enabled = false;
-        return item;
     }
 
-    /// <summary>Shows the open deck's cards in the left-side slots, one slot a copy.</summary>
+    /// <summary>
+    /// Shows the open deck's cards in the left-side slots, one slot a copy, each on a free library
+    /// model of that card.
+    /// </summary>
     public void ActivateAllPlayerDeckCards()
     {
         foreach (CardPlaceHolderForDeckCardsRef slot in Slots())
         {
-            if (slot.cardListItem != null) Destroy(slot.cardListItem.gameObject);
+            if (slot.cardListItem != null)
+            {
+                if (slot.cardListItem.PlaceholderModel != null) slot.cardListItem.PlaceholderModel.IsSelectedActive = false;
+                Destroy(slot.cardListItem.gameObject);
+            }
             slot.cardListItem = null;
             if (slot.boxCollider2D != null) slot.boxCollider2D.enabled = true;
         }
@@ -206,8 +217,9 @@ public class DeckBuilderScene : BaseScene
         {
             for (int i = 0; i < entry.amount && free.Count > 0; i++)
             {
-                Card card = GameManager.Instance.config.GetCard(entry.id);
-                PlaceCard(card, free.Dequeue(), null);
+                PlaceholderModel model = LibraryCardRecyclableDataSource.Singleton.DataCards
+                    .FirstOrDefault(m => m.IsMyCard() && !m.IsSelectedActive && m.GetCard().id == entry.id);
+                PlaceCard(model != null ? model.GetCard() : GameManager.Instance.config.GetCard(entry.id), free.Dequeue(), null, model);
             }
         }
         changeLeftsideCardGlow();

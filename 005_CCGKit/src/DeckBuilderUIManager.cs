@@ -534,7 +534,7 @@ public class DeckBuilderUIManager : MonoBehaviour {
                         manaCost,
                         card.GetStringProperty("BottomText"),
                         card.GetStringProperty("BottomText_Jp"),
-                        null,
+                        "",
                         "TOTTORI"
                     );
                     pic = Resources.Load<Sprite>(string.Format($"Images/Cards/Spell/Sprites/{libraryCard.GetStringProperty("Picture")}"));
@@ -554,7 +554,7 @@ public class DeckBuilderUIManager : MonoBehaviour {
                             manaCost,
                             card.GetStringProperty("BottomText"),
                             card.GetStringProperty("BottomText_Jp"),
-                            null,
+                            "",
                             "TOTTORI"
                         );
                         

@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// The home screen's deck section: keeps the saved default deck ("default_deck") one of the current
-/// mode's and league's decks, and counts the Genesis cards in it.
+/// mode's and league's decks, and counts the Genesis cards in it for the server.
 /// </summary>
 public class DeckSection : MonoBehaviour
 {
@@ -27,5 +27,6 @@ public class DeckSection : MonoBehaviour
         genesisCardValue = deck == null ? 0 : deck.cards
             .Where(e => GameManager.Instance.config.GetCard(e.id)?.GetStringProperty("SerieName")?.Contains("Genesis") == true)
             .Sum(e => e.amount);
+        yield return LeagueManager.Instance.AddDeckCardCount();
     }
 }

@@ -34,6 +34,7 @@ public class GameUI : MonoBehaviour
     public Transform playerHandCardsParent;
     public Transform opponentHandCardsParent;
     public Text countdownText;
+    public Text turnTimerText;
 
     public GameObject cardInfoPopupPrefab;
     public GameObject playerPlayedCardInfoPopupPrefab;
@@ -54,7 +55,10 @@ public class GameUI : MonoBehaviour
         if (player == null) player = FindObjectOfType<DemoHumanPlayer>();
     }
 
-    /// <summary>Counts down before the match starts; the start of the game stops it.</summary>
+    /// <summary>
+    /// Counts down the mulligan time before the match starts; the start of the game stops it, and
+    /// when it runs out the mulligan ends for whoever has not finished it.
+    /// </summary>
     public IEnumerator GameCoutDownStart()
     {
         for (int i = countdownSeconds; i > 0; i--)
@@ -64,6 +68,19 @@ public class GameUI : MonoBehaviour
         }
         if (countdownText != null) countdownText.text = "";
         countdown = null;
+        if (player != null && player.manager != null)
+            player.manager.Startmuligan();
+    }
+
+    /// <summary>Counts the turn's seconds down; the server ends the turn when they run out.</summary>
+    public IEnumerator TurnTimer(int seconds)
+    {
+        for (int i = seconds; i >= 0; i--)
+        {
+            if (turnTimerText != null) turnTimerText.text = i.ToString();
+            yield return new WaitForSeconds(1);
+        }
+        timer = null;
     }
 
     /// <summary>
@@ -80,10 +97,12 @@ public class GameUI : MonoBehaviour
         Destroy(popup, duration);
     }
 
-    /// <summary>Turns auto play on or off.</summary>
+    /// <summary>Turns auto play on or off; turned on in the player's turn, it plays that turn.</summary>
     public void ChangePlayState()
     {
         isAutoPlay = !isAutoPlay;
+        if (isAutoPlay && player != null && player.isActivePlayer)
+            player.StartCoroutine(player.AutoPlay());
     }
 
     /// <summary>Leaves the match: a started match is surrendered, otherwise back home.</summary>

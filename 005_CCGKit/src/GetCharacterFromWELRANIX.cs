@@ -504,7 +504,7 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
                             yield return null;
                         }
 
-                        if (this.gameObject.GetComponent<ItemDatabase>().itemList.Any(x => x.ItemName != tempname))
+                        if (this.gameObject.GetComponent<ItemDatabase>().itemList.All(x => x.ItemName != tempname))
                         {
                             
 
@@ -547,14 +547,12 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
 
     /// <summary>
     /// Adds the bundle's asset to the ItemDatabase under clothName, then puts it on. The asset is
-    /// loaded by the bundle's own name. The add happens at most once, because after it Any finds
-    /// clothName and sets ItemAlreadyExists.
+    /// loaded by the bundle's own name. An item already in the database is only put on.
     /// </summary>
     private void switchCaseCall(string name, string clothName, string otherid, int characterIndex)
     {
 
         ItemAlreadyExists = false;
-        for (int i = 0; i < this.gameObject.GetComponent<ItemDatabase>().itemList.Count; i++)
         {
             if (this.gameObject.GetComponent<ItemDatabase>().itemList.Any(m => m.ItemName == clothName))
             {

@@ -59,6 +59,33 @@ public class GetopponentCloths : MonoBehaviour
     }
 
     /// <summary>
+    /// Dresses the opponent in the outfit the match handed on (a SavingCharacterDataClass as JSON).
+    /// </summary>
+    public void updatecloth(string data)
+    {
+        dat = data;
+        _CharacterData = JsonUtility.FromJson<SavingCharacterDataClass>(data);
+        areAllCharacterItemsLoaded = false;
+        StartCoroutine(processIenum());
+    }
+
+    /// <summary>
+    /// Loads the items one at a time in list order, then takes the opponent's picture once every
+    /// part is in place.
+    /// </summary>
+    IEnumerator processIenum()
+    {
+        for (int i = 0; i < _CharacterData.myItemObj.Count; i++)
+        {
+            Item item = _CharacterData.myItemObj[i];
+            ClothSlugName = "";
+            yield return StartCoroutine(processIenum(item.ItemLinkAndroid, item.ItemLinkIOS, item.ItemType, i.ToString(), item.ItemName, 0));
+        }
+        yield return StartCoroutine(ClothesLoadStatus(_CharacterData));
+        parentObject.GetComponentInChildren<OpponentScreenshot>().takeScreenshot();
+    }
+
+    /// <summary>
     /// Polls once per second until areAllCharacterItemsLoaded is true. It returns at once if that
     /// flag is already true, so clear it before starting a new opponent.
     /// </summary>
@@ -408,7 +435,7 @@ public class GetopponentCloths : MonoBehaviour
                                     Debug.Log(uwr.error);
                                     yield return null;
                                 }
-                                if (gameObject.GetComponent<ItemDatabase>().itemList.Any(x => x.ItemName != tempname))
+                                if (gameObject.GetComponent<ItemDatabase>().itemList.All(x => x.ItemName != tempname))
                                 {
                                     if (bundle != null)
                                         bundle.Unload(false);
@@ -451,7 +478,7 @@ public class GetopponentCloths : MonoBehaviour
     #region Kinds of clothes
     /// <summary>
     /// Registers the part from bundle under clothName unless that name is already in ItemDatabase,
-    /// then dresses it. The body does not use the loop index.
+    /// then dresses it.
     /// </summary>
     void switchCaseCall(string name, string clothName, string otherid, int characterIndex)
     {
@@ -461,7 +488,6 @@ public class GetopponentCloths : MonoBehaviour
         print(clothName + " My cloth name is that");
 
 
-        for (int i = 0; i < gameObject.GetComponent<ItemDatabase>().itemList.Count; i++)
         {
 
             if (gameObject.GetComponent<ItemDatabase>().itemList.Any(m => m.ItemName == clothName))

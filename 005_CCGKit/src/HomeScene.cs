@@ -533,6 +533,7 @@ public class HomeScene : BaseScene
         namePanelAvatar.sprite = AvatarManager.instance.avatarItemsListObject.avatarItems[AvatarManager.instance.avatarIndex].avatarImageFull;
         settingsPanelAvatar.sprite = AvatarManager.instance.avatarItemsListObject.avatarItems[AvatarManager.instance.avatarIndex].avatarImageFull;
         avatar.gameObject.SetActive(true);
+        playButton.interactable = true;
     }
 
     /// <summary>

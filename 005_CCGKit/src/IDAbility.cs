@@ -63,7 +63,7 @@ public class IDAbility
             {
                 // Only A targets the current opponent. Every other parsed value targets the
                 // invoker's owner.
-                AbilityPlayerTarget = DemoHumanPlayer.Instance.gameState.currentOpponent;
+                AbilityPlayerTarget = Server.Instance.gameState.currentOpponent;
             }
             else
             {
@@ -117,7 +117,7 @@ public class IDAbility
         switch (st)
         {
             case "NE":
-                abilityElement = Element.None;break;
+                abilityElement = Element.Neutral;break;
             case "TE":
                 abilityElement = Element.Tree;break;
             case "ME":
@@ -166,8 +166,7 @@ public class IDAbility
                 break;
         }
         Debug.Log("Parsing Count");
-        // This compares the character to code 0, not to '0', so a digit '0' still yields 1.
-        if (SubString[4][1] == 0)
+        if (SubString[4][1] == '0')
         {
             abilityDesignated = 0;
         }

@@ -36,6 +36,8 @@ public class LeaderboardManager : MonoBehaviour
 
     public void Start()
     {
+        GetExtrasData();
+        GetUserDetailsAPI();
     }
 
     private void GetExtrasData()
@@ -53,7 +55,7 @@ public class LeaderboardManager : MonoBehaviour
 
     private async void GetUserDetailsAPI()
     {
-        string responseText = "";
+        string responseText = await PlayerRepository.GetUserDetailsAPI(UserRegisterationManager.currentAPI, authToken);
         var settings = new Newtonsoft.Json.JsonSerializerSettings();
         settings.NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore;
         getUserDetails = JsonConvert.DeserializeObject<TCGServerClasses.GetUserDetails>(responseText, settings);
@@ -407,6 +409,7 @@ public class LeaderboardManager : MonoBehaviour
                 LeaderboardPlayerDetails playerDetails = battleLogPlayerObj.GetComponent<LeaderboardPlayerDetails>();
                 if (playerDetails != null)
                 {
+                    playerDetails.userDetailsData = getAllUserList.data.rows[i];
                     playerDetails.PopulateInfo( i + 1 );
                 }
 
@@ -600,6 +603,7 @@ public class LeaderboardManager : MonoBehaviour
             StopCoroutine(cor);
             cor = null;
         }
+        cor = StartCoroutine(GetUserListInLeagueAPI(leagueId, seriesId + 1));
     }
 
     /// <summary>

@@ -7,11 +7,10 @@ public class LeaderboardPlayerDetails : MonoBehaviour
     public TextMeshProUGUI rankText, nameText, ratingText, battlesText, winsText, looseText, drawText;
     public TCGServerClasses.UserDetailsData userDetailsData;
 
-    /// <summary>Shows the row at position rank (from 1); without player data only the rank.</summary>
+    /// <summary>Shows userDetailsData as the row at position rank (from 1).</summary>
     public void PopulateInfo(int rank)
     {
         rankText.text = rank.ToString();
-        if (userDetailsData == null) return;
         nameText.text = userDetailsData.name;
         ratingText.text = userDetailsData.rating.ToString();
         battlesText.text = userDetailsData.battles.ToString();

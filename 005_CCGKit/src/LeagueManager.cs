@@ -68,10 +68,11 @@ public class LeagueManager : MonoBehaviour
             Instance = this;
         }
         DontDestroyOnLoad(gameObject);
-        // These three start without awaiting each other, so their replies can arrive in any order.
+        // These start without awaiting each other, so their replies can arrive in any order.
         Leaguedata();
         GetLatestSeason();
         ClaimDailyLoginReward();
+        GetUserDetails();
     }
     void Start()
     {
@@ -166,9 +167,19 @@ public class LeagueManager : MonoBehaviour
         }
     }
 
-    public void GetUserDetails()
+    /// <summary>
+    /// Loads the account details (users/get-user-details-v3) into userDetails, which the avatar
+    /// picture upload reads.
+    /// </summary>
+    public async void GetUserDetails()
     {
-        GetUserDetailsAPI_New();
+        string result = await PlayerRepository.GetUserDetailsAPI(UserRegisterationManager.currentAPI, PlayerPrefs.GetString("LoginToken"));
+        if (string.IsNullOrEmpty(result) == false)
+        {
+            var settings = new JsonSerializerSettings();
+            settings.NullValueHandling = NullValueHandling.Ignore;
+            userDetails = JsonConvert.DeserializeObject<TCGServerClasses.GetUserDetails>(result, settings);
+        }
     }
 
     public async void GetUserDetailsAPI_New()
@@ -292,16 +303,16 @@ public class LeagueManager : MonoBehaviour
 
 
     /// <summary>
-    /// Resolves by the server league name with spaces removed against the enum name, not by rating;
-    /// returns null when no GameLeague matches.
+    /// Resolves by the server league name with spaces removed, which starts with the enum name, not
+    /// by rating; returns null when no GameLeague matches.
     /// </summary>
     public GameLeague GetPlayerLeagueBasedOnRating()
     {
         foreach (GameLeague league in gameLeagues)
         {
-            // Example: "Pink Diamond" becomes "PinkDiamond" to match the enum spelling.
+            // Example: "Bronze 2" becomes "Bronze2", which starts with the enum name Bronze.
             String temp = getUserDetails.data.league_data.leagueName.Replace(" ", "");
-            if (league.name.ToString() == temp)
+            if (temp.StartsWith(league.name.ToString()))
             {
                 return league;
             }
@@ -359,7 +370,7 @@ public class LeagueManager : MonoBehaviour
         foreach (GameLeague league in gameLeagues)
         {
             String temp = tmpString.Replace(" ", "");
-            if (league.name.ToString() == temp)
+            if (temp.StartsWith(league.name.ToString()))
             {
                 if (league.range.max < onChainUserdata.points)
                 {

@@ -95,9 +95,11 @@ public class MuliganController : MonoBehaviour
         {
             return;
         }
+        // Once the toss splash is gone the mulligan cards are built, once.
         if (!TossObject.activeInHierarchy && !IsGettingCards)
         {
             IsGettingCards = true;
+            StartCoroutine(EnableCard());
         }
         if (muliganPlayers.Count == 1 && maligan == false)
         {
@@ -336,11 +338,11 @@ public class MuliganController : MonoBehaviour
                             // The loop below draws again while the chosen card's id is in the
                             // marked list. If every card past the hand is in that list, the loop
                             // never ends.
-                            int num1 = instancePlayerIds.FindIndex(d => d == item.zone.cards[random].instanceId);
+                            int num1 = instancePlayerIds.FindIndex(d => d == item.zone.cards[random].cardId);
                             while (num1 != -1)
                             {
                                 random = Random.Range(handSize, item.zone.cards.Count);
-                                num1 = instancePlayerIds.FindIndex(d => d == item.zone.cards[random].instanceId);
+                                num1 = instancePlayerIds.FindIndex(d => d == item.zone.cards[random].cardId);
                             }
                             if (num1 == -1)
                             {
@@ -374,11 +376,11 @@ public class MuliganController : MonoBehaviour
                         int index = item.zone.cards.FindIndex(d => d.cardId == muliganCard.CardId);
                         RuntimeCard instanceId = item.zone.cards[index];
                         int random = Random.Range(handSize, item.zone.cards.Count);
-                        int num1 = instanceplayerIds.FindIndex(d => d == item.zone.cards[random].instanceId);
+                        int num1 = instanceplayerIds.FindIndex(d => d == item.zone.cards[random].cardId);
                         while (num1 != -1)
                         {
                             random = Random.Range(handSize, item.zone.cards.Count);
-                            num1 = instanceplayerIds.FindIndex(d => d == item.zone.cards[random].instanceId);
+                            num1 = instanceplayerIds.FindIndex(d => d == item.zone.cards[random].cardId);
                         }
                         if (num1 == -1)
                         {

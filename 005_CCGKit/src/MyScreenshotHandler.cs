@@ -51,14 +51,14 @@ public class MyScreenshotHandler : MonoBehaviour
         if (isPlayer)
         {
           
-            System.IO.File.WriteAllBytes(Application.persistentDataPath + "PlayerScreenshot.png", bytes);
+            System.IO.File.WriteAllBytes(Application.persistentDataPath + "/PlayerScreenshot.png", bytes);
 
 
         }
         else
         {
          
-            System.IO.File.WriteAllBytes(Application.persistentDataPath + "OpponentScreenshot.png", bytes);
+            System.IO.File.WriteAllBytes(Application.persistentDataPath + "/OpponentScreenshot.png", bytes);
 
         }
 

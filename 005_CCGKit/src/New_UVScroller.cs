@@ -6,13 +6,12 @@ public class New_UVScroller : MonoBehaviour
     public float speedx;
     
     /// <summary>
-    /// The offset is set, not added: it equals speed times one step's delta each time, not a
-    /// running total.
+    /// Adds speed times one step's delta to the offset each step, so the texture keeps scrolling.
     /// </summary>
     void FixedUpdate () {
 		float movey = Time.deltaTime * speedy;
         float movex = Time.deltaTime * speedx;
 		
-		GetComponent<Renderer>().material.mainTextureOffset = new Vector2(movex, movey);
+		GetComponent<Renderer>().material.mainTextureOffset += new Vector2(movex, movey);
     }
 }

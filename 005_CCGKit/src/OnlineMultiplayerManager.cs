@@ -63,8 +63,13 @@ public class OnlineMultiplayerManager : MonoBehaviour
         SelectAi();
     }
 
+    /// <summary>
+    /// Keeps the address of the uploaded picture in the user details, where the leaderboard reads
+    /// it and the next picture overwrites it.
+    /// </summary>
     public IEnumerator updateprofileimage(string url)
     {
+        LeagueManager.Instance.userDetails.data.tcgAvatar = url;
         yield return null;
     }
 }

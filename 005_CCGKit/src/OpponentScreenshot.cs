@@ -35,9 +35,7 @@ public class OpponentScreenshot : MonoBehaviour
         transform.parent.GetComponentInChildren<DefaultClothes>().setcharactertoscreenshot();
         yield return new WaitForSeconds(0.5f);
         byte[] bye = RTImage(camera).EncodeToPNG();
-        // persistentDataPath has no trailing separator, so the file name is joined straight onto
-        // the folder name.
-        System.IO.File.WriteAllBytes(Application.persistentDataPath + "OpponentScreenshot.png", bye);
+        System.IO.File.WriteAllBytes(Application.persistentDataPath + "/OpponentScreenshot.png", bye);
         alreadyTaken = true;
         // The Animator is switched on again and the clothes reset only after the capture is
         // written.

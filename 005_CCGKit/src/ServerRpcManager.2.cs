@@ -120,9 +120,7 @@ public partial class ServerRpcManager : NetworkBehaviour
         if (msg.netId == 99)
         {
             OnlineMultiplayerManager.Instance.demoAiPlayer.OnRegisterPlayers(msg);
-            return;
         }
-        else
         {
             PlayerInfo player = Server.Instance.gameState.players.Find(x => x.netId == msg.netId);
 
@@ -209,6 +207,9 @@ public partial class ServerRpcManager : NetworkBehaviour
             {
                 Server.Instance.gameState.players.Add(player);
             }
+            // The AI's messages go through the host player's object that registered it.
+            ServerRunnerManager.Instance._playerMap[player.playerRef] = Object;
+            ServerRunnerManager.Instance.Objects[player.netId] = this;
 
             Debug.Log("Player with id " + player.id + " has joined the game.");
         }
@@ -272,6 +273,7 @@ public partial class ServerRpcManager : NetworkBehaviour
     [Rpc(RpcSources.StateAuthority, RpcTargets.InputAuthority)]
     public void Rpc_opponentCloths(string receivedata, int id)
     {
+        GetopponentCloths.Instance.updatecloth(receivedata);
     }
 
     [Rpc(RpcSources.StateAuthority, RpcTargets.InputAuthority)]

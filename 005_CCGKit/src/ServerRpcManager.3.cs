@@ -83,8 +83,8 @@ public partial class ServerRpcManager : NetworkBehaviour
     public void Rpc_OnOpponentDrewCards(string receivedata)
     {
         CCGKit.OpponentDrewCardsMessage startTrunMessage = JsonUtility.FromJson<CCGKit.OpponentDrewCardsMessage>(JsonConvert.DeserializeObject<EventData>(receivedata, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore }).obj.ToString());
-        // playerNetId 99 marks the computer opponent; such draws go only to the AI player.
-        if (startTrunMessage.playerNetId == 99)
+        // recipientNetId 99 marks the computer opponent; such draws go only to the AI player.
+        if (startTrunMessage.recipientNetId == 99)
         {
             OnlineMultiplayerManager.Instance.demoAiPlayer.OnOpponentDrewCards(startTrunMessage);
             return;

@@ -22,8 +22,8 @@ public partial class ServerRpcManager : NetworkBehaviour
 
         CardSelectedMessage selectdata = JsonConvert.DeserializeObject<CardSelectedMessage>(json, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
 
-        // A cardId of 99 routes the selection to the AI player instead of the human player.
-        if(selectdata.cardId==99)
+        // A netid of 99 routes the selection to the AI player instead of the human player.
+        if(selectdata.netid==99)
         {
             OnlineMultiplayerManager.Instance.demoAiPlayer.OnCardSelected(selectdata);
         }

@@ -390,7 +390,6 @@ public partial class ServerRpcManager : NetworkBehaviour
         if(msg.playerNetId == 99)
         {
             OnlineMultiplayerManager.Instance.demoAiPlayer.OnMoveCards(msg);
-            return;
         }
         PlayerInfo player = Server.Instance.gameState.players.Find(x => x.netId == msg.playerNetId);
         RuntimeZone originZone = player.zones[msg.originZoneId];
@@ -440,7 +439,6 @@ public partial class ServerRpcManager : NetworkBehaviour
             oncardmove(JsonConvert.SerializeObject(NetMsg2));
         }
 
-        Server.Instance.effectSolver.MoveCard(player.netId, card, originZone.name, destinationZone.name, new List<int>(msg.targetInfo));
         if (card.creatureAbilities != null)
         {
             Debug.Log("Card Ability on Move Card=" + card.creatureAbilities.CardName);
@@ -557,6 +555,9 @@ public partial class ServerRpcManager : NetworkBehaviour
             {
 
                 Server.Instance.effectSolver.FightCreature(fightCreatureMessage.attackingPlayerNetId, attackingCard, attackedCard);
+                // The players are told of the fight and the attack each creature dealt.
+                CreatureAttackedMessage creatureAttackedMsg = new CreatureAttackedMessage { attackingPlayerNetId = fightCreatureMessage.attackingPlayerNetId, attackingCardInstanceId = attackingCard.instanceId, attackedCardInstanceId = attackedCard.instanceId, attackingdamage = attackingCard.namedStats["Attack"].effectiveValue, attackedamage = attackedCard.namedStats["Attack"].effectiveValue };
+                StartCoroutine(DelayCallAttack(new EventData { obj = JsonUtility.ToJson(creatureAttackedMsg), eventSquenceId = GameEventManager.eventSquenceId }, creatureAttackedMsg));
 
 
 

@@ -429,10 +429,9 @@ public partial class ServerRpcManager : NetworkBehaviour
             Debug.Log("Kitni dafa " + card.ownerPlayer.namedStats["Mana"].effectiveValue);
             int mana = card.ownerPlayer.namedStats["Mana"].effectiveValue;
             card.ownerPlayer.namedStats["Mana"].AddModifier(mod);
-            // This loop runs only if the effective mana is not exactly the old value plus the
-            // modifier after AddModifier. Nothing inside the loop changes mana, so the condition
-            // never changes while it runs.
-            while (card.ownerPlayer.namedStats["Mana"].effectiveValue != mana + mod.value)
+            // When the mana was clamped (the effective value is not the old value plus the
+            // modifier), interaction is locked until resumeInteraction gives it back.
+            if (card.ownerPlayer.namedStats["Mana"].effectiveValue != mana + mod.value)
             {
                 VfxHandlerScript.Instance.abilityinuse = true;
                 VfxHandlerScript.Instance.cardMove = true;

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The arrow drawn from a card to what it targets. It follows the pointer while the player aims
-/// and reports the player avatars it enters and leaves.
+/// and reports the player avatars and creatures it enters and leaves.
 /// </summary>
 public class TargetingArrow : MonoBehaviour
 {
@@ -14,12 +14,14 @@ public class TargetingArrow : MonoBehaviour
     protected GameObject target;
 
     public PlayerAvatar selectedPlayer { get; protected set; }
+    public BoardCreature selectedCard { get; protected set; }
 
     protected virtual void Update()
     {
         var mousePosition = Camera.main != null ? Camera.main.ScreenToWorldPoint(Input.mousePosition) : Input.mousePosition;
         mousePosition.z = 0;
         UpdateLength(mousePosition);
+        CreateTarget(mousePosition);
     }
 
     protected virtual void LateUpdate()
@@ -55,5 +57,16 @@ public class TargetingArrow : MonoBehaviour
     {
         if (selectedPlayer == avatar)
             selectedPlayer = null;
+    }
+
+    public virtual void OnCardSelected(BoardCreature creature)
+    {
+        selectedCard = creature;
+    }
+
+    public virtual void OnCardUnselected(BoardCreature creature)
+    {
+        if (selectedCard == creature)
+            selectedCard = null;
     }
 }

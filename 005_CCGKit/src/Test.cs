@@ -10,7 +10,7 @@ public class Test : MonoBehaviour
     }
 
     /// <summary>
-    /// Logs each status change, then hides the dialog whatever the status.
+    /// Logs each status change, then hides the dialog when online and shows it when offline.
     /// </summary>
     public void OnNetworkChanged(bool networkStatus)
     {
@@ -21,7 +21,7 @@ public class Test : MonoBehaviour
         }
         else
         {
-            dialog.SetActive(false);
+            dialog.SetActive(true);
         }
     }
 

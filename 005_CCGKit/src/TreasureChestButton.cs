@@ -23,7 +23,7 @@ public class TreasureChestButton : MonoBehaviour
         treasureChestOpened.SetActive(true);
         treasureChestClosed.SetActive(false);
         changeInFuelText.text = "You got " + fuelDiffernce.ToString() + " FUEL! ";
-        openFuelAmountText.text = LeagueManager.Instance.onChainUserdata.fuel.ToString();
+        openFuelAmountText.text = LeagueManager.Instance.getUserDetails.data.battle_data.fuel;
 
     }
 }

@@ -137,7 +137,7 @@ public class _BoardAbilityCard : BoardCreature
         }
 
         /// <summary>
-        /// abilityinuse is raised before the coroutine starts; it is never lowered in this class.
+        /// abilityinuse is raised before the coroutine starts and lowered once the ability has run.
         /// </summary>
         void StartAbility()
         {
@@ -253,6 +253,7 @@ public class _BoardAbilityCard : BoardCreature
             // still be in them.
             yield return new WaitForSeconds(creatureAbilities.time);
             creatureAbilities.CheckCards(this, opponetcards, playerCards, nbcards);
+            VfxHandlerScript.Instance.abilityinuse = false;
         }
 
      

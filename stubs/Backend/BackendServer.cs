@@ -102,14 +102,14 @@ namespace Backend
                     else if (path.StartsWith("/api/"))
                         (status, reply) = Api(request.HttpMethod, path.Substring(5), request, body);
                     else
-                        (status, reply) = (404, new { success = false, msg = "Not found" });
+                        (status, reply) = ServeFile(path) ?? (404, new { success = false, msg = "Not found" });
                 }
             }
             catch (Exception e)
             {
                 (status, reply) = (400, new { success = false, msg = e.Message, message = e.Message });
             }
-            byte[] bytes = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(reply));
+            byte[] bytes = reply as byte[] ?? Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(reply));
             context.Response.StatusCode = status;
             context.Response.ContentType = "application/json";
             context.Response.OutputStream.Write(bytes, 0, bytes.Length);
@@ -161,7 +161,7 @@ namespace Backend
                 };
                 return (200, new[] { new { @event = "login", args = new object[] { login } } });
             }
-            return MatchSocket(sessions[sid], name, arg) ?? (200, new object[0]);
+            return HomeSocket(sessions[sid], name, arg) ?? MatchSocket(sessions[sid], name, arg) ?? (200, new object[0]);
         }
 
         static string NewToken(int bytes)
@@ -176,6 +176,10 @@ namespace Backend
         {
             if (method == "GET" && path == "season/get-latest-season")
                 return (200, new { success = true, data = Season(), msg = "Latest season" });
+            if (method == "GET" && path == "users/random-tips")
+                return (200, RandomTip());
+            if (method == "GET" && path == "item/v2/get-tcg-version")
+                return (200, Versions());
             string auth = request.Headers["Authorization"] ?? "";
             if (auth.StartsWith("Bearer ")) auth = auth.Substring(7);
             if (!tokens.TryGetValue(auth, out User me))
@@ -258,8 +262,9 @@ namespace Backend
             if (method == "PUT" && path.StartsWith("rewards/claim-reward/"))
             {
                 Reward reward = rewards.FirstOrDefault(r => r.id.ToString() == last && r.user_id == me.id && !r.is_claimed);
+                // A failed claim is told in the body (success, error.code), as ClamedRewardResponse reads it.
                 if (reward == null)
-                    return (404, new { success = false, data = (object)null, error = new { code = 404 }, message = "No unclaimed reward with this id" });
+                    return (200, new { success = false, data = (object)null, error = new { code = 404 }, message = "No unclaimed reward with this id" });
                 reward.is_claimed = true;
                 reward.claimed_at = DateTime.UtcNow;
                 return (200, new { success = true, data = (object)reward, error = (object)null, message = "Reward claimed" });
@@ -287,6 +292,11 @@ namespace Backend
                 var fields = HttpUtility.ParseQueryString(Encoding.UTF8.GetString(body));
                 foreach (string key in fields.AllKeys)
                     if (key != null) form[key] = fields[key];
+            }
+            else if (contentType.StartsWith("application/json") && body.Length > 0)
+            {
+                foreach (JProperty field in JObject.Parse(Encoding.UTF8.GetString(body)).Properties())
+                    form[field.Name] = (string)field.Value;
             }
             else if (contentType.StartsWith("multipart/form-data"))
             {
@@ -346,7 +356,7 @@ namespace Backend
             int league = LeagueIndex(user.rating);
             return new
             {
-                id = user.id, name = user.name, walletAddress = user.wallet, email = user.email, avatar = user.avatarName,
+                id = user.id, name = user.name, walletAddress = user.wallet, email = user.email, avatar = user.avatarName, tcgAvatar = user.tcgAvatar,
                 coins = user.xeta.ToString(System.Globalization.CultureInfo.InvariantCulture), isHaveMinFuel = user.fuel >= (LeagueGroup(league) - 1) * 10,
                 user_avatar = new { avatar_index = user.avatarIndex, name = user.avatarName },
                 userLeagues = new[]

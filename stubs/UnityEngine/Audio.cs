@@ -46,14 +46,18 @@ namespace UnityEngine.Audio
         /// <summary>Exposed parameters by name; the host declares them (with their value) as the mixer asset would.</summary>
         public readonly Dictionary<string, float> exposedParameters = new Dictionary<string, float>();
 
-        /// <summary>False, as in Unity, when the name is not an exposed parameter.</summary>
+        /// <summary>False, as in Unity, when the name is not an exposed parameter (or none is given).</summary>
         public bool SetFloat(string name, float value)
         {
-            if (!exposedParameters.ContainsKey(name)) return false;
+            if (name == null || !exposedParameters.ContainsKey(name)) return false;
             exposedParameters[name] = value;
             return true;
         }
 
-        public bool GetFloat(string name, out float value) => exposedParameters.TryGetValue(name, out value);
+        public bool GetFloat(string name, out float value)
+        {
+            value = 0f;
+            return name != null && exposedParameters.TryGetValue(name, out value);
+        }
     }
 }

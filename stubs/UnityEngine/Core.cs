@@ -1,7 +1,7 @@
 // Stand-in for Unity's core services: Debug (to the console and Application.logMessageReceived),
 // Application, PlayerPrefs (a file under persistentDataPath), SystemInfo, JsonUtility (public and
 // [SerializeField] fields), Resources (blank placeholders named after their path, data files
-// from a Resources/ folder), Input state and the script attributes.
+// and ScriptableObject assets from a Resources/ folder), Input state and the script attributes.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -62,8 +62,13 @@ namespace UnityEngine
 
         /// <summary>Pages are not opened here: the address is recorded in Host.OpenedURLs.</summary>
         public static void OpenURL(string url) => Host.OpenedURLs.Add(url);
-        public static void Quit() => Host.QuitRequested = true;
-        public static void Quit(int exitCode) => Host.QuitRequested = true;
+        /// <summary>The live scripts get OnApplicationQuit, as when the player quits.</summary>
+        public static void Quit()
+        {
+            Host.QuitRequested = true;
+            foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>()) Host.Message(b, "OnApplicationQuit", null);
+        }
+        public static void Quit(int exitCode) => Quit();
     }
 
     public static partial class SystemInfo
@@ -147,6 +152,7 @@ namespace UnityEngine
         public static Object Load(string path) => Load(path, typeof(Object));
         public static Object Load(string path, Type type)
         {
+            if (Host.Prefabs.TryGetValue(path, out GameObject prefab) && type.IsInstanceOfType(prefab)) return prefab;
             string file = Folders.SelectMany(f => Directory.Exists(Path.GetDirectoryName(Path.Combine(f, path)))
                     ? Directory.GetFiles(Path.GetDirectoryName(Path.Combine(f, path)), Path.GetFileName(path) + ".*") : new string[0])
                 .FirstOrDefault();
@@ -164,7 +170,34 @@ namespace UnityEngine
             placeholder.name = Path.GetFileName(path);
             return placeholder;
         }
-        public static T[] LoadAll<T>(string path) where T : Object => new T[0];
+        static string loadedFor;
+        static readonly Dictionary<string, Object[]> loaded = new Dictionary<string, Object[]>();
+
+        /// <summary>
+        /// The ScriptableObject assets of a Resources/ folder: each JSON file names its class in
+        /// "m_Script" and holds its fields. As in the player, a loaded asset is one shared object,
+        /// for the session (a host reset to a new data folder starts a new one).
+        /// </summary>
+        public static T[] LoadAll<T>(string path) where T : Object
+        {
+            if (loadedFor != Application.persistentDataPath) { loaded.Clear(); loadedFor = Application.persistentDataPath; }
+            if (!loaded.TryGetValue(path, out Object[] assets))
+                loaded[path] = assets = Folders.Select(f => Path.Combine(f, path)).Where(Directory.Exists)
+                    .SelectMany(d => Directory.GetFiles(d, "*.json").OrderBy(f => f)).Select(LoadAsset).Where(a => a != null).ToArray();
+            return assets.OfType<T>().ToArray();
+        }
+
+        static Object LoadAsset(string file)
+        {
+            string json = File.ReadAllText(file);
+            string script = Newtonsoft.Json.Linq.JObject.Parse(json).Value<string>("m_Script") ?? "";
+            Type type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(script)).FirstOrDefault(t => t != null && typeof(ScriptableObject).IsAssignableFrom(t));
+            if (type == null) return null;
+            var asset = ScriptableObject.CreateInstance(type);
+            JsonUtility.FromJsonOverwrite(json, asset);
+            asset.name = Path.GetFileNameWithoutExtension(file);
+            return asset;
+        }
     }
 
     public partial class TextAsset : Object

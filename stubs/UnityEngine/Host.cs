@@ -47,6 +47,7 @@ namespace UnityEngine
             QuitRequested = false;
             loading = null;
             Time.Reset();
+            Screen.Reset(); Input.Reset();
             Application.persistentDataPath = persistentDataPath;
             Directory.CreateDirectory(persistentDataPath);
             PlayerPrefs.Load();
@@ -74,7 +75,7 @@ namespace UnityEngine
 
         /// <summary>
         /// What loading a component's scene does for its serialized fields: each public or
-        /// [SerializeField] field of an engine type that is still null gets a blank object.
+        /// [SerializeField] field (not [HideInInspector]) of an engine type that is still null gets a blank object.
         /// </summary>
         public static T Fill<T>(T component) where T : Object
         {
@@ -82,7 +83,7 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.GetValue(component) != null) continue;
+                    if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(HideInInspector)) || f.GetValue(component) != null) continue;
                     object blank = Blank(f.FieldType, f.Name);
                     if (blank != null) f.SetValue(component, blank);
                 }
@@ -110,13 +111,7 @@ namespace UnityEngine
             if (requestsInFlight > 0) context.WaitForWork(TimeSpan.FromSeconds(10));
             Time.Advance(FrameTime);
             Drain();
-            foreach (Behaviour b in Live().Where(b => !started.Contains(b)).ToList())
-            {
-                if (!b.isActiveAndEnabled || !awoken.Contains(b)) continue;
-                started.Add(b);
-                object result = Message(b, "Start", null);
-                if (result is IEnumerator routine && b is MonoBehaviour mb) StartCoroutine(mb, routine);
-            }
+            StartNew();
             Each("FixedUpdate");
             Each("Update");
             RunInvokes();
@@ -125,6 +120,17 @@ namespace UnityEngine
             Each("LateUpdate");
             SceneManagement.SceneManager.ProcessLoads();
             ProcessDestroys();
+        }
+
+        static void StartNew()
+        {
+            foreach (Behaviour b in Live().Where(b => !started.Contains(b)).ToList())
+            {
+                if (!b.isActiveAndEnabled || !awoken.Contains(b)) continue;
+                started.Add(b);
+                object result = Message(b, "Start", null);
+                if (result is IEnumerator routine && b is MonoBehaviour mb) StartCoroutine(mb, routine);
+            }
         }
 
         /// <summary>Runs frames until `done` holds or `maxSeconds` of simulated time pass.</summary>
@@ -408,7 +414,10 @@ namespace UnityEngine
             foreach (GameObject go in GameObjects.Where(g => g.transform.parent == null && !g.persistent).ToList()) DestroyNow(go);
             destroyQueue.RemoveAll(d => d.target.destroyed);
             Time.timeSinceLevelLoad = 0;
-            if (SceneBuilders.TryGetValue(sceneName, out Action build)) Load(build);
+            if (!SceneBuilders.TryGetValue(sceneName, out Action build)) return;
+            Load(build);
+            // The new scene's Start runs before any reply can reach it, as in the engine.
+            StartNew();
         }
 
         // ---- Instantiate

@@ -22,6 +22,13 @@ namespace UnityEngine
             if (mouseHeld.Remove(button)) mouseUpFrames[button] = Time.frameCount + 1;
         }
 
+        /// <summary>A fresh player: nothing pressed, held or moved.</summary>
+        internal static void Reset()
+        {
+            held.Clear(); downFrames.Clear(); upFrames.Clear(); axes.Clear(); buttonDownFrames.Clear();
+            mouseHeld.Clear(); mouseUpFrames.Clear(); mousePosition = default; touchCount = 0;
+        }
+
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
         public static bool GetButtonDown(string buttonName) => buttonDownFrames.TryGetValue(buttonName, out int f) && f == Time.frameCount;
         public static bool GetMouseButton(int button) => mouseHeld.Contains(button);

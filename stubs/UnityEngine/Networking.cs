@@ -203,7 +203,6 @@ namespace UnityEngine.Networking
             }
             Host.Post(() =>
             {
-                System.Threading.Interlocked.Decrement(ref Host.requestsInFlight);
                 responseCode = code;
                 responseHeaders = headers;
                 error = failure;
@@ -212,6 +211,9 @@ namespace UnityEngine.Networking
                 isDone = true;
                 operation.Complete();
             });
+            // Counted down here, once the reply is queued: a reply queued to a player that has since
+            // been reset (Host.Reset) is never run there, and must not hold up the next one.
+            System.Threading.Interlocked.Decrement(ref Host.requestsInFlight);
         }
     }
 }

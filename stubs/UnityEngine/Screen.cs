@@ -39,6 +39,8 @@ namespace UnityEngine
         public static Resolution[] resolutions => (Resolution[])modes.Clone();
         public static DisplayInfo mainWindowDisplayInfo => new DisplayInfo { width = modes[modes.Length - 1].width, height = modes[modes.Length - 1].height };
 
+        /// <summary>A fresh player: the display's full size, full screen.</summary>
+        internal static void Reset() => SetResolution(mainWindowDisplayInfo.width, mainWindowDisplayInfo.height, FullScreenMode.FullScreenWindow);
         public static void SetResolution(int width, int height, bool fullscreen) =>
             SetResolution(width, height, fullscreen ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed);
         public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate) => SetResolution(width, height, fullscreen);

@@ -1,3 +1,5 @@
+using System.Linq;
+using Newtonsoft.Json;
 using UnityEngine;
 
 namespace CCGKit
@@ -16,5 +18,22 @@ namespace CCGKit
         public PlayerInfo playerInfo = new PlayerInfo();
         public PlayerInfo opponentInfo = new PlayerInfo();
         public EffectSolver effectSolver;
+
+        /// <summary>A match message as the ServerRpcManager calls take it: inside an EventData.</summary>
+        protected static string Envelope(object msg)
+        {
+            return JsonConvert.SerializeObject(new EventData { obj = JsonUtility.ToJson(msg), eventSquenceId = GameEventManager.eventSquenceId });
+        }
+
+        /// <summary>The card as a move message carries it.</summary>
+        protected static NetCard NetCard(RuntimeCard card)
+        {
+            return new NetCard
+            {
+                cardId = card.cardId, instanceId = card.instanceId,
+                stats = card.stats.Values.Select(NetworkingUtils.GetNetStat).ToArray(),
+                keywords = card.keywords.Select(NetworkingUtils.GetNetKeyword).ToArray()
+            };
+        }
     }
 }

@@ -31,7 +31,15 @@ namespace Fusion.Sample.DedicatedServer
             DontDestroyOnLoad(_instanceRunner.gameObject);
             StartGameResult result = await _instanceRunner.StartGame(new StartGameArgs { GameMode = GameMode.Host, SceneManager = FindObjectOfType<NetworkSceneManagerDefault>() });
             if (result.Ok)
+            {
+                // The host runs the scene's game server too, in the started session.
+                if (CCGKit.Server.Instance != null)
+                {
+                    CCGKit.Server.Instance.currentSession = _instanceRunner.SessionInfo;
+                    CCGKit.Server.Instance.isMaster = _instanceRunner.IsServer;
+                }
                 _instanceRunner.Spawn(playerPrefab, inputAuthority: _instanceRunner.LocalPlayer);
+            }
             else
                 UnityEngine.Debug.LogError("Client start failed : " + result.ErrorMessage);
         }

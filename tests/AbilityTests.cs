@@ -1,0 +1,208 @@
+using System.Collections.Generic;
+using System.Linq;
+using CCGKit;
+using Newtonsoft.Json;
+using UnityEngine;
+using Xunit;
+using static BattleTests;
+
+/// <summary>The creature abilities in a match against the AI (issue 12, jobs I1–I5).</summary>
+public class AbilityTests
+{
+    /// <summary>
+    /// The battle scene with what the abilities show on: the effect player and the state icons,
+    /// two icon slots a side for each of five cards.
+    /// </summary>
+    static DemoHumanPlayer AbilityBattle(BackendFixture backend, params int[] cards)
+    {
+        Random.InitState(3);
+        Host.Load(() =>
+        {
+            new GameObject("DamageEffectController").AddComponent<DamageEffectController>();
+            var states = new GameObject("StateHandler").AddComponent<StateHandler>();
+            List<CardIconStates> Slots() => Enumerable.Range(0, 5).Select(i => new CardIconStates
+            {
+                AdvantageStateIcons = Icons(), DisadvantageStateIcons = Icons(),
+            }).ToList();
+            List<CardStateData> Icons() => Enumerable.Range(0, 2).Select(i => new CardStateData
+            {
+                stateIconImage = new GameObject("Icon").AddComponent<StateIconPopup>().gameObject.AddComponent<SpriteRenderer>()
+            }).ToList();
+            (states.PlayerStates, states.OpponentPlayerStates) = (Slots(), Slots());
+            states.IconNames = System.Enum.GetValues(typeof(StateIcons)).Cast<StateIcons>().ToList();
+            states.Icons = states.IconNames.Select(x => new Sprite { name = x.ToString() }).ToList();
+            (states.StateName, states.IconInfo) = (states.IconNames.Select(x => x.ToString()).ToList(), states.IconNames.Select(x => x + " info").ToList());
+        });
+        return Battle(backend, cards);
+    }
+
+    /// <summary>Plays the first hand card of the given card, on the human's turn.</summary>
+    static BoardCreature Play(DemoHumanPlayer human, int cardId)
+    {
+        var view = human.playerHandCards.First(x => x.card.cardId == cardId);
+        view.transform.position = human.playerBoard.transform.position;
+        view.GetComponent<HandCard>().OnMouseUp();
+        return human.playerBoardCards.Single(x => x.card == view.card);
+    }
+
+    /// <summary>The human's turn after it played the card and the AI played a creature.</summary>
+    static BoardCreature AfterAnAITurn(DemoHumanPlayer human, int cardId)
+    {
+        UntilMyTurn(human);
+        var mine = Play(human, cardId);
+        human.gameUI.endTurnButton.OnMouseDown();
+        Assert.True(Host.RunUntil(() => !human.isActivePlayer, 5));
+        UntilMyTurn(human);
+        Host.RunFor(0.5f);
+        return mine;
+    }
+
+    // I1: "Calm Rage" entering the board runs its entry ability on the server: every creature of
+    // the opponent loses 1 life there, and the client shows and applies the same.
+    [Fact]
+    public void AnEntryAbilityHitsTheOpponentsCreatures()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 9);
+        AfterAnAITurn(human, 9);
+        var theirs = human.opponentBoardCards.Single();
+
+        Play(human, 9);
+        Host.RunFor(1);
+
+        Assert.Equal(1, theirs.card.namedStats["Life"].effectiveValue);
+        Assert.Equal(1, Server(99).namedZones["Board"].cards.Single().namedStats["Life"].effectiveValue);
+        Assert.Equal("1", theirs.healthText.text);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // I2: "Fire Fang" (attack 3) attacking decodes its ability codes: the attacked "Fire 1" loses 1
+    // life, the attack beyond its life (2) hits the AI, and the human gains 1 mana; then they fight.
+    [Fact]
+    public void AttackAbilityCodesChangeLifeAttackPlayerAndMana()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 10);
+        var mine = AfterAnAITurn(human, 10);
+        var theirs = human.opponentBoardCards.Single();
+        int mana = Server(1).namedStats["Mana"].effectiveValue;
+
+        mine.OnMouseDown();
+        Object.FindObjectOfType<TargetingArrow>().OnCardSelected(theirs);
+        mine.OnMouseUp();
+        Host.RunFor(1);
+        for (int i = 0; i < 40 && human.manaStat.effectiveValue == mana; i++)
+        {
+            System.Threading.Thread.Sleep(50); // the client's mana change waits a second of real time
+            Host.Step();
+        }
+
+        Assert.Equal(2, Server(99).namedStats["Life"].effectiveValue);
+        Assert.Equal(2, human.opponentInfo.namedStats["Life"].effectiveValue);
+        Assert.Equal(mana + 1, Server(1).namedStats["Mana"].effectiveValue);
+        Assert.Equal(mana + 1, human.manaStat.effectiveValue);
+        Assert.Equal(1, mine.card.namedStats["Life"].effectiveValue);
+        Assert.Empty(Server(99).namedZones["Board"].cards);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // I3: states put on a creature by the server reach the client: Fear locks it, both show their
+    // icons (a debuff and a buff), and the server's removal message takes the icon off again.
+    [Fact]
+    public void StatesReachTheClientWithTheirIconsAndAreRemoved()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 0);
+        AfterAnAITurn(human, 0);
+        var theirs = human.opponentBoardCards.Single().card;
+        var (invoker, target) = (Server(1).namedZones["Board"].cards.Single(), Server(99).namedZones["Board"].cards.Single());
+        var slot = Object.FindObjectOfType<StateHandler>().OpponentPlayerStates[0];
+
+        target.cardDisadvantageStates.ApplyDisadvantageEffect(invoker, target, CardDisadvantageState.Fear, 100);
+        target.cardAdvantageStates.ApplyCardAdvantageState(invoker, target, CardAdvantageState.AttackIncrease);
+        Host.RunFor(0.5f);
+
+        Assert.Equal(new[] { CardDisadvantageState.Fear }, theirs.cardDisadvantageStates.disadvantageStatesList);
+        Assert.Equal(new[] { CardAdvantageState.AttackIncrease }, theirs.cardAdvantageStates.advantageStates);
+        Assert.False(theirs.cardDisadvantageStates.isPlayable || theirs.cardDisadvantageStates.canCounterAttack);
+        Assert.Equal((StateIcons.Fear, StateIcons.AttackValIncrease), (slot.DisadvantageStateIcons[0].stateIcon, slot.AdvantageStateIcons[0].stateIcon));
+
+        human.manager.Rpc_RemoveStateEffect(JsonConvert.SerializeObject(new EventData { obj = JsonUtility.ToJson(new RemoveCardStateEffect
+        {
+            targetPlayer = 99, targetCardID = target.instanceId, DisadvantageStateName = CardDisadvantageState.Fear
+        }) }));
+        Assert.Equal(StateIcons.None, slot.DisadvantageStateIcons[0].stateIcon);
+        Assert.Null(slot.DisadvantageStateIcons[0].stateIconImage.sprite);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // I4: "Dual Spike" (attack 4, life 4) on entering the board runs its Init hook: half its attack
+    // goes, half its life comes on top, and its ability counts as used.
+    [Fact]
+    public void AnEntryHookTradesAttackForLife()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 12);
+        UntilMyTurn(human);
+
+        var spike = Play(human, 12);
+        Host.Step();
+
+        Assert.Equal((2, 6), (spike.card.namedStats["Attack"].effectiveValue, spike.card.namedStats["Life"].effectiveValue));
+        Assert.Equal(("2", "6"), (spike.attackText.text, spike.healthText.text));
+        Assert.True(spike.isAbilityUse);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // I5: the ability card "Healing Ground" placed beside a "Fire 1" fires its support ability
+    // (the player's creatures gain 1 attack and 1 life) and counts its life down at the turn's end.
+    [Fact]
+    public void AnAbilityCardSupportsItsCreaturesAndCountsDown()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 11, 0);
+        human.boardAbilityCardPrefab = Host.Prefab("BoardAbilityCard", go => Host.Fill(go.AddComponent<_BoardAbilityCard>()));
+        var fire = AfterAnAITurn(human, 0);
+
+        var ground = Play(human, 11);
+        Assert.True(Host.RunUntil(() => fire.card.namedStats["Attack"].effectiveValue == 3, 5));
+        Assert.Equal(3, fire.card.namedStats["Life"].effectiveValue);
+        Assert.True(Host.RunUntil(() => human.CanAct() && human.gameUI.endTurnButton.active, 5));
+        human.gameUI.endTurnButton.OnMouseDown();
+
+        Assert.Equal(("1", 1), (ground.healthText.text, ground.card.namedStats["Life"].effectiveValue));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // The code rules: "B0N" picks no card and "B1N" one, "BxA" all of the area; a neutral ("NE")
+    // ability passes every element, another element gives 0 to a card of a different element;
+    // SD takes life, RS restores it; mana rises to the ceiling of 10 and no further.
+    [Fact]
+    public void AbilityCodesDecodeCountsElementsSignsAndTheManaCeiling()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 10);
+        AfterAnAITurn(human, 10);
+        var fang = Server(1).namedZones["Board"].cards.Single();
+        var board = Server(99).namedZones["Board"].cards;
+        int Life() => board.Sum(x => x.namedStats["Life"].effectiveValue);
+        int life = Life();
+        void Run(string code) => new IDAbility { AbilityID = code }.ParseAbilityID(fang);
+
+        Run("A-RS-SD-NE-B0N-100-01P");
+        Assert.Equal(life, Life());
+        Run("A-RS-SD-NE-B1A-100-01P");
+        Assert.Equal(life - board.Count, Life());
+        Run("A-RS-SD-WE-B1A-100-01P");
+        Assert.Equal(life - board.Count, Life());
+        Run("A-RS-AB-FE-B1N-100-01P");
+        Assert.Equal(life - board.Count + 1, Life());
+
+        var mana = Server(1).namedStats["Mana"];
+        Run("S-EX-AB-NE-M1N-100-05P");
+        Assert.Equal(7, mana.effectiveValue);
+        Run("S-EX-AB-NE-M1N-100-05P");
+        Assert.Equal(10, mana.effectiveValue);
+        Assert.Empty(Host.Exceptions);
+    }
+}

@@ -1,0 +1,335 @@
+using System.Collections.Generic;
+using System.Linq;
+using CCGKit;
+using Fusion;
+using Fusion.Sample.DedicatedServer;
+using TMPro;
+using UnityEngine;
+using UnityEngine.Rendering;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The battle against the AI (issue 11, jobs H1–H9).</summary>
+public class BattleTests : System.IDisposable
+{
+    /// <summary>The match settings and the seed are static: each test leaves them unset again.</summary>
+    public void Dispose()
+    {
+        Random.InitState(System.Environment.TickCount);
+        OnlineMultiplayerManager.currentType = OnlineMultiplayerManager.GameType.GameType1;
+        OnlineMultiplayerManager.mode = OnlineMultiplayerManager.GameMode.Casual;
+    }
+
+    /// <summary>
+    /// What the battle scene holds, with league life 4 and the decks made for it: the AI plays the
+    /// player's default deck, twenty "Fire 1" (cost 1, attack 2, life 2), the human registers the
+    /// given one: the match managers and server, the battle UI with its end-turn
+    /// button, both avatars and mana bars, the local player with its prefabs and board areas.
+    /// </summary>
+    internal static DemoHumanPlayer Battle(BackendFixture backend, params int[] cards)
+    {
+        backend.SignIn();
+        GameManager.Instance.Initialize();
+        GameManager.Instance.UserLeagues = new TCGServerClasses.League { hp = 4, initialManaCost = 1, increaseManaCount = 1 };
+        GameManager.Instance.playerDecks = new List<Deck> { new Deck { cards = { new DeckEntry { id = 0, amount = 20 } } } };
+        OnlineMultiplayerManager.currentType = OnlineMultiplayerManager.GameType.GameType2;
+        DemoHumanPlayer human = null;
+        var arrow = Host.Prefab("Arrow", go => Host.Fill(go.AddComponent<TargetingArrow>()));
+        var handCard = Host.Prefab("HandCard", go => { Host.Fill(go.AddComponent<CardView>()); go.AddComponent<BoxCollider2D>(); });
+        var cardBack = Host.Prefab("CardBack", go => { });
+        var boardCard = Host.Prefab("BoardCreature", go => { Host.Fill(go.AddComponent<BoardCreature>()).targetingArrowPrefab = arrow; go.AddComponent<SortingGroup>(); });
+        Host.Load(() =>
+        {
+            new GameObject("LeagueManager").AddComponent<LeagueManager>();
+            new GameObject("OnlineMultiplayerManager").AddComponent<OnlineMultiplayerManager>().aiplayer = Host.Prefab("AIPlayer", go => go.AddComponent<DemoAIPlayer>().thinkTime = 0.5f);
+            new GameObject("PhotonNetworkManager").AddComponent<PhotonNetworkManager>().AI = true;
+            new GameObject("OnChainAPiScript").AddComponent<OnChainAPiScript>();
+            new GameObject("Server").AddComponent<Server>();
+            new GameObject("ServerRunnerManager").AddComponent<ServerRunnerManager>();
+            new GameObject("BaseScene").AddComponent<BaseScene>();
+            new GameObject("ItemsGenerator").AddComponent<ItemsGenerator>();
+            new GameObject("VfxHandlerScript").AddComponent<VfxHandlerScript>();
+            new GameObject("NetworkSceneManager").AddComponent<NetworkSceneManagerDefault>();
+            var client = new GameObject("ClientManager").AddComponent<ClientManager>();
+            client.runnerPrefab = new GameObject("Runner").AddComponent<NetworkRunner>();
+            client.playerPrefab = Host.Prefab("Player", go => { go.AddComponent<NetworkObject>(); go.AddComponent<ServerRpcManager>(); }).GetComponent<ServerRpcManager>();
+            var ui = Host.Fill(new GameObject("GameUI").AddComponent<GameUI>());
+            ui.endTurnButton = new GameObject("EndTurn").AddComponent<EndTurnButton>();
+            ui.endTurnButton.gameObject.AddComponent<Button>();
+            var result = Host.Fill(new GameObject("Result").AddComponent<GameResultHandler>());
+            foreach (var field in typeof(GameResultHandler).GetFields().Where(f => f.FieldType == typeof(TextMeshProUGUI[])))
+                field.SetValue(result, new[] { new GameObject(field.Name).AddComponent<TextMeshProUGUI>() });
+            result.gameObject.SetActive(false);
+            foreach (bool bottom in new[] { true, false })
+                new GameObject(bottom ? "PlayerAvatar" : "OpponentAvatar").AddComponent<PlayerAvatar>().IsBottom = bottom;
+            human = new GameObject("Player").AddComponent<DemoHumanPlayer>();
+            (human.creatureCardViewPrefab, human.boardCreaturePrefab, human.opponentCardPrefab) = (handCard, boardCard, cardBack);
+            Host.Fill(human);
+            human.playerBoard.AddComponent<BoxCollider2D>().size = new Vector2(10, 2);
+            human.playerManaBar = new GameObject("ManaBar").AddComponent<PlayerManaBar>();
+            human.playerManaBar.manaText = new GameObject("ManaText").AddComponent<TextMeshPro>();
+            human.playerManaBar.manaIcons = new List<GameObject>();
+            ui.endTurnButton.player = human;
+        });
+        LeagueManager.Instance.GetUserDetailsAPI_New();
+        Assert.True(Host.RunUntil(() => LeagueManager.Instance.getUserDetails != null, 10));
+        ClientManager.Singleton.State_StartClient();
+        Host.Step();
+        Object.Instantiate(OnlineMultiplayerManager.Instance.aiplayer);
+        human.manager.register(JsonUtility.ToJson(new EventData { obj = JsonUtility.ToJson(new RegisterPlayerMessage { netId = 1, name = "Me", isHuman = true, deck = Enumerable.Range(0, 20).Select(i => cards.Length > 0 ? cards[i % cards.Length] : 0).ToArray() }) }));
+        return human;
+    }
+
+    internal static PlayerInfo Server(int netId) => CCGKit.Server.Instance.gameState.players.Find(x => x.netId == netId);
+
+    /// <summary>Runs the match until the human's turn starts, with its mana and hand in place.</summary>
+    internal static void UntilMyTurn(DemoHumanPlayer human) => Assert.True(Host.RunUntil(() => human.isActivePlayer && human.playerHandCards.Count > 0, 60));
+
+    /// <summary>
+    /// The human's "Fire 1" on the board, ready to attack, and the AI's in front of it: the human
+    /// starts (seeded), plays one, ends the turn, and the AI plays one in its turn.
+    /// </summary>
+    static (BoardCreature mine, BoardCreature theirs) ReadyCreatures(DemoHumanPlayer human)
+    {
+        UntilMyTurn(human);
+        Assert.Equal(1, Server(1).numTurn);
+        PlayFirstCard(human);
+        human.gameUI.endTurnButton.OnMouseDown();
+        Assert.True(Host.RunUntil(() => !human.isActivePlayer, 5));
+        UntilMyTurn(human);
+        Host.RunFor(0.5f);
+        return (human.playerBoardCards.Single(), human.opponentBoardCards.First());
+    }
+
+    internal static void PlayFirstCard(DemoHumanPlayer human)
+    {
+        var view = human.playerHandCards[0];
+        view.transform.position = human.playerBoard.transform.position;
+        view.GetComponent<HandCard>().OnMouseUp();
+    }
+
+    // H1: a turn gives the player its mana (the league's first mana plus one a turn) and a card,
+    // runs the turn timer and enables the end-turn button; pressing it ends the turn.
+    [Fact]
+    public void TurnsBringManaACardAndEndOnTheButton()
+    {
+        using var backend = new BackendFixture();
+        var human = Battle(backend);
+        UntilMyTurn(human);
+
+        Assert.Equal(Server(1).numTurn, human.manaStat.effectiveValue);
+        Assert.Equal(human.manaStat.effectiveValue + "/10", human.playerManaBar.manaText.text);
+        Assert.Equal(Server(1).namedZones["Hand"].numCards, human.playerHandCards.Count);
+        Assert.True(human.playerHandCards.Count >= 6);
+        Assert.NotNull(human.gameUI.timer);
+        Host.RunFor(2.5f);
+        Assert.Equal("58", human.gameUI.turnTimerText.text);
+        Assert.True(human.gameUI.endTurnButton.active);
+
+        human.gameUI.endTurnButton.OnMouseDown();
+        Assert.False(human.isActivePlayer);
+        Assert.False(human.gameUI.endTurnButton.active);
+        Assert.Equal(1, CCGKit.Server.Instance.getCurrentIndex());
+    }
+
+    // H5: in its turn the AI plays a card it can pay for and ends its turn long before the timer.
+    [Fact]
+    public void TheAIPlaysItsTurnAndEndsIt()
+    {
+        using var backend = new BackendFixture();
+        var human = Battle(backend);
+        UntilMyTurn(human);
+        human.gameUI.endTurnButton.OnMouseDown();
+        float start = Time.time;
+        UntilMyTurn(human);
+
+        Assert.True(Time.time - start < 10);
+        Assert.NotEmpty(Server(99).namedZones["Board"].cards);
+        Assert.Equal(Server(99).namedZones["Board"].numCards, human.opponentBoardCards.Count);
+        Assert.Equal(Server(99).namedStats["Mana"].effectiveValue, human.opponentInfo.namedStats["Mana"].effectiveValue);
+    }
+
+    // H2: a hand card dropped on the board is played: it leaves the hand for the board on both
+    // sides, and its cost is paid.
+    [Fact]
+    public void ACardDroppedOnTheBoardIsPlayedAndPaid()
+    {
+        using var backend = new BackendFixture();
+        var human = Battle(backend);
+        UntilMyTurn(human);
+        int mana = human.manaStat.effectiveValue, hand = human.playerHandCards.Count;
+
+        PlayFirstCard(human);
+
+        Assert.Equal(hand - 1, human.playerHandCards.Count);
+        Assert.Single(human.playerBoardCards);
+        Assert.Single(Server(1).namedZones["Board"].cards);
+        Assert.Equal(mana - 1, human.manaStat.effectiveValue);
+        Assert.Equal(mana - 1, Server(1).namedStats["Mana"].effectiveValue);
+        Assert.False(human.playerBoardCards[0].isPlayable);
+    }
+
+    // Paying costs and who may act: a card is not played without the mana, on a full board or
+    // outside the player's turn; it goes back to the hand.
+    [Fact]
+    public void ACardIsOnlyPlayedInTurnWithManaAndRoom()
+    {
+        using var backend = new BackendFixture();
+        var human = Battle(backend);
+        UntilMyTurn(human);
+        int hand = human.playerHandCards.Count;
+
+        human.manaStat.baseValue = 0;
+        PlayFirstCard(human);
+        human.manaStat.baseValue = 5;
+        human.boardZone.maxCards = 0;
+        PlayFirstCard(human);
+        human.boardZone.maxCards = 5;
+        human.gameUI.endTurnButton.OnMouseDown();
+        PlayFirstCard(human);
+
+        Assert.Equal(hand, human.playerHandCards.Count);
+        Assert.Empty(human.playerBoardCards);
+        Assert.Empty(Server(1).namedZones["Board"].cards);
+    }
+
+    // H3: a creature aims its arrow at an opponent's creature and attacks: each takes the other's
+    // attack, and both "Fire 1" (attack 2, life 2) are destroyed on both sides.
+    [Fact]
+    public void CreaturesFightAndAreDestroyedAtZeroLife()
+    {
+        using var backend = new BackendFixture();
+        Random.InitState(3);
+        var human = Battle(backend);
+        var (mine, theirs) = ReadyCreatures(human);
+        var attacker = mine.card;
+        int opponents = human.opponentBoardCards.Count;
+
+        mine.OnMouseDown();
+        Object.FindObjectOfType<TargetingArrow>().OnCardSelected(theirs);
+        mine.OnMouseUp();
+        Host.RunFor(1.5f);
+
+        Assert.Equal(0, attacker.namedStats["Life"].effectiveValue);
+        Assert.Equal(0, theirs.card.namedStats["Life"].effectiveValue);
+        Assert.True(mine == null && theirs == null);
+        Assert.Empty(human.playerBoardCards);
+        Assert.Equal(opponents - 1, human.opponentBoardCards.Count);
+        Assert.Empty(Server(1).namedZones["Board"].cards);
+        Assert.Single(Server(1).namedZones["Graveyard"].cards);
+        Assert.Null(Object.FindObjectOfType<TargetingArrow>());
+    }
+
+    // H4: the opponent's avatar takes the arrow only as the game type allows (GameType2: not
+    // while the opponent has cards on the board; Player1: always); the attack costs it the
+    // creature's attack in life, once a turn.
+    [Fact]
+    public void ACreatureAttacksTheOpponentItsAvatarAllows()
+    {
+        using var backend = new BackendFixture();
+        Random.InitState(3);
+        var human = Battle(backend);
+        var (mine, _) = ReadyCreatures(human);
+        var avatar = Object.FindObjectsOfType<PlayerAvatar>().Single(x => !x.IsBottom);
+
+        mine.OnMouseDown();
+        avatar.OnPlayerColliderEnter();
+        mine.OnMouseUp();
+        Host.Step();
+        Assert.Equal(4, human.opponentInfo.namedStats["Life"].effectiveValue);
+
+        OnlineMultiplayerManager.currentType = OnlineMultiplayerManager.GameType.Player1;
+        for (int i = 0; i < 2; i++)
+        {
+            mine.OnMouseDown();
+            avatar.OnPlayerColliderEnter();
+            mine.OnMouseUp();
+            Host.Step();
+        }
+        Host.RunFor(0.5f);
+        Assert.Equal(2, human.opponentInfo.namedStats["Life"].effectiveValue);
+        Assert.Equal(2, Server(99).namedStats["Life"].effectiveValue);
+        Assert.Same(human.opponentInfo, avatar.playerInfo);
+    }
+
+    // H6: surrendering from the in-game menu ends the match as lost: the loser's panel with the
+    // fuel of the duel; its button goes back home.
+    [Fact]
+    public void SurrenderShowsTheLossAndGoesHome()
+    {
+        using var backend = new BackendFixture();
+        OnlineMultiplayerManager.mode = OnlineMultiplayerManager.GameMode.League;
+        var human = Battle(backend);
+        UntilMyTurn(human);
+        var duel = Newtonsoft.Json.JsonConvert.DeserializeObject<GetUserInDuelResponse>(BackendFixture.Await(PlayerRepository.GetUserInDuel(UserRegisterationManager.currentAPI, PlayerPrefs.GetString("LoginToken"), UserStatics.walletAddress)));
+        OnChainAPiScript.Instance.duelID = duel.data.duel_id;
+
+        new GameObject("Menu").AddComponent<QuitPannel>().Quit();
+        Assert.True(Host.RunUntil(() => GameResultHandler.instance != null && GameResultHandler.instance.fuelAMount.text == "0", 5));
+
+        Assert.True(GameResultHandler.instance.LooserPanel.activeSelf);
+        Assert.False(GameResultHandler.instance.WinnerPanel.activeSelf);
+        Assert.False(human.IsGameStarted());
+        Assert.True(LeagueManager.Instance.GameSurrender);
+        GameResultHandler.instance.homescene();
+        Host.Step();
+        Assert.Equal("_Home", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+    }
+
+    // H8: the fight animation moves the attacker onto the target, hits, brings it back to its
+    // place and drawing order, then completes.
+    [Fact]
+    public void TheFightAnimationHitsReturnsAndCompletes()
+    {
+        Engine.Fresh();
+        var source = new GameObject("Attacker");
+        var order = source.AddComponent<SortingGroup>();
+        var target = new GameObject("Target");
+        target.transform.position = new Vector3(3, 4, 0);
+        var calls = new List<string>();
+
+        CombatAnimation.PlayFightAnimation(source, target, 0.5f, () => calls.Add("hit " + source.transform.position), () => calls.Add("done"));
+        Assert.Equal(1, order.sortingOrder);
+        Host.RunFor(1);
+
+        Assert.Equal(new[] { "hit " + target.transform.position, "done" }, calls);
+        Assert.Equal(Vector3.zero, source.transform.position);
+        Assert.Equal(0, order.sortingOrder);
+    }
+
+    // H9: the connected time runs from the start of matching until the match is shown, and is
+    // reported to the socket.
+    [Fact]
+    public void TheConnectedTimeIsCountedUntilTheMatch()
+    {
+        using var backend = new BackendFixture();
+        backend.SignIn();
+        var timer = new GameObject("Timer").AddComponent<CountPlayerConnectedTime>();
+
+        timer.StartConnectingTimer();
+        Host.RunFor(2);
+        timer.OnMatchingTextDisplayed();
+        Host.RunFor(1);
+
+        Assert.InRange(SocketHandler.Instance.totalTimer, 1.9f, 2.1f);
+        Assert.Equal(SocketHandler.Instance.totalTimer, timer.connectingTime);
+    }
+
+    // H6, H7: the whole match against the AI, the human with "Earth 3" (cost 3, attack 3,
+    // life 4): both sides play and attack until one is out of life, and the result screen shows
+    // who won.
+    [Fact]
+    public void MatchAgainstTheAIRunsToTheResultScreen()
+    {
+        using var backend = new BackendFixture();
+        var human = Battle(backend, 3);
+        new GameObject("Menu").AddComponent<QuitPannel>().Autolay();
+
+        Assert.True(Host.RunUntil(() => GameResultHandler.instance != null && GameResultHandler.instance.gameObject.activeSelf, 300));
+        bool won = human.opponentInfo.namedStats["Life"].effectiveValue <= 0;
+        Assert.True(won || human.lifeStat.effectiveValue <= 0);
+        Assert.Equal(won, GameResultHandler.instance.WinnerPanel.activeSelf);
+        Assert.Equal(!won, GameResultHandler.instance.LooserPanel.activeSelf);
+        Assert.Empty(Host.Exceptions);
+    }
+}

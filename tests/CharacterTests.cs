@@ -1,0 +1,188 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using Backend;
+using CCGKit;
+using Fusion;
+using UnityEngine;
+using Xunit;
+
+public class CharacterTests
+{
+    /// <summary>
+    /// An outfit of trousers and a hoodie (asset bundles, their addresses in the catalogue) and a
+    /// skin texture, stored on the server; the other slots are left empty.
+    /// </summary>
+    static string Outfit(BackendServer server)
+    {
+        server.Files["tex/skin_tan.png"] = new Texture2D(8, 4).EncodeToPNG();
+        server.Files["bundles/jeans"] = Encoding.UTF8.GetBytes("jeans");
+        server.Files["bundles/hoodie"] = Encoding.UTF8.GetBytes("hoodie");
+        var group = new ItemsCategory();
+        group.items.Add(new Item_wimMac { id = 11, assetLinkWindows = server.FileUrl("bundles/jeans") });
+        group.items.Add(new Item_wimMac { id = 12, assetLinkWindows = server.FileUrl("bundles/hoodie") });
+        OnlineMultiplayerManager.Instance.data = new ItemsCatalogue();
+        OnlineMultiplayerManager.Instance.data.data.Add(group);
+        var outfit = new SavingCharacterDataClass();
+        outfit.myItemObj.Add(new Item { ItemID = 11, ItemName = "jeans", ItemType = "Legs" });
+        outfit.myItemObj.Add(new Item { ItemID = 12, ItemName = "hoodie", ItemType = "Chest" });
+        outfit.myItemObj.Add(new Item { ItemName = "skin_tan", ItemType = "Skin", ItemLinkIOS = server.FileUrl("tex/skin_tan.png") });
+        foreach (string type in new[] { "Feet", "Hair", "Eyes", "Lip" }) outfit.myItemObj.Add(new Item { ItemName = "", ItemType = type });
+        return JsonUtility.ToJson(outfit);
+    }
+
+    /// <summary>
+    /// The character model as its scene holds it, under `root`: an empty item database, the
+    /// default clothes worn, a head with skin and lip materials, eyes and an arm.
+    /// </summary>
+    static GameObject Model(GameObject root)
+    {
+        var model = new GameObject("Model");
+        model.transform.SetParent(root.transform);
+        model.AddComponent<Animator>();
+        model.AddComponent<Equipment>();
+        model.AddComponent<ItemDatabase>();
+        var clothes = Host.Fill(model.AddComponent<DefaultClothes>());
+        var head = clothes.MyHead.AddComponent<Renderer>();
+        head.materials = new[] { new Material(), new Material() };
+        var arm = new GameObject("Arm");
+        model.AddComponent<CharcterBodyParts>().m_BodyParts = new List<GameObject> { arm };
+        foreach (Renderer r in new[] { clothes.myeyeball1, clothes.myeyeball2, head, arm.AddComponent<Renderer>() })
+            foreach (Material m in r.materials) m.mainTexture = new Texture2D(2, 2);
+        foreach (var (type, name) in new[] { ("Legs", "MDpant"), ("Chest", "MDshirt"), ("Feet", "MDshoes"), ("Hair", "MDhairs") })
+            clothes.AddOrRemoveClothes("", type, name, 0);
+        return model;
+    }
+
+    /// <summary>The opponent's model with its picture camera, as the match scene holds them.</summary>
+    static GameObject Opponent()
+    {
+        var root = new GameObject("Opponent");
+        GameObject model = Model(root);
+        model.AddComponent<GetopponentCloths>().parentObject = root;
+        var shot = Host.Fill(new GameObject("Camera").AddComponent<OpponentScreenshot>());
+        shot.transform.SetParent(root.transform);
+        shot.camera.targetTexture = new RenderTexture(64, 64, 24);
+        return model;
+    }
+
+    static void AssertDressed(GameObject model, string textures)
+    {
+        var worn = model.GetComponent<Equipment>();
+        Assert.Equal(new[] { "jeans", "hoodie", "MDshoes", "MDhairs" }, new[] { worn.wornLegs.name, worn.wornChest.name, worn.wornBoots.name, worn.wornHair.name });
+        Assert.Equal(8, model.GetComponent<DefaultClothes>().MyHead.GetComponent<Renderer>().materials[0].mainTexture.width);
+        Assert.Equal(8, model.GetComponent<CharcterBodyParts>().m_BodyParts[0].GetComponent<Renderer>().material.mainTexture.width);
+        Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, textures, "skin_tan.png")));
+    }
+
+    static int Width(byte[] png)
+    {
+        var image = new Texture2D(2, 2);
+        image.LoadImage(png);
+        return image.width;
+    }
+
+    // E1: the saved outfit is downloaded and put on, then the picture goes up as a new avatar;
+    // with an avatar on record, the next picture overwrites it at the same address.
+    [Fact]
+    public void PlayerIsDressedFromTheSavedOutfitAndItsPictureUploaded()
+    {
+        using var backend = new BackendFixture();
+        backend.SignIn();
+        Host.Load(() =>
+        {
+            new GameObject("OnlineMultiplayerManager").AddComponent<OnlineMultiplayerManager>();
+            new GameObject("PhotonNetworkManager").AddComponent<PhotonNetworkManager>();
+            new GameObject("LeagueManager").AddComponent<LeagueManager>();
+        });
+        File.WriteAllText(Application.persistentDataPath + "/SavingCharacterDataClass.json", Outfit(backend.Server));
+        GameObject model = null;
+        MyScreenshotHandler shot = null;
+        Host.Load(() =>
+        {
+            var root = new GameObject("Player");
+            model = Model(root);
+            shot = Host.Fill(new GameObject("Camera").AddComponent<MyScreenshotHandler>());
+            shot.transform.SetParent(root.transform);
+            shot.isPlayer = true;
+            shot.camera.targetTexture = new RenderTexture(64, 64, 24);
+            model.GetComponent<DefaultClothes>().screenshotHandler = shot;
+            model.AddComponent<GetCharacterFromWELRANIX>();
+        });
+
+        Assert.True(Host.RunUntil(() => LeagueManager.Instance.userDetails?.data.tcgAvatar != null, 30));
+        AssertDressed(model, "player");
+        string key = "Avatars/" + UserStatics.walletAddress + ".png";
+        Assert.Equal(backend.Server.FileUrl(key), LeagueManager.Instance.userDetails.data.tcgAvatar);
+        Assert.Equal(64, Width(backend.Server.Files[key]));
+        Assert.Equal(64, Width(File.ReadAllBytes(Application.persistentDataPath + "/PlayerScreenshot.png")));
+
+        shot.camera.targetTexture = new RenderTexture(128, 128, 24);
+        shot.takeScreenshot();
+        Assert.True(Host.RunUntil(() => Width(backend.Server.Files[key]) == 128, 10));
+        Assert.Equal(backend.Server.FileUrl(key), LeagueManager.Instance.userDetails.data.tcgAvatar);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // E2: the outfit player 1 sends reaches the other player's manager through the host, which
+    // dresses the opponent model and writes its picture.
+    [Fact]
+    public void OpponentIsDressedFromTheOutfitTheMatchRelays()
+    {
+        using var backend = new BackendFixture();
+        NetworkRunner runner = null;
+        GameObject player = null, model = null;
+        Host.Load(() =>
+        {
+            new GameObject("OnlineMultiplayerManager").AddComponent<OnlineMultiplayerManager>();
+            new GameObject("Server").AddComponent<Server>();
+            new GameObject("ServerRunnerManager").AddComponent<ServerRunnerManager>();
+            runner = new GameObject("Runner").AddComponent<NetworkRunner>();
+            player = new GameObject("PlayerObject");
+            player.AddComponent<NetworkObject>();
+            player.AddComponent<ServerRpcManager>();
+            model = Opponent();
+        });
+        runner.StartGame(new StartGameArgs { GameMode = GameMode.Host });
+        PlayerRef other = PlayerRef.FromIndex(1);
+        NetworkObject opponent = runner.Spawn(player, inputAuthority: other);
+        ServerRunnerManager.Instance._playerMap[other] = opponent;
+        Server.Instance.gameState.players.Add(new PlayerInfo { netId = 1, playerRef = runner.LocalPlayer });
+        Server.Instance.gameState.players.Add(new PlayerInfo { netId = 2, playerRef = other });
+
+        opponent.GetComponent<ServerRpcManager>().Rpc_PlayerCloths(Outfit(backend.Server), 1);
+        string picture = Application.persistentDataPath + "/OpponentScreenshot.png";
+        Assert.True(Host.RunUntil(() => File.Exists(picture), 30));
+        AssertDressed(model, "Opponent");
+        Assert.Equal(64, Width(File.ReadAllBytes(picture)));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // Dressing again needs no downloads: textures come from the disk cache, clothes from the
+    // character's item database.
+    [Fact]
+    public void DressingAgainUsesTheCachedTexturesAndTheItemDatabase()
+    {
+        using var backend = new BackendFixture();
+        GameObject model = null;
+        Host.Load(() =>
+        {
+            new GameObject("OnlineMultiplayerManager").AddComponent<OnlineMultiplayerManager>();
+            model = Opponent();
+        });
+        string outfit = Outfit(backend.Server), picture = Application.persistentDataPath + "/OpponentScreenshot.png";
+        GetopponentCloths.Instance.updatecloth(outfit);
+        Assert.True(Host.RunUntil(() => File.Exists(picture), 30));
+
+        backend.Server.Files.Clear();
+        File.Delete(picture);
+        var clothes = model.GetComponent<DefaultClothes>();
+        clothes.AddOrRemoveClothes("", "Legs", "MDpant", 0);
+        clothes.AddOrRemoveClothes("", "Chest", "MDshirt", 0);
+        clothes.MyHead.GetComponent<Renderer>().materials[0].mainTexture = new Texture2D(2, 2);
+        GetopponentCloths.Instance.updatecloth(outfit);
+        Assert.True(Host.RunUntil(() => File.Exists(picture), 30));
+        AssertDressed(model, "Opponent");
+        Assert.Empty(Host.Exceptions);
+    }
+}
