@@ -26,12 +26,15 @@ public static class Scenes
         leagues.playerLeagueData = new PlayerLeagueData();
         leagues.onChainUserdata = new UserDetail();
         leagues.gameLeagues = new List<GameLeague>();
-        int[] mins = { 0, 1000, 2800, 5300, 8000, 10800, 12300 };
-        for (int i = 0; i < 6; i++)
+        int[] mins = { 0, 1000, 1500, 2000, 2800, 3600, 4400, 5300, 6200, 7100, 8000, 9000, 10000, 10800, 11500, 11900, 12300 };
+        for (int i = 0; i < 16; i++)
+        {
+            int group = i == 0 ? 0 : 1 + (i - 1) / 3;
             leagues.gameLeagues.Add(new GameLeague { name = (GameLeaguesNames)i, range = new LeagueRange { min = mins[i], max = mins[i + 1] - 1 },
-                defaultPoints = mins[i], maxDeckCards = 10 + 5 * i, maxManaCard = 3 + i });
+                defaultPoints = mins[i], maxDeckCards = 10 + 5 * group, maxManaCard = 3 + group });
+        }
         leagues.leagueBadgesList = new List<Sprite>();
-        foreach (string name in System.Enum.GetNames(typeof(GameLeaguesNames))) leagues.leagueBadgesList.Add(new Sprite { name = name });
+        foreach (string name in System.Enum.GetNames(typeof(GameLeaguesNameByGroup))) leagues.leagueBadgesList.Add(new Sprite { name = name });
         new GameObject("DeckSection").AddComponent<DeckSection>();
 
         var home = Host.Fill(new GameObject("HomeScene").AddComponent<HomeScene>());
@@ -73,7 +76,7 @@ public static class Scenes
             {
                 root.AddComponent<Image>();
                 var popup = Host.Fill(root.AddComponent<PopupOneButton>());
-                (popup.button, popup.buildDeckButton, popup.welranixButtonText, popup.jpPopupButton) = (Menu("Button"), Menu("BuildDeck"), Menu("Welranix"), Menu("JP"));
+                (popup.button, popup.buildDeckButton, popup.welranixButtonText, popup.jpPopupButton) = (Menu("Button"), Menu("BuildDeck"), Menu("PortalLink"), Menu("JP"));
             });
         Host.Prefab("PopupTwoButtons", root =>
         {

@@ -47,7 +47,7 @@ public class DeckBuilderTests
         keep.SetActive(false);
         UnityEngine.Object.DontDestroyOnLoad(keep);
         LeagueManager.Instance = keep.AddComponent<LeagueManager>();
-        LeagueManager.Instance.playerLeagueData = new PlayerLeagueData { currentLeague = new GameLeague { name = GameLeaguesNames.Bronze, maxDeckCards = 4, maxManaCard = 2 } };
+        LeagueManager.Instance.playerLeagueData = new PlayerLeagueData { currentLeague = new GameLeague { name = GameLeaguesNames.Bronze1, maxDeckCards = 4, maxManaCard = 2 } };
         Host.SceneBuilders["_DeckBuilder"] = Build;
         SceneManager.LoadScene("_DeckBuilder");
         Host.RunFor(0.6f);

@@ -419,10 +419,10 @@ public class HomeTests
 
         Assert.Equal((16, 1, 30, 16), (leagues.league.data.Length, leagues.seasonIdResult, leagues.leagueAiMatchingTime, leagues.casualMatchingTime));
         Assert.Equal(UserStatics.walletAddress, leagues.userDetails.data.walletAddress);
-        Assert.Equal((GameLeaguesNames.Bronze, 15, 1500), (leagues.playerLeagueData.currentLeague.name, leagues.GetDeckSize(), leagues.PlayerRate));
+        Assert.Equal((GameLeaguesNames.Bronze2, 15, 1500), (leagues.playerLeagueData.currentLeague.name, leagues.GetDeckSize(), leagues.PlayerRate));
         Assert.Equal(("Bronze", "2", "Bronze", "500"), (home.leagueText.text, home.leagueText2.text, home.badgeImage.sprite.name, home.nextText.text));
         leagues.onChainUserdata.points = 1500;
-        Assert.Equal("1300", leagues.GetNextLeagueRemainingPoints("Bronze 2"));
+        Assert.Equal("500", leagues.GetNextLeagueRemainingPoints("Bronze 2"));
         Assert.Equal("Gold", leagues.GetLeagueBadge("Gold 3").name);
         Assert.Equal(DecksLeague.Pink, leagues.GetLeague("Pink 1"));
 

@@ -74,7 +74,7 @@ public class MatchTests
         backend.SignIn();
         OnlineMultiplayerManager.mode = OnlineMultiplayerManager.GameMode.Casual;
         Host.Load(() => new GameObject("LeagueManager").AddComponent<LeagueManager>());
-        LeagueManager.Instance.playerLeagueData = new PlayerLeagueData { currentLeague = new GameLeague { name = GameLeaguesNames.Bronze } };
+        LeagueManager.Instance.playerLeagueData = new PlayerLeagueData { currentLeague = new GameLeague { name = GameLeaguesNames.Bronze1 } };
         LeagueManager.Instance.GetUserDetailsAPI_New();
         Assert.True(Host.RunUntil(() => LeagueManager.Instance.casualMatchingTime == 1 && LeagueManager.Instance.getUserDetails?.data != null, 10));
         DemoHumanPlayer human = MatchScene();

@@ -303,16 +303,16 @@ public class LeagueManager : MonoBehaviour
 
 
     /// <summary>
-    /// Resolves by the server league name with spaces removed, which starts with the enum name, not
-    /// by rating; returns null when no GameLeague matches.
+    /// Resolves by the server league name with spaces removed against the enum name, not by rating;
+    /// returns null when no GameLeague matches.
     /// </summary>
     public GameLeague GetPlayerLeagueBasedOnRating()
     {
         foreach (GameLeague league in gameLeagues)
         {
-            // Example: "Bronze 2" becomes "Bronze2", which starts with the enum name Bronze.
+            // Example: "Pink Diamond" becomes "PinkDiamond" to match the enum spelling.
             String temp = getUserDetails.data.league_data.leagueName.Replace(" ", "");
-            if (temp.StartsWith(league.name.ToString()))
+            if (league.name.ToString() == temp)
             {
                 return league;
             }
@@ -370,7 +370,7 @@ public class LeagueManager : MonoBehaviour
         foreach (GameLeague league in gameLeagues)
         {
             String temp = tmpString.Replace(" ", "");
-            if (temp.StartsWith(league.name.ToString()))
+            if (league.name.ToString() == temp)
             {
                 if (league.range.max < onChainUserdata.points)
                 {
