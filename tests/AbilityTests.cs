@@ -154,8 +154,34 @@ public class AbilityTests
         Assert.Empty(Host.Exceptions);
     }
 
+    // I4: "Tree 2" fires its creature hook at the start of its owner's turn (on top of the
+    // server's state: 1 attack more) and again when it attacks: each time its owner's creatures gain 1 attack
+    // and 1 life.
+    [Fact]
+    public void CreatureHooksFireAtTurnStartAndOnAttack()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 2);
+        UntilMyTurn(human);
+        human.gameUI.endTurnButton.OnMouseDown();
+        Assert.True(Host.RunUntil(() => !human.isActivePlayer, 5));
+        var tree = AfterAnAITurn(human, 2);
+        var stats = tree.card.namedStats;
+        var server = Server(1).namedZones["Board"].cards.Single(x => x.instanceId == tree.card.instanceId).namedStats;
+        Assert.Equal(server["Attack"].effectiveValue + 1, stats["Attack"].effectiveValue);
+        var (attack, life) = (stats["Attack"].effectiveValue, stats["Life"].effectiveValue);
+
+        tree.OnMouseDown();
+        Object.FindObjectOfType<TargetingArrow>().OnCardSelected(human.opponentBoardCards.First());
+        tree.OnMouseUp();
+
+        Assert.Equal((attack + 1, life + 1), (stats["Attack"].effectiveValue, stats["Life"].effectiveValue));
+        Assert.Empty(Host.Exceptions);
+    }
+
     // I5: the ability card "Healing Ground" placed beside a "Fire 1" fires its support ability
-    // (the player's creatures gain 1 attack and 1 life) and counts its life down at the turn's end.
+    // (the player's creatures gain 1 attack and 1 life), counts its life (2) down at each of its
+    // owner's turn ends, on the client and on the server alike, and then goes to the graveyard.
     [Fact]
     public void AnAbilityCardSupportsItsCreaturesAndCountsDown()
     {
@@ -171,6 +197,52 @@ public class AbilityTests
         human.gameUI.endTurnButton.OnMouseDown();
 
         Assert.Equal(("1", 1), (ground.healthText.text, ground.card.namedStats["Life"].effectiveValue));
+
+        UntilMyTurn(human);
+        Assert.Equal(1, ground.card.namedStats["Life"].effectiveValue);
+        Assert.True(Host.RunUntil(() => human.CanAct() && human.gameUI.endTurnButton.active, 5));
+        human.gameUI.endTurnButton.OnMouseDown();
+        Assert.True(Host.RunUntil(() => ground == null, 5));
+        Assert.Contains(ground.card, human.playerInfo.namedZones["Graveyard"].cards);
+        Assert.Equal(1, human.playerInfo.gravyardCount);
+        Assert.Contains(Server(1).namedZones["Graveyard"].cards, x => x.instanceId == ground.card.instanceId);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // I4 selection: "Sand Trap" at its owner's turn start waits for a pick; the creature the
+    // player then presses (the AI's "Fire 1") gets its effect, and the ability counts as used.
+    [Fact]
+    public void ASelectionAbilityHitsThePickedCreature()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 14);
+        var trap = AfterAnAITurn(human, 14);
+        var theirs = human.opponentBoardCards.Single();
+        Assert.IsType<TestSelectionCard>(ItemsGenerator.instance.selectingItem);
+
+        theirs.OnMouseDown();
+
+        Assert.True(trap.isAbilityUse);
+        Assert.Contains(theirs.card, VfxHandlerScript.Instance.vfxAffectedCardId);
+        Assert.Null(ItemsGenerator.instance.selectingItem);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // I4 return to hand: "Iron Boomerang" at its owner's turn start shows its hit on the AI's
+    // creature and goes back to its owner's hand.
+    [Fact]
+    public void IronBoomerangReturnsItsOwnersCreatureToHand()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 13);
+        var boomerang = AfterAnAITurn(human, 13);
+        var theirs = human.opponentBoardCards.Single();
+
+        Assert.True(boomerang == null);
+        Assert.DoesNotContain(human.playerBoardCards, x => x != null);
+        Assert.Contains(boomerang.card, human.playerInfo.namedZones["Hand"].cards);
+        Assert.Contains(human.playerHandCards, x => x.card == boomerang.card);
+        Assert.Contains(theirs.card, VfxHandlerScript.Instance.vfxAffectedCardId);
         Assert.Empty(Host.Exceptions);
     }
 

@@ -332,4 +332,109 @@ public class BattleTests : System.IDisposable
         Assert.Equal(!won, GameResultHandler.instance.LooserPanel.activeSelf);
         Assert.Empty(Host.Exceptions);
     }
+
+    /// <summary>A serialized field the scene set, read back.</summary>
+    static T Field<T>(object target, string name)
+    {
+        for (var type = target.GetType(); ; type = type.BaseType)
+            if (type.GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance) is { } field)
+                return (T)field.GetValue(target);
+    }
+
+    // H8: the battle shows both chosen avatars, a drawn card's face ("Fire Wall", an ability card:
+    // picture, name, cost, life, pulsing glow), and a state icon's popup (name, info, the
+    // language's font) that closes after 6 s; a cleared icon opens none.
+    [Fact]
+    public void TheBoardShowsAvatarsCardFacesAndStatePopups()
+    {
+        using var backend = new BackendFixture();
+        var avatars = Scenes.Avatars();
+        GameSceneManager avatarsShown = null;
+        Host.Load(() =>
+        {
+            var chosen = new GameObject("AvatarManager").AddComponent<AvatarManager>();
+            (chosen.avatarItemsListObject, chosen.avatarIndex, chosen.opponentAvatarIndex) = (avatars, 2, 5);
+            avatarsShown = Host.Fill(new GameObject("GameSceneManager").AddComponent<GameSceneManager>());
+        });
+        var human = Battle(backend, 7);
+        human.creatureCardViewPrefab = Host.Prefab("AbilityHandCard", go => { Host.Fill(go.AddComponent<_AbilityCardView>()); go.AddComponent<BoxCollider2D>(); });
+        GameUI.Instance.cardInfoPopupPrefab = Host.Prefab("CardInfoPopup", go =>
+        {
+            var info = go.AddComponent<AdditionalCardInfoPopupManager>();
+            (info.nameText, info.bodyText) = (new GameObject("Name").AddComponent<TextMeshProUGUI>(), new GameObject("Body").AddComponent<TextMeshProUGUI>());
+            Host.Fill(info);
+        });
+        UntilMyTurn(human);
+        Host.RunFor(0.5f);
+
+        Assert.Equal(avatars.avatarItems[2].avatarImageFull, avatarsShown.vsAvatar.sprite);
+        Assert.Equal(avatars.avatarItems[5].avatarImageFull, avatarsShown.opponentVsAvatar.sprite);
+        var face = (_AbilityCardView)human.playerHandCards[0];
+        Assert.Equal("FireWall", Field<SpriteRenderer>(face, "pictureSprite").sprite.name);
+        Assert.Equal("Fire Wall", Field<TextMeshPro>(face, "nameText").text);
+        Assert.Equal(face.manaCost.ToString(), Field<TextMeshPro>(face, "costText").text);
+        Assert.Equal(face.card.namedStats["Life"].effectiveValue.ToString(), Field<TextMeshPro>(face, "defenseText").text);
+        Assert.True(face.glowSprite.transform.localScale.x > 1);
+
+        var icon = new GameObject("Icon").AddComponent<StateIconPopup>();
+        icon.SetStateInfo("Burn", "Burn info");
+        icon.OnMouseDown();
+        var popup = GameUI.Instance.GetComponentInChildren<AdditionalCardInfoPopupManager>();
+        Host.Step();
+        Assert.Equal(new[] { "Burn", "Burn info" }, new[] { popup.nameText.text, popup.bodyText.text });
+        Assert.Same(popup.englishFont, popup.nameText.font);
+        Host.RunFor(6);
+        Assert.True(popup == null);
+        icon.RemoveStateInfo();
+        icon.OnMouseDown();
+        Assert.Null(GameUI.Instance.GetComponentInChildren<AdditionalCardInfoPopupManager>());
+    }
+
+    // H8: the opponent's arrow reaches from itself to its target with the marker there and
+    // scrolls its texture; a board spell keeps its collider off and takes its arrow along when
+    // destroyed.
+    [Fact]
+    public void TheOpponentArrowAndBoardSpellFollowTheirTarget()
+    {
+        Engine.Fresh();
+        var target = new GameObject("Target");
+        target.transform.position = new Vector3(2, 3, 0);
+        OpponentTargetingArrow arrow = null;
+        BoardSpell spell = null;
+        Host.Load(() =>
+        {
+            arrow = Host.Fill(new GameObject("Arrow").AddComponent<OpponentTargetingArrow>());
+            arrow.targetPrefab = Host.Prefab("Target", go => { });
+            spell = new GameObject("Spell").AddComponent<BoardSpell>();
+            spell.gameObject.AddComponent<BoxCollider2D>();
+            spell.targetingArrow = arrow;
+        });
+
+        arrow.SetTarget(target);
+        Host.RunFor(1);
+
+        Assert.Equal(target.transform.position, arrow.lineRenderer.GetPosition(1));
+        Assert.Equal(target.transform.position, arrow.transform.GetChild(0).position);
+        Assert.Equal(1, arrow.lineRenderer.material.GetTextureOffset("_MainTex").x, 1);
+        Assert.False(spell.GetComponent<BoxCollider2D>().enabled);
+        Object.Destroy(spell.gameObject);
+        Host.RunFor(0.1f);
+        Assert.True(arrow == null);
+    }
+
+    // G4 (the other player's side): its mulligan selection lights the card it names and no other.
+    [Fact]
+    public void TheOpponentsMulliganSelectionLightsItsCard()
+    {
+        using var backend = new BackendFixture();
+        var human = Battle(backend);
+        var cards = Enumerable.Range(0, 2).Select(i => Host.Fill(new GameObject("Mulligan" + i).AddComponent<MuliganCard>())).ToList();
+        (cards[0].playerid, cards[0].position, cards[1].playerid, cards[1].position) = (2, 1, 2, 0);
+        cards.ForEach(x => x.selectedImage.enabled = false);
+
+        human.manager.Rpc_OnSelectCards(JsonUtility.ToJson(new EventData { obj = JsonUtility.ToJson(new CardSelectedMessage { netid = 2, cardId = 1, isSelected = true }) }));
+
+        Assert.True(cards[0].IsClicked && cards[0].selectedImage.enabled);
+        Assert.False(cards[1].IsClicked || cards[1].selectedImage.enabled);
+    }
 }

@@ -150,6 +150,14 @@ public class BoardCreature : MonoBehaviour
     /// <summary>Pressing the local player's ready creature starts aiming its attack.</summary>
     public void OnMouseDown()
     {
+        // A creature pressed while an ability waits for its pick is that ability's selected card.
+        var selecting = ItemsGenerator.instance != null ? ItemsGenerator.instance.selectingItem : null;
+        if (selecting != null)
+        {
+            ItemsGenerator.instance.selectingItem = null;
+            selecting.OnSelectCard(new List<BoardCreature> { this }, DemoHumanPlayer.Instance.playernetId);
+            return;
+        }
         if (ownerPlayer == null || !ownerPlayer.CanAct() || !isPlayable || targetingArrowPrefab == null) return;
         targetingArrow = Instantiate(targetingArrowPrefab, transform.position, Quaternion.identity).GetComponent<TargetingArrow>();
     }
@@ -209,6 +217,18 @@ public class BoardCreature : MonoBehaviour
             isPlayable = true;
             SetHighlightingEnabled(true);
         }
+        if (creatureAbilities != null && (creatureAbilities.timeToUseAbilties == TimeToUseAbilties.OnEnterBattleZoneAndOnStartTurn || creatureAbilities.timeToUseAbilties == TimeToUseAbilties.OnStartTurnAndOnattack))
+            UseAbility();
+    }
+
+    /// <summary>Fires the ability over the boards as they are: the opponent's creatures and its owner's.</summary>
+    public void UseAbility()
+    {
+        var local = ownerPlayer != null ? ownerPlayer : DemoHumanPlayer.Instance;
+        var own = ownerPlayer != null ? local.playerBoardCards : local.opponentBoardCards;
+        var other = ownerPlayer != null ? local.opponentBoardCards : local.playerBoardCards;
+        if (creatureAbilities.checkAbilities(own.Count, other.Count))
+            creatureAbilities.CheckCards(this, other.ToList(), own.ToList());
     }
 
     public virtual void OnEndTurn()

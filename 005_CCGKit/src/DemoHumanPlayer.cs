@@ -189,7 +189,7 @@ public class DemoHumanPlayer : Player
         gameState.currentPlayer = isActivePlayer ? playerInfo : opponentInfo;
         gameState.currentOpponent = isActivePlayer ? opponentInfo : playerInfo;
         LoadState(msg.player, msg.opponent);
-        foreach (var creature in isActivePlayer ? playerBoardCards : opponentBoardCards)
+        foreach (var creature in (isActivePlayer ? playerBoardCards : opponentBoardCards).ToList())
             creature.OnStartTurn();
         if (isActivePlayer)
         {
@@ -269,8 +269,11 @@ public class DemoHumanPlayer : Player
             () => effectSolver.FightPlayer(msg.attackingPlayerNetId, msg.attackingCardInstanceId, true));
     }
 
+    /// <summary>The other player's mulligan selection: each mulligan card takes it that is its own.</summary>
     public void OnCardSelected(CardSelectedMessage msg)
     {
+        foreach (var card in FindObjectsOfType<MuliganCard>())
+            card.OnCardSelected(msg);
     }
 
     /// <summary>Shows the result: the winner's or the loser's panel with the player's record.</summary>
@@ -346,6 +349,9 @@ public class DemoHumanPlayer : Player
         if (attacker.isAttacked) attacker.canDoubleAttack = false;
         attacker.isAttacked = true;
         attacker.SetHighlightingEnabled(attacker.canDoubleAttack);
+        var time = attacker.creatureAbilities != null ? attacker.creatureAbilities.timeToUseAbilties : TimeToUseAbilties.SupportCard;
+        if (time == TimeToUseAbilties.OnAttack || time == TimeToUseAbilties.OnStartTurnAndOnattack || time == TimeToUseAbilties.AttackandDefence)
+            attacker.UseAbility();
         return true;
     }
 

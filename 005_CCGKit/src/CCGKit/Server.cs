@@ -722,6 +722,12 @@ namespace CCGKit
                     }
                 }
             }
+            // An ability card's life counts its owner's turns down here too, as its board view
+            // does on the client, so the server's state keeps it and sends it to the graveyard.
+            foreach (RuntimeCard card in players[currentPlayerIndex].namedZones["Board"].cards.FindAll(x => x.cardType.name == "Ability"))
+            {
+                card.namedStats["Life"].AddModifier(new Modifier(-1));
+            }
 
             for (int i = 0; i < players.Count; ++i)
             {
