@@ -84,9 +84,11 @@ public class ConnectionTester : MonoBehaviour
             catch (Exception) { ok = false; }
             Host.Post(() =>
             {
-                Interlocked.Decrement(ref Host.requestsInFlight);
                 if (this != null) done(ok);
             });
+            // Counted down once the answer is queued, so an answer to a player that has since been
+            // reset does not hold up the next one.
+            Interlocked.Decrement(ref Host.requestsInFlight);
         });
     }
 
