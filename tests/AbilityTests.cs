@@ -277,4 +277,62 @@ public class AbilityTests
         Assert.Equal(10, mana.effectiveValue);
         Assert.Empty(Host.Exceptions);
     }
+    // The shared helpers: UpdateAttack/UpdateLife only show the change (0 shows nothing; a debuff
+    // beyond the stat shows the stat; a card shows once; a source marks its ability used, none
+    // does not), the caller applies it; the ability card's life, attack-and-life, attack count and
+    // player mana helpers apply theirs, mana up to 10.
+    [Fact]
+    public void UpdateHelpersShowAndApplyTheirChanges()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 10, 13);
+        var mine = AfterAnAITurn(human, 10);
+        var theirs = human.opponentBoardCards.Single();
+        (mine.name, theirs.name) = ("Mine", "Theirs");
+        var ability = ScriptableObject.CreateInstance<CreatureAbilities>();
+        var shown = new List<string>();
+        Application.LogCallback log = (text, _, _) => { if (text.StartsWith("Buff ") || text.StartsWith("Damage ")) shown.Add(text); };
+        Application.logMessageReceived += log;
+        var (attack, life) = (theirs.card.namedStats["Attack"], theirs.card.namedStats["Life"]);
+        var (a, l) = (attack.effectiveValue, life.effectiveValue);
+        VfxHandlerScript.Instance.vfxAffectedCardId.Clear();
+        mine.isAbilityUse = false;
+
+        ability.UpdateAttack(0, theirs.card, mine.card);
+        Assert.False(mine.isAbilityUse);
+        ability.UpdateAttack(-5, theirs.card, mine.card);
+        ability.UpdateLife(-1, theirs.card, mine.card);
+        Assert.True(mine.isAbilityUse);
+        Assert.Equal((a, l), (attack.effectiveValue, life.effectiveValue));
+        VfxHandlerScript.Instance.vfxAffectedCardId.Clear();
+        mine.isAbilityUse = false;
+        ability.UpdateLife(2, mine.card, null);
+        Assert.False(mine.isAbilityUse);
+        Assert.Equal(new[] { $"Damage {a} on {theirs.name}", $"Buff 2 on {mine.name}" }, shown);
+
+        ability.UpdateAbilityCardLife(-1, theirs.card, null);
+        ability.UpdateAttackAndLife(2, theirs.card, mine.card, -1);
+        Assert.Equal((a - 1, l + 1), (attack.effectiveValue, life.effectiveValue));
+        Assert.True(theirs.isAbilityUse);
+        var boomerang = Play(human, 13);
+        (boomerang.isAttacked, boomerang.isPlayable) = (true, false);
+        ability.UpdateNumberofAttack(1, boomerang, null);
+        Assert.Equal((2, true), (boomerang.card.namedStats["NumberOfAttacksPerTurn"].effectiveValue, boomerang.isPlayable));
+        var canvas = new GameObject("Canvas").transform;
+        foreach (var (section, y) in new[] { ("PlayerAvatarSection", -50), ("OpponentAvatarSection", 50) })
+            new GameObject("AvatarBackground") { transform = { parent = new GameObject(section) { transform = { parent = canvas } }.transform, position = new Vector3(0, y) } };
+        var start = mine.transform.position;
+        mine.isAbilityUse = false;
+        ability.UpdatePlayerLife(0, human.opponentInfo, mine);
+        Host.RunFor(0.2f);
+        Assert.True(mine.isAbilityUse && mine.transform.position.y > start.y);
+        var mana = Server(1).namedStats["Mana"];
+        int before = mana.effectiveValue;
+        ability.UpdatePlayerMana(2, Server(1), mine);
+        Assert.Equal(before + 2, mana.effectiveValue);
+        ability.UpdatePlayerMana(9, Server(1), mine);
+        Assert.Equal(10, mana.effectiveValue);
+        Application.logMessageReceived -= log;
+        Assert.Empty(Host.Exceptions);
+    }
 }
