@@ -107,25 +107,20 @@ namespace DG.Tweening
         }
 
         /// <summary>Fades the alpha of an Image, a Text or a TextMesh Pro text.</summary>
-        public static Tweener DOFade(this Graphic target, float endValue, float duration)
-        {
-            float start = 0;
-            return new Tweener(target, duration, () => start = target.color.a, t =>
-            {
-                Color c = target.color;
-                c.a = start + (endValue - start) * t;
-                target.color = c;
-            }).Live();
-        }
+        public static Tweener DOFade(this Graphic target, float endValue, float duration) =>
+            Fade(target, () => target.color, c => target.color = c, endValue, duration);
 
-        public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration)
+        public static Tweener DOFade(this SpriteRenderer target, float endValue, float duration) =>
+            Fade(target, () => target.color, c => target.color = c, endValue, duration);
+
+        static Tweener Fade(UnityEngine.Object target, Func<Color> get, Action<Color> set, float endValue, float duration)
         {
             float start = 0;
-            return new Tweener(target, duration, () => start = target.color.a, t =>
+            return new Tweener(target, duration, () => start = get().a, t =>
             {
-                Color c = target.color;
+                Color c = get();
                 c.a = start + (endValue - start) * t;
-                target.color = c;
+                set(c);
             }).Live();
         }
 
