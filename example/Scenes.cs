@@ -1,10 +1,12 @@
 // What Unity would read from the scene and prefab files, created here for the start and the tests:
 // the home scene's objects with the links the scene sets between the game's components, the data
-// its inspector holds (leagues, badges, avatars), and the popup prefabs the game loads by name.
+// its inspector holds (leagues, badges, avatars, mode options, sound volumes), and the prefabs the
+// game loads or instantiates (popups, leaderboard rows).
 using System.Collections.Generic;
 using System.Reflection;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Audio;
 using UnityEngine.UI;
 
 public static class Scenes
@@ -19,8 +21,7 @@ public static class Scenes
         new GameObject("OnlineMultiplayerManager").AddComponent<OnlineMultiplayerManager>();
         new GameObject("MetaMaskTcgAPI").AddComponent<MetaMaskTcgAPI>();
         new GameObject("AvatarInfoAPI").AddComponent<AvatarInfoAPI>();
-        var sound = Host.Fill(new GameObject("GameSoundManager").AddComponent<GameSoundManager>());
-        foreach (string parameter in new[] { "BGVolume", "GPVolume", "SFXVolume", "sfxVolume" }) Set(sound, parameter, parameter);
+        Sound();
         new GameObject("AvatarManager").AddComponent<AvatarManager>().avatarItemsListObject = avatars;
         var leagues = new GameObject("LeagueManager").AddComponent<LeagueManager>();
         leagues.playerLeagueData = new PlayerLeagueData();
@@ -39,6 +40,9 @@ public static class Scenes
 
         var home = Host.Fill(new GameObject("HomeScene").AddComponent<HomeScene>());
         home.leaderboardManager = Host.Fill(new GameObject("Leaderboard").AddComponent<LeaderboardManager>());
+        (home.leaderboardManager.userPrefab, home.leaderboardManager.pageSize) = (Host.Prefab("GlobalRow", root => Host.Fill(root.AddComponent<LeaderboardTextHolder>())), 20);
+        for (int i = 1; i <= 3; i++) home.mode.options.Add(new Dropdown.OptionData("GameType" + i));
+        home.mode.onValueChanged.AddListener(value => home.UpdateGamemode = value);
         home.homeEditNameObject = Host.Fill(new GameObject("PlayerName").AddComponent<EditInputField>());
         home.characterSelection = Host.Fill(new GameObject("CharacterSelection").AddComponent<CharacterSelection>());
         Set(home.characterSelection, "avatarItemsListObject", avatars);
@@ -66,6 +70,22 @@ public static class Scenes
             new GameObject("Label").AddComponent<TextMeshProUGUI>().transform.SetParent(toggle.transform);
         }
         return home;
+    }
+
+    /// <summary>The sound manager: its sources under it (so kept across scene loads with it), one mixer with the exposed volumes.</summary>
+    public static GameSoundManager Sound()
+    {
+        var sound = Host.Fill(new GameObject("GameSoundManager").AddComponent<GameSoundManager>());
+        foreach (FieldInfo f in typeof(GameSoundManager).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+            if (f.GetValue(sound) is AudioSource source) source.transform.SetParent(sound.transform);
+        var mixer = (AudioMixer)typeof(GameSoundManager).GetField("BGAudioMixer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(sound);
+        Set(sound, "longBgAudioMixer", mixer);
+        foreach (string parameter in new[] { "BGVolume", "GPVolume", "sfxVolume", "musicVolume" })
+        {
+            Set(sound, parameter, parameter);
+            mixer.exposedParameters[parameter] = 0f;
+        }
+        return sound;
     }
 
     /// <summary>The popup prefabs under Resources/ that the scenes open by name.</summary>

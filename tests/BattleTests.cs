@@ -21,10 +21,11 @@ public class BattleTests : System.IDisposable
     }
 
     /// <summary>
-    /// What the battle scene holds, with league life 4 and the decks made for it: the AI plays the
-    /// player's default deck, twenty "Fire 1" (cost 1, attack 2, life 2), the human registers the
-    /// given one: the match managers and server, the battle UI with its end-turn
-    /// button, both avatars and mana bars, the local player with its prefabs and board areas.
+    /// What the battle scene holds, with the Trial league kept from home, league life 4 and the
+    /// decks made for it: the AI plays the player's default deck, twenty "Fire 1" (cost 1, attack
+    /// 2, life 2), the human registers the given one: the match managers and server, the battle UI
+    /// with its end-turn button, both avatars and mana bars, the local player with its prefabs and
+    /// board areas.
     /// </summary>
     internal static DemoHumanPlayer Battle(BackendFixture backend, params int[] cards)
     {
@@ -71,6 +72,7 @@ public class BattleTests : System.IDisposable
             human.playerManaBar.manaIcons = new List<GameObject>();
             ui.endTurnButton.player = human;
         });
+        LeagueManager.Instance.playerLeagueData = new PlayerLeagueData { currentLeague = new GameLeague { name = GameLeaguesNames.Trial } };
         LeagueManager.Instance.GetUserDetailsAPI_New();
         Assert.True(Host.RunUntil(() => LeagueManager.Instance.getUserDetails != null, 10));
         ClientManager.Singleton.State_StartClient();

@@ -149,7 +149,7 @@ public class HomeExtrasTests
     }
 
     // D12: the global board loads page by page as the list is scrolled to its end (no request past
-    // the last page), and from page 1 again after back; the league (the last of two quick taps),
+    // the last page), and from page 1 again after back; the league (the last of two quick taps, with the player's rank),
     // series, battle log and top battle tabs show the server's lists.
     [Fact]
     public void LeaderboardTabsShowTheServersRanksAndBattles()
@@ -160,13 +160,12 @@ public class HomeExtrasTests
         backend.Server.RecordBattle(UserStatics.walletAddress, bea, "lose");
         backend.Server.RecordBattle(cid, UserStatics.walletAddress, "lose");
         LeaderboardManager board = home.leaderboardManager;
-        board.userPrefab = Host.Prefab("GlobalRow", root => Host.Fill(root.AddComponent<LeaderboardTextHolder>()));
         board.leadrboardPlayer = Host.Prefab("LeagueRow", root => Host.Fill(root.AddComponent<LeaderboardPlayerDetails>()));
         board.battleLogPrefab = Host.Prefab("BattleRow", root => Host.Fill(root.AddComponent<BattleLogBattleDetails>()));
         board.playerInfo = Make<TextSetPlayer>("PlayerInfo");
         board.leagueButtons = Enumerable.Range(0, 6).Select(i => Make<Button>("League" + i)).ToList();
         board.topBattleLeagueButtons = Enumerable.Range(0, 6).Select(i => Make<Button>("Top" + i)).ToList();
-        (board.pageSize, board.leagueCount, board.leagueNameAlpha, board.leagueNum) = (2, "", "", "");
+        board.pageSize = 2;
 
         home.OnToggleButtonPressed(new GameObject("LeaderboardToggle").AddComponent<Button>());
         Assert.True(Host.RunUntil(() => board.contentParent.childCount == 2, 5));
@@ -191,6 +190,7 @@ public class HomeExtrasTests
         Assert.True(Host.RunUntil(() => Rows<LeaderboardPlayerDetails>(board.leagueWiseLeaderBoardContent).Length == 1, 5));
         Host.RunFor(0.5f);
         Assert.Equal(("Bea", "1600"), (Rows<LeaderboardPlayerDetails>(board.leagueWiseLeaderBoardContent)[0].nameText.text, Rows<LeaderboardPlayerDetails>(board.leagueWiseLeaderBoardContent)[0].ratingText.text));
+        Assert.Equal("3", board.playerInfo.rankText.text);
         Assert.False(board.leagueButtons[1].interactable);
 
         board.OnLeaderboardBtnClick();

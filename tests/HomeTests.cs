@@ -207,7 +207,8 @@ public class HomeTests
         Assert.Empty(Host.Exceptions);
     }
 
-    // D4: the league gates: an unowned card, too little fuel and the daily limit each stop play.
+    // D4: the league gates, for a league deck third of the player's decks: an unowned card, too
+    // little fuel and the daily limit each stop play.
     [Fact]
     public void LeaguePlayNeedsOwnedCardsFuelAndDuelsLeft()
     {
@@ -216,7 +217,8 @@ public class HomeTests
         home.OnLeagueGameModeButtonClick();
         Deck deck = TrialDeck(DecksLeague.Bronze);
         deck.cards.AddRange(Enumerable.Range(0, 5).Select(id => new DeckEntry { id = id, amount = 1, attack = 2, life = 2 }));
-        GameManager.Instance.playerDecks.Add(deck);
+        GameManager.Instance.playerDecks.AddRange(new[] { TrialDeck(), TrialDeck(DecksLeague.Silver), deck, TrialDeck() });
+        home.OnLeagueGameModeButtonClick();
         void Play(string popup)
         {
             home.OnPlayButtonPressed();
@@ -272,7 +274,7 @@ public class HomeTests
         Popup<PopupOneButton>(home).closeButton.onClick.Invoke();
         Assert.True(home.GameModeSectionInputNav.enabled);
 
-        home.UpdateGamemode = 2;
+        home.mode.value = 2;
         Assert.Equal(OnlineMultiplayerManager.GameType.GameType3, OnlineMultiplayerManager.currentType);
         home.OnGameModeButtonPress();
         Assert.True(Host.RunUntil(() => home.gameModeOptions.activeSelf, 2));
@@ -428,8 +430,6 @@ public class HomeTests
 
         Assert.Equal(DecksLeague.Trial, leagues.GetLeague("Unknown"));
         Assert.Null(leagues.GetLeagueBadge("Unknown"));
-        leagues.SetPlyerRank(3);
-        Assert.Equal("3", home.Rank.text);
         Assert.Empty(Host.Exceptions);
     }
 

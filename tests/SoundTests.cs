@@ -15,25 +15,10 @@ public class SoundTests
     static T Get<T>(GameSoundManager m, string field) => (T)typeof(GameSoundManager).GetField(field, Private).GetValue(m);
     static string[] Played(GameSoundManager m, string source) => Get<AudioSource>(m, source).oneShots.Select(c => c.name).ToArray();
 
-    /// <summary>The manager as the scene holds it: its sources under it, one mixer with the exposed volumes.</summary>
-    static GameSoundManager Manager()
-    {
-        var m = Host.Fill(new GameObject("GameSoundManager").AddComponent<GameSoundManager>());
-        foreach (FieldInfo f in typeof(GameSoundManager).GetFields(Private))
-            if (f.GetValue(m) is AudioSource s) s.transform.SetParent(m.transform);
-        typeof(GameSoundManager).GetField("longBgAudioMixer", Private).SetValue(m, Get<AudioMixer>(m, "BGAudioMixer"));
-        foreach (string p in new[] { "BGVolume", "GPVolume", "sfxVolume", "musicVolume" })
-        {
-            typeof(GameSoundManager).GetField(p, Private).SetValue(m, p);
-            Get<AudioMixer>(m, "BGAudioMixer").exposedParameters[p] = 0f;
-        }
-        return m;
-    }
-
     static GameSoundManager Load()
     {
         GameSoundManager m = null;
-        Host.Load(() => m = Manager());
+        Host.Load(() => m = Scenes.Sound());
         return m;
     }
 
@@ -70,7 +55,7 @@ public class SoundTests
     {
         Engine.Fresh();
         GameSoundManager m = Load();
-        Host.SceneBuilders["_Home"] = () => Manager();
+        Host.SceneBuilders["_Home"] = () => Scenes.Sound();
         SceneManager.LoadScene("_Home");
         Host.Step();
         EventManager.OnInvokeNextButtonClickEvent();

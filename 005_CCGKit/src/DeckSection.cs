@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using System.Linq;
 using CCGKit;
 using UnityEngine;
@@ -18,15 +19,24 @@ public class DeckSection : MonoBehaviour
     {
         // The league is known once the user details have arrived.
         yield return new WaitUntil(() => LeagueManager.Instance.playerLeagueData?.currentLeague != null);
-        DecksLeague league = LeagueManager.Instance.GetLeague(LeagueManager.Instance.playerLeagueData.currentLeague.name.ToString());
-        var decks = GameManager.Instance.playerDecks.Where(d => d.gameMode == OnlineMultiplayerManager.mode.ToString() && d.league == league
-            && (OnlineMultiplayerManager.mode != OnlineMultiplayerManager.GameMode.Causual || d.casualModeType == OnlineMultiplayerManager.casualModeType.ToString())).ToList();
-        if (decks.Count > 0 && !decks.Contains(GameManager.Instance.defaultDeck))
-            PlayerPrefs.SetInt("default_deck", GameManager.Instance.playerDecks.IndexOf(decks[0]));
+        var decks = Decks();
+        if (decks.Count > 0 && PlayerPrefs.GetInt("default_deck") >= decks.Count)
+            PlayerPrefs.SetInt("default_deck", 0);
         Deck deck = GameManager.Instance.defaultDeck;
         genesisCardValue = deck == null ? 0 : deck.cards
             .Where(e => GameManager.Instance.config.GetCard(e.id)?.GetStringProperty("SerieName")?.Contains("Genesis") == true)
             .Sum(e => e.amount);
         yield return LeagueManager.Instance.AddDeckCardCount();
+    }
+
+    /// <summary>
+    /// The current mode's and league's decks (in casual mode, the casual type's): "default_deck" is
+    /// a position in this list, as the play gate reads it.
+    /// </summary>
+    public static List<Deck> Decks()
+    {
+        DecksLeague league = LeagueManager.Instance.GetLeague(LeagueManager.Instance.playerLeagueData.currentLeague.name.ToString());
+        return GameManager.Instance.playerDecks.Where(d => d.gameMode == OnlineMultiplayerManager.mode.ToString() && d.league == league
+            && (OnlineMultiplayerManager.mode != OnlineMultiplayerManager.GameMode.Causual || d.casualModeType == OnlineMultiplayerManager.casualModeType.ToString())).ToList();
     }
 }

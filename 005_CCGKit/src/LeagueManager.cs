@@ -199,6 +199,7 @@ public class LeagueManager : MonoBehaviour
             // getUserDetails is stored.
             if (SceneManager.GetActiveScene().name == "_Home")
             {
+                SetPlyerRank(getUserDetails.data.battle_data.rank);
                 // Mirrors server league points into PlayerPrefs so PlayerRate survives restarts
                 // and feeds LoadPlayerLeagueData.
                 PlayerRate = getUserDetails.data.battle_data.leaguePoints;

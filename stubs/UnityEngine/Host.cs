@@ -75,7 +75,8 @@ namespace UnityEngine
 
         /// <summary>
         /// What loading a component's scene does for its serialized fields: each public or
-        /// [SerializeField] field (not [HideInInspector]) of an engine type that is still null gets a blank object.
+        /// [SerializeField] field (not [HideInInspector]) of an engine type that is still null gets a blank object,
+        /// and a string that is still null gets "", as Unity loads it.
         /// </summary>
         public static T Fill<T>(T component) where T : Object
         {
@@ -84,7 +85,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (!(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsDefined(typeof(HideInInspector)) || f.GetValue(component) != null) continue;
-                    object blank = Blank(f.FieldType, f.Name);
+                    object blank = f.FieldType == typeof(string) ? "" : Blank(f.FieldType, f.Name);
                     if (blank != null) f.SetValue(component, blank);
                 }
             }

@@ -40,8 +40,8 @@ namespace CCGKit
         public League UserLeagues = new League();
 
         /// <summary>
-        /// The deck at the index saved as "default_deck", or the first deck; null when there is
-        /// none.
+        /// The deck at the position saved as "default_deck" among the current mode's and league's
+        /// decks (DeckSection.Decks), or the first deck; null when there is none.
         /// </summary>
         public Deck defaultDeck
         {
@@ -51,8 +51,9 @@ namespace CCGKit
                 {
                     return null;
                 }
+                var decks = DeckSection.Decks();
                 var index = PlayerPrefs.GetInt("default_deck");
-                return playerDecks[index >= 0 && index < playerDecks.Count ? index : 0];
+                return index >= 0 && index < decks.Count ? decks[index] : playerDecks[0];
             }
         }
 
