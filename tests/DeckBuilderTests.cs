@@ -33,12 +33,12 @@ public class DeckBuilderTests
 
     static UserCraftCardSet.CraftCard Craft(int id, int attack, int life) => new UserCraftCardSet.CraftCard { id = id, UID = id + "A" + attack + "L" + life, attack = attack, life = life };
 
-    /// <summary>Crafted: card 0 four times (one stronger copy), 1, 2, 3 (mana 3) and the ability 7.</summary>
+    /// <summary>Crafted: card 0 four times (one stronger copy), 1, 2, 3 (mana 3), the spell 5 and the ability 7.</summary>
     void Open(GameMode mode, params Deck[] decks)
     {
         if (UserDataManager.Instance == null) Host.Load(() => new GameObject("UserDataManager").AddComponent<UserDataManager>());
         UserDataManager.Instance.userCraftCardSets = new List<UserCraftCardSet> { new UserCraftCardSet { data = new List<UserCraftCardSet.CraftCard>
-            { Craft(0, 2, 2), Craft(0, 2, 2), Craft(0, 2, 2), Craft(0, 5, 6), Craft(1, 2, 3), Craft(2, 1, 4), Craft(3, 3, 4), Craft(7, 3, 3) } } };
+            { Craft(0, 2, 2), Craft(0, 2, 2), Craft(0, 2, 2), Craft(0, 5, 6), Craft(1, 2, 3), Craft(2, 1, 4), Craft(3, 3, 4), Craft(5, 0, 0), Craft(7, 3, 3) } } };
         GameManager.Instance.Initialize();
         GameManager.Instance.playerDecks = decks.ToList();
         OnlineMultiplayerManager.mode = mode;
@@ -68,7 +68,12 @@ public class DeckBuilderTests
         root.AddComponent<Advanced_InputNavigator>().NavigatableObjects = new List<Navigatable> { Nav("Back"), Nav("Check"), Nav("Create") };
         root.AddComponent<NewDecksInputNaviagtorController>();
         scene = root.AddComponent<DeckBuilderScene>();
-        scene.deckButtonPrefab = Host.Prefab("DeckButton", p => Host.Fill(p.AddComponent<DeckButton>()));
+        scene.deckButtonPrefab = Host.Prefab("DeckButton", p =>
+        {
+            Add<Image>("Frame", p.transform);
+            Add<Image>("Icon", p.transform);
+            Host.Fill(p.AddComponent<DeckButton>());
+        });
         scene.cardListItemPrefab = Host.Prefab("CardListItem", p => Host.Fill(p.AddComponent<CardListItem>()));
         scene.deckFilter = Add<DeckFilter>("Filter");
         scene.deckSectionInfo = Host.Fill(Add<DeckSectionInfo>("Section"));
@@ -198,12 +203,15 @@ public class DeckBuilderTests
         Assert.Empty(Host.Exceptions);
     }
 
-    // F3: a library card dragged onto a deck slot joins the deck and its library model is marked.
+    // F3: after deck A, deck B opens; a library card that A uses, dragged onto a deck slot, joins B
+    // and its library model is marked.
     [Fact]
     public void DraggingALibraryCardOntoASlotAddsItToTheDeck()
     {
         Engine.Fresh();
-        Open(GameMode.League, NewDeck("A", "League"));
+        Open(GameMode.League, NewDeck("A", "League", 1), NewDeck("B", "League"));
+        scene.deckListContent.GetComponentsInChildren<DeckButton>()[1].OnButtonPressed();
+        Host.RunFor(0.6f);
         PlaceholderLibraryCardItem cell = Cell(1);
         DeckBuilderCard card = cell.deckBuilderCard;
 
@@ -297,30 +305,40 @@ public class DeckBuilderTests
         Assert.Empty(Host.Exceptions);
     }
 
-    // F5: saving writes decks.json and uploads the decks; removing a deck and discarding restores
-    // the deck as it was opened.
+    // F5: leaving a changed deck offers to discard the changes (the deck comes back as it was
+    // opened); saving writes decks.json and uploads the decks; in delete mode a deck's delete button
+    // deletes the deck, its row and its button.
     [Fact]
-    public void SavingWritesTheFileAndUploadsTheDecks()
+    public void SavingDiscardingAndDeletingDecks()
     {
         using var backend = new BackendFixture();
         backend.SignIn();
-        Open(GameMode.League, NewDeck("A", "League", 1));
+        Scenes.Popups();
+        Open(GameMode.League, NewDeck("A", "League", 1), NewDeck("B", "League"));
         string file = Path.Combine(Application.persistentDataPath, "decks.json"), reply = null;
         Application.logMessageReceived += (text, stack, type) => { if (text.Contains("create-update-deck")) reply = text; };
+        DeckButton[] buttons = scene.deckListContent.GetComponentsInChildren<DeckButton>();
         AddToDeck(0);
+        buttons[1].OnButtonPressed();
+        scene.currentPopup.GetComponent<PopupTwoButtons>().button.onClickEvent.Invoke();
+        Assert.Equal(new[] { 1 }, buttons[0].deck.cards.Select(c => c.id));
+        Assert.Same(buttons[1], scene.currentDeckButton);
 
+        AddToDeck(0);
         manager.SaveDeckWithoutValidation();
-        Assert.Contains("\"name\":\"A\"", File.ReadAllText(file));
+        Assert.Contains("\"name\":\"B\"", File.ReadAllText(file));
+        reply = null;
         Assert.True(Host.RunUntil(() => reply != null, 10));
+
+        manager.ClickOnDeleteButton();
+        buttons[1].OnDeleteButtonPressed();
+        reply = null;
+        Assert.True(Host.RunUntil(() => reply != null, 10));
+        Assert.True(buttons[1] == null);
+        Assert.Equal(new[] { "A" }, manager.deckListContent.GetComponentsInChildren<DeckInfo>().Select(i => i.nameText.text));
         File.Delete(file);
         backend.SignIn();
-        Assert.Equal(2, Newtonsoft.Json.Linq.JArray.Parse(File.ReadAllText(file))[0]["cards"].Count());
-
-        Deck deck = GameManager.Instance.playerDecks[0];
-        manager.RemoveDeck(deck, true);
-        Assert.Equal(new[] { 1 }, GameManager.Instance.playerDecks.Single().cards.Select(c => c.id));
-        manager.RemoveDeck(GameManager.Instance.playerDecks[0], false);
-        Assert.Equal("[]", File.ReadAllText(file).Trim());
+        Assert.Equal("A", (string)Newtonsoft.Json.Linq.JArray.Parse(File.ReadAllText(file)).Single()["name"]);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -362,16 +380,16 @@ public class DeckBuilderTests
         Open(GameMode.League, NewDeck("A", "League", 0));
         var source = LibraryCardRecyclableDataSource.Singleton;
 
-        Assert.Equal(8, LeagueManager.Instance.DataCards.Count);
-        Assert.Equal(8, Cells().Count());
+        Assert.Equal(9, LeagueManager.Instance.DataCards.Count);
+        Assert.Equal(9, Cells().Count());
         Assert.Equal(new[] { 3, 7 }, Cells().Where(c => c.lockedObject.activeSelf).Select(c => c.model.GetCard().id).OrderBy(i => i));
-        Assert.Equal(5, source.DataCards.Single(m => m.GetCard().stats[0].baseValue == 5).GetCard().stats[0].originalValue);
+        Assert.Equal(5, source.DataCards.Single(m => m.GetCard().stats.Any(s => s.baseValue == 5)).GetCard().stats[0].originalValue);
         Assert.Equal(2, GameManager.Instance.config.GetCard(0).stats[0].baseValue);
         Assert.Equal(GameManager.Instance.config.cards.Count, CardRepository.GetLibraryCards(true).Count);
 
         source.ShowOwnCards(false);
         Host.RunFor(0.6f);
-        Assert.Equal(6, Cells().Count());
+        Assert.Equal(7, Cells().Count());
         ui.allElementAndClassToggles[0].toggle.isOn = true;
         ui.OnFilterToggleStatusChange();
         Host.RunFor(0.6f);
@@ -382,7 +400,7 @@ public class DeckBuilderTests
     }
 
     // F8: check mode shows the deck only, build mode the library, auto-build keeps the deck's
-    // cards and locks the other decks.
+    // cards, locks the other decks and fills the deck; the undo brings back its cards.
     [Fact]
     public void CheckBuildAndAutoBuildModes()
     {
@@ -397,12 +415,15 @@ public class DeckBuilderTests
 
         ui.SwitchToBuild();
         Assert.True(ui.RightSideScrollObject.activeSelf);
-        Assert.Equal(new[] { "0", "5", "2", "1" }, scene.manaCountTexts.Select(t => t.text));
+        Assert.Equal(new[] { "0", "5", "3", "1" }, scene.manaCountTexts.Select(t => t.text));
 
         ui.SwitchToAutoBuild();
-        scene.currentDeckInfo.deck.cards.Clear();
         Assert.Equal(new[] { 0, 1 }, ui.autobuildTempcards.Select(c => c.id));
+        Assert.Equal(new[] { 0, 1, 0, 0 }, scene.currentDeckInfo.deck.cards.Select(c => c.id));
+        Assert.Equal(4, slots.Count(s => s.cardListItem != null));
         Assert.Equal(new[] { true, false }, scene.deckListContent.GetComponentsInChildren<DeckButton>().Select(b => b.triggerBtnObject.interactable));
+        ui.ResetCardsFromLeftToRight();
+        Assert.Equal(new[] { 0, 1 }, scene.currentDeckInfo.deck.cards.Select(c => c.id));
         Assert.Empty(Host.Exceptions);
     }
 

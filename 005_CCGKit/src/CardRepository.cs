@@ -80,11 +80,14 @@ public class CardRepository
                     card.cardTypeId = cards.cardTypeId;
 
                     // The first stat is taken as attack and is set on both the original and base
-                    // value; a card with no stats would fail here.
-                    CCGKit.Stat attackStat = card.stats[0];
-                    int i1 = UserDataManager.Instance.userCraftCardSets[x].data[i].attack;
-                    card.stats[0].originalValue = i1;
-                    attackStat.baseValue = i1;
+                    // value; a card with no stats (a spell) keeps none.
+                    if (card.stats.Count > 0)
+                    {
+                        CCGKit.Stat attackStat = card.stats[0];
+                        int i1 = UserDataManager.Instance.userCraftCardSets[x].data[i].attack;
+                        card.stats[0].originalValue = i1;
+                        attackStat.baseValue = i1;
+                    }
 
                     // Life is set only when a second stat exists.
                     if (card.stats.Count > 1)

@@ -99,13 +99,77 @@ public class DeckBuilderScene : BaseScene
         DeckButton button = go.GetComponent<DeckButton>();
         button.SetDeck(deck);
         NewDecksInputNaviagtorController navigation = GetComponent<NewDecksInputNaviagtorController>();
-        if (navigation != null && navigation.inputNav != null) navigation.AddDeck(button);
+        if (navigation != null && navigation.inputNav != null) button.navigatable = navigation.AddDeck(button);
         return button;
     }
 
-    /// <summary>Opens a deck: its cards fill the left side and the counters follow it.</summary>
+    /// <summary>
+    /// After a deck left the decks: the deck list rows are rebuilt, and its button goes with its
+    /// navigator entry; an open deck closes.
+    /// </summary>
+    void RemoveDeckButton(Deck deck)
+    {
+        DeckBuilderSceneManager.singleton.LoadDeckList();
+        foreach (DeckButton button in deckListContent.GetComponentsInChildren<DeckButton>(true).Where(b => b.deck == deck))
+        {
+            if (button.navigatable != null) GetComponent<NewDecksInputNaviagtorController>().RemoveDeck(button.navigatable);
+            if (button == currentDeckButton)
+            {
+                currentDeckButton = null;
+                currentDeckInfo = null;
+                ActivateAllPlayerDeckCards();
+            }
+            Destroy(button.gameObject);
+        }
+    }
+
+    /// <summary>Deletes a deck from the decks, decks.json and the server, with its row and button.</summary>
+    public void DeleteDeck(Deck deck)
+    {
+        DeckBuilderSceneManager.singleton.RemoveDeck(deck, false);
+        RemoveDeckButton(deck);
+    }
+
+    /// <summary>
+    /// Leaving a deck with unsaved changes asks first: Yes discards them (the deck comes back as it
+    /// was opened, a deck opened empty goes) and opens the other deck, No stays.
+    /// </summary>
+    void OfferDiscard(DeckButton next)
+    {
+        OpenPopup<PopupTwoButtons>("PopupTwoButtons", popup =>
+        {
+            popup.text.text = CustomLocalization.Instance.GetText("Discard the changes to this deck?");
+            popup.buttonText.text = "Yes";
+            popup.button2Text.text = "No";
+            popup.button.onClickEvent.AddListener(() =>
+            {
+                popup.Close();
+                Deck deck = currentDeckButton.deck;
+                DeckBuilderSceneManager.singleton.RemoveDeck(deck, true);
+                // RemoveDeck clears the stored deck when it puts it back as the last deck.
+                if (DeckBuilderSceneManager.singleton.selectedDeck == null)
+                {
+                    currentDeckButton.SetDeck(GameManager.Instance.playerDecks[GameManager.Instance.playerDecks.Count - 1]);
+                    DeckBuilderSceneManager.singleton.LoadDeckList();
+                }
+                else RemoveDeckButton(deck);
+                SelectDeck(next);
+            });
+            popup.button2.onClickEvent.AddListener(() => popup.Close());
+        });
+    }
+
+    /// <summary>
+    /// Opens a deck: its cards fill the left side, the library marks and the counters follow it and
+    /// its name is highlighted.
+    /// </summary>
     public void SelectDeck(DeckButton button)
     {
+        if (showdiscardpopup && currentDeckButton != null && button != currentDeckButton)
+        {
+            OfferDiscard(button);
+            return;
+        }
         currentDeckButton = button;
         currentDeckInfo = button.GetComponent<DeckInfo>();
         if (currentDeckInfo == null) currentDeckInfo = button.gameObject.AddComponent<DeckInfo>();
@@ -113,6 +177,9 @@ public class DeckBuilderScene : BaseScene
         if (deckNameInputField != null) deckNameInputField.text = button.deck.name;
         if (DeckBuilderSceneManager.singleton != null) DeckBuilderSceneManager.singleton.selectedDeck = new StoredDeck(button.deck);
         ActivateAllPlayerDeckCards();
+        DeckBuilderUIManager.Instance.OnFilterToggleStatusChange(true);
+        foreach (DeckButton b in deckListContent.GetComponentsInChildren<DeckButton>(true))
+            b.nameText.color = b == button ? new Color32(157, 255, 0, 255) : Color.white;
         UpdateCounters();
     }
 
@@ -158,17 +225,10 @@ public class DeckBuilderScene : BaseScene
     {
         if (currentDeckInfo == null) return;
         Deck deck = currentDeckInfo.deck;
-        int maxCopies = card.GetIntProperty("MaxCopies");
         CardPlaceHolderForDeckCardsRef slot = Slots().FirstOrDefault(s => s.cardListItem == null);
-        if (slot == null || deck.GetNumCards() >= deck.deckSize
-            || maxCopies > 0 && deck.cards.Where(x => x.id == card.id).Sum(x => x.amount) >= maxCopies) return;
+        if (slot == null || !CanAdd(deck, card)) return;
 
-        deck.cards.Add(new DeckEntry
-        {
-            id = card.id, amount = 1,
-            attack = card.stats.Find(x => x.name == "Attack")?.baseValue ?? 0,
-            life = card.stats.Find(x => x.name == "Life")?.baseValue ?? 0
-        });
+        deck.cards.Add(NewEntry(card));
         // The dragged card hangs on the main canvas now; its library cell is where it came from.
         PlaceholderLibraryCardItem cell = previousParent.GetComponentInParent<PlaceholderLibraryCardItem>();
         PlaceCard(card, slot, cardObject, cell != null ? cell.model : null);
@@ -177,6 +237,35 @@ public class DeckBuilderScene : BaseScene
         if (DeckBuilderSceneManager.singleton != null) DeckBuilderSceneManager.singleton.isDeckSaved = false;
         showdiscardpopup = true;
         UpdateCounters();
+    }
+
+    /// <summary>The deck is below its size and holds fewer than the card's "MaxCopies" (0: no limit).</summary>
+    static bool CanAdd(Deck deck, Card card)
+    {
+        int maxCopies = card.GetIntProperty("MaxCopies");
+        return deck.GetNumCards() < deck.deckSize && (maxCopies <= 0 || deck.cards.Where(x => x.id == card.id).Sum(x => x.amount) < maxCopies);
+    }
+
+    /// <summary>One copy of the card, with its attack and life.</summary>
+    static DeckEntry NewEntry(Card card) => new DeckEntry
+    {
+        id = card.id, amount = 1,
+        attack = card.stats.Find(x => x.name == "Attack")?.baseValue ?? 0,
+        life = card.stats.Find(x => x.name == "Life")?.baseValue ?? 0
+    };
+
+    /// <summary>
+    /// Fills the open deck from the usable library cards within the same limits, shows it and hands
+    /// it back.
+    /// </summary>
+    public Deck AutoBuildDeck()
+    {
+        Deck deck = currentDeckInfo.deck;
+        foreach (PlaceholderModel model in LibraryCardRecyclableDataSource.Singleton.DataCards.Where(m => m.IsMyCard() && !m.IsSelectedActive))
+            if (CanAdd(deck, model.GetCard())) deck.cards.Add(NewEntry(model.GetCard()));
+        ActivateAllPlayerDeckCards();
+        UpdateCounters();
+        return deck;
     }
 
     /// <summary>Shows the card in the slot; its library model, if any, is marked selected.</summary>

@@ -163,6 +163,7 @@ public class DeckBuilderSceneManager : MonoBehaviour
         StartCoroutine(UploadDeckJson(JsonSave));
 
         writer.Close();
+        if (DeckBuilderScene.Singleton != null) DeckBuilderScene.Singleton.ShowExitPopUp(false);
     }
 
     /// <summary>

@@ -124,8 +124,12 @@ public class DeckBuilderUIManager : MonoBehaviour {
             // delete button; the flag is cleared afterwards either way.
             for (int j = 0; j < deckBuilderScene.leftsideCardholder.transform.childCount; j++)
             {
-                ((CardListItem)deckBuilderScene.leftsideCardholder.GetChild(j).GetChild(2).gameObject.GetComponent(typeof(CardListItem))).OnDeleteButtonPressed();
+                // An empty slot holds no card.
+                CardListItem item = deckBuilderScene.leftsideCardholder.GetChild(j).GetComponentInChildren<CardListItem>();
+                if (item != null) item.OnDeleteButtonPressed();
             }
+            // The cards the deck held before the auto-build come back.
+            deckBuilderScene.currentDeckInfo.deck.cards.AddRange(autobuildTempcards);
         }
         wasAutoCreateCalled = false;
         SwitchToBuild();
@@ -215,6 +219,11 @@ public class DeckBuilderUIManager : MonoBehaviour {
                 // copy.
                 autobuildTempcards = new List<DeckEntry>(deckBuilderScene.currentDeckButton.deck.cards);
             }
+        }
+        if (deckBuilderScene.currentDeckButton != null)
+        {
+            SetDeckAutoCreate(deckBuilderScene.AutoBuildDeck());
+            wasAutoCreateCalled = true;
         }
 
         deckBuilderScene.DisableOtherDeckButtons();

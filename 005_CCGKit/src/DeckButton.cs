@@ -10,6 +10,8 @@ public class DeckButton : MonoBehaviour
     public TextMeshProUGUI nameText;
     public Button triggerBtnObject;
     public GameObject deleteButtton;
+    /// <summary>The button's entry in the keyboard navigation, when it has one.</summary>
+    public Navigatable navigatable;
 
     public void SetDeck(Deck deck)
     {
@@ -20,5 +22,11 @@ public class DeckButton : MonoBehaviour
     public void OnButtonPressed()
     {
         DeckBuilderScene.Singleton.SelectDeck(this);
+    }
+
+    /// <summary>The delete button: in delete mode the deck is deleted.</summary>
+    public void OnDeleteButtonPressed()
+    {
+        if (DeckBuilderSceneManager.singleton.isDeleteModeOn) DeckBuilderScene.Singleton.DeleteDeck(deck);
     }
 }

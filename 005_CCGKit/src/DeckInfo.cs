@@ -23,10 +23,15 @@ public class DeckInfo : MonoBehaviour
 
     /// <summary>
     /// Selects this deck: its state is kept as the one to restore when changes are discarded, and
-    /// the deck builder opens it when one is in the scene.
+    /// the deck builder opens it when one is in the scene. In delete mode the deck is deleted.
     /// </summary>
     public void ClickOnSelectDeckButton(bool isNewDeck)
     {
+        if (DeckBuilderSceneManager.singleton != null && DeckBuilderSceneManager.singleton.isDeleteModeOn)
+        {
+            DeckBuilderScene.Singleton.DeleteDeck(deck);
+            return;
+        }
         if (DeckBuilderSceneManager.singleton != null)
             DeckBuilderSceneManager.singleton.selectedDeck = new StoredDeck(deck);
         DeckButton button = GetComponent<DeckButton>();

@@ -493,6 +493,13 @@ namespace UnityEngine
         static object Remap(object value, Dictionary<Object, Object> map)
         {
             if (value is Object o) return map.TryGetValue(o, out Object mapped) ? mapped : o;
+            // Each copy gets its own events, starting with the listeners the original holds.
+            if (value is Events.UnityEventBase)
+            {
+                object events = Activator.CreateInstance(value.GetType(), true);
+                CopyFields(value, events, map);
+                return events;
+            }
             if (value is IList list && value.GetType().IsGenericType && !(value is Array))
             {
                 var copy = (IList)Activator.CreateInstance(value.GetType());
