@@ -58,12 +58,14 @@ public class AbilityTests
     }
 
     // I1: "Calm Rage" entering the board runs its entry ability on the server: every creature of
-    // the opponent loses 1 life there, and the client shows and applies the same.
+    // the opponent loses 1 life there, and the client shows and applies the same. "Inferno
+    // Barrage" (attack 2) doubles its own attack there, and the client, which has it on its board
+    // before the answer comes, shows the same at once.
     [Fact]
-    public void AnEntryAbilityHitsTheOpponentsCreatures()
+    public void EntryAbilitiesHitTheOpponentsCreaturesAndTheirOwnCard()
     {
         using var backend = new BackendFixture();
-        var human = AbilityBattle(backend, 9);
+        var human = AbilityBattle(backend, 9, 15);
         AfterAnAITurn(human, 9);
         var theirs = human.opponentBoardCards.Single();
 
@@ -73,6 +75,10 @@ public class AbilityTests
         Assert.Equal(1, theirs.card.namedStats["Life"].effectiveValue);
         Assert.Equal(1, Server(99).namedZones["Board"].cards.Single().namedStats["Life"].effectiveValue);
         Assert.Equal("1", theirs.healthText.text);
+
+        var barrage = Play(human, 15);
+        Assert.Equal(4, Server(1).namedZones["Board"].cards.Single(x => x.instanceId == barrage.card.instanceId).namedStats["Attack"].effectiveValue);
+        Assert.Equal((4, "4"), (barrage.card.namedStats["Attack"].effectiveValue, barrage.attackText.text));
         Assert.Empty(Host.Exceptions);
     }
 
@@ -137,7 +143,8 @@ public class AbilityTests
     }
 
     // I4: "Dual Spike" (attack 4, life 4) on entering the board runs its Init hook: half its attack
-    // goes, half its life comes on top, and its ability counts as used.
+    // goes, half its life comes on top, on the client and on the server, and its ability counts
+    // as used.
     [Fact]
     public void AnEntryHookTradesAttackForLife()
     {
@@ -150,13 +157,15 @@ public class AbilityTests
 
         Assert.Equal((2, 6), (spike.card.namedStats["Attack"].effectiveValue, spike.card.namedStats["Life"].effectiveValue));
         Assert.Equal(("2", "6"), (spike.attackText.text, spike.healthText.text));
+        var server = Server(1).namedZones["Board"].cards.Single().namedStats;
+        Assert.Equal((2, 6), (server["Attack"].effectiveValue, server["Life"].effectiveValue));
         Assert.True(spike.isAbilityUse);
         Assert.Empty(Host.Exceptions);
     }
 
-    // I4: "Tree 2" fires its creature hook at the start of its owner's turn (on top of the
-    // server's state: 1 attack more) and again when it attacks: each time its owner's creatures gain 1 attack
-    // and 1 life.
+    // I4: "Tree 2" fires its creature hook at the start of its owner's turn and again when it
+    // attacks: each time its owner's creatures gain 1 attack and 1 life, in the match itself (the
+    // server's cards, and so the fight: it takes the 2 attack of the "Fire 1" it attacks there).
     [Fact]
     public void CreatureHooksFireAtTurnStartAndOnAttack()
     {
@@ -168,14 +177,15 @@ public class AbilityTests
         var tree = AfterAnAITurn(human, 2);
         var stats = tree.card.namedStats;
         var server = Server(1).namedZones["Board"].cards.Single(x => x.instanceId == tree.card.instanceId).namedStats;
-        Assert.Equal(server["Attack"].effectiveValue + 1, stats["Attack"].effectiveValue);
-        var (attack, life) = (stats["Attack"].effectiveValue, stats["Life"].effectiveValue);
+        var (attack, life, serverLife) = (stats["Attack"].effectiveValue, stats["Life"].effectiveValue, server["Life"].effectiveValue);
+        Assert.Equal(attack, server["Attack"].effectiveValue);
 
         tree.OnMouseDown();
         Object.FindObjectOfType<TargetingArrow>().OnCardSelected(human.opponentBoardCards.First());
         tree.OnMouseUp();
 
         Assert.Equal((attack + 1, life + 1), (stats["Attack"].effectiveValue, stats["Life"].effectiveValue));
+        Assert.Equal((attack + 1, serverLife + 1 - 2), (server["Attack"].effectiveValue, server["Life"].effectiveValue));
         Assert.Empty(Host.Exceptions);
     }
 
@@ -210,7 +220,8 @@ public class AbilityTests
     }
 
     // I4 selection: "Sand Trap" at its owner's turn start waits for a pick; the creature the
-    // player then presses (the AI's "Fire 1") gets its effect, and the ability counts as used.
+    // player then presses (the AI's "Fire 1") loses 1 life on both sides, and the ability counts
+    // as used.
     [Fact]
     public void ASelectionAbilityHitsThePickedCreature()
     {
@@ -222,19 +233,22 @@ public class AbilityTests
 
         theirs.OnMouseDown();
 
+        Assert.Equal((1, "1"), (theirs.card.namedStats["Life"].effectiveValue, theirs.healthText.text));
+        Assert.Equal(1, Server(99).namedZones["Board"].cards.Single().namedStats["Life"].effectiveValue);
         Assert.True(trap.isAbilityUse);
         Assert.Contains(theirs.card, VfxHandlerScript.Instance.vfxAffectedCardId);
         Assert.Null(ItemsGenerator.instance.selectingItem);
         Assert.Empty(Host.Exceptions);
     }
 
-    // I4 return to hand: "Iron Boomerang" at its owner's turn start shows its hit on the AI's
-    // creature and goes back to its owner's hand.
+    // I4 return to hand: "Iron Boomerang" at its owner's turn start hits the AI's creature (1 life
+    // on both sides) and goes back to its owner's hand, on the server too: it can be played again.
     [Fact]
     public void IronBoomerangReturnsItsOwnersCreatureToHand()
     {
         using var backend = new BackendFixture();
         var human = AbilityBattle(backend, 13);
+        human.playerBoard.name = "PlayerBoard"; // as the scene names it: the returned card looks for it
         var boomerang = AfterAnAITurn(human, 13);
         var theirs = human.opponentBoardCards.Single();
 
@@ -243,6 +257,14 @@ public class AbilityTests
         Assert.Contains(boomerang.card, human.playerInfo.namedZones["Hand"].cards);
         Assert.Contains(human.playerHandCards, x => x.card == boomerang.card);
         Assert.Contains(theirs.card, VfxHandlerScript.Instance.vfxAffectedCardId);
+        Assert.Equal((1, "1"), (theirs.card.namedStats["Life"].effectiveValue, theirs.healthText.text));
+        Assert.Equal(1, Server(99).namedZones["Board"].cards.Single().namedStats["Life"].effectiveValue);
+        Assert.Contains(Server(1).namedZones["Hand"].cards, x => x.instanceId == boomerang.card.instanceId);
+
+        var back = human.playerHandCards.Single(x => x.card == boomerang.card);
+        back.transform.position = human.playerBoard.transform.position;
+        back.GetComponent<HandCard>().OnMouseUp();
+        Assert.Contains(Server(1).namedZones["Board"].cards, x => x.instanceId == boomerang.card.instanceId);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -277,10 +299,10 @@ public class AbilityTests
         Assert.Equal(10, mana.effectiveValue);
         Assert.Empty(Host.Exceptions);
     }
-    // The shared helpers: UpdateAttack/UpdateLife only show the change (0 shows nothing; a debuff
-    // beyond the stat shows the stat; a card shows once; a source marks its ability used, none
-    // does not), the caller applies it; the ability card's life, attack-and-life, attack count and
-    // player mana helpers apply theirs, mana up to 10.
+    // The shared helpers: UpdateAttack/UpdateLife show the change and apply it (0 does nothing; a
+    // debuff beyond the stat shows the stat; a card shows once; a source marks its ability used,
+    // none does not); so do the ability card's life, attack-and-life, attack count and player
+    // mana helpers, mana up to 10.
     [Fact]
     public void UpdateHelpersShowAndApplyTheirChanges()
     {
@@ -303,16 +325,16 @@ public class AbilityTests
         ability.UpdateAttack(-5, theirs.card, mine.card);
         ability.UpdateLife(-1, theirs.card, mine.card);
         Assert.True(mine.isAbilityUse);
-        Assert.Equal((a, l), (attack.effectiveValue, life.effectiveValue));
+        Assert.Equal((0, l - 1), (attack.effectiveValue, life.effectiveValue));
         VfxHandlerScript.Instance.vfxAffectedCardId.Clear();
         mine.isAbilityUse = false;
         ability.UpdateLife(2, mine.card, null);
         Assert.False(mine.isAbilityUse);
         Assert.Equal(new[] { $"Damage {a} on {theirs.name}", $"Buff 2 on {mine.name}" }, shown);
 
-        ability.UpdateAbilityCardLife(-1, theirs.card, null);
-        ability.UpdateAttackAndLife(2, theirs.card, mine.card, -1);
-        Assert.Equal((a - 1, l + 1), (attack.effectiveValue, life.effectiveValue));
+        ability.UpdateAbilityCardLife(1, theirs.card, null);
+        ability.UpdateAttackAndLife(2, theirs.card, mine.card, 5);
+        Assert.Equal((a, l + 2), (attack.effectiveValue, life.effectiveValue));
         Assert.True(theirs.isAbilityUse);
         var boomerang = Play(human, 13);
         (boomerang.isAttacked, boomerang.isPlayable) = (true, false);

@@ -85,7 +85,7 @@ public class BoardCreature : MonoBehaviour
         var states = FindObjectOfType<StateHandler>();
         if (states != null) states.AddCard(ownerPlayer != null, card.instanceId);
         if (creatureAbilities != null && creatureAbilities.timeToUseAbilties == TimeToUseAbilties.OnEnterBattleZone)
-            creatureAbilities.Init(this);
+            RunHook(() => creatureAbilities.Init(this));
     }
 
     public virtual void PopulateWithInfo(RuntimeCard card)
@@ -155,7 +155,7 @@ public class BoardCreature : MonoBehaviour
         if (selecting != null)
         {
             ItemsGenerator.instance.selectingItem = null;
-            selecting.OnSelectCard(new List<BoardCreature> { this }, DemoHumanPlayer.Instance.playernetId);
+            RunHook(() => selecting.OnSelectCard(new List<BoardCreature> { this }, DemoHumanPlayer.Instance.playernetId));
             return;
         }
         if (ownerPlayer == null || !ownerPlayer.CanAct() || !isPlayable || targetingArrowPrefab == null) return;
@@ -228,7 +228,29 @@ public class BoardCreature : MonoBehaviour
         var own = ownerPlayer != null ? local.playerBoardCards : local.opponentBoardCards;
         var other = ownerPlayer != null ? local.opponentBoardCards : local.playerBoardCards;
         if (creatureAbilities.checkAbilities(own.Count, other.Count))
-            creatureAbilities.CheckCards(this, other.ToList(), own.ToList());
+            RunHook(() => creatureAbilities.CheckCards(this, other.ToList(), own.ToList()));
+    }
+
+    /// <summary>
+    /// Runs a hook of an ability on this side's copy of the match, where the board views are, and
+    /// sends what it changed to the server so that the match itself changes: the attack and life
+    /// of the cards on the boards, and the cards it returned to their owner's hand. One side sends
+    /// it: the active player's, or the human's in a match against the AI.
+    /// </summary>
+    protected void RunHook(Action hook)
+    {
+        var local = DemoHumanPlayer.Instance;
+        int Value(RuntimeCard card, string stat) => card.namedStats.TryGetValue(stat, out Stat value) ? value.effectiveValue : 0;
+        var before = local.boardZone.cards.Concat(local.opponentBoardZone.cards).ToDictionary(x => x, x => (attack: Value(x, "Attack"), life: Value(x, "Life")));
+        hook();
+        if (!local.isActivePlayer && !PhotonNetworkManager.Instance.AI) return;
+        foreach (var (card, stats) in before)
+        {
+            bool returned = card.ownerPlayer.namedZones["Hand"].cards.Contains(card);
+            int attack = Value(card, "Attack") - stats.attack, life = Value(card, "Life") - stats.life;
+            if (returned || attack != 0 || life != 0)
+                local.manager.Rpc_OnHookChange(card.ownerPlayer.netId, card.instanceId, attack, life, returned);
+        }
     }
 
     public virtual void OnEndTurn()

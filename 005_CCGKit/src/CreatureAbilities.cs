@@ -127,6 +127,7 @@ public class CreatureAbilities : ScriptableObject
            }
        }
 
+        geteffectcard.namedStats["Attack"].AddModifier(new Modifier(value));
         var gettempcard = geteffectcard.namedStats["Attack"].effectiveValue;
 
         // seteffectcard is dereferenced here, so the source must map to a board instance.
@@ -189,6 +190,8 @@ public class CreatureAbilities : ScriptableObject
             }
         }
 
+        // Applied once the effect is placed, so that a card the change destroys still shows it.
+        geteffectcard.namedStats["Life"].AddModifier(new Modifier(value));
         var gettemplife = geteffectcard.namedStats["Life"].effectiveValue;
 
         if (!seteffectcard.isAbilityUse&&draw)
@@ -629,12 +632,11 @@ public class CreatureAbilities : ScriptableObject
         data.invokerPlayerId = playerID;
         data.invokerCardInstanceId = CardId;
         data.AbilityName = abilityName;
-        // Left-out lists go as empty ones, which is how the clients' JsonUtility reads them.
-        data.invokerCardsInstanceId = invokerCardIds ?? new int[0];
-        data.targetCardsInstanceId = targetCardIds ?? new int[0];
-        data.healVal = healVals ?? new int[0];
-        data.damageVal = damageVals ?? new int[0];
-        data.attackVal = attackVals ?? new int[0];
+        data.invokerCardsInstanceId = invokerCardIds;
+        data.targetCardsInstanceId = targetCardIds;
+        data.healVal = healVals;
+        data.damageVal = damageVals;
+        data.attackVal = attackVals;
         data.invokerMana = invokerMana;
         data.targetMana = targetMana;
         data.invokerHP = invokerHp;

@@ -311,14 +311,15 @@ public class DemoHumanPlayer : Player
         var card = cardView.card;
         var hand = playerInfo.namedZones["Hand"];
         manaStat.baseValue -= cardView.manaCost;
+        // The card is on this side's board before the server's answer (an ability's) comes back.
+        effectSolver.MoveCard(playerInfo.netId, card, "Hand", "Board");
+        EventManager.CardPlaceSoundEvent?.Invoke();
+        SyncViews();
         manager.OnMoveCard(Envelope(new MoveCardMessage
         {
             playerNetId = playerInfo.netId, cardid = card.cardId, cardInstanceId = card.instanceId, originZoneId = hand.zoneId,
             destinationZoneId = boardZone.zoneId, targetInfo = new int[0], card = NetCard(card)
         }));
-        effectSolver.MoveCard(playerInfo.netId, card, "Hand", "Board");
-        EventManager.CardPlaceSoundEvent?.Invoke();
-        SyncViews();
         UpdateHandHighlight();
     }
 

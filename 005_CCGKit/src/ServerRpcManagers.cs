@@ -137,10 +137,11 @@ public partial class ServerRpcManager : NetworkBehaviour
                             {
                                 InvokedAbilityCard.creatureAbilities.UpdateAttack(msg.attackVal[i], tempCard.card, InvokedAbilityCard);
                             }
-                            // The stat change goes in as a Modifier on namedStats rather than a
-                            // change to the base value, and the icon is then set for the same
-                            // instanceId.
-                            tempCard.card.namedStats["Attack"].AddModifier(tempModifier);
+                            // UpdateAttack applies the change; without it the change goes in here
+                            // as a Modifier on namedStats rather than a change to the base value,
+                            // and the icon is then set for the same instanceId.
+                            else
+                                tempCard.card.namedStats["Attack"].AddModifier(tempModifier);
                             stateHandler.SetCardStateIcon(isPlayer, tempCard.card.instanceId, setIcon, isBuff);
                         }
                     }
@@ -170,7 +171,8 @@ public partial class ServerRpcManager : NetworkBehaviour
                             }
                             if (InvokedAbilityCard.creatureAbilities != null)
                                 InvokedAbilityCard.creatureAbilities.UpdateAttack(msg.attackVal[i], tempCard.card, InvokedAbilityCard);
-                            tempCard.card.namedStats["Attack"].AddModifier(tempModifier);
+                            else
+                                tempCard.card.namedStats["Attack"].AddModifier(tempModifier);
                             stateHandler.SetCardStateIcon(isPlayer, tempCard.card.instanceId, setIcon, isBuff);
                         }
                     }
@@ -206,11 +208,8 @@ public partial class ServerRpcManager : NetworkBehaviour
                                 total = Mathf.RoundToInt(msg.healVal[i]);
                             }
 
-                            var tempModifier = new Modifier(total, 0);
-                            // UpdateLife is given the raw, uncapped heal value, while the stat
-                            // itself only gets the capped one.
-                            InvokedAbilityCard.creatureAbilities.UpdateLife(msg.healVal[i], tempCard.card, InvokedAbilityCard);
-                            tempCard.card.namedStats["Life"].AddModifier(tempModifier);
+                            // UpdateLife shows and applies the capped value.
+                            InvokedAbilityCard.creatureAbilities.UpdateLife(total, tempCard.card, InvokedAbilityCard);
                             // The break stops the search after the first matching card, so each
                             // value is applied only once.
                             break;
@@ -230,9 +229,7 @@ public partial class ServerRpcManager : NetworkBehaviour
                         {
                             // Target healing has no cap against originalValue, unlike invoker
                             // healing.
-                            var tempModifier = new Modifier(msg.healVal[i], 0);
                             InvokedAbilityCard.creatureAbilities.UpdateLife(msg.healVal[i], tempCard.card, InvokedAbilityCard);
-                            tempCard.card.namedStats["Life"].AddModifier(tempModifier);
                             break;
                         }
                     }
@@ -265,9 +262,8 @@ public partial class ServerRpcManager : NetworkBehaviour
                                 // Cards without creatureAbilities use the local damage effect
                                 // instead of UpdateLife, so a visual is still shown.
                                 ShowDamageEffect(msg.damageVal[i], tempCard.card, InvokedAbilityCard);
+                                tempCard.card.namedStats["Life"].AddModifier(tempModifier);
                             }
-
-                            tempCard.card.namedStats["Life"].AddModifier(tempModifier);
                             break;
                         }
                     }
@@ -300,7 +296,9 @@ public partial class ServerRpcManager : NetworkBehaviour
                                     Debug.Log("Dont have ability");
                                     ShowDamageEffect(msg.damageVal[i], tempCard.card, InvokedAbilityCard);
                                 }
-                            tempCard.card.namedStats["Life"].AddModifier(tempModifier);
+                            // UpdateLife has applied it when it ran.
+                            if (InvokedAbilityCard == null || InvokedAbilityCard.creatureAbilities == null)
+                                tempCard.card.namedStats["Life"].AddModifier(tempModifier);
                             break;
                         }
                     }
@@ -825,6 +823,26 @@ public partial class ServerRpcManager : NetworkBehaviour
         Debug.Log("Checkkk Rpc_AbilityDone");
         Rpc_AbilityDone();
 
+    }
+
+    /// <summary>
+    /// A creature ability's hook ran on a client, where the board views are: the server's card
+    /// takes the attack and life it changed, or goes back to its owner's hand as the hook returned
+    /// it there.
+    /// </summary>
+    [Rpc(RpcSources.InputAuthority, RpcTargets.StateAuthority)]
+    public void Rpc_OnHookChange(int playerNetId, int cardInstanceId, int attack, int life, bool toHand)
+    {
+        RuntimeCard card = Server.Instance.gameState.players.Find(x => x.netId == playerNetId).namedZones["Board"].cards.Find(x => x.instanceId == cardInstanceId);
+        if (toHand)
+        {
+            Server.Instance.effectSolver.MoveCard(playerNetId, card, "Board", "Hand");
+            return;
+        }
+        if (attack != 0)
+            card.namedStats["Attack"].AddModifier(new Modifier(attack));
+        if (life != 0)
+            card.namedStats["Life"].AddModifier(new Modifier(life));
     }
 
     /// <summary>

@@ -252,7 +252,7 @@ public class _BoardAbilityCard : BoardCreature
             // The lists are built before the wait, so creatures destroyed during the delay may
             // still be in them.
             yield return new WaitForSeconds(creatureAbilities.time);
-            creatureAbilities.CheckCards(this, opponetcards, playerCards, nbcards);
+            RunHook(() => creatureAbilities.CheckCards(this, opponetcards, playerCards, nbcards));
             VfxHandlerScript.Instance.abilityinuse = false;
         }
 

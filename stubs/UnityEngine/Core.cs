@@ -1,7 +1,8 @@
 // Stand-in for Unity's core services: Debug (to the console and Application.logMessageReceived),
 // Application, PlayerPrefs (a file under persistentDataPath), SystemInfo, JsonUtility (public and
-// [SerializeField] fields), Resources (blank placeholders named after their path, data files
-// and ScriptableObject assets from a Resources/ folder), Input state and the script attributes.
+// [SerializeField] fields; null strings, arrays and lists as empty ones), Resources (blank
+// placeholders named after their path, data files and ScriptableObject assets from a Resources/
+// folder), Input state and the script attributes.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -124,8 +125,22 @@ namespace UnityEngine
             {
                 JsonProperty property = base.CreateProperty(member, memberSerialization);
                 property.Readable = property.Writable = true;
+                Type type = property.PropertyType;
+                if (type == typeof(string) || type.IsArray || type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+                    property.ValueProvider = new NoNulls(property.ValueProvider, type);
                 return property;
             }
+        }
+
+        /// <summary>As in Unity, a null string, array or list is written and read as an empty one.</summary>
+        sealed class NoNulls : IValueProvider
+        {
+            readonly IValueProvider field;
+            readonly Type type;
+            public NoNulls(IValueProvider field, Type type) { this.field = field; this.type = type; }
+            object Empty() => type == typeof(string) ? "" : type.IsArray ? Array.CreateInstance(type.GetElementType(), 0) : Activator.CreateInstance(type);
+            public object GetValue(object target) => field.GetValue(target) ?? Empty();
+            public void SetValue(object target, object value) => field.SetValue(target, value ?? Empty());
         }
 
         static readonly JsonSerializerSettings settings = new JsonSerializerSettings
