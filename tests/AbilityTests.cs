@@ -114,6 +114,7 @@ public class AbilityTests
 
     // I3: states put on a creature by the server reach the client: Fear locks it, both show their
     // icons (a debuff and a buff), and the server's removal message takes the icon off again.
+    // Darkness takes half its life (2 → 1) on both sides.
     [Fact]
     public void StatesReachTheClientWithTheirIconsAndAreRemoved()
     {
@@ -139,6 +140,11 @@ public class AbilityTests
         }) }));
         Assert.Equal(StateIcons.None, slot.DisadvantageStateIcons[0].stateIcon);
         Assert.Null(slot.DisadvantageStateIcons[0].stateIconImage.sprite);
+
+        target.cardDisadvantageStates.ApplyDisadvantageEffect(invoker, target, CardDisadvantageState.Darkness, 100);
+        Host.RunFor(0.5f);
+        Assert.Equal((1, 1), (target.namedStats["Life"].effectiveValue, theirs.namedStats["Life"].effectiveValue));
+        Assert.Equal("1", human.opponentBoardCards.Single().healthText.text);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -216,6 +222,32 @@ public class AbilityTests
         Assert.Contains(ground.card, human.playerInfo.namedZones["Graveyard"].cards);
         Assert.Equal(1, human.playerInfo.gravyardCount);
         Assert.Contains(Server(1).namedZones["Graveyard"].cards, x => x.instanceId == ground.card.instanceId);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // I5: the ability card "Fire Wall" (life 3, no ability asset) is played onto the board on both
+    // sides; its life counts down at each of its owner's turn ends, and at the third it is spent:
+    // in the graveyard on both sides.
+    [Fact]
+    public void AnAbilityCardIsPlayedAndSpent()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 7);
+        human.boardAbilityCardPrefab = Host.Prefab("BoardAbilityCard", go => Host.Fill(go.AddComponent<_BoardAbilityCard>()));
+        UntilMyTurn(human);
+
+        var wall = Play(human, 7);
+        Assert.Contains(Server(1).namedZones["Board"].cards, x => x.instanceId == wall.card.instanceId);
+        for (int turn = 0; turn < 3; turn++)
+        {
+            UntilMyTurn(human);
+            Assert.True(Host.RunUntil(() => human.CanAct() && human.gameUI.endTurnButton.active, 5));
+            human.gameUI.endTurnButton.OnMouseDown();
+        }
+
+        Assert.True(Host.RunUntil(() => wall == null, 5));
+        foreach (var player in new[] { human.playerInfo, Server(1) })
+            Assert.Contains(player.namedZones["Graveyard"].cards, x => x.instanceId == wall.card.instanceId);
         Assert.Empty(Host.Exceptions);
     }
 

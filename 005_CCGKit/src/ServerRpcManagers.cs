@@ -370,7 +370,8 @@ public partial class ServerRpcManager : NetworkBehaviour
         }
         if (InvokedAbilityCard != null)
             InvokedAbilityCard.waitedfordestroy = 0;
-        if (InvokedAbilityCard != null)
+        // A card without creature abilities (DestroyCard names the destroyed card) has none to mark.
+        if (InvokedAbilityCard != null && InvokedAbilityCard.creatureAbilities != null)
         {
             for (int i = 0; i < InvokedAbilityCard.creatureAbilities.IDAbilities.Count; i++)
             {
