@@ -16,7 +16,7 @@ public class AbilityTests
     static DemoHumanPlayer AbilityBattle(BackendFixture backend, params int[] cards)
     {
         Random.InitState(3);
-        Host.Load(() =>
+        Host.SceneBuilders["_Game"] = () =>
         {
             new GameObject("DamageEffectController").AddComponent<DamageEffectController>();
             var states = new GameObject("StateHandler").AddComponent<StateHandler>();
@@ -32,7 +32,7 @@ public class AbilityTests
             states.IconNames = System.Enum.GetValues(typeof(StateIcons)).Cast<StateIcons>().ToList();
             states.Icons = states.IconNames.Select(x => new Sprite { name = x.ToString() }).ToList();
             (states.StateName, states.IconInfo) = (states.IconNames.Select(x => x.ToString()).ToList(), states.IconNames.Select(x => x + " info").ToList());
-        });
+        };
         return Battle(backend, cards);
     }
 

@@ -21,62 +21,30 @@ public class BattleTests : System.IDisposable
     }
 
     /// <summary>
-    /// What the battle scene holds, with league life 4 and the decks made for it: the AI plays the
-    /// player's default deck, twenty "Fire 1" (cost 1, attack 2, life 2), the human registers the
-    /// given one: the match managers and server, the battle UI with its end-turn
-    /// button, both avatars and mana bars, the local player with its prefabs and board areas.
+    /// A match against the AI started from the toss (MatchTests.Toss, with league life 4): the
+    /// player's saved default deck is the given cards, twenty in turn, with which the human
+    /// registers; by the time the AI comes, which plays the player's default deck, that is
+    /// twenty "Fire 1" (cost 1, attack 2, life 2). Returns once both hold their start and the
+    /// mulligan time runs.
     /// </summary>
     internal static DemoHumanPlayer Battle(BackendFixture backend, params int[] cards)
     {
+        (backend.Server.FreeMatchingTime, backend.Server.LeagueMatchingTime) = (1, 1);
         backend.SignIn();
         GameManager.Instance.Initialize();
-        GameManager.Instance.UserLeagues = new TCGServerClasses.League { hp = 4, initialManaCost = 1, increaseManaCount = 1 };
-        GameManager.Instance.playerDecks = new List<Deck> { new Deck { cards = { new DeckEntry { id = 0, amount = 20 } } } };
+        var mine = new Deck { cards = Enumerable.Range(0, 20).Select(i => new DeckEntry { id = cards.Length > 0 ? cards[i % cards.Length] : 0, amount = 1 }).ToList() };
+        GameManager.Instance.playerDecks = new List<Deck> { new Deck { cards = { new DeckEntry { id = 0, amount = 20 } } }, mine };
+        PlayerPrefs.SetInt("default_deck", 1);
         OnlineMultiplayerManager.currentType = OnlineMultiplayerManager.GameType.GameType2;
-        DemoHumanPlayer human = null;
-        var arrow = Host.Prefab("Arrow", go => Host.Fill(go.AddComponent<TargetingArrow>()));
-        var handCard = Host.Prefab("HandCard", go => { Host.Fill(go.AddComponent<CardView>()); go.AddComponent<BoxCollider2D>(); });
-        var cardBack = Host.Prefab("CardBack", go => { });
-        var boardCard = Host.Prefab("BoardCreature", go => { Host.Fill(go.AddComponent<BoardCreature>()).targetingArrowPrefab = arrow; go.AddComponent<SortingGroup>(); });
-        Host.Load(() =>
-        {
-            new GameObject("LeagueManager").AddComponent<LeagueManager>();
-            new GameObject("OnlineMultiplayerManager").AddComponent<OnlineMultiplayerManager>().aiplayer = Host.Prefab("AIPlayer", go => go.AddComponent<DemoAIPlayer>().thinkTime = 0.5f);
-            new GameObject("PhotonNetworkManager").AddComponent<PhotonNetworkManager>().AI = true;
-            new GameObject("OnChainAPiScript").AddComponent<OnChainAPiScript>();
-            new GameObject("Server").AddComponent<Server>();
-            new GameObject("ServerRunnerManager").AddComponent<ServerRunnerManager>();
-            new GameObject("BaseScene").AddComponent<BaseScene>();
-            new GameObject("ItemsGenerator").AddComponent<ItemsGenerator>();
-            new GameObject("VfxHandlerScript").AddComponent<VfxHandlerScript>();
-            new GameObject("NetworkSceneManager").AddComponent<NetworkSceneManagerDefault>();
-            var client = new GameObject("ClientManager").AddComponent<ClientManager>();
-            client.runnerPrefab = new GameObject("Runner").AddComponent<NetworkRunner>();
-            client.playerPrefab = Host.Prefab("Player", go => { go.AddComponent<NetworkObject>(); go.AddComponent<ServerRpcManager>(); }).GetComponent<ServerRpcManager>();
-            var ui = Host.Fill(new GameObject("GameUI").AddComponent<GameUI>());
-            ui.endTurnButton = new GameObject("EndTurn").AddComponent<EndTurnButton>();
-            ui.endTurnButton.gameObject.AddComponent<Button>();
-            var result = Host.Fill(new GameObject("Result").AddComponent<GameResultHandler>());
-            foreach (var field in typeof(GameResultHandler).GetFields().Where(f => f.FieldType == typeof(TextMeshProUGUI[])))
-                field.SetValue(result, new[] { new GameObject(field.Name).AddComponent<TextMeshProUGUI>() });
-            result.gameObject.SetActive(false);
-            foreach (bool bottom in new[] { true, false })
-                new GameObject(bottom ? "PlayerAvatar" : "OpponentAvatar").AddComponent<PlayerAvatar>().IsBottom = bottom;
-            human = new GameObject("Player").AddComponent<DemoHumanPlayer>();
-            (human.creatureCardViewPrefab, human.boardCreaturePrefab, human.opponentCardPrefab) = (handCard, boardCard, cardBack);
-            Host.Fill(human);
-            human.playerBoard.AddComponent<BoxCollider2D>().size = new Vector2(10, 2);
-            human.playerManaBar = new GameObject("ManaBar").AddComponent<PlayerManaBar>();
-            human.playerManaBar.manaText = new GameObject("ManaText").AddComponent<TextMeshPro>();
-            human.playerManaBar.manaIcons = new List<GameObject>();
-            ui.endTurnButton.player = human;
-        });
+        Host.Load(() => new GameObject("LeagueManager").AddComponent<LeagueManager>());
         LeagueManager.Instance.GetUserDetailsAPI_New();
-        Assert.True(Host.RunUntil(() => LeagueManager.Instance.getUserDetails != null, 10));
-        ClientManager.Singleton.State_StartClient();
-        Host.Step();
-        Object.Instantiate(OnlineMultiplayerManager.Instance.aiplayer);
-        human.manager.register(JsonUtility.ToJson(new EventData { obj = JsonUtility.ToJson(new RegisterPlayerMessage { netId = 1, name = "Me", isHuman = true, deck = Enumerable.Range(0, 20).Select(i => cards.Length > 0 ? cards[i % cards.Length] : 0).ToArray() }) }));
+        Assert.True(Host.RunUntil(() => LeagueManager.Instance.getUserDetails != null && LeagueManager.Instance.leagueAiMatchingTime == 1, 10));
+        LeagueManager.Instance.getUserDetails.data.league_data.playerHp = 4;
+        DemoHumanPlayer human = null;
+        MatchTests.Toss(h => human = h).StartMatching();
+        Assert.True(Host.RunUntil(() => human?.manager != null, 70));
+        PlayerPrefs.SetInt("default_deck", 0);
+        Assert.True(Host.RunUntil(() => human.IsGameStarted() && GameUI.Instance.countdown != null, 30));
         return human;
     }
 
@@ -354,8 +322,8 @@ public class BattleTests : System.IDisposable
         {
             var chosen = new GameObject("AvatarManager").AddComponent<AvatarManager>();
             (chosen.avatarItemsListObject, chosen.avatarIndex, chosen.opponentAvatarIndex) = (avatars, 2, 5);
-            avatarsShown = Host.Fill(new GameObject("GameSceneManager").AddComponent<GameSceneManager>());
         });
+        Host.SceneBuilders["_Game"] = () => avatarsShown = Host.Fill(new GameObject("GameSceneManager").AddComponent<GameSceneManager>());
         var human = Battle(backend, 7);
         human.creatureCardViewPrefab = Host.Prefab("AbilityHandCard", go => { Host.Fill(go.AddComponent<_AbilityCardView>()); go.AddComponent<BoxCollider2D>(); });
         GameUI.Instance.cardInfoPopupPrefab = Host.Prefab("CardInfoPopup", go =>

@@ -5,6 +5,7 @@ using Fusion;
 using Fusion.Sample.DedicatedServer;
 using DG.Tweening;
 using TMPro;
+using System.IO;
 
 public partial class ServerRpcManager : NetworkBehaviour
 {
@@ -226,7 +227,24 @@ public partial class ServerRpcManager : NetworkBehaviour
         Debug.LogError("Start Game");
        
         StartCoroutine(DemoHumanPlayer.Instance.startGame(startGameMessage));
-            
+        MuliganController muligan = GameUI.Instance.mulliganpannel.GetComponent<MuliganController>();
+        if (!startGameMessage.startgame)
+        {
+            // The first message names both players for the VS screen, gives the mulligan both
+            // decks (the host's) and sends the local player's saved outfit to the opponent.
+            SplashTossController.Singleton.GetPlayersInfo(startGameMessage.nicknames[startGameMessage.playerIndex], startGameMessage.nicknames[1 - startGameMessage.playerIndex], startGameMessage.IsFirstTurn, 0);
+            foreach (PlayerInfo player in Server.Instance.gameState.players)
+                muligan.GetZone(player.netId, player.namedZones["Deck"], GameManager.Instance.config);
+            string outfit = Application.persistentDataPath + "/SavingCharacterDataClass.json";
+            if (File.Exists(outfit))
+                opponentCloths(File.ReadAllText(outfit));
+        }
+        // The real start closes the mulligan: once its cards were dealt (the mulligan event), the
+        // marked ones are swapped in its view as well.
+        else if (GameEventManager.EventlistP1.Exists(x => x.eventcode == OnlineMultiplayerManager.Instance.mulligan))
+            muligan.SwitchCard();
+        else
+            muligan.RpcClosePanel();
     }
 
 

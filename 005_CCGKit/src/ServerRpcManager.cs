@@ -4,6 +4,7 @@ using Newtonsoft.Json;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using static OnlineMultiplayerManager;
 using static ServerRpcManager;
@@ -25,6 +26,13 @@ public partial class ServerRpcManager : NetworkBehaviour
             {
                 OnlineMultiplayerManager.Instance.demoAiPlayer.manager = this;
             }
+            // The local player joins the match with its default deck, as the AI does, under its
+            // network object's id.
+            register(JsonConvert.SerializeObject(new EventData { obj = JsonUtility.ToJson(new RegisterPlayerMessage
+            {
+                netId = (int)Object.Id.Raw, name = PlayerPrefs.GetString("player_name"), isHuman = true,
+                deck = GameManager.Instance.defaultDeck.cards.SelectMany(x => Enumerable.Repeat(x.id, x.amount)).ToArray()
+            }), eventSquenceId = GameEventManager.eventSquenceId }));
         }
     }
 

@@ -1,8 +1,10 @@
 // Stand-in for Photon Fusion (namespace Fusion) in host mode: one process is the server and the
 // only client, with no transport and no cloud. A NetworkRunner started as Host/Server/Single/
 // AutoHostOrClient (or Shared, as its master) owns a session (name, open/visible flags, custom
-// properties) and one local player; Spawn instantiates a prefab, gives it input and state
-// authority and calls Spawned() on its NetworkBehaviours; Despawn and Shutdown undo that. An
+// properties) and one local player; a scene it is started with is loaded before StartGame's task
+// completes. Spawn instantiates a prefab, gives it input and state authority and calls Spawned()
+// on its NetworkBehaviours; Despawn and Shutdown undo that, and Shutdown calls the runner's
+// callbacks' OnShutdown. An
 // [Rpc] method is a plain method here: it runs its body where it is called, which on the one
 // machine is also where its target is. Client mode has no host to join and fails to start.
 using System;
@@ -110,6 +112,12 @@ namespace Fusion
 
     public delegate void OnBeforeSpawned(NetworkRunner runner, NetworkObject obj);
 
+    /// <summary>The runner's callbacks that the game implements: here only its shutdown.</summary>
+    public interface INetworkRunnerCallbacks
+    {
+        void OnShutdown(NetworkRunner runner, ShutdownReason shutdownReason);
+    }
+
     /// <summary>Fusion's base for its components.</summary>
     public class Behaviour : MonoBehaviour { }
 
@@ -122,6 +130,7 @@ namespace Fusion
     {
         readonly List<PlayerRef> players = new List<PlayerRef>();
         readonly Dictionary<NetworkId, NetworkObject> objects = new Dictionary<NetworkId, NetworkObject>();
+        readonly List<INetworkRunnerCallbacks> callbacks = new List<INetworkRunnerCallbacks>();
         uint nextId;
 
         public bool IsRunning { get; private set; }
@@ -136,7 +145,7 @@ namespace Fusion
         /// <summary>
         /// Starts the session. Every mode but Client makes this process the host: the session
         /// opens with the given properties and the local player joins it. A scene in the args
-        /// is loaded through the scene manager.
+        /// is loaded through the scene manager, and the start completes once it is loaded.
         /// </summary>
         public Task<StartGameResult> StartGame(StartGameArgs args)
         {
@@ -156,13 +165,16 @@ namespace Fusion
             LocalPlayer = PlayerRef.FromIndex(0);
             players.Add(LocalPlayer);
             SceneManager = args.SceneManager;
+            var result = new StartGameResult { Ok = true, ShutdownReason = ShutdownReason.Ok };
             if (args.Scene.HasValue)
             {
                 if (SceneManager == null) SceneManager = gameObject.AddComponent<NetworkSceneManagerDefault>();
-                SceneManager.Request(args.Scene.Value.AsIndex);
+                return SceneManager.Request(args.Scene.Value.AsIndex).ContinueWith(t => result, TaskContinuationOptions.ExecuteSynchronously);
             }
-            return Task.FromResult(new StartGameResult { Ok = true, ShutdownReason = ShutdownReason.Ok });
+            return Task.FromResult(result);
         }
+
+        public void AddCallbacks(params INetworkRunnerCallbacks[] added) => callbacks.AddRange(added);
 
         public NetworkObject Spawn(NetworkObject prefab, Vector3? position = null, Quaternion? rotation = null,
             PlayerRef? inputAuthority = null, OnBeforeSpawned onBeforeSpawned = null)
@@ -217,6 +229,7 @@ namespace Fusion
                 IsRunning = false;
                 players.Clear();
                 SceneManager?.Cancel();
+                foreach (INetworkRunnerCallbacks callback in callbacks.ToList()) callback.OnShutdown(this, shutdownReason);
             }
             if (destroyGameObject && this != null) UnityEngine.Object.Destroy(gameObject);
             return Task.CompletedTask;
@@ -248,22 +261,31 @@ namespace Fusion
 
     /// <summary>
     /// The runner's scene loader. A scene the runner asks for (StartGameArgs.Scene) is loaded once
-    /// StartGame is set, so the game can hold the scene change until its matchmaking says go.
+    /// StartGame is set, so the game can hold the scene change until its matchmaking says go; a
+    /// shut-down runner's request is dropped and never completes.
     /// </summary>
     public class NetworkSceneManagerDefault : Behaviour
     {
         public bool StartGame;
         int? pending;
+        TaskCompletionSource<bool> loaded;
 
-        internal void Request(int sceneIndex) => pending = sceneIndex;
+        internal Task Request(int sceneIndex)
+        {
+            pending = sceneIndex;
+            loaded = new TaskCompletionSource<bool>();
+            return loaded.Task;
+        }
+
         internal void Cancel() => pending = null;
 
         void Update()
         {
             if (!StartGame || pending == null) return;
             int scene = pending.Value;
+            TaskCompletionSource<bool> done = loaded;
             pending = null;
-            UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+            UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(scene).completed += _ => done.SetResult(true);
         }
     }
 

@@ -18,7 +18,7 @@ namespace UnityEngine
         /// <summary>Simulated length of one frame, in seconds.</summary>
         public const float FrameTime = 1f / 60f;
         /// <summary>Build settings: scene names by build index.</summary>
-        public static List<string> BuildScenes = new List<string> { "SplashScene", "_Home" };
+        public static List<string> BuildScenes = new List<string> { "SplashScene", "_Home", "_Game" };
         /// <summary>What each scene would hold: run when the scene loads, to create its objects.</summary>
         public static Dictionary<string, Action> SceneBuilders = new Dictionary<string, Action>();
         /// <summary>Exceptions thrown by game code inside the loop (Unity logs them and goes on).</summary>

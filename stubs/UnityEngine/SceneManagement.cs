@@ -69,4 +69,10 @@ namespace UnityEngine.SceneManagement
             }
         }
     }
+
+    public static class SceneUtility
+    {
+        /// <summary>The build index of the scene at the path (or of that name), or -1.</summary>
+        public static int GetBuildIndexByScenePath(string scenePath) => Host.BuildScenes.IndexOf(System.IO.Path.GetFileNameWithoutExtension(scenePath));
+    }
 }

@@ -1,10 +1,13 @@
 // Stands in for the client manager of Photon Fusion's dedicated-server sample, with the members
 // the game calls: there is no dedicated server here, so the client starts its runner as host (one
-// process as host and client) and spawns the local player's ServerRpcManager. No second machine
-// joins, so StartPVP stays false and the match goes to the AI.
+// process as host and client) with the match scene and, once that is loaded, spawns the local
+// player's ServerRpcManager in it. No second machine joins, so StartPVP stays false and the match
+// goes to the AI.
+using UnityEngine.SceneManagement;
+
 namespace Fusion.Sample.DedicatedServer
 {
-    public class ClientManager : UnityEngine.MonoBehaviour
+    public class ClientManager : UnityEngine.MonoBehaviour, INetworkRunnerCallbacks
     {
         public static ClientManager Singleton;
         public static ServerType StaticServerType;
@@ -29,7 +32,9 @@ namespace Fusion.Sample.DedicatedServer
             ConnectionCanceled = false;
             _instanceRunner = Instantiate(runnerPrefab);
             DontDestroyOnLoad(_instanceRunner.gameObject);
-            StartGameResult result = await _instanceRunner.StartGame(new StartGameArgs { GameMode = GameMode.Host, SceneManager = FindObjectOfType<NetworkSceneManagerDefault>() });
+            _instanceRunner.AddCallbacks(this);
+            // The scene manager holds the match scene until matchmaking lets it load.
+            StartGameResult result = await _instanceRunner.StartGame(new StartGameArgs { GameMode = GameMode.Host, Scene = SceneRef.FromIndex(SceneUtility.GetBuildIndexByScenePath("_Game")), SceneManager = FindObjectOfType<NetworkSceneManagerDefault>() });
             if (result.Ok)
             {
                 // The host runs the scene's game server too, in the started session.
@@ -49,6 +54,13 @@ namespace Fusion.Sample.DedicatedServer
         {
             _instanceRunner.SessionInfo.IsOpen = false;
             _instanceRunner.SessionInfo.IsVisible = false;
+        }
+
+        /// <summary>However the runner shuts down, the connection check learns of it.</summary>
+        public void OnShutdown(NetworkRunner runner, ShutdownReason shutdownReason)
+        {
+            if (InternetCheck.Singleton != null)
+                InternetCheck.Singleton.isFusionShutdown = true;
         }
 
         public void StopClient()
