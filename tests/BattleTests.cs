@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
 using CCGKit;
-using Fusion;
-using Fusion.Sample.DedicatedServer;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Rendering;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The battle against the AI (issue 11, jobs H1–H9).</summary>

@@ -3,7 +3,6 @@ using System.IO;
 using System.Text;
 using Backend;
 using CCGKit;
-using Fusion;
 using UnityEngine;
 using Xunit;
 
@@ -124,55 +123,26 @@ public class CharacterTests
         Assert.Empty(Host.Exceptions);
     }
 
-    // E2: the outfit player 1 sends reaches the other player's manager through the host, which
-    // dresses the opponent model and writes its picture.
+    // E2: at the match start the local player's saved outfit goes through the host to the other
+    // side (in a match against the AI, back to this one), which dresses the opponent model and
+    // writes its picture; an outfit coming again needs no downloads: textures come from the disk
+    // cache, clothes from the character's item database.
     [Fact]
     public void OpponentIsDressedFromTheOutfitTheMatchRelays()
     {
         using var backend = new BackendFixture();
-        NetworkRunner runner = null;
-        GameObject player = null, model = null;
-        Host.Load(() =>
+        GameObject model = null;
+        string outfit = null, picture = Application.persistentDataPath + "/OpponentScreenshot.png";
+        Host.SceneBuilders["_Game"] = () =>
         {
-            new GameObject("OnlineMultiplayerManager").AddComponent<OnlineMultiplayerManager>();
-            new GameObject("Server").AddComponent<Server>();
-            new GameObject("ServerRunnerManager").AddComponent<ServerRunnerManager>();
-            runner = new GameObject("Runner").AddComponent<NetworkRunner>();
-            player = new GameObject("PlayerObject");
-            player.AddComponent<NetworkObject>();
-            player.AddComponent<ServerRpcManager>();
             model = Opponent();
-        });
-        runner.StartGame(new StartGameArgs { GameMode = GameMode.Host });
-        PlayerRef other = PlayerRef.FromIndex(1);
-        NetworkObject opponent = runner.Spawn(player, inputAuthority: other);
-        ServerRunnerManager.Instance._playerMap[other] = opponent;
-        Server.Instance.gameState.players.Add(new PlayerInfo { netId = 1, playerRef = runner.LocalPlayer });
-        Server.Instance.gameState.players.Add(new PlayerInfo { netId = 2, playerRef = other });
-
-        opponent.GetComponent<ServerRpcManager>().Rpc_PlayerCloths(Outfit(backend.Server), 1);
-        string picture = Application.persistentDataPath + "/OpponentScreenshot.png";
+            outfit = Outfit(backend.Server);
+            File.WriteAllText(Application.persistentDataPath + "/SavingCharacterDataClass.json", outfit);
+        };
+        DemoHumanPlayer human = BattleTests.Battle(backend);
         Assert.True(Host.RunUntil(() => File.Exists(picture), 30));
         AssertDressed(model, "Opponent");
         Assert.Equal(64, Width(File.ReadAllBytes(picture)));
-        Assert.Empty(Host.Exceptions);
-    }
-
-    // Dressing again needs no downloads: textures come from the disk cache, clothes from the
-    // character's item database.
-    [Fact]
-    public void DressingAgainUsesTheCachedTexturesAndTheItemDatabase()
-    {
-        using var backend = new BackendFixture();
-        GameObject model = null;
-        Host.Load(() =>
-        {
-            new GameObject("OnlineMultiplayerManager").AddComponent<OnlineMultiplayerManager>();
-            model = Opponent();
-        });
-        string outfit = Outfit(backend.Server), picture = Application.persistentDataPath + "/OpponentScreenshot.png";
-        GetopponentCloths.Instance.updatecloth(outfit);
-        Assert.True(Host.RunUntil(() => File.Exists(picture), 30));
 
         backend.Server.Files.Clear();
         File.Delete(picture);
@@ -180,7 +150,7 @@ public class CharacterTests
         clothes.AddOrRemoveClothes("", "Legs", "MDpant", 0);
         clothes.AddOrRemoveClothes("", "Chest", "MDshirt", 0);
         clothes.MyHead.GetComponent<Renderer>().materials[0].mainTexture = new Texture2D(2, 2);
-        GetopponentCloths.Instance.updatecloth(outfit);
+        human.manager.opponentCloths(outfit);
         Assert.True(Host.RunUntil(() => File.Exists(picture), 30));
         AssertDressed(model, "Opponent");
         Assert.Empty(Host.Exceptions);

@@ -69,7 +69,7 @@ public class WindowTests
         finally { listener.Stop(); Environment.SetEnvironmentVariable(ConnectionTester.HostSetting, null); }
     }
 
-    // A5: outside a match the popup hides; back online Test's dialog hides; in an online match whose Fusion session shut down, coming back restarts the client after 5 s.
+    // A5: outside a match the popup hides; back online Test's dialog hides; in an online match whose Fusion runner shut down, coming back restarts the client after 5 s.
     [Fact]
     public void BackOnlineHidesThePopupAndRestartsTheClientAfterAFusionShutdown()
     {
@@ -80,7 +80,6 @@ public class WindowTests
             Boot();
             InternetCheck check = null;
             Test test = null;
-            DemoHumanPlayer player = null;
             Host.Load(() =>
             {
                 new GameObject("PhotonNetworkManager").AddComponent<PhotonNetworkManager>();
@@ -99,12 +98,13 @@ public class WindowTests
             Assert.False(dialog.activeSelf);
 
             OnlineMultiplayerManager.mode = OnlineMultiplayerManager.GameMode.League;
-            Host.Load(() => player = StartedMatch());
-            check.isFusionShutdown = true;
+            Host.Load(() => StartedMatch());
+            ClientManager.Singleton.State_StartClient();
+            NetworkRunner dropped = ClientManager.Singleton._instanceRunner;
+            dropped.Shutdown();
             check.OnNetworkStatusChanged(true);
             Assert.True(SpinWait.SpinUntil(() => { Host.Step(); return check.isFusionStarted; }, 8000));
-            Assert.True(ClientManager.Singleton._instanceRunner.IsRunning);
-            Assert.Equal("ServerRpcManager(Clone)", player.manager.name);
+            Assert.True(ClientManager.Singleton._instanceRunner.IsRunning && ClientManager.Singleton._instanceRunner != dropped);
         }
         finally
         {
