@@ -4,9 +4,9 @@
 // properties) and one local player; a scene it is started with is loaded before StartGame's task
 // completes. Spawn instantiates a prefab, gives it input and state authority and calls Spawned()
 // on its NetworkBehaviours; Despawn and Shutdown undo that, and Shutdown calls the runner's
-// callbacks' OnShutdown. An
-// [Rpc] method is a plain method here: it runs its body where it is called, which on the one
-// machine is also where its target is. Client mode has no host to join and fails to start.
+// callbacks' OnShutdown. An [Rpc] method is a plain method here: it runs its body where it is
+// called, which on the one machine is also where its target is. Client mode has no host to join
+// and fails to start.
 using System;
 using System.Collections.Generic;
 using System.Linq;
