@@ -94,6 +94,12 @@ public class SoundTests
         Engine.Fresh();
         GameSoundManager m = Load();
         new GameObject("Player").AddComponent<DemoHumanPlayer>();
+        // The game server, the persistent league manager and the decks: the local player's object registers with its default deck.
+        new GameObject("Server").AddComponent<CCGKit.Server>();
+        new GameObject("ServerRunnerManager").AddComponent<ServerRunnerManager>();
+        new GameObject("LeagueManager").AddComponent<LeagueManager>().playerLeagueData = new PlayerLeagueData { currentLeague = new GameLeague { name = GameLeaguesNames.Trial } };
+        CCGKit.GameManager.Instance.Initialize();
+        CCGKit.GameManager.Instance.playerDecks = new List<CCGKit.Deck> { new CCGKit.Deck() };
         var runner = new GameObject("Runner").AddComponent<NetworkRunner>();
         runner.StartGame(new StartGameArgs { GameMode = Fusion.GameMode.Host });
         var prefab = new GameObject("Rpc").AddComponent<NetworkObject>();
