@@ -23,8 +23,8 @@ public class BattleTests : System.IDisposable
     /// <summary>
     /// What the battle scene holds, with league life 4 and the decks made for it: the AI plays the
     /// player's default deck, twenty "Fire 1" (cost 1, attack 2, life 2), the human registers the
-    /// given one: the match managers and server, the battle UI with its end-turn
-    /// button, both avatars and mana bars, the local player with its prefabs and board areas.
+    /// given one: the match managers and server, the connected-time counter, the battle UI with its
+    /// end-turn button, both avatars and mana bars, the local player with its prefabs and board areas.
     /// </summary>
     internal static DemoHumanPlayer Battle(BackendFixture backend, params int[] cards)
     {
@@ -44,6 +44,7 @@ public class BattleTests : System.IDisposable
             new GameObject("OnlineMultiplayerManager").AddComponent<OnlineMultiplayerManager>().aiplayer = Host.Prefab("AIPlayer", go => go.AddComponent<DemoAIPlayer>().thinkTime = 0.5f);
             new GameObject("PhotonNetworkManager").AddComponent<PhotonNetworkManager>().AI = true;
             new GameObject("OnChainAPiScript").AddComponent<OnChainAPiScript>();
+            new GameObject("CountPlayerConnectedTime").AddComponent<CountPlayerConnectedTime>();
             new GameObject("Server").AddComponent<Server>();
             new GameObject("ServerRunnerManager").AddComponent<ServerRunnerManager>();
             new GameObject("BaseScene").AddComponent<BaseScene>();
@@ -64,6 +65,8 @@ public class BattleTests : System.IDisposable
                 new GameObject(bottom ? "PlayerAvatar" : "OpponentAvatar").AddComponent<PlayerAvatar>().IsBottom = bottom;
             human = new GameObject("Player").AddComponent<DemoHumanPlayer>();
             (human.creatureCardViewPrefab, human.boardCreaturePrefab, human.opponentCardPrefab) = (handCard, boardCard, cardBack);
+            human.boardSpellPrefab = Host.Prefab("BoardSpell", go => { go.AddComponent<BoxCollider2D>(); go.AddComponent<BoardSpell>(); });
+            human.opponentTargetingArrowPrefab = Host.Prefab("OpponentTargetingArrow", go => Host.Fill(go.AddComponent<OpponentTargetingArrow>()));
             Host.Fill(human);
             human.playerBoard.AddComponent<BoxCollider2D>().size = new Vector2(10, 2);
             human.playerManaBar = new GameObject("ManaBar").AddComponent<PlayerManaBar>();

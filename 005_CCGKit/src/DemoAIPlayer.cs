@@ -109,7 +109,7 @@ public class DemoAIPlayer : Player
     /// <summary>
     /// One turn: plays each creature of its hand it can pay for while the board has room, attacks
     /// with each creature that was on the board at the turn's start (the human's first creature
-    /// while there is one, else the human), then ends the turn.
+    /// while there is one, else the human where the game type allows), then ends the turn.
     /// </summary>
     IEnumerator PlayTurn()
     {
@@ -136,7 +136,7 @@ public class DemoAIPlayer : Player
             var target = human.namedZones["Board"].cards.FirstOrDefault(x => x.cardType.name == "Creature");
             if (target != null)
                 manager.OnFightCreatur(Envelope(new FightCreatureMessage { attackingPlayerNetId = playernetId, attackingCardInstanceId = card.instanceId, attackedCardInstanceId = target.instanceId }));
-            else
+            else if (CanAttackPlayer(human))
                 manager.OnFightPlayer(Envelope(new FightPlayerMessage { attackingPlayerNetId = playernetId, cardInstanceId = card.instanceId }));
             yield return new WaitForSeconds(thinkTime);
         }

@@ -24,6 +24,8 @@ public class DemoHumanPlayer : Player
     public GameObject opponentCardPrefab;
     public GameObject boardCreaturePrefab;
     public GameObject boardAbilityCardPrefab;
+    public GameObject boardSpellPrefab;
+    public GameObject opponentTargetingArrowPrefab;
     /// <summary>The board areas; a hand card dropped on playerBoard is played.</summary>
     public GameObject playerBoard;
     public GameObject opponentBoard;
@@ -37,6 +39,8 @@ public class DemoHumanPlayer : Player
     public List<GameObject> opponentHandCards = new List<GameObject>();
     public List<BoardCreature> playerBoardCards = new List<BoardCreature>();
     public List<BoardCreature> opponentBoardCards = new List<BoardCreature>();
+    /// <summary>The board views of the spells on both boards.</summary>
+    Dictionary<RuntimeCard, BoardSpell> boardSpells = new Dictionary<RuntimeCard, BoardSpell>();
 
     public RuntimeZone boardZone;
     public RuntimeZone opponentBoardZone;
@@ -249,15 +253,22 @@ public class DemoHumanPlayer : Player
         SyncViews();
     }
 
-    /// <summary>Two creatures fought: each takes the other's attack when the attacker hits.</summary>
+    /// <summary>
+    /// Two creatures fought on the server: when the attacker hits, each takes the life the server
+    /// left it, so a state synced in between is not hit twice.
+    /// </summary>
     public void OnCreatureAttacked(CreatureAttackedMessage msg)
     {
         bool mine = msg.attackingPlayerNetId == playerInfo.netId;
         var attacker = (mine ? playerBoardCards : opponentBoardCards).Find(x => x.card.instanceId == msg.attackingCardInstanceId);
         var attacked = (mine ? opponentBoardCards : playerBoardCards).Find(x => x.card.instanceId == msg.attackedCardInstanceId);
         if (attacker == null || attacked == null) return;
-        CombatAnimation.PlayFightAnimation(attacker.gameObject, attacked.gameObject, 0.5f,
-            () => effectSolver.FightCreature(msg.attackingPlayerNetId, attacker.card, attacked.card));
+        if (!mine) ShowOpponentArrow(attacker, attacked.gameObject);
+        CombatAnimation.PlayFightAnimation(attacker.gameObject, attacked.gameObject, 0.5f, () =>
+        {
+            attacked.card.namedStats["Life"].baseValue = msg.attackedLife;
+            attacker.card.namedStats["Life"].baseValue = msg.attackingLife;
+        });
     }
 
     /// <summary>An opponent's creature hit this player.</summary>
@@ -265,8 +276,20 @@ public class DemoHumanPlayer : Player
     {
         var attacker = opponentBoardCards.Find(x => x.card.instanceId == msg.attackingCardInstanceId);
         var avatar = FindObjectsOfType<PlayerAvatar>().FirstOrDefault(x => x.IsBottom);
+        if (attacker != null && avatar != null) ShowOpponentArrow(attacker, avatar.gameObject);
         CombatAnimation.PlayPlayerFightAnimation(attacker != null ? attacker.gameObject : null, avatar != null ? avatar.gameObject : null, 0.5f,
             () => effectSolver.FightPlayer(msg.attackingPlayerNetId, msg.attackingCardInstanceId, true));
+    }
+
+    /// <summary>
+    /// Shows the opponent's arrow from its attacking creature to the target while the fight plays
+    /// (0.35 s there and 0.35 s back).
+    /// </summary>
+    void ShowOpponentArrow(BoardCreature attacker, GameObject target)
+    {
+        var arrow = Instantiate(opponentTargetingArrowPrefab, attacker.transform.position, Quaternion.identity).GetComponent<OpponentTargetingArrow>();
+        arrow.SetTarget(target);
+        Destroy(arrow.gameObject, 0.7f);
     }
 
     /// <summary>The other player's mulligan selection: each mulligan card takes it that is its own.</summary>
@@ -451,6 +474,11 @@ public class DemoHumanPlayer : Player
             opponentHandCards.Add(Instantiate(opponentCardPrefab, gameUI.opponentHandCardsParent));
         SyncBoard(boardZone, playerBoardCards, this);
         SyncBoard(opponentBoardZone, opponentBoardCards, null);
+        foreach (var card in boardSpells.Keys.Where(c => !boardZone.cards.Contains(c) && !opponentBoardZone.cards.Contains(c)).ToList())
+        {
+            Destroy(boardSpells[card].gameObject);
+            boardSpells.Remove(card);
+        }
         RearrangeHand();
         RearrangeOpponentHand();
         RearrangeBottomBoard();
@@ -465,7 +493,9 @@ public class DemoHumanPlayer : Player
             views.Remove(view);
             if (view != null) view.GetDestroy();
         }
-        // A spell has no board view: its effect resolves when it enters the board.
+        // A spell's board view is a BoardSpell: its effect resolves when it enters the board.
+        foreach (var card in zone.cards.Where(c => c.cardType.name == "Spell" && !boardSpells.ContainsKey(c)).ToList())
+            boardSpells[card] = Instantiate(boardSpellPrefab, (owner != null ? playerBoard : opponentBoard).transform).GetComponent<BoardSpell>();
         foreach (var card in zone.cards.Where(c => c.cardType.name != "Spell" && !views.Exists(x => x.card == c)).ToList())
         {
             var prefab = card.cardType.name == "Ability" ? boardAbilityCardPrefab : boardCreaturePrefab;
@@ -517,7 +547,8 @@ public class DemoHumanPlayer : Player
 
     /// <summary>
     /// Plays the turn for the player while auto play is on: the cards it can pay for, then an
-    /// attack with each ready creature (on a creature while the opponent has one), then the end.
+    /// attack with each ready creature (on a creature while the opponent has one, else on the
+    /// opponent where the game type allows), then the end.
     /// </summary>
     public IEnumerator AutoPlay()
     {
@@ -533,7 +564,7 @@ public class DemoHumanPlayer : Player
             if (!gameUI.isAutoPlay || creature == null) continue;
             var target = opponentBoardCards.FirstOrDefault(x => x != null);
             if (target != null) FightCreature(creature, target);
-            else FightPlayer(creature);
+            else if (CanAttackPlayer(opponentInfo)) FightPlayer(creature);
             yield return new WaitForSeconds(1f);
         }
         if (gameUI.isAutoPlay && isActivePlayer) StopTurn();

@@ -555,8 +555,9 @@ public partial class ServerRpcManager : NetworkBehaviour
             {
 
                 Server.Instance.effectSolver.FightCreature(fightCreatureMessage.attackingPlayerNetId, attackingCard, attackedCard);
-                // The players are told of the fight and the attack each creature dealt.
+                // The players are told of the fight, the attack each creature dealt and the life it has left.
                 CreatureAttackedMessage creatureAttackedMsg = new CreatureAttackedMessage { attackingPlayerNetId = fightCreatureMessage.attackingPlayerNetId, attackingCardInstanceId = attackingCard.instanceId, attackedCardInstanceId = attackedCard.instanceId, attackingdamage = attackingCard.namedStats["Attack"].effectiveValue, attackedamage = attackedCard.namedStats["Attack"].effectiveValue };
+                (creatureAttackedMsg.attackingLife, creatureAttackedMsg.attackedLife) = (attackingCard.namedStats["Life"].baseValue, attackedCard.namedStats["Life"].baseValue);
                 StartCoroutine(DelayCallAttack(new EventData { obj = JsonUtility.ToJson(creatureAttackedMsg), eventSquenceId = GameEventManager.eventSquenceId }, creatureAttackedMsg));
 
 

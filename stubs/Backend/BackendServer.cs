@@ -217,6 +217,7 @@ namespace Backend
                     int duel = int.Parse(form["dualId"]);
                     var ended = users.Where(u => u.duelId == duel && duel != 0 && (u.wallet == form["userWallet"] || u.wallet == form["oponentWallet"])).ToList();
                     ended.ForEach(u => { u.duelId = 0; u.opponent = null; });
+                    if (ended.Count > 0) duelWinners[form["dualId"]] = form["oponentWallet"];
                     return (200, new { success = true, msg = ended.Count > 0 ? "Battle ended" : "No running battle" });
                 case "POST client/create-log":
                     if (!files.TryGetValue("file", out byte[] log))

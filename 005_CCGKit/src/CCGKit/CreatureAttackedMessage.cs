@@ -17,5 +17,10 @@ namespace CCGKit
         public int attackingdamage;
 
         public int attackedamage;
+
+        /// <summary>Each creature's life after the fight, as the server has it.</summary>
+        public int attackingLife;
+
+        public int attackedLife;
     }
 }

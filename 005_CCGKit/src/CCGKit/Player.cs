@@ -25,6 +25,23 @@ namespace CCGKit
             return JsonConvert.SerializeObject(new EventData { obj = JsonUtility.ToJson(msg), eventSquenceId = GameEventManager.eventSquenceId });
         }
 
+        /// <summary>
+        /// Whether the attacked player may be hit, by the rule PlayerAvatar applies for the game
+        /// type: always in Player1, in GameType2 while its board is empty, in GameType3 while it
+        /// holds no creature, never in GameType1.
+        /// </summary>
+        protected static bool CanAttackPlayer(PlayerInfo attacked)
+        {
+            var cards = attacked.namedZones["Board"].cards;
+            switch (OnlineMultiplayerManager.currentType)
+            {
+                case OnlineMultiplayerManager.GameType.Player1: return true;
+                case OnlineMultiplayerManager.GameType.GameType2: return cards.Count <= 0;
+                case OnlineMultiplayerManager.GameType.GameType3: return cards.Find(x => x.cardType.name == "Creature") == null;
+                default: return false;
+            }
+        }
+
         /// <summary>The card as a move message carries it.</summary>
         protected static NetCard NetCard(RuntimeCard card)
         {

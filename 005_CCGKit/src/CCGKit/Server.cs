@@ -53,6 +53,9 @@ namespace CCGKit
 
         public RegisterPlayerMessage PlayerRegistrationHandlermsg;
 
+        /// <summary>The backend's duel of this match, from the game start until its end is reported.</summary>
+        GetUserInDuelData duel;
+
 
         void Awake()
         {
@@ -333,8 +336,24 @@ namespace CCGKit
                 }
             }
 
+            GetBattleID();
             // The first turn begins 3 seconds after this.
             StartCoroutine(StartFurstTurn());
+        }
+
+        /// <summary>
+        /// Asks the backend for the duel that the match report made for the host's player, and
+        /// sends its id to each player.
+        /// </summary>
+        async void GetBattleID()
+        {
+            string json = await PlayerRepository.GetUserInDuel(UserRegisterationManager.currentAPI, PlayerPrefs.GetString("LoginToken"), UserStatics.walletAddress);
+            if (json == null) return;
+            duel = JsonUtility.FromJson<GetUserInDuelResponse>(json).data;
+            foreach (ServerRpcManager manager in gameState.players.Select(ManagerOf).Distinct())
+            {
+                manager.Rpc_GetBattleID(duel.duel_id);
+            }
         }
 
 
@@ -587,6 +606,15 @@ namespace CCGKit
                     // On a loss, the winner is the other player.
                     egMsg.winnerPlayerIndex = gameState.players.Find(x => x != player).netId;
                     break;
+            }
+
+            // The loser ends the duel on the backend against the winner, as a player who quit does.
+            if (duel != null)
+            {
+                bool humanWon = gameState.players.Find(x => x.netId == egMsg.winnerPlayerIndex).isHuman;
+                _ = PlayerRepository.FourceEndBattle(UserRegisterationManager.currentAPI, PlayerPrefs.GetString("LoginToken"), duel.duel_id.ToString(),
+                    humanWon ? duel.opponent : UserStatics.walletAddress, humanWon ? UserStatics.walletAddress : duel.opponent);
+                duel = null;
             }
 
             string payload = JsonUtility.ToJson(egMsg);
