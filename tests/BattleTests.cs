@@ -196,31 +196,58 @@ public class BattleTests : System.IDisposable
         Assert.Empty(Server(1).namedZones["Board"].cards);
     }
 
-    // H3: a creature aims its arrow at an opponent's creature and attacks: each takes the other's
-    // attack, and both "Fire 1" (attack 2, life 2) are destroyed on both sides.
+    // H3, H8: a creature aims its arrow at an opponent's creature and attacks, and the turn ends at
+    // once: each takes the other's attack once, as on the server ("Calm Rage", attack 1, life 3,
+    // against "Fire 1", attack 2, life 2: both left at 1). In its turn the AI attacks back, its
+    // arrow on the target, and both are destroyed on both sides.
     [Fact]
     public void CreaturesFightAndAreDestroyedAtZeroLife()
     {
         using var backend = new BackendFixture();
         Random.InitState(3);
-        var human = Battle(backend);
+        var human = Battle(backend, 9);
         var (mine, theirs) = ReadyCreatures(human);
-        var attacker = mine.card;
-        int opponents = human.opponentBoardCards.Count;
+        var (attacker, attacked) = (mine.card, theirs.card);
 
         mine.OnMouseDown();
         Object.FindObjectOfType<TargetingArrow>().OnCardSelected(theirs);
         mine.OnMouseUp();
-        Host.RunFor(1.5f);
+        human.gameUI.endTurnButton.OnMouseDown();
+        Host.RunFor(1);
 
-        Assert.Equal(0, attacker.namedStats["Life"].effectiveValue);
-        Assert.Equal(0, theirs.card.namedStats["Life"].effectiveValue);
+        Assert.Equal(new[] { 1, 1 }, new[] { attacker.namedStats["Life"].effectiveValue, attacked.namedStats["Life"].effectiveValue });
+        Assert.Equal(1, Server(1).namedZones["Board"].cards.Single().namedStats["Life"].effectiveValue);
+        Assert.Null(Object.FindObjectOfType<TargetingArrow>());
+        Assert.True(Host.RunUntil(() => Object.FindObjectOfType<OpponentTargetingArrow>() != null, 5));
+        Assert.Equal(mine.transform.position, Object.FindObjectOfType<OpponentTargetingArrow>().lineRenderer.GetPosition(1));
+        UntilMyTurn(human);
         Assert.True(mine == null && theirs == null);
         Assert.Empty(human.playerBoardCards);
-        Assert.Equal(opponents - 1, human.opponentBoardCards.Count);
         Assert.Empty(Server(1).namedZones["Board"].cards);
         Assert.Single(Server(1).namedZones["Graveyard"].cards);
-        Assert.Null(Object.FindObjectOfType<TargetingArrow>());
+    }
+
+    // H4 (the AI's side): the AI attacks the human only as the avatar allows the game type: not in
+    // GameType1, and in GameType2 once the human's board is empty.
+    [Fact]
+    public void TheAIAttacksThePlayerOnlyAsTheGameTypeAllows()
+    {
+        using var backend = new BackendFixture();
+        Random.InitState(3);
+        var human = Battle(backend);
+        OnlineMultiplayerManager.currentType = OnlineMultiplayerManager.GameType.GameType1;
+        for (int turn = 0; turn < 2; turn++)
+        {
+            UntilMyTurn(human);
+            human.gameUI.endTurnButton.OnMouseDown();
+        }
+        UntilMyTurn(human);
+        Assert.Equal(4, Server(1).namedStats["Life"].effectiveValue);
+
+        OnlineMultiplayerManager.currentType = OnlineMultiplayerManager.GameType.GameType2;
+        human.gameUI.endTurnButton.OnMouseDown();
+        Assert.True(Host.RunUntil(() => human.lifeStat.effectiveValue < 4, 10));
+        Assert.Equal(Server(1).namedStats["Life"].effectiveValue, human.lifeStat.effectiveValue);
     }
 
     // H4: the opponent's avatar takes the arrow only as the game type allows (GameType2: not
@@ -255,21 +282,39 @@ public class BattleTests : System.IDisposable
         Assert.Same(human.opponentInfo, avatar.playerInfo);
     }
 
-    // H6: surrendering from the in-game menu ends the match as lost: the loser's panel with the
-    // fuel of the duel; its button goes back home.
+    /// <summary>
+    /// The player's league record on the backend at a Bronze 1 rating, whose duels are played for
+    /// 0.5 fuel.
+    /// </summary>
+    static void Bronze1()
+    {
+        var form = new WWWForm();
+        foreach (string field in new[] { "seriesId", "rating", "battles", "wins", "loose", "draw", "maxStreak", "rewards" })
+            form.AddField(field, field == "rating" ? 1000 : 1);
+        var request = UnityEngine.Networking.UnityWebRequest.Post(UserRegisterationManager.currentAPI + "v2/users/update-user-leage-details", form);
+        request.SetRequestHeader("Authorization", PlayerPrefs.GetString("LoginToken"));
+        request.SendWebRequest();
+    }
+
+    /// <summary>The player's duel state on the backend.</summary>
+    static GetUserInDuelData Duel() => Newtonsoft.Json.JsonConvert.DeserializeObject<GetUserInDuelResponse>(BackendFixture.Await(
+        PlayerRepository.GetUserInDuel(UserRegisterationManager.currentAPI, PlayerPrefs.GetString("LoginToken"), UserStatics.walletAddress))).data;
+
+    // H6: surrendering from the in-game menu ends the match as lost, on the backend too: the
+    // loser's panel, and no fuel won from the duel of a Bronze 1 player; its button goes back home.
     [Fact]
     public void SurrenderShowsTheLossAndGoesHome()
     {
         using var backend = new BackendFixture();
         OnlineMultiplayerManager.mode = OnlineMultiplayerManager.GameMode.League;
         var human = Battle(backend);
+        Bronze1();
         UntilMyTurn(human);
-        var duel = Newtonsoft.Json.JsonConvert.DeserializeObject<GetUserInDuelResponse>(BackendFixture.Await(PlayerRepository.GetUserInDuel(UserRegisterationManager.currentAPI, PlayerPrefs.GetString("LoginToken"), UserStatics.walletAddress)));
-        OnChainAPiScript.Instance.duelID = duel.data.duel_id;
 
         new GameObject("Menu").AddComponent<QuitPannel>().Quit();
         Assert.True(Host.RunUntil(() => GameResultHandler.instance != null && GameResultHandler.instance.fuelAMount.text == "0", 5));
 
+        Assert.False(Duel().in_duel);
         Assert.True(GameResultHandler.instance.LooserPanel.activeSelf);
         Assert.False(GameResultHandler.instance.WinnerPanel.activeSelf);
         Assert.False(human.IsGameStarted());
@@ -300,39 +345,45 @@ public class BattleTests : System.IDisposable
         Assert.Equal(0, order.sortingOrder);
     }
 
-    // H9: the connected time runs from the start of matching until the match is shown, and is
-    // reported to the socket.
+    // H9: the connected time runs from the start of matching until the game starts, when the
+    // server tells the player the backend's duel id; the time is reported to the socket.
     [Fact]
     public void TheConnectedTimeIsCountedUntilTheMatch()
     {
         using var backend = new BackendFixture();
-        backend.SignIn();
-        var timer = new GameObject("Timer").AddComponent<CountPlayerConnectedTime>();
+        var human = Battle(backend);
+        var timer = CountPlayerConnectedTime.instance;
 
         timer.StartConnectingTimer();
-        Host.RunFor(2);
-        timer.OnMatchingTextDisplayed();
+        UntilMyTurn(human);
         Host.RunFor(1);
 
-        Assert.InRange(SocketHandler.Instance.totalTimer, 1.9f, 2.1f);
-        Assert.Equal(SocketHandler.Instance.totalTimer, timer.connectingTime);
+        Assert.True(Duel() is { in_duel: true } duel && duel.duel_id == OnChainAPiScript.Instance.duelID);
+        Assert.InRange(timer.connectingTime, 1, 10);
+        Assert.Equal(timer.connectingTime, SocketHandler.Instance.totalTimer);
+        Assert.Equal(new[] { timer.connectingTime }, backend.Server.MatchTimes.Select(x => x.Value));
     }
 
-    // H6, H7: the whole match against the AI, the human with "Earth 3" (cost 3, attack 3,
-    // life 4): both sides play and attack until one is out of life, and the result screen shows
-    // who won.
+    // H6, H7: the whole league match against the AI of a Bronze 1 player, the human with "Water 2"
+    // (cost 2, attack 2, life 3): both sides play and attack until one is out of life, and the
+    // result screen shows who won and the fuel won; the duel is over.
     [Fact]
     public void MatchAgainstTheAIRunsToTheResultScreen()
     {
         using var backend = new BackendFixture();
-        var human = Battle(backend, 3);
+        OnlineMultiplayerManager.mode = OnlineMultiplayerManager.GameMode.League;
+        Random.InitState(3);
+        var human = Battle(backend, 1);
+        Bronze1();
         new GameObject("Menu").AddComponent<QuitPannel>().Autolay();
 
-        Assert.True(Host.RunUntil(() => GameResultHandler.instance != null && GameResultHandler.instance.gameObject.activeSelf, 300));
+        Assert.True(Host.RunUntil(() => GameResultHandler.instance != null && GameResultHandler.instance.fuelAMount.text != "", 300));
         bool won = human.opponentInfo.namedStats["Life"].effectiveValue <= 0;
         Assert.True(won || human.lifeStat.effectiveValue <= 0);
         Assert.Equal(won, GameResultHandler.instance.WinnerPanel.activeSelf);
         Assert.Equal(!won, GameResultHandler.instance.LooserPanel.activeSelf);
+        Assert.Equal(won ? "0.5" : "0", GameResultHandler.instance.fuelAMount.text);
+        Assert.False(Duel().in_duel);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -393,35 +444,31 @@ public class BattleTests : System.IDisposable
         Assert.Null(GameUI.Instance.GetComponentInChildren<AdditionalCardInfoPopupManager>());
     }
 
-    // H8: the opponent's arrow reaches from itself to its target with the marker there and
-    // scrolls its texture; a board spell keeps its collider off and takes its arrow along when
-    // destroyed.
+    // H8: a played spell ("Healing Rain") shows its board view on the player's board, its collider
+    // off; in Player1 the AI attacks the human, its arrow on the human's avatar while the attack
+    // plays.
     [Fact]
     public void TheOpponentArrowAndBoardSpellFollowTheirTarget()
     {
-        Engine.Fresh();
-        var target = new GameObject("Target");
-        target.transform.position = new Vector3(2, 3, 0);
-        OpponentTargetingArrow arrow = null;
-        BoardSpell spell = null;
-        Host.Load(() =>
-        {
-            arrow = Host.Fill(new GameObject("Arrow").AddComponent<OpponentTargetingArrow>());
-            arrow.targetPrefab = Host.Prefab("Target", go => { });
-            spell = new GameObject("Spell").AddComponent<BoardSpell>();
-            spell.gameObject.AddComponent<BoxCollider2D>();
-            spell.targetingArrow = arrow;
-        });
+        using var backend = new BackendFixture();
+        Random.InitState(3);
+        var human = Battle(backend, 5);
+        OnlineMultiplayerManager.currentType = OnlineMultiplayerManager.GameType.Player1;
+        UntilMyTurn(human);
+        human.gameUI.endTurnButton.OnMouseDown();
+        UntilMyTurn(human);
 
-        arrow.SetTarget(target);
-        Host.RunFor(1);
-
-        Assert.Equal(target.transform.position, arrow.lineRenderer.GetPosition(1));
-        Assert.Equal(target.transform.position, arrow.transform.GetChild(0).position);
-        Assert.Equal(1, arrow.lineRenderer.material.GetTextureOffset("_MainTex").x, 1);
+        PlayFirstCard(human);
+        var spell = Object.FindObjectOfType<BoardSpell>();
+        Assert.Same(human.playerBoard.transform, spell.transform.parent);
         Assert.False(spell.GetComponent<BoxCollider2D>().enabled);
-        Object.Destroy(spell.gameObject);
-        Host.RunFor(0.1f);
+        human.gameUI.endTurnButton.OnMouseDown();
+        Assert.True(Host.RunUntil(() => Object.FindObjectOfType<OpponentTargetingArrow>() != null, 5));
+
+        var arrow = Object.FindObjectOfType<OpponentTargetingArrow>();
+        var avatar = Object.FindObjectsOfType<PlayerAvatar>().Single(x => x.IsBottom).transform.position;
+        Assert.Equal(avatar, arrow.lineRenderer.GetPosition(1));
+        Host.RunFor(1);
         Assert.True(arrow == null);
     }
 
