@@ -17,7 +17,7 @@ public class MatchTests
 {
     /// <summary>
     /// The home scene's toss object with the persistent match managers (the client with its runner,
-    /// scene loader and player object, the AI prefab), and the match scene as the builder of
+    /// scene loader and player object, the AI prefab, the connected-time counter), and the match scene as the builder of
     /// "_Game", after any builder already set there; `found` gets the match scene's local player.
     /// </summary>
     internal static MatchPlayers Toss(Action<DemoHumanPlayer> found)
@@ -30,6 +30,7 @@ public class MatchTests
             new GameObject("OnlineMultiplayerManager").AddComponent<OnlineMultiplayerManager>().aiplayer = Host.Prefab("AIPlayer", go => go.AddComponent<DemoAIPlayer>().thinkTime = 0.5f);
             new GameObject("PhotonNetworkManager").AddComponent<PhotonNetworkManager>();
             new GameObject("OnChainAPiScript").AddComponent<OnChainAPiScript>();
+            new GameObject("CountPlayerConnectedTime").AddComponent<CountPlayerConnectedTime>();
             new GameObject("NetworkSceneManager").AddComponent<NetworkSceneManagerDefault>();
             var client = new GameObject("ClientManager").AddComponent<ClientManager>();
             client.runnerPrefab = Host.Prefab("Runner", go => go.AddComponent<NetworkRunner>()).GetComponent<NetworkRunner>();
@@ -44,7 +45,7 @@ public class MatchTests
     /// What the match scene holds: the game server and its registry, the toss splash with its VS
     /// and cut scene, the mulligan panel (hidden, 15 s to choose) with its card prefab, the battle
     /// UI with its end-turn button and result panel, both avatars, and the local player with its
-    /// card prefabs, board areas and mana bar.
+    /// card, spell and arrow prefabs, board areas and mana bar.
     /// </summary>
     static DemoHumanPlayer GameScene()
     {
@@ -87,6 +88,8 @@ public class MatchTests
         human.creatureCardViewPrefab = Host.Prefab("HandCard", go => { Host.Fill(go.AddComponent<CardView>()); go.AddComponent<BoxCollider2D>(); });
         human.boardCreaturePrefab = Host.Prefab("BoardCreature", go => { Host.Fill(go.AddComponent<BoardCreature>()).targetingArrowPrefab = arrow; go.AddComponent<SortingGroup>(); });
         human.opponentCardPrefab = Host.Prefab("CardBack", go => { });
+        human.boardSpellPrefab = Host.Prefab("BoardSpell", go => { go.AddComponent<BoxCollider2D>(); go.AddComponent<BoardSpell>(); });
+        human.opponentTargetingArrowPrefab = Host.Prefab("OpponentTargetingArrow", go => Host.Fill(go.AddComponent<OpponentTargetingArrow>()));
         Host.Fill(human);
         human.playerBoard.AddComponent<BoxCollider2D>().size = new Vector2(10, 2);
         human.playerManaBar = new GameObject("ManaBar").AddComponent<PlayerManaBar>();

@@ -55,6 +55,7 @@ public class MatchPlayers : MonoBehaviour
             startWithAi = true; // Enforce AI players
         }
         timeInsec = 59;
+        CountPlayerConnectedTime.instance.StartConnectingTimer();
 
         sliderCoroutine = StartCoroutine(StartCountdownTimer(min));
     }
