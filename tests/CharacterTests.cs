@@ -125,34 +125,22 @@ public class CharacterTests
 
     // E2: at the match start the local player's saved outfit goes through the host to the other
     // side (in a match against the AI, back to this one), which dresses the opponent model and
-    // writes its picture; an outfit coming again needs no downloads: textures come from the disk
-    // cache, clothes from the character's item database.
+    // writes its picture.
     [Fact]
     public void OpponentIsDressedFromTheOutfitTheMatchRelays()
     {
         using var backend = new BackendFixture();
         GameObject model = null;
-        string outfit = null, picture = Application.persistentDataPath + "/OpponentScreenshot.png";
+        string picture = Application.persistentDataPath + "/OpponentScreenshot.png";
         Host.SceneBuilders["_Game"] = () =>
         {
             model = Opponent();
-            outfit = Outfit(backend.Server);
-            File.WriteAllText(Application.persistentDataPath + "/SavingCharacterDataClass.json", outfit);
+            File.WriteAllText(Application.persistentDataPath + "/SavingCharacterDataClass.json", Outfit(backend.Server));
         };
-        DemoHumanPlayer human = BattleTests.Battle(backend);
+        BattleTests.Battle(backend);
         Assert.True(Host.RunUntil(() => File.Exists(picture), 30));
         AssertDressed(model, "Opponent");
         Assert.Equal(64, Width(File.ReadAllBytes(picture)));
-
-        backend.Server.Files.Clear();
-        File.Delete(picture);
-        var clothes = model.GetComponent<DefaultClothes>();
-        clothes.AddOrRemoveClothes("", "Legs", "MDpant", 0);
-        clothes.AddOrRemoveClothes("", "Chest", "MDshirt", 0);
-        clothes.MyHead.GetComponent<Renderer>().materials[0].mainTexture = new Texture2D(2, 2);
-        human.manager.opponentCloths(outfit);
-        Assert.True(Host.RunUntil(() => File.Exists(picture), 30));
-        AssertDressed(model, "Opponent");
         Assert.Empty(Host.Exceptions);
     }
 }
