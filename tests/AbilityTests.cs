@@ -183,15 +183,15 @@ public class AbilityTests
         var tree = AfterAnAITurn(human, 2);
         var stats = tree.card.namedStats;
         var server = Server(1).namedZones["Board"].cards.Single(x => x.instanceId == tree.card.instanceId).namedStats;
-        var (attack, life, serverLife) = (stats["Attack"].effectiveValue, stats["Life"].effectiveValue, server["Life"].effectiveValue);
-        Assert.Equal(attack, server["Attack"].effectiveValue);
+        var (attack, life) = (stats["Attack"].effectiveValue, stats["Life"].effectiveValue);
+        Assert.Equal((attack, life), (server["Attack"].effectiveValue, server["Life"].effectiveValue));
 
         tree.OnMouseDown();
         Object.FindObjectOfType<TargetingArrow>().OnCardSelected(human.opponentBoardCards.First());
         tree.OnMouseUp();
 
         Assert.Equal((attack + 1, life + 1), (stats["Attack"].effectiveValue, stats["Life"].effectiveValue));
-        Assert.Equal((attack + 1, serverLife + 1 - 2), (server["Attack"].effectiveValue, server["Life"].effectiveValue));
+        Assert.Equal((attack + 1, life + 1 - 2), (server["Attack"].effectiveValue, server["Life"].effectiveValue));
         Assert.Empty(Host.Exceptions);
     }
 
