@@ -274,29 +274,36 @@ public class AbilityTests
     }
 
     // I4 return to hand: "Iron Boomerang" at its owner's turn start hits the AI's creature (1 life
-    // on both sides) and goes back to its owner's hand, on the server too: it can be played again.
+    // on both sides) and sends its owner's first creature, a "Fire 1" placed before it, back to the
+    // hand, on the server too: it can be played again.
     [Fact]
     public void IronBoomerangReturnsItsOwnersCreatureToHand()
     {
         using var backend = new BackendFixture();
-        var human = AbilityBattle(backend, 13);
+        var human = AbilityBattle(backend, 13, 0);
         human.playerBoard.name = "PlayerBoard"; // as the scene names it: the returned card looks for it
+        var first = AfterAnAITurn(human, 0);
+        first.OnMouseDown();
+        Object.FindObjectOfType<TargetingArrow>().OnCardSelected(human.opponentBoardCards.Single());
+        first.OnMouseUp();
+        Host.RunFor(1.5f);
+        var fire = Play(human, 0);
         var boomerang = AfterAnAITurn(human, 13);
-        var theirs = human.opponentBoardCards.Single();
+        var theirs = human.opponentBoardCards.First();
 
-        Assert.True(boomerang == null);
-        Assert.DoesNotContain(human.playerBoardCards, x => x != null);
-        Assert.Contains(boomerang.card, human.playerInfo.namedZones["Hand"].cards);
-        Assert.Contains(human.playerHandCards, x => x.card == boomerang.card);
+        Assert.True(fire == null);
+        Assert.Same(boomerang, human.playerBoardCards.Single());
+        Assert.Contains(fire.card, human.playerInfo.namedZones["Hand"].cards);
+        Assert.Contains(human.playerHandCards, x => x.card == fire.card);
         Assert.Contains(theirs.card, VfxHandlerScript.Instance.vfxAffectedCardId);
         Assert.Equal((1, "1"), (theirs.card.namedStats["Life"].effectiveValue, theirs.healthText.text));
-        Assert.Equal(1, Server(99).namedZones["Board"].cards.Single().namedStats["Life"].effectiveValue);
-        Assert.Contains(Server(1).namedZones["Hand"].cards, x => x.instanceId == boomerang.card.instanceId);
+        Assert.Equal(1, Server(99).namedZones["Board"].cards.Single(x => x.instanceId == theirs.card.instanceId).namedStats["Life"].effectiveValue);
+        Assert.Contains(Server(1).namedZones["Hand"].cards, x => x.instanceId == fire.card.instanceId);
 
-        var back = human.playerHandCards.Single(x => x.card == boomerang.card);
+        var back = human.playerHandCards.Single(x => x.card == fire.card);
         back.transform.position = human.playerBoard.transform.position;
         back.GetComponent<HandCard>().OnMouseUp();
-        Assert.Contains(Server(1).namedZones["Board"].cards, x => x.instanceId == boomerang.card.instanceId);
+        Assert.Contains(Server(1).namedZones["Board"].cards, x => x.instanceId == fire.card.instanceId);
         Assert.Empty(Host.Exceptions);
     }
 

@@ -83,7 +83,7 @@ public class CardRulesTests
         Assert.Equal(3, ((PayResourceCost)metal.costs.Single()).value);
         Assert.Equal("V3", metal.GetStringProperty("Kind"));
         Assert.Equal(3, metal.GetIntProperty("MaxCopies"));
-        Assert.Equal(new[] { 3, 3 }, metal.stats.Select(s => s.effectiveValue));
+        Assert.Equal(new[] { 3, 3, 1 }, metal.stats.Select(s => s.effectiveValue));
         Assert.IsType<DecreaseCardStatEffect>(metal.abilities.Single().effect);
         Assert.IsType<StatDestroyCardCondition>(config.cardTypes[0].destroyConditions.Single());
     }
