@@ -58,14 +58,12 @@ public class AbilityTests
     }
 
     // I1: "Calm Rage" entering the board runs its entry ability on the server: every creature of
-    // the opponent loses 1 life there, and the client shows and applies the same. "Inferno
-    // Barrage" (attack 2) doubles its own attack there, and the client, which has it on its board
-    // before the answer comes, shows the same at once.
+    // the opponent loses 1 life there, and the client shows and applies the same.
     [Fact]
-    public void EntryAbilitiesHitTheOpponentsCreaturesAndTheirOwnCard()
+    public void AnEntryAbilityHitsTheOpponentsCreatures()
     {
         using var backend = new BackendFixture();
-        var human = AbilityBattle(backend, 9, 15);
+        var human = AbilityBattle(backend, 9);
         AfterAnAITurn(human, 9);
         var theirs = human.opponentBoardCards.Single();
 
@@ -75,9 +73,20 @@ public class AbilityTests
         Assert.Equal(1, theirs.card.namedStats["Life"].effectiveValue);
         Assert.Equal(1, Server(99).namedZones["Board"].cards.Single().namedStats["Life"].effectiveValue);
         Assert.Equal("1", theirs.healthText.text);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // I1 on its own card: "Inferno Barrage" (attack 2) doubles its own attack on the server, and
+    // the client, which has it on its board before the answer comes, shows the same at once.
+    [Fact]
+    public void AnEntryAbilityChangesItsOwnCard()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 15);
+        UntilMyTurn(human);
 
         var barrage = Play(human, 15);
-        Assert.Equal(4, Server(1).namedZones["Board"].cards.Single(x => x.instanceId == barrage.card.instanceId).namedStats["Attack"].effectiveValue);
+        Assert.Equal(4, Server(1).namedZones["Board"].cards.Single().namedStats["Attack"].effectiveValue);
         Assert.Equal((4, "4"), (barrage.card.namedStats["Attack"].effectiveValue, barrage.attackText.text));
         Assert.Empty(Host.Exceptions);
     }
@@ -171,13 +180,16 @@ public class AbilityTests
 
     // I4: "Tree 2" fires its creature hook at the start of its owner's turn and again when it
     // attacks: each time its owner's creatures gain 1 attack and 1 life, in the match itself (the
-    // server's cards, and so the fight: it takes the 2 attack of the "Fire 1" it attacks there).
+    // server's cards, and so the fight: it takes the 2 attack of the "Fire 1" it attacks there);
+    // the ability card "Fire Wall" beside it is no creature and gains nothing.
     [Fact]
     public void CreatureHooksFireAtTurnStartAndOnAttack()
     {
         using var backend = new BackendFixture();
-        var human = AbilityBattle(backend, 2);
+        var human = AbilityBattle(backend, 2, 7);
+        human.boardAbilityCardPrefab = Host.Prefab("BoardAbilityCard", go => Host.Fill(go.AddComponent<_BoardAbilityCard>()));
         UntilMyTurn(human);
+        var wall = Play(human, 7);
         human.gameUI.endTurnButton.OnMouseDown();
         Assert.True(Host.RunUntil(() => !human.isActivePlayer, 5));
         var tree = AfterAnAITurn(human, 2);
@@ -185,6 +197,7 @@ public class AbilityTests
         var server = Server(1).namedZones["Board"].cards.Single(x => x.instanceId == tree.card.instanceId).namedStats;
         var (attack, life) = (stats["Attack"].effectiveValue, stats["Life"].effectiveValue);
         Assert.Equal((attack, life), (server["Attack"].effectiveValue, server["Life"].effectiveValue));
+        Assert.Equal(1, wall.card.namedStats["Life"].effectiveValue);
 
         tree.OnMouseDown();
         Object.FindObjectOfType<TargetingArrow>().OnCardSelected(human.opponentBoardCards.First());
@@ -304,6 +317,19 @@ public class AbilityTests
         back.transform.position = human.playerBoard.transform.position;
         back.GetComponent<HandCard>().OnMouseUp();
         Assert.Contains(Server(1).namedZones["Board"].cards, x => x.instanceId == fire.card.instanceId);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // I4 over a whole match under auto play with "Dual Spike" and "Iron Boomerang": the Boomerangs
+    // send creatures back at their owner's turn start until one side is out of life; a creature
+    // sent back before its turn came takes no turn from the hand.
+    [Fact]
+    public void CreatureHooksRunThroughAWholeMatch()
+    {
+        using var backend = new BackendFixture();
+        AbilityBattle(backend, 12, 13);
+        new GameObject("Menu").AddComponent<QuitPannel>().Autolay();
+        Assert.True(Host.RunUntil(() => GameResultHandler.instance != null && GameResultHandler.instance.gameObject.activeSelf, 300));
         Assert.Empty(Host.Exceptions);
     }
 

@@ -225,10 +225,16 @@ public class BoardCreature : MonoBehaviour
     public void UseAbility()
     {
         var local = ownerPlayer != null ? ownerPlayer : DemoHumanPlayer.Instance;
-        var own = ownerPlayer != null ? local.playerBoardCards : local.opponentBoardCards;
-        var other = ownerPlayer != null ? local.opponentBoardCards : local.playerBoardCards;
+        var own = Creatures(ownerPlayer != null ? local.playerBoardCards : local.opponentBoardCards);
+        var other = Creatures(ownerPlayer != null ? local.opponentBoardCards : local.playerBoardCards);
         if (creatureAbilities.checkAbilities(own.Count, other.Count))
-            RunHook(() => creatureAbilities.CheckCards(this, other.ToList(), own.ToList()));
+            RunHook(() => creatureAbilities.CheckCards(this, other, own));
+    }
+
+    /// <summary>The creatures among the board views, as the abilities take them (an ability card is none).</summary>
+    static List<BoardCreature> Creatures(List<BoardCreature> views)
+    {
+        return views.Where(x => x != null && x.card.cardType.name == "Creature").ToList();
     }
 
     /// <summary>

@@ -193,8 +193,10 @@ public class DemoHumanPlayer : Player
         gameState.currentPlayer = isActivePlayer ? playerInfo : opponentInfo;
         gameState.currentOpponent = isActivePlayer ? opponentInfo : playerInfo;
         LoadState(msg.player, msg.opponent);
-        foreach (var creature in (isActivePlayer ? playerBoardCards : opponentBoardCards).ToList())
-            creature.OnStartTurn();
+        // A creature that an earlier one's ability took off the board (back to the hand) has no turn there.
+        var board = isActivePlayer ? playerBoardCards : opponentBoardCards;
+        foreach (var creature in board.ToList())
+            if (board.Contains(creature)) creature.OnStartTurn();
         if (isActivePlayer)
         {
             EventManager.YourTurnEvent?.Invoke();

@@ -50,7 +50,9 @@ namespace CCGKit
             }
             pendingTargetInfo = targetInfo;
             player.namedZones[originZone].RemoveCard(card);
-            destination.AddCard(card);
+            // A card its caller already put there (Iron Boomerang moves the lists first) is not added twice.
+            if (!destination.cards.Contains(card))
+                destination.AddCard(card);
             pendingTargetInfo = null;
         }
 
