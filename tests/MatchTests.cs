@@ -198,6 +198,7 @@ public class MatchTests
     {
         using var backend = new BackendFixture();
         backend.Server.FreeMatchingTime = 1;
+        OnlineMultiplayerManager.mode = OnlineMultiplayerManager.GameMode.Casual;
         backend.SignIn();
         GameManager.Instance.Initialize();
         GameManager.Instance.playerDecks = new List<Deck> { new Deck { cards = { new DeckEntry { id = 0, amount = 20 } } } };
