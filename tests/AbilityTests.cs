@@ -36,6 +36,12 @@ public class AbilityTests
         return Battle(backend, cards);
     }
 
+    /// <summary>
+    /// A deck of ten, five of each card in turn: however the server shuffles it (from the clock),
+    /// the first six cards dealt hold the first card, and the first seven two of each.
+    /// </summary>
+    static int[] FiveEach(int first, int second) => Enumerable.Range(0, 10).Select(i => i % 2 == 0 ? first : second).ToArray();
+
     /// <summary>Plays the first hand card of the given card, on the human's turn.</summary>
     static BoardCreature Play(DemoHumanPlayer human, int cardId)
     {
@@ -186,7 +192,7 @@ public class AbilityTests
     public void CreatureHooksFireAtTurnStartAndOnAttack()
     {
         using var backend = new BackendFixture();
-        var human = AbilityBattle(backend, 2, 7);
+        var human = AbilityBattle(backend, FiveEach(2, 7));
         human.boardAbilityCardPrefab = Host.Prefab("BoardAbilityCard", go => Host.Fill(go.AddComponent<_BoardAbilityCard>()));
         UntilMyTurn(human);
         var wall = Play(human, 7);
@@ -215,7 +221,7 @@ public class AbilityTests
     public void AnAbilityCardSupportsItsCreaturesAndCountsDown()
     {
         using var backend = new BackendFixture();
-        var human = AbilityBattle(backend, 11, 0);
+        var human = AbilityBattle(backend, FiveEach(11, 0));
         human.boardAbilityCardPrefab = Host.Prefab("BoardAbilityCard", go => Host.Fill(go.AddComponent<_BoardAbilityCard>()));
         var fire = AfterAnAITurn(human, 0);
 
@@ -293,7 +299,7 @@ public class AbilityTests
     public void IronBoomerangReturnsItsOwnersCreatureToHand()
     {
         using var backend = new BackendFixture();
-        var human = AbilityBattle(backend, 13, 0);
+        var human = AbilityBattle(backend, FiveEach(13, 0));
         human.playerBoard.name = "PlayerBoard"; // as the scene names it: the returned card looks for it
         var first = AfterAnAITurn(human, 0);
         first.OnMouseDown();
@@ -372,7 +378,7 @@ public class AbilityTests
     public void UpdateHelpersShowAndApplyTheirChanges()
     {
         using var backend = new BackendFixture();
-        var human = AbilityBattle(backend, 10, 13);
+        var human = AbilityBattle(backend, FiveEach(10, 13));
         var mine = AfterAnAITurn(human, 10);
         var theirs = human.opponentBoardCards.Single();
         (mine.name, theirs.name) = ("Mine", "Theirs");

@@ -19,10 +19,10 @@ public class BattleTests : System.IDisposable
 
     /// <summary>
     /// A match against the AI started from the toss (MatchTests.Toss, with league life 4): the
-    /// player's saved default deck is the given cards, twenty in turn, with which the human
-    /// registers; by the time the AI comes, which plays the player's default deck, that is
-    /// twenty "Fire 1" (cost 1, attack 2, life 2). Returns once both hold their start and the
-    /// mulligan time runs.
+    /// player's saved default deck is the given cards, twenty in turn (ten or more are the whole
+    /// deck), with which the human registers; by the time the AI comes, which plays the player's
+    /// default deck, that is twenty "Fire 1" (cost 1, attack 2, life 2). Returns once both hold
+    /// their start and the mulligan time runs.
     /// </summary>
     internal static DemoHumanPlayer Battle(BackendFixture backend, params int[] cards)
     {
@@ -31,7 +31,7 @@ public class BattleTests : System.IDisposable
         GameManager.Instance.Initialize();
         // Both are decks of the current mode in the Trial league, where the home scene leaves the player.
         string mode = OnlineMultiplayerManager.mode.ToString(), type = OnlineMultiplayerManager.casualModeType.ToString();
-        var mine = new Deck { gameMode = mode, casualModeType = type, cards = Enumerable.Range(0, 20).Select(i => new DeckEntry { id = cards.Length > 0 ? cards[i % cards.Length] : 0, amount = 1 }).ToList() };
+        var mine = new Deck { gameMode = mode, casualModeType = type, cards = Enumerable.Range(0, cards.Length < 10 ? 20 : cards.Length).Select(i => new DeckEntry { id = cards.Length > 0 ? cards[i % cards.Length] : 0, amount = 1 }).ToList() };
         GameManager.Instance.playerDecks = new List<Deck> { new Deck { gameMode = mode, casualModeType = type, cards = { new DeckEntry { id = 0, amount = 20 } } }, mine };
         PlayerPrefs.SetInt("default_deck", 1);
         OnlineMultiplayerManager.currentType = OnlineMultiplayerManager.GameType.GameType2;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using Backend;
 using TMPro;
 using UnityEngine;
@@ -21,9 +20,7 @@ public class HomeExtrasTests
         BackendFixture.Await(PlayerRepository.ClaimDailyLoginReward(UserRegisterationManager.currentAPI, UserStatics.userToken));
         Host.SceneBuilders["_Home"] = () => Scenes.Home();
         SceneManager.LoadScene("_Home");
-        Assert.True(Host.RunUntil(() => HomeScene.instance != null && LeagueManager.Instance.getUserDetails != null, 10));
-        Thread.Sleep(600); // LeagueManager shows the details after half a second of real time
-        Assert.True(Host.RunUntil(() => HomeScene.instance.fuel.text != "", 10));
+        HomeTests.Until(() => HomeScene.instance != null && HomeScene.instance.fuel.text != "");
         return HomeScene.instance;
     }
 

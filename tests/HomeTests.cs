@@ -34,7 +34,7 @@ public class HomeTests
     }
 
     /// <summary>Runs the loop in real time too: LeagueManager shows fresh details after half a real second.</summary>
-    static void Until(Func<bool> done)
+    internal static void Until(Func<bool> done)
     {
         var clock = System.Diagnostics.Stopwatch.StartNew();
         while (!done())

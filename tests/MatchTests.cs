@@ -204,7 +204,7 @@ public class MatchTests
         GameManager.Instance.playerDecks = new List<Deck> { new Deck { cards = { new DeckEntry { id = 0, amount = 20 } } } };
         Host.Load(() => new GameObject("LeagueManager").AddComponent<LeagueManager>());
         LeagueManager.Instance.GetUserDetailsAPI_New();
-        Assert.True(Host.RunUntil(() => LeagueManager.Instance.casualMatchingTime == 1, 10));
+        Assert.True(Host.RunUntil(() => LeagueManager.Instance.casualMatchingTime == 1 && LeagueManager.Instance.getUserDetails?.data != null, 10));
         DemoHumanPlayer human = null;
         Toss(h => human = h).StartMatching();
         Assert.True(Host.RunUntil(() => human?.manager != null, 70));

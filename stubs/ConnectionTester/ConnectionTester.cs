@@ -71,6 +71,7 @@ public class ConnectionTester : MonoBehaviour
     {
         (string name, int port) = Target();
         Interlocked.Increment(ref Host.requestsInFlight);
+        Action<Action> post = Host.Poster();
         Task.Run(async () =>
         {
             bool ok;
@@ -82,7 +83,7 @@ public class ConnectionTester : MonoBehaviour
                 ok = client.Connected;
             }
             catch (Exception) { ok = false; }
-            Host.Post(() =>
+            post(() =>
             {
                 if (this != null) done(ok);
             });

@@ -167,7 +167,15 @@ namespace UnityEngine
             for (int i = 0; i < 10000 && context.TryRun(); i++) { }
         }
 
-        internal static void Post(Action action) => context.Post(_ => action(), null);
+        /// <summary>
+        /// Posts to the loop of the player running now, even once a test has reset it: a reply
+        /// that comes back after Host.Reset is never run in the next player.
+        /// </summary>
+        internal static Action<Action> Poster()
+        {
+            MainThreadContext to = context;
+            return action => to.Post(_ => action(), null);
+        }
 
         static int ExecutionOrder(Component c) =>
             c.GetType().GetCustomAttribute<DefaultExecutionOrder>(true)?.order ?? 0;

@@ -162,11 +162,12 @@ namespace UnityEngine.Networking
         {
             var operation = new UnityWebRequestAsyncOperation { webRequest = this };
             System.Threading.Interlocked.Increment(ref Host.requestsInFlight);
-            Task.Run(() => Send(operation));
+            Action<Action> post = Host.Poster();
+            Task.Run(() => Send(operation, post));
             return operation;
         }
 
-        async Task Send(UnityWebRequestAsyncOperation operation)
+        async Task Send(UnityWebRequestAsyncOperation operation, Action<Action> post)
         {
             long code = 0;
             byte[] body = null;
@@ -201,7 +202,7 @@ namespace UnityEngine.Networking
                 failure = e is TaskCanceledException ? "Request timeout" : "Cannot connect to destination host";
                 code = 0;
             }
-            Host.Post(() =>
+            post(() =>
             {
                 responseCode = code;
                 responseHeaders = headers;
