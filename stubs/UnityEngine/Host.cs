@@ -168,8 +168,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Posts to the loop of the player running now, even once a test has reset it: a reply
-        /// that comes back after Host.Reset is never run in the next player.
+        /// Posts to the loop of the player running now: what it posts after a Host.Reset (a late
+        /// reply) is never run in the next player.
         /// </summary>
         internal static Action<Action> Poster()
         {
