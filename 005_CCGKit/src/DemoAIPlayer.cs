@@ -127,7 +127,7 @@ public class DemoAIPlayer : Player
             manager.OnMoveCard(Envelope(new MoveCardMessage
             {
                 playerNetId = playernetId, cardid = card.cardId, cardInstanceId = card.instanceId, originZoneId = me.namedZones["Hand"].zoneId,
-                destinationZoneId = board.zoneId, targetInfo = new int[0], card = NetCard(card)
+                destinationZoneId = board.zoneId, targetInfo = new int[0], card = NetworkingUtils.GetNetCard(card)
             }));
             yield return new WaitForSeconds(thinkTime);
         }

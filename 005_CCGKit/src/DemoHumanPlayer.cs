@@ -343,7 +343,7 @@ public class DemoHumanPlayer : Player
         manager.OnMoveCard(Envelope(new MoveCardMessage
         {
             playerNetId = playerInfo.netId, cardid = card.cardId, cardInstanceId = card.instanceId, originZoneId = hand.zoneId,
-            destinationZoneId = boardZone.zoneId, targetInfo = new int[0], card = NetCard(card)
+            destinationZoneId = boardZone.zoneId, targetInfo = new int[0], card = NetworkingUtils.GetNetCard(card)
         }));
         UpdateHandHighlight();
     }

@@ -39,6 +39,33 @@ namespace CCGKit
             return stat;
         }
 
+        /// <summary>
+        /// A card with its stats and keywords, as the messages carry it.
+        /// </summary>
+        public static NetCard GetNetCard(RuntimeCard card)
+        {
+            NetCard netCard = new NetCard();
+            netCard.cardId = card.cardId;
+            netCard.instanceId = card.instanceId;
+
+            netCard.stats = new NetStat[card.stats.Count];
+            // iStat is reused as the write index for card stats and keywords, and
+            // reset to 0 before each fill.
+            int iStat = 0;
+            foreach (var cardStat in card.stats)
+            {
+                netCard.stats[iStat++] = NetworkingUtils.GetNetStat(cardStat.Value);
+            }
+
+            netCard.keywords = new NetKeyword[card.keywords.Count];
+            iStat = 0;
+            foreach (RuntimeKeyword keyword in card.keywords)
+            {
+                netCard.keywords[iStat++] = NetworkingUtils.GetNetKeyword(keyword);
+            }
+            return netCard;
+        }
+
         public static NetKeyword GetNetKeyword(RuntimeKeyword keyword)
         {
             return new NetKeyword { keywordId = keyword.keywordId, valueId = keyword.valueId };

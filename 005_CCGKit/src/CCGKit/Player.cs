@@ -1,4 +1,3 @@
-using System.Linq;
 using Newtonsoft.Json;
 using UnityEngine;
 
@@ -40,17 +39,6 @@ namespace CCGKit
                 case OnlineMultiplayerManager.GameType.GameType3: return cards.Find(x => x.cardType.name == "Creature") == null;
                 default: return false;
             }
-        }
-
-        /// <summary>The card as a move message carries it.</summary>
-        protected static NetCard NetCard(RuntimeCard card)
-        {
-            return new NetCard
-            {
-                cardId = card.cardId, instanceId = card.instanceId,
-                stats = card.stats.Values.Select(NetworkingUtils.GetNetStat).ToArray(),
-                keywords = card.keywords.Select(NetworkingUtils.GetNetKeyword).ToArray()
-            };
         }
     }
 }

@@ -463,7 +463,7 @@ namespace CCGKit
                     ndZone.cards = new NetCard[zone.cards.Count];
                     for (int i = 0; i < zone.cards.Count; i++)
                     {
-                        ndZone.cards[i] = GetNetCard(zone.cards[i]);
+                        ndZone.cards[i] = NetworkingUtils.GetNetCard(zone.cards[i]);
                     }
 
                     ndZone.numCards = zone.cards.Count;
@@ -475,33 +475,6 @@ namespace CCGKit
             networkPlayer.dynamicZones = dynamicZones.ToArray();
 
             return networkPlayer;
-        }
-
-        /// <summary>
-        /// A card with its stats and keywords, as the messages carry it.
-        /// </summary>
-        NetCard GetNetCard(RuntimeCard card)
-        {
-            NetCard netCard = new NetCard();
-            netCard.cardId = card.cardId;
-            netCard.instanceId = card.instanceId;
-
-            netCard.stats = new NetStat[card.stats.Count];
-            // iStat is reused as the write index for card stats and keywords, and
-            // reset to 0 before each fill.
-            int iStat = 0;
-            foreach (var cardStat in card.stats)
-            {
-                netCard.stats[iStat++] = NetworkingUtils.GetNetStat(cardStat.Value);
-            }
-
-            netCard.keywords = new NetKeyword[card.keywords.Count];
-            iStat = 0;
-            foreach (RuntimeKeyword keyword in card.keywords)
-            {
-                netCard.keywords[iStat++] = NetworkingUtils.GetNetKeyword(keyword);
-            }
-            return netCard;
         }
 
         /// <summary>
@@ -567,7 +540,7 @@ namespace CCGKit
                         ndZone.cards = new NetCard[zone.cards.Count];
                         for (int i = 0; i < zone.cards.Count; i++)
                         {
-                            ndZone.cards[i] = GetNetCard(zone.cards[i]);
+                            ndZone.cards[i] = NetworkingUtils.GetNetCard(zone.cards[i]);
                         }
                     }
 
@@ -835,7 +808,7 @@ namespace CCGKit
                     break;
                 case "Draw a card":
                     PlayerInfo drawer = gameState.currentPlayer;
-                    NetCard[] cards = DrawCards(drawer, 1).Select(GetNetCard).ToArray();
+                    NetCard[] cards = DrawCards(drawer, 1).Select(NetworkingUtils.GetNetCard).ToArray();
                     ManagerOf(drawer).OnPlayerDrewCard(Envelope(JsonUtility.ToJson(new PlayerDrewCardsMessage { playerNetId = drawer.netId, cards = cards })));
                     ManagerOf(gameState.currentOpponent).OnOpponentDrewCard(Envelope(JsonUtility.ToJson(new OpponentDrewCardsMessage { recipientNetId = gameState.currentOpponent.netId, playerNetId = drawer.netId, numCards = cards.Length })));
                     break;
