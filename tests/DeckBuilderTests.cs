@@ -27,7 +27,7 @@ public class DeckBuilderTests
 
     static Deck NewDeck(string name, string mode, params int[] cards) => new Deck
     {
-        name = name, gameMode = mode, casualModeType = "AllCards", deckSize = 4,
+        name = name, gameMode = mode, casualModeType = "AllCards", deckSize = 4, league = DecksLeague.Bronze,
         cards = cards.Select(id => new DeckEntry { id = id, amount = 1 }).ToList()
     };
 
@@ -305,9 +305,9 @@ public class DeckBuilderTests
         Assert.Empty(Host.Exceptions);
     }
 
-    // F5: leaving a changed deck offers to discard the changes (the deck comes back as it was
-    // opened); saving writes decks.json and uploads the decks; in delete mode a deck's delete button
-    // deletes the deck, its row and its button.
+    // F5: leaving a changed deck offers to discard the changes (the deck comes back in its place, so
+    // it stays the default deck); saving writes decks.json and uploads the decks; in delete mode a
+    // deck's delete button deletes the deck, its row and its button.
     [Fact]
     public void SavingDiscardingAndDeletingDecks()
     {
@@ -323,6 +323,7 @@ public class DeckBuilderTests
         scene.currentPopup.GetComponent<PopupTwoButtons>().button.onClickEvent.Invoke();
         Assert.Equal(new[] { 1 }, buttons[0].deck.cards.Select(c => c.id));
         Assert.Same(buttons[1], scene.currentDeckButton);
+        Assert.Same(buttons[0].deck, GameManager.Instance.defaultDeck);
 
         AddToDeck(0);
         manager.SaveDeckWithoutValidation();
@@ -339,6 +340,23 @@ public class DeckBuilderTests
         File.Delete(file);
         backend.SignIn();
         Assert.Equal("A", (string)Newtonsoft.Json.Linq.JArray.Parse(File.ReadAllText(file)).Single()["name"]);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // F5: a discard after a save brings back the deck as it was saved, not as it was opened.
+    [Fact]
+    public void DiscardAfterASaveKeepsTheSavedCards()
+    {
+        Engine.Fresh();
+        Scenes.Popups();
+        Open(GameMode.League, NewDeck("A", "League", 1), NewDeck("B", "League"));
+        DeckButton[] buttons = scene.deckListContent.GetComponentsInChildren<DeckButton>();
+        AddToDeck(2);
+        manager.SaveDeckWithoutValidation();
+        AddToDeck(0);
+        buttons[1].OnButtonPressed();
+        scene.currentPopup.GetComponent<PopupTwoButtons>().button.onClickEvent.Invoke();
+        Assert.Equal(new[] { 1, 2 }, buttons[0].deck.cards.Select(c => c.id));
         Assert.Empty(Host.Exceptions);
     }
 

@@ -131,8 +131,8 @@ public class DeckBuilderScene : BaseScene
     }
 
     /// <summary>
-    /// Leaving a deck with unsaved changes asks first: Yes discards them (the deck comes back as it
-    /// was opened, a deck opened empty goes) and opens the other deck, No stays.
+    /// Leaving a deck with unsaved changes asks first: Yes discards them (the deck comes back in its
+    /// place as it was last saved, a deck last saved empty goes) and opens the other deck, No stays.
     /// </summary>
     void OfferDiscard(DeckButton next)
     {
@@ -145,11 +145,12 @@ public class DeckBuilderScene : BaseScene
             {
                 popup.Close();
                 Deck deck = currentDeckButton.deck;
+                int place = GameManager.Instance.playerDecks.IndexOf(deck);
                 DeckBuilderSceneManager.singleton.RemoveDeck(deck, true);
-                // RemoveDeck clears the stored deck when it puts it back as the last deck.
+                // RemoveDeck clears the stored deck when it puts it back in its place.
                 if (DeckBuilderSceneManager.singleton.selectedDeck == null)
                 {
-                    currentDeckButton.SetDeck(GameManager.Instance.playerDecks[GameManager.Instance.playerDecks.Count - 1]);
+                    currentDeckButton.SetDeck(GameManager.Instance.playerDecks[place]);
                     DeckBuilderSceneManager.singleton.LoadDeckList();
                 }
                 else RemoveDeckButton(deck);

@@ -122,12 +122,13 @@ public class DeckBuilderSceneManager : MonoBehaviour
     //#################################################################################### Remove Deck + Card   
     public void RemoveDeck(Deck deck, bool discardChanges)
     {
+        int place = GameManager.Instance.playerDecks.IndexOf(deck);
         GameManager.Instance.playerDecks.Remove(deck);
 
         if (discardChanges)
         {
-            // An empty stored selection is not restored, so discarding a deck that had no cards
-            // leaves it removed.
+            // The stored selection goes back to the deck's place; an empty one is not restored, so
+            // discarding a deck that had no cards leaves it removed.
             if (selectedDeck.cards.Count > 0)
             {
                 Deck tempDeck = new Deck(selectedDeck);
@@ -135,7 +136,7 @@ public class DeckBuilderSceneManager : MonoBehaviour
                 // equality.
                 if (!GameManager.Instance.playerDecks.Contains(tempDeck))
                 {
-                    GameManager.Instance.playerDecks.Add(tempDeck);
+                    GameManager.Instance.playerDecks.Insert(place, tempDeck);
                     selectedDeck = null;
                 }
             }
@@ -164,6 +165,9 @@ public class DeckBuilderSceneManager : MonoBehaviour
 
         writer.Close();
         if (DeckBuilderScene.Singleton != null) DeckBuilderScene.Singleton.ShowExitPopUp(false);
+        // The open deck as saved now is what a discard brings back.
+        DeckInfo open = DeckBuilderScene.Singleton != null ? DeckBuilderScene.Singleton.currentDeckInfo : null;
+        if (open != null && GameManager.Instance.playerDecks.Contains(open.deck)) selectedDeck = new StoredDeck(open.deck);
     }
 
     /// <summary>
