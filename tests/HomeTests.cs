@@ -249,6 +249,28 @@ public class HomeTests
         Assert.Empty(Host.Exceptions);
     }
 
+    // D4: a player promoted by the refresh button plays the first deck of the new league at once,
+    // though the saved deck was the third of the old league's.
+    [Fact]
+    public void APromotedPlayerPlaysTheNewLeaguesFirstDeck()
+    {
+        using var backend = new BackendFixture();
+        HomeScene home = Home(backend, rating: 1000);
+        home.OnLeagueGameModeButtonClick();
+        Deck silver = TrialDeck(DecksLeague.Silver);
+        silver.cards.ForEach(entry => entry.amount = 4);
+        foreach (DeckEntry entry in silver.cards) backend.Server.GiveCard(UserStatics.walletAddress, 1, entry.id, 2, 2);
+        GameManager.Instance.playerDecks.AddRange(new[] { TrialDeck(), TrialDeck(DecksLeague.Bronze), TrialDeck(DecksLeague.Bronze), TrialDeck(DecksLeague.Bronze), silver });
+        PlayerPrefs.SetInt("default_deck", 2);
+
+        backend.Server.SetRating(UserStatics.walletAddress, 2800);
+        Refresh(home);
+        Assert.Equal(0, PlayerPrefs.GetInt("default_deck"));
+        home.OnPlayButtonPressed();
+        Assert.True(Host.RunUntil(() => home.TossSceneObject.activeSelf, 5));
+        Assert.Empty(Host.Exceptions);
+    }
+
     // D5: the mode buttons set the mode; league stays locked while lockLeagueMode is set.
     [Fact]
     public void GameModeButtonsSetTheMode()

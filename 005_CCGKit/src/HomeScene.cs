@@ -133,12 +133,6 @@ public class HomeScene : BaseScene
     public List<Deck> playerDecks = new List<Deck>();
     FullSerializer.fsSerializer serializer = new FullSerializer.fsSerializer();
 	
-    /// <summary>
-    /// This field holds the list object GameManager.Instance.playerDecks refers to when this
-    /// component is created, not a copy.
-    /// </summary>
-    List<Deck> playerDeckForUnlockcards = GameManager.Instance.playerDecks;
-
     public List<LibraryCards> libraryCards = new List<LibraryCards>();
 
     /// <summary>
@@ -1050,18 +1044,9 @@ public class HomeScene : BaseScene
             return false;
         }
         List<string> allOwnedCardsFromAPI = GetOwnCards();
-        playerDeckForUnlockcards.Clear();
-        playerDeckForUnlockcards = GameManager.Instance.playerDecks;
-        playerDeckForUnlockcards = GameManager.Instance.playerDecks.Where(obj => obj.gameMode == OnlineMultiplayerManager.mode.ToString()).ToList();
-        playerDeckForUnlockcards = playerDeckForUnlockcards.Where(obj => obj.league == LeagueManager.Instance.GetLeague(LeagueManager.Instance.playerLeagueData.currentLeague.name.ToString())).ToList();
-
-        if (OnlineMultiplayerManager.mode == OnlineMultiplayerManager.GameMode.Causual) {
-            playerDeckForUnlockcards = playerDeckForUnlockcards.Where(obj => obj.casualModeType == OnlineMultiplayerManager.casualModeType.ToString()).ToList();
-        }
-        // The stored index is applied to the filtered list, so it counts only decks of the current
-        // mode, league and, in casual mode, casual type. An index past the end of that list
-        // throws.
-        int deckIndex = PlayerPrefs.GetInt("default_deck");
+        // The deck the play gate checked: the stored position among the current mode's, league's
+        // and, in casual mode, casual type's decks, or the first of them.
+        Deck deck = GameManager.Instance.defaultDeck;
 
         ownerTempUId.Clear();
         // This is a fresh copy, so removing matches below leaves the list from GetOwnCards
@@ -1069,8 +1054,8 @@ public class HomeScene : BaseScene
         ownerTempUId = new List<string>(allOwnedCardsFromAPI);
 
 
-        for (int i = 0; i < playerDeckForUnlockcards[deckIndex].cards.Count; i++) {
-            DeckEntry deckEntry = playerDeckForUnlockcards[deckIndex].cards[i];
+        for (int i = 0; i < deck.cards.Count; i++) {
+            DeckEntry deckEntry = deck.cards[i];
             // The key has the form id + "A" + attack + "L" + life. For example, card 12 with
             // attack 3 and life 5 must match an owned UID of "12A3L5".
             string cardId_forParsing = deckEntry.id + "A" + deckEntry.attack + "L" + deckEntry.life;

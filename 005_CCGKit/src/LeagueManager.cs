@@ -297,8 +297,12 @@ public class LeagueManager : MonoBehaviour
         yield return new WaitUntil(() => string.IsNullOrEmpty(getUserDetails.data.league_data.leagueName) == false);
         playerLeagueData.currentRatings = updatedRating;
 
+        GameLeague previousLeague = playerLeagueData.currentLeague;
         playerLeagueData.currentLeague = GetPlayerLeagueBasedOnRating();
         playerLeagueData.playerId = getUserDetails.data.userId;
+        // A new league has other decks: the saved default deck is checked again, as at the home start.
+        if (previousLeague != null && previousLeague != playerLeagueData.currentLeague && DeckSection.instance != null)
+            StartCoroutine(DeckSection.instance.CheckDeck());
     }
 
 

@@ -46,6 +46,12 @@ namespace Backend
             lock (users) users.First(u => u.wallet == wallet).fuel = fuel;
         }
 
+        /// <summary>The player's rating, as duels played since leave it; the league follows it.</summary>
+        public void SetRating(string wallet, int rating)
+        {
+            lock (users) users.First(u => u.wallet == wallet).rating = rating;
+        }
+
         /// <summary>item/v2/get-tcg-version, which the game asks without a token.</summary>
         object Versions() => new { success = true, data = new { version = Releases }, msg = "Versions" };
 

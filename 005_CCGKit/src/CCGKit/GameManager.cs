@@ -41,7 +41,8 @@ namespace CCGKit
 
         /// <summary>
         /// The deck at the position saved as "default_deck" among the current mode's and league's
-        /// decks (DeckSection.Decks), or the first deck; null when there is none.
+        /// decks (DeckSection.Decks), or the first of them, or the first deck when there is none of
+        /// them; null when there is no deck.
         /// </summary>
         public Deck defaultDeck
         {
@@ -53,7 +54,7 @@ namespace CCGKit
                 }
                 var decks = DeckSection.Decks();
                 var index = PlayerPrefs.GetInt("default_deck");
-                return index >= 0 && index < decks.Count ? decks[index] : playerDecks[0];
+                return index >= 0 && index < decks.Count ? decks[index] : decks.Count > 0 ? decks[0] : playerDecks[0];
             }
         }
 
