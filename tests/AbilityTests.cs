@@ -127,6 +127,32 @@ public class AbilityTests
         Assert.Empty(Host.Exceptions);
     }
 
+    // I2: "Fire Fang" attacks a "Fire 1" that "Calm Rage" left at 1 life: its ability codes destroy
+    // it before the fight, which the server still runs, and Fire Fang takes the strike back (3 → 1)
+    // on the client too.
+    [Fact]
+    public void AnAttackerWhoseAbilityKilledItsTargetTakesTheStrikeBack()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, FiveEach(10, 9));
+        var fang = AfterAnAITurn(human, 10);
+        var theirs = human.opponentBoardCards.Single();
+        Play(human, 9);
+        Host.RunFor(1);
+        Assert.Equal(1, theirs.card.namedStats["Life"].effectiveValue);
+
+        fang.OnMouseDown();
+        Object.FindObjectOfType<TargetingArrow>().OnCardSelected(theirs);
+        fang.OnMouseUp();
+        Host.RunFor(1);
+
+        var server = Server(1).namedZones["Board"].cards.Single(x => x.instanceId == fang.card.instanceId);
+        Assert.Equal((1, 1), (server.namedStats["Life"].effectiveValue, fang.card.namedStats["Life"].effectiveValue));
+        Assert.Empty(Server(99).namedZones["Board"].cards);
+        Assert.Empty(human.opponentBoardZone.cards);
+        Assert.Empty(Host.Exceptions);
+    }
+
     // I3: states put on a creature by the server reach the client: Fear locks it, both show their
     // icons (a debuff and a buff), and the server's removal message takes the icon off again.
     // Darkness takes half its life (2 → 1) on both sides.

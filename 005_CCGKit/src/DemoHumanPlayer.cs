@@ -264,7 +264,14 @@ public class DemoHumanPlayer : Player
         bool mine = msg.attackingPlayerNetId == playerInfo.netId;
         var attacker = (mine ? playerBoardCards : opponentBoardCards).Find(x => x.card.instanceId == msg.attackingCardInstanceId);
         var attacked = (mine ? opponentBoardCards : playerBoardCards).Find(x => x.card.instanceId == msg.attackedCardInstanceId);
-        if (attacker == null || attacked == null) return;
+        if (attacker == null) return;
+        // The attacker's ability may have destroyed the attacked creature before the fight: the
+        // attacker still takes the strike back that the server gave it.
+        if (attacked == null)
+        {
+            attacker.card.namedStats["Life"].baseValue = msg.attackingLife;
+            return;
+        }
         if (!mine) ShowOpponentArrow(attacker, attacked.gameObject);
         CombatAnimation.PlayFightAnimation(attacker.gameObject, attacked.gameObject, 0.5f, () =>
         {
