@@ -296,6 +296,36 @@ public class AbilityTests
         Assert.Empty(Host.Exceptions);
     }
 
+    // I5, I6: a draw effect draws on the server and tells the player, as the turn's draw does:
+    // "Water 2" entering the board draws a card, then "Insight" as many as its player's board
+    // holds, as far as the hand has room; each time the client's hand holds the server's cards.
+    [Fact]
+    public void DrawEffectsBringTheServersCardsToTheClientsHand()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, FiveEach(1, 8));
+        human.boardAbilityCardPrefab = Host.Prefab("BoardAbilityCard", go => Host.Fill(go.AddComponent<_BoardAbilityCard>()));
+        UntilMyTurn(human);
+        human.gameUI.endTurnButton.OnMouseDown();
+        Assert.True(Host.RunUntil(() => !human.isActivePlayer, 5));
+        void SameHands(int count)
+        {
+            var hand = human.playerInfo.namedZones["Hand"].cards.Select(x => x.instanceId).OrderBy(x => x);
+            Assert.Equal(Server(1).namedZones["Hand"].cards.Select(x => x.instanceId).OrderBy(x => x), hand);
+            Assert.Equal((count, count), (hand.Count(), human.playerHandCards.Count));
+        }
+
+        foreach (var card in new[] { 1, 8 })
+        {
+            UntilMyTurn(human);
+            int hand = human.playerHandCards.Count;
+            Play(human, card);
+            SameHands(hand);
+            human.gameUI.endTurnButton.OnMouseDown();
+        }
+        Assert.Empty(Host.Exceptions);
+    }
+
     // I4 selection: "Sand Trap" at its owner's turn start waits for a pick; the creature the
     // player then presses (the AI's "Fire 1") loses 1 life on both sides, and the ability counts
     // as used.

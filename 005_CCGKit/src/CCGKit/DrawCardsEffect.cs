@@ -25,10 +25,16 @@ namespace CCGKit
 
         /// <summary>
         /// Moves up to numCards cards from the top of the player's deck to its hand, stopping when
-        /// the deck is empty or the hand is full.
+        /// the deck is empty or the hand is full. The match's server also tells both players of
+        /// the draw, as it does of the turn's draw.
         /// </summary>
         internal static void Draw(PlayerInfo player, int numCards)
         {
+            if (Server.Instance != null && Server.Instance.gameState.players.Contains(player))
+            {
+                Server.Instance.DrawCardsAndTell(player, numCards);
+                return;
+            }
             var deck = player.namedZones["Deck"];
             var hand = player.namedZones["Hand"];
             for (var i = 0; i < numCards && deck.cards.Count > 0 && hand.cards.Count < hand.maxCards; i++)

@@ -807,12 +807,21 @@ namespace CCGKit
                     gameState.currentPlayer.namedStats["Mana"].baseValue = league.initialManaCost + (gameState.currentPlayer.numTurn - 1) * league.increaseManaCount;
                     break;
                 case "Draw a card":
-                    PlayerInfo drawer = gameState.currentPlayer;
-                    NetCard[] cards = DrawCards(drawer, 1).Select(NetworkingUtils.GetNetCard).ToArray();
-                    ManagerOf(drawer).OnPlayerDrewCard(Envelope(JsonUtility.ToJson(new PlayerDrewCardsMessage { playerNetId = drawer.netId, cards = cards })));
-                    ManagerOf(gameState.currentOpponent).OnOpponentDrewCard(Envelope(JsonUtility.ToJson(new OpponentDrewCardsMessage { recipientNetId = gameState.currentOpponent.netId, playerNetId = drawer.netId, numCards = cards.Length })));
+                    DrawCardsAndTell(gameState.currentPlayer, 1);
                     break;
             }
+        }
+
+        /// <summary>
+        /// The player draws the cards, and both players are told: the drawer of the cards it drew,
+        /// the other of their number.
+        /// </summary>
+        public void DrawCardsAndTell(PlayerInfo drawer, int numCards)
+        {
+            PlayerInfo other = gameState.players.Find(x => x != drawer);
+            NetCard[] cards = DrawCards(drawer, numCards).Select(NetworkingUtils.GetNetCard).ToArray();
+            ManagerOf(drawer).OnPlayerDrewCard(Envelope(JsonUtility.ToJson(new PlayerDrewCardsMessage { playerNetId = drawer.netId, cards = cards })));
+            ManagerOf(other).OnOpponentDrewCard(Envelope(JsonUtility.ToJson(new OpponentDrewCardsMessage { recipientNetId = other.netId, playerNetId = drawer.netId, numCards = cards.Length })));
         }
 
         /// <summary>Moves the player's top deck cards into the hand, as far as it has room, and returns them.</summary>
