@@ -247,6 +247,34 @@ public class BattleTests : System.IDisposable
         Assert.Same(human.opponentInfo, avatar.playerInfo);
     }
 
+    // H4, H6: a spell ("Healing Rain", 3 life to its player) resolves as it enters the board, then
+    // goes to its owner's graveyard, on the client and the server alike, and no board view of it
+    // stays. In GameType2 its player can then be attacked: the AI's "Fire 1" hits it (4 + 3 - 2).
+    [Fact]
+    public void ASpellResolvesAndGoesToTheGraveyard()
+    {
+        using var backend = new BackendFixture();
+        Random.InitState(3);
+        var human = Battle(backend, 5);
+        UntilMyTurn(human);
+        human.gameUI.endTurnButton.OnMouseDown();
+        UntilMyTurn(human);
+
+        PlayFirstCard(human);
+
+        foreach (var player in new[] { human.playerInfo, Server(1) })
+        {
+            Assert.Empty(player.namedZones["Board"].cards);
+            Assert.Single(player.namedZones["Graveyard"].cards);
+            Assert.Equal(7, player.namedStats["Life"].effectiveValue);
+        }
+        Assert.Null(Object.FindObjectOfType<BoardSpell>());
+        human.gameUI.endTurnButton.OnMouseDown();
+        UntilMyTurn(human);
+        Assert.Equal((5, 5), (human.lifeStat.effectiveValue, Server(1).namedStats["Life"].effectiveValue));
+        Assert.Empty(Host.Exceptions);
+    }
+
     /// <summary>
     /// The player's league record on the backend at a Bronze 1 rating, whose duels are played for
     /// 0.5 fuel.
@@ -408,11 +436,10 @@ public class BattleTests : System.IDisposable
         Assert.Null(GameUI.Instance.GetComponentInChildren<AdditionalCardInfoPopupManager>());
     }
 
-    // H8: a played spell ("Healing Rain") shows its board view on the player's board, its collider
-    // off; in Player1 the AI attacks the human, its arrow on the human's avatar while the attack
+    // H8: in Player1 the AI attacks the human, its arrow on the human's avatar while the attack
     // plays.
     [Fact]
-    public void TheOpponentArrowAndBoardSpellFollowTheirTarget()
+    public void TheOpponentArrowFollowsItsTarget()
     {
         using var backend = new BackendFixture();
         Random.InitState(3);
@@ -422,10 +449,6 @@ public class BattleTests : System.IDisposable
         human.gameUI.endTurnButton.OnMouseDown();
         UntilMyTurn(human);
 
-        PlayFirstCard(human);
-        var spell = Object.FindObjectOfType<BoardSpell>();
-        Assert.Same(human.playerBoard.transform, spell.transform.parent);
-        Assert.False(spell.GetComponent<BoxCollider2D>().enabled);
         human.gameUI.endTurnButton.OnMouseDown();
         Assert.True(Host.RunUntil(() => Object.FindObjectOfType<OpponentTargetingArrow>() != null, 5));
 

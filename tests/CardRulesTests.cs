@@ -187,8 +187,6 @@ public class CardRulesTests
         Play(solver, me, 6);   // Meteor: -2 life to the opponent
         Assert.Equal(23, me.namedStats["Life"].effectiveValue);
         Assert.Equal(18, foe.namedStats["Life"].effectiveValue);
-        foreach (var spell in me.namedZones["Board"].cards.Where(c => c.cardType.name == "Spell").ToList())
-            solver.MoveCard(1, spell, "Board", "Graveyard");
 
         var tree = Play(solver, me, 2);   // from the hand
         Play(solver, me, 7);   // Fire Wall: Shield to each own creature on the board

@@ -86,7 +86,8 @@ namespace CCGKit
 
         /// <summary>
         /// Makes the player's cards resolve their OnCardEnteredZoneTrigger abilities when they
-        /// enter one of the player's zones.
+        /// enter one of the player's zones. A spell resolves as it enters the board, and then goes
+        /// to the graveyard, as a destroyed card does.
         /// </summary>
         public void SetTriggers(PlayerInfo player)
         {
@@ -94,7 +95,14 @@ namespace CCGKit
             {
                 var zoneId = zone.zoneId;
                 zone.onCardAdded += card =>
+                {
                     ResolveTriggeredAbilities<OnCardEnteredZoneTrigger>(card, zoneId, pendingTargetInfo);
+                    if (zone.name == "Board" && card.cardType.name == "Spell")
+                    {
+                        zone.RemoveCard(card);
+                        player.namedZones["Graveyard"].AddCard(card);
+                    }
+                };
             }
         }
 
