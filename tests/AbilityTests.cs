@@ -127,6 +127,32 @@ public class AbilityTests
         Assert.Empty(Host.Exceptions);
     }
 
+    // I2: "Fire Fang" attacks a "Fire 1" that "Calm Rage" left at 1 life: its ability codes destroy
+    // it before the fight, which the server still runs, and Fire Fang takes the strike back (3 → 1)
+    // on the client too.
+    [Fact]
+    public void AnAttackerWhoseAbilityKilledItsTargetTakesTheStrikeBack()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, FiveEach(10, 9));
+        var fang = AfterAnAITurn(human, 10);
+        var theirs = human.opponentBoardCards.Single();
+        Play(human, 9);
+        Host.RunFor(1);
+        Assert.Equal(1, theirs.card.namedStats["Life"].effectiveValue);
+
+        fang.OnMouseDown();
+        Object.FindObjectOfType<TargetingArrow>().OnCardSelected(theirs);
+        fang.OnMouseUp();
+        Host.RunFor(1);
+
+        var server = Server(1).namedZones["Board"].cards.Single(x => x.instanceId == fang.card.instanceId);
+        Assert.Equal((1, 1), (server.namedStats["Life"].effectiveValue, fang.card.namedStats["Life"].effectiveValue));
+        Assert.Empty(Server(99).namedZones["Board"].cards);
+        Assert.Empty(human.opponentBoardZone.cards);
+        Assert.Empty(Host.Exceptions);
+    }
+
     // I3: states put on a creature by the server reach the client: Fear locks it, both show their
     // icons (a debuff and a buff), and the server's removal message takes the icon off again.
     // Darkness takes half its life (2 → 1) on both sides.
@@ -267,6 +293,36 @@ public class AbilityTests
         Assert.True(Host.RunUntil(() => wall == null, 5));
         foreach (var player in new[] { human.playerInfo, Server(1) })
             Assert.Contains(player.namedZones["Graveyard"].cards, x => x.instanceId == wall.card.instanceId);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // I5, I6: a draw effect draws on the server and tells the player, as the turn's draw does:
+    // "Water 2" entering the board draws a card, then "Insight" as many as its player's board
+    // holds, as far as the hand has room; each time the client's hand holds the server's cards.
+    [Fact]
+    public void DrawEffectsBringTheServersCardsToTheClientsHand()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, FiveEach(1, 8));
+        human.boardAbilityCardPrefab = Host.Prefab("BoardAbilityCard", go => Host.Fill(go.AddComponent<_BoardAbilityCard>()));
+        UntilMyTurn(human);
+        human.gameUI.endTurnButton.OnMouseDown();
+        Assert.True(Host.RunUntil(() => !human.isActivePlayer, 5));
+        void SameHands(int count)
+        {
+            var hand = human.playerInfo.namedZones["Hand"].cards.Select(x => x.instanceId).OrderBy(x => x);
+            Assert.Equal(Server(1).namedZones["Hand"].cards.Select(x => x.instanceId).OrderBy(x => x), hand);
+            Assert.Equal((count, count), (hand.Count(), human.playerHandCards.Count));
+        }
+
+        foreach (var card in new[] { 1, 8 })
+        {
+            UntilMyTurn(human);
+            int hand = human.playerHandCards.Count;
+            Play(human, card);
+            SameHands(hand);
+            human.gameUI.endTurnButton.OnMouseDown();
+        }
         Assert.Empty(Host.Exceptions);
     }
 
