@@ -582,11 +582,12 @@ namespace CCGKit
             }
 
             // The loser ends the duel on the backend against the winner, as a player who quit does.
+            // The host's own player has the host user's wallet, the other is the duel's opponent.
             if (duel != null)
             {
-                bool humanWon = gameState.players.Find(x => x.netId == egMsg.winnerPlayerIndex).isHuman;
+                bool hostWon = egMsg.winnerPlayerIndex == DemoHumanPlayer.Instance.playernetId;
                 _ = PlayerRepository.FourceEndBattle(UserRegisterationManager.currentAPI, PlayerPrefs.GetString("LoginToken"), duel.duel_id.ToString(),
-                    humanWon ? duel.opponent : UserStatics.walletAddress, humanWon ? UserStatics.walletAddress : duel.opponent);
+                    hostWon ? duel.opponent : UserStatics.walletAddress, hostWon ? UserStatics.walletAddress : duel.opponent);
                 duel = null;
             }
 
