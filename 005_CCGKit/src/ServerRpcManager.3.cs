@@ -6,6 +6,7 @@ using Fusion.Sample.DedicatedServer;
 using DG.Tweening;
 using TMPro;
 using System.IO;
+using System.Linq;
 
 public partial class ServerRpcManager : NetworkBehaviour
 {
@@ -231,10 +232,11 @@ public partial class ServerRpcManager : NetworkBehaviour
         if (!startGameMessage.startgame)
         {
             // The first message names both players for the VS screen, gives the mulligan both
-            // decks (the host's) and sends the local player's saved outfit to the opponent.
+            // decks as the server sent them and sends the local player's saved outfit to the
+            // opponent.
             SplashTossController.Singleton.GetPlayersInfo(startGameMessage.nicknames[startGameMessage.playerIndex], startGameMessage.nicknames[1 - startGameMessage.playerIndex], startGameMessage.IsFirstTurn, 0);
-            foreach (PlayerInfo player in Server.Instance.gameState.players)
-                muligan.GetZone(player.netId, player.namedZones["Deck"], GameManager.Instance.config);
+            foreach (var (netId, deck) in new[] { (startGameMessage.player.netId, startGameMessage.playerDeck), (startGameMessage.opponent.netId, startGameMessage.opponentDeck) })
+                muligan.GetZone(netId, new RuntimeZone { cards = deck.Select(id => new RuntimeCard { cardId = id }).ToList() }, GameManager.Instance.config);
             string outfit = Application.persistentDataPath + "/SavingCharacterDataClass.json";
             if (File.Exists(outfit))
                 opponentCloths(File.ReadAllText(outfit));

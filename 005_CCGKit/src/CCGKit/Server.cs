@@ -258,6 +258,10 @@ namespace CCGKit
                     // visibility, so each recipient gets a different view.
                     sgMsg.player = this.GetPlayerNetworkState(player);
                     sgMsg.opponent = this.GetOpponentNetworkState(players.Find(x => x != player));
+                    // Only the server holds the decks: the mulligan shows their first cards and swaps
+                    // marked ones with deeper cards of its copy.
+                    sgMsg.playerDeck = player.namedZones["Deck"].cards.Select(x => x.cardId).ToArray();
+                    sgMsg.opponentDeck = players.Find(x => x != player).namedZones["Deck"].cards.Select(x => x.cardId).ToArray();
                     // Both recipients get the same seed in this round.
                     sgMsg.rngSeed = rngSeed;
 

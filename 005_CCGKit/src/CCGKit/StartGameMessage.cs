@@ -21,6 +21,11 @@ namespace CCGKit
 
         public NetPlayerInfo opponent;
 
+        /// <summary>The card ids of the recipient's deck and of the opponent's, in their order, for the mulligan.</summary>
+        public int[] playerDeck;
+
+        public int[] opponentDeck;
+
         public int rngSeed;
 
         public bool IsFirstTurn;
