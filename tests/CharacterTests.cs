@@ -123,21 +123,26 @@ public class CharacterTests
         Assert.Empty(Host.Exceptions);
     }
 
-    // E2: at the match start the local player's saved outfit goes through the host to the other
-    // side (in a match against the AI, back to this one), which dresses the opponent model and
-    // writes its picture.
+    // E2: against the AI no outfit is sent at the match start and its model keeps the scene's look;
+    // the outfit the other player's side sends goes through the host to this one, which dresses
+    // the opponent model and writes its picture.
     [Fact]
-    public void OpponentIsDressedFromTheOutfitTheMatchRelays()
+    public void OpponentIsDressedOnlyFromTheOtherPlayersOutfit()
     {
         using var backend = new BackendFixture();
         GameObject model = null;
-        string picture = Application.persistentDataPath + "/OpponentScreenshot.png";
+        string picture = Application.persistentDataPath + "/OpponentScreenshot.png", outfit = null;
         Host.SceneBuilders["_Game"] = () =>
         {
             model = Opponent();
-            File.WriteAllText(Application.persistentDataPath + "/SavingCharacterDataClass.json", Outfit(backend.Server));
+            File.WriteAllText(Application.persistentDataPath + "/SavingCharacterDataClass.json", outfit = Outfit(backend.Server));
         };
-        BattleTests.Battle(backend);
+        DemoHumanPlayer human = BattleTests.Battle(backend);
+        Assert.False(Host.RunUntil(() => File.Exists(picture), 10));
+        Assert.Equal("MDpant", model.GetComponent<Equipment>().wornLegs.name);
+
+        // The other player's side sends its outfit at its match start (here that side is the AI's, 99).
+        human.manager.Rpc_PlayerCloths(outfit, 99);
         Assert.True(Host.RunUntil(() => File.Exists(picture), 30));
         AssertDressed(model, "Opponent");
         Assert.Equal(64, Width(File.ReadAllBytes(picture)));

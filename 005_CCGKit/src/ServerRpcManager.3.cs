@@ -232,13 +232,13 @@ public partial class ServerRpcManager : NetworkBehaviour
         if (!startGameMessage.startgame)
         {
             // The first message names both players for the VS screen, gives the mulligan both
-            // decks as the server sent them and sends the local player's saved outfit to the
-            // opponent.
+            // decks as the server sent them and sends the local player's saved outfit to a human
+            // opponent (the AI keeps its own look).
             SplashTossController.Singleton.GetPlayersInfo(startGameMessage.nicknames[startGameMessage.playerIndex], startGameMessage.nicknames[1 - startGameMessage.playerIndex], startGameMessage.IsFirstTurn, 0);
             foreach (var (netId, deck) in new[] { (startGameMessage.player.netId, startGameMessage.playerDeck), (startGameMessage.opponent.netId, startGameMessage.opponentDeck) })
                 muligan.GetZone(netId, new RuntimeZone { cards = deck.Select(id => new RuntimeCard { cardId = id }).ToList() }, GameManager.Instance.config);
             string outfit = Application.persistentDataPath + "/SavingCharacterDataClass.json";
-            if (File.Exists(outfit))
+            if (!PhotonNetworkManager.Instance.AI && File.Exists(outfit))
                 opponentCloths(File.ReadAllText(outfit));
         }
         // The real start closes the mulligan: once its cards were dealt (the mulligan event), the
