@@ -258,6 +258,10 @@ namespace CCGKit
                     // visibility, so each recipient gets a different view.
                     sgMsg.player = this.GetPlayerNetworkState(player);
                     sgMsg.opponent = this.GetOpponentNetworkState(players.Find(x => x != player));
+                    // Only the server holds the decks: the mulligan shows their first cards and swaps
+                    // marked ones with deeper cards of its copy.
+                    sgMsg.playerDeck = player.namedZones["Deck"].cards.Select(x => x.cardId).ToArray();
+                    sgMsg.opponentDeck = players.Find(x => x != player).namedZones["Deck"].cards.Select(x => x.cardId).ToArray();
                     // Both recipients get the same seed in this round.
                     sgMsg.rngSeed = rngSeed;
 
@@ -582,11 +586,12 @@ namespace CCGKit
             }
 
             // The loser ends the duel on the backend against the winner, as a player who quit does.
+            // The host's own player has the host user's wallet, the other is the duel's opponent.
             if (duel != null)
             {
-                bool humanWon = gameState.players.Find(x => x.netId == egMsg.winnerPlayerIndex).isHuman;
+                bool hostWon = egMsg.winnerPlayerIndex == DemoHumanPlayer.Instance.playernetId;
                 _ = PlayerRepository.FourceEndBattle(UserRegisterationManager.currentAPI, PlayerPrefs.GetString("LoginToken"), duel.duel_id.ToString(),
-                    humanWon ? duel.opponent : UserStatics.walletAddress, humanWon ? UserStatics.walletAddress : duel.opponent);
+                    hostWon ? duel.opponent : UserStatics.walletAddress, hostWon ? UserStatics.walletAddress : duel.opponent);
                 duel = null;
             }
 
