@@ -248,8 +248,8 @@ public class BattleTests : System.IDisposable
     }
 
     // H4, H6: a spell ("Healing Rain", 3 life to its player) resolves as it enters the board, then
-    // goes to its owner's graveyard, on the client and the server alike, and no board view of it
-    // stays. In GameType2 its player can then be attacked: the AI's "Fire 1" hits it (4 + 3 - 2).
+    // goes to its owner's graveyard, on the client and the server alike, and its board view (H8)
+    // goes with it. In GameType2 its player can then be attacked: the AI's "Fire 1" hits it (4 + 3 - 2).
     [Fact]
     public void ASpellResolvesAndGoesToTheGraveyard()
     {
@@ -268,6 +268,8 @@ public class BattleTests : System.IDisposable
             Assert.Single(player.namedZones["Graveyard"].cards);
             Assert.Equal(7, player.namedStats["Life"].effectiveValue);
         }
+        Assert.NotNull(Object.FindObjectOfType<BoardSpell>());
+        Host.Step();
         Assert.Null(Object.FindObjectOfType<BoardSpell>());
         human.gameUI.endTurnButton.OnMouseDown();
         UntilMyTurn(human);

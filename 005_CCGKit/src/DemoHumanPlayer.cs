@@ -40,7 +40,6 @@ public class DemoHumanPlayer : Player
     public List<BoardCreature> playerBoardCards = new List<BoardCreature>();
     public List<BoardCreature> opponentBoardCards = new List<BoardCreature>();
     /// <summary>The board views of the spells on both boards.</summary>
-    Dictionary<RuntimeCard, BoardSpell> boardSpells = new Dictionary<RuntimeCard, BoardSpell>();
 
     public RuntimeZone boardZone;
     public RuntimeZone opponentBoardZone;
@@ -244,7 +243,9 @@ public class DemoHumanPlayer : Player
         var origin = opponentInfo.zones[msg.originZoneId];
         var card = origin.cards.Find(x => x.instanceId == msg.card.instanceId) ?? NewCard(opponentInfo, msg.card);
         origin.RemoveCard(card);
+        var spell = card.cardType.name == "Spell" ? Instantiate(boardSpellPrefab, opponentBoard.transform) : null;
         opponentInfo.zones[msg.destinationZoneId].AddCard(card);
+        if (spell != null) Destroy(spell);
         if (origin.name == "Hand")
         {
             opponentHandSize--;
@@ -343,8 +344,11 @@ public class DemoHumanPlayer : Player
         var card = cardView.card;
         var hand = playerInfo.namedZones["Hand"];
         manaStat.baseValue -= cardView.manaCost;
-        // The card is on this side's board before the server's answer (an ability's) comes back.
+        // The card is on this side's board before the server's answer (an ability's) comes back. A
+        // spell's board view stands while it resolves there, and goes with it to the graveyard.
+        var spell = card.cardType.name == "Spell" ? Instantiate(boardSpellPrefab, playerBoard.transform) : null;
         effectSolver.MoveCard(playerInfo.netId, card, "Hand", "Board");
+        if (spell != null) Destroy(spell);
         EventManager.CardPlaceSoundEvent?.Invoke();
         SyncViews();
         manager.OnMoveCard(Envelope(new MoveCardMessage
@@ -484,11 +488,6 @@ public class DemoHumanPlayer : Player
             opponentHandCards.Add(Instantiate(opponentCardPrefab, gameUI.opponentHandCardsParent));
         SyncBoard(boardZone, playerBoardCards, this);
         SyncBoard(opponentBoardZone, opponentBoardCards, null);
-        foreach (var card in boardSpells.Keys.Where(c => !boardZone.cards.Contains(c) && !opponentBoardZone.cards.Contains(c)).ToList())
-        {
-            Destroy(boardSpells[card].gameObject);
-            boardSpells.Remove(card);
-        }
         RearrangeHand();
         RearrangeOpponentHand();
         RearrangeBottomBoard();
@@ -503,10 +502,7 @@ public class DemoHumanPlayer : Player
             views.Remove(view);
             if (view != null) view.GetDestroy();
         }
-        // A spell's board view is a BoardSpell: its effect resolves when it enters the board.
-        foreach (var card in zone.cards.Where(c => c.cardType.name == "Spell" && !boardSpells.ContainsKey(c)).ToList())
-            boardSpells[card] = Instantiate(boardSpellPrefab, (owner != null ? playerBoard : opponentBoard).transform).GetComponent<BoardSpell>();
-        foreach (var card in zone.cards.Where(c => c.cardType.name != "Spell" && !views.Exists(x => x.card == c)).ToList())
+        foreach (var card in zone.cards.Where(c => !views.Exists(x => x.card == c)).ToList())
         {
             var prefab = card.cardType.name == "Ability" ? boardAbilityCardPrefab : boardCreaturePrefab;
             var creature = Instantiate(prefab, (owner != null ? playerBoard : opponentBoard).transform).GetComponent<BoardCreature>();
