@@ -326,6 +326,35 @@ public class AbilityTests
         Assert.Empty(Host.Exceptions);
     }
 
+    // I6, H3: "Metal 3" entering the board takes 1 life from a random creature of the opponent,
+    // the same one on the client as on the server: twice among the AI's five "Fire 1", and both
+    // boards keep the same creatures with the same life.
+    [Fact]
+    public void ARandomEntryEffectHitsTheSameCreatureOnBothSides()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, FiveEach(4, 0));
+        OnlineMultiplayerManager.currentType = OnlineMultiplayerManager.GameType.GameType1;
+        for (int turn = 0; turn < 5; turn++)
+        {
+            UntilMyTurn(human);
+            human.gameUI.endTurnButton.OnMouseDown();
+        }
+        UntilMyTurn(human);
+        Host.RunFor(0.5f);
+        var theirs = Server(99).namedZones["Board"].cards;
+        Assert.Equal(5, theirs.Count);
+
+        for (int i = 0; i < 2; i++)
+        {
+            Play(human, 4);
+            Host.RunFor(0.5f);
+            Assert.Equal(theirs.Select(x => (x.instanceId, x.namedStats["Life"].effectiveValue)), human.opponentBoardCards.Select(x => (x.card.instanceId, x.card.namedStats["Life"].effectiveValue)));
+        }
+        Assert.Equal(8, theirs.Sum(x => x.namedStats["Life"].effectiveValue));
+        Assert.Empty(Host.Exceptions);
+    }
+
     // I4 over a whole match under auto play with "Dual Spike" and "Iron Boomerang": the Boomerangs
     // send creatures back at their owner's turn start until one side is out of life; a creature
     // sent back before its turn came takes no turn from the hand.

@@ -96,6 +96,8 @@ public class DemoHumanPlayer : Player
         }
         else
         {
+            // The real start: random targets are picked from the server's seed, as on the server.
+            if (msg.startgame) effectSolver.rng = new System.Random(msg.rngSeed);
             LoadState(msg.player, msg.opponent);
         }
         yield break;

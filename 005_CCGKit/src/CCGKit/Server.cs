@@ -298,7 +298,10 @@ namespace CCGKit
         {
             yield return new WaitForSeconds(1f);
 
+            // From the real start on, the server's solver and the players' solvers pick their
+            // random targets from this one seed, which the start message below carries.
             int rngSeed = Environment.TickCount;
+            effectSolver.rng = new System.Random(rngSeed);
 
             // Runs every start action except "Shuffle cards", which already ran before the start
             // messages were built.
