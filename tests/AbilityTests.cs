@@ -326,6 +326,30 @@ public class AbilityTests
         Assert.Empty(Host.Exceptions);
     }
 
+    // I4 return to a full hand: "Iron Boomerang" alone on its owner's board sends itself back at
+    // its owner's turn start while the hand has room; played again, and hit by the AI's creature,
+    // it meets a full hand (7) at the next turn start and stays on the board, its life as it was,
+    // on the client as on the server.
+    [Fact]
+    public void IronBoomerangReturnsNoCardToAFullHand()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, FiveEach(13, 0));
+        human.playerBoard.name = "PlayerBoard"; // as the scene names it: the returned card looks for it
+        var boomerang = AfterAnAITurn(human, 13);
+        Assert.True(boomerang == null);
+        boomerang = AfterAnAITurn(human, 13);
+
+        var hand = human.playerInfo.namedZones["Hand"].cards;
+        var server = Server(1).namedZones["Board"].cards.Single(x => x.instanceId == boomerang.card.instanceId);
+        Assert.Equal(7, hand.Count);
+        Assert.Equal(hand.Select(x => x.instanceId), Server(1).namedZones["Hand"].cards.Select(x => x.instanceId));
+        Assert.Equal(7, human.playerHandCards.Count);
+        Assert.Same(boomerang, human.playerBoardCards.Single());
+        Assert.Equal((1, 1), (boomerang.card.namedStats["Life"].effectiveValue, server.namedStats["Life"].effectiveValue));
+        Assert.Empty(Host.Exceptions);
+    }
+
     // I6, H3: "Metal 3" entering the board takes 1 life from a random creature of the opponent,
     // the same one on the client as on the server: twice among the AI's five "Fire 1", and both
     // boards keep the same creatures with the same life.

@@ -78,8 +78,11 @@ public class IronBoomerang : CreatureAbilities
                 }
             }
             // Ability cards are never returned to hand; when the pick is one, nothing is moved but
-            // the method still returns true if the board list is non-empty.
-            if (boardCreatureCard.card.cardType.name != "Ability")
+            // the method still returns true if the board list is non-empty. Nor is a card returned
+            // to a full hand: the server's MoveCard refuses it, so it stays on the board here too.
+            DemoHumanPlayer localPlayer = OnlineMultiplayerManager.Instance.AllMainDemoHumanPlayer[0];
+            int handSize = boardCreatureCard._cardOwner == CardOwner.Opponent ? localPlayer.opponentHandSize : localPlayer.playerInfo.namedZones["Hand"].numCards;
+            if (boardCreatureCard.card.cardType.name != "Ability" && handSize < localPlayer.playerInfo.namedZones["Hand"].maxCards)
             {
                 // The first three stats are reset to their original values so the returned card
                 // loses every buff and damage taken on the board.
