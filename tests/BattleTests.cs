@@ -328,20 +328,58 @@ public class BattleTests : System.IDisposable
         Assert.Equal(new[] { timer.connectingTime }, backend.Server.MatchTimes.Select(x => x.Value));
     }
 
-    // H6, H7: the whole league match against the AI of a Bronze 1 player, the human with "Water 2"
-    // (cost 2, attack 2, life 3): both sides play and attack until one is out of life, and the
-    // result screen shows who won and the fuel won; the duel is over.
+    // H6, H3: the whole league match against the AI of a Bronze 1 player, played through the
+    // handlers with "Fire 1", "Earth 3" and "Metal 3" (its entry takes 1 life from a random
+    // creature of the opponent): cards dropped on the board, attacks through the arrow, the
+    // end-turn button. After each step of either side the client's boards and hand come to hold
+    // what the server's do, until one side is out of life and the result screen shows who won and
+    // the fuel won; the duel is over.
     [Fact]
     public void MatchAgainstTheAIRunsToTheResultScreen()
     {
         using var backend = new BackendFixture();
         OnlineMultiplayerManager.mode = OnlineMultiplayerManager.GameMode.League;
         Random.InitState(3);
-        var human = Battle(backend, 1);
+        var human = Battle(backend, 0, 3, 4);
         Bronze1();
-        new GameObject("Menu").AddComponent<QuitPannel>().Autolay();
+        OnlineMultiplayerManager.Instance.demoAiPlayer.thinkTime = 1.5f; // each AI step settles before the next
+        var avatar = Object.FindObjectsOfType<PlayerAvatar>().Single(x => !x.IsBottom);
+        bool Ended() => GameResultHandler.instance != null && GameResultHandler.instance.fuelAMount.text != "";
+        string Cards(IEnumerable<RuntimeCard> cards) => string.Join(",", cards.Select(x => $"{x.instanceId}:{x.namedStats["Attack"].effectiveValue}/{x.namedStats["Life"].effectiveValue}"));
+        string Held() => $"{Cards(Server(1).namedZones["Board"].cards)} {Cards(Server(99).namedZones["Board"].cards)} {Cards(Server(1).namedZones["Hand"].cards)} {Server(99).namedZones["Hand"].numCards}";
+        string Shown() => $"{Cards(human.playerBoardCards.Select(x => x.card))} {Cards(human.opponentBoardCards.Select(x => x.card))} {Cards(human.playerHandCards.Select(x => x.card))} {human.opponentHandSize}";
+        void InStep() => Assert.True(Host.RunUntil(() => Shown() == Held(), 1), Shown() + " | " + Held());
 
-        Assert.True(Host.RunUntil(() => GameResultHandler.instance != null && GameResultHandler.instance.fuelAMount.text != "", 300));
+        for (int turn = 0; turn < 30 && !Ended(); turn++)
+        {
+            Assert.True(Host.RunUntil(() => Ended() || human.CanAct(), 90));
+            InStep();
+            foreach (var view in human.playerHandCards.ToList().Where(x => human.CanAct() && x.CanBePlayed(human)))
+            {
+                view.transform.position = human.playerBoard.transform.position;
+                view.GetComponent<HandCard>().OnMouseUp();
+                InStep();
+            }
+            foreach (var mine in human.playerBoardCards.ToList().Where(x => human.CanAct() && x != null && x.isPlayable))
+            {
+                mine.OnMouseDown();
+                if (human.opponentBoardCards.Count > 0) Object.FindObjectOfType<TargetingArrow>().OnCardSelected(human.opponentBoardCards[0]);
+                else avatar.OnPlayerColliderEnter();
+                mine.OnMouseUp();
+                Host.RunFor(0.5f);
+                InStep();
+            }
+            if (!human.CanAct()) continue;
+            human.gameUI.endTurnButton.OnMouseDown();
+            for (string seen = Held(); !Ended() && !human.isActivePlayer; Host.Step())
+                if (Held() != seen)
+                {
+                    InStep();
+                    seen = Held();
+                }
+        }
+
+        Assert.True(Host.RunUntil(Ended, 5));
         bool won = human.opponentInfo.namedStats["Life"].effectiveValue <= 0;
         Assert.True(won || human.lifeStat.effectiveValue <= 0);
         Assert.Equal(won, GameResultHandler.instance.WinnerPanel.activeSelf);
