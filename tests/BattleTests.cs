@@ -359,8 +359,8 @@ public class BattleTests : System.IDisposable
     }
 
     // H6, H3: the whole league match against the AI of a Bronze 1 player, played through the
-    // handlers with "Fire 1", "Earth 3" and "Metal 3" (its entry takes 1 life from a random
-    // creature of the opponent): cards dropped on the board, attacks through the arrow, the
+    // handlers with "Fire 1", "Water 2" (its entry draws a card), "Earth 3" and "Metal 3" (its
+    // entry takes 1 life from a random creature of the opponent): cards dropped on the board, attacks through the arrow, the
     // end-turn button. After each step of either side the client's boards and hand come to hold
     // what the server's do, until one side is out of life and the result screen shows who won and
     // the fuel won; the duel is over.
@@ -370,7 +370,7 @@ public class BattleTests : System.IDisposable
         using var backend = new BackendFixture();
         OnlineMultiplayerManager.mode = OnlineMultiplayerManager.GameMode.League;
         Random.InitState(3);
-        var human = Battle(backend, 0, 3, 4);
+        var human = Battle(backend, 0, 1, 3, 4);
         Bronze1();
         OnlineMultiplayerManager.Instance.demoAiPlayer.thinkTime = 1.5f; // each AI step settles before the next
         var avatar = Object.FindObjectsOfType<PlayerAvatar>().Single(x => !x.IsBottom);
