@@ -295,8 +295,9 @@ public class BattleTests : System.IDisposable
     static GetUserInDuelData Duel() => Newtonsoft.Json.JsonConvert.DeserializeObject<GetUserInDuelResponse>(BackendFixture.Await(
         PlayerRepository.GetUserInDuel(UserRegisterationManager.currentAPI, PlayerPrefs.GetString("LoginToken"), UserStatics.walletAddress))).data;
 
-    // H6: surrendering from the in-game menu ends the match as lost, on the backend too: the
-    // loser's panel, and no fuel won from the duel of a Bronze 1 player; its button goes back home.
+    // H6: surrendering from the in-game menu ends the match as lost, on the backend too, though
+    // both players are human as in player-versus-player: the loser's panel, and no fuel won from
+    // the duel of a Bronze 1 player; its button goes back home.
     [Fact]
     public void SurrenderShowsTheLossAndGoesHome()
     {
@@ -305,6 +306,7 @@ public class BattleTests : System.IDisposable
         var human = Battle(backend);
         Bronze1();
         UntilMyTurn(human);
+        Server(99).isHuman = true;
 
         new GameObject("Menu").AddComponent<QuitPannel>().Quit();
         Assert.True(Host.RunUntil(() => GameResultHandler.instance != null && GameResultHandler.instance.fuelAMount.text == "0", 5));
