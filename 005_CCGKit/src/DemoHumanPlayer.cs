@@ -39,7 +39,6 @@ public class DemoHumanPlayer : Player
     public List<GameObject> opponentHandCards = new List<GameObject>();
     public List<BoardCreature> playerBoardCards = new List<BoardCreature>();
     public List<BoardCreature> opponentBoardCards = new List<BoardCreature>();
-    /// <summary>The board views of the spells on both boards.</summary>
 
     public RuntimeZone boardZone;
     public RuntimeZone opponentBoardZone;
