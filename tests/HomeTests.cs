@@ -484,4 +484,48 @@ public class HomeTests
         Assert.True(loading == null && scene.currentPopup == null);
         Assert.Empty(Host.Exceptions);
     }
+
+    // D4: a deck of the wrong size stops play with its popup; once the popup is closed the play
+    // buttons can be pressed again.
+    [Fact]
+    public void PlayButtonsComeBackAfterTheDeckSizePopup()
+    {
+        using var backend = new BackendFixture();
+        HomeScene home = Home(backend);
+        home.OnCausalGameModeButtonClick();
+        Deck deck = TrialDeck();
+        deck.cards.ForEach(entry => entry.amount = 3);
+        GameManager.Instance.playerDecks.Add(deck);
+
+        home.OnPlayButtonPressed();
+        Opened(home, "Your <b>'MY DECK'</b> deck has less than 10 cards.");
+        home.ClosePopup();
+        Host.Step();
+        Assert.True(home.playButton.interactable);
+        Assert.False(home.isPlayBtnClicked);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // D8: addresses with a subdomain or a longer top-level part are taken, and a long address
+    // missing its top-level part is refused at once.
+    [Fact]
+    public void EmailCheckTakesSubdomainsAndIsQuick()
+    {
+        using var backend = new BackendFixture();
+        HomeScene home = Home(backend);
+        home.emailInputField.text = "ann@thebrownfamilysmailboxathome";
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        home.ClickOnVerifyEmail();
+        Assert.True(clock.ElapsedMilliseconds < 1000, clock.ElapsedMilliseconds + " ms");
+        Opened(home, "Please enter valid email ");
+        home.ClosePopup();
+
+        foreach (string email in new[] { "ann@mail.example.com", "ann@mail.info" })
+        {
+            home.emailInputField.text = email;
+            home.ClickOnVerifyEmail();
+            Assert.True(Host.RunUntil(() => backend.Server.Mails.Any(mail => mail.Key == email), 5), email);
+        }
+        Assert.Empty(Host.Exceptions);
+    }
 }

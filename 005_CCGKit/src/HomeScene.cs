@@ -924,6 +924,7 @@ public class HomeScene : BaseScene
             }
 
             if (!CheckDeckValidation()) {
+                EnablePlayButton();
                 return;
             }
 
@@ -2177,7 +2178,7 @@ public class HomeScene : BaseScene
     bool IsValidEmail(string email) {
         try {
             return Regex.IsMatch(email,
-                    @"^\w+([.-]\w+)*@\w([a-z_-]*)*\.[a-z]{2,3}$",
+                    @"^\w+([.-]\w+)*@\w+([.-]\w+)*\.[a-z]{2,}$",
                     RegexOptions.IgnoreCase);
         } catch {
             return false;
