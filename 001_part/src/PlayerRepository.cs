@@ -7,9 +7,8 @@ using UnityEngine;
 public static class PlayerRepository
 {
     /// <summary>
-    /// Posts an empty form to reset the battle count. Only a connection error yields null. An HTTP
-    /// error status still returns a fresh, empty ApiResponse, so a non-null result does not mean
-    /// the server accepted the reset.
+    /// Posts an empty form to reset the battle count. Any request error, an HTTP error status
+    /// included, yields null; otherwise a fresh, empty ApiResponse is returned.
     /// </summary>
     public static async Task<ApiResponse> ResetBtl(string currentAPI, string loginToken)
     {
@@ -19,9 +18,7 @@ public static class PlayerRepository
             www.SetRequestHeader("Authorization", loginToken);
             await www.SendWebRequest();
 
-            // Only ConnectionError is checked here. ProtocolError and DataProcessingError fall
-            // through to the success branch.
-            if (www.result == UnityWebRequest.Result.ConnectionError)
+            if (www.result != UnityWebRequest.Result.Success)
             {
                 Debug.Log(www.error);
                 return null;
@@ -39,7 +36,7 @@ public static class PlayerRepository
     /// <summary>
     /// Sends seriesId with every league stat set to zero, to the same endpoint SetNewUserLeague
     /// uses. Field names, including "loose", must match what the server expects. As with ResetBtl,
-    /// only a connection error returns null, and the response body is never parsed.
+    /// any request error returns null, and the response body is never parsed.
     /// </summary>
     public static async Task<ApiResponse> ResetLeague(string currentAPI, string loginToken, int seriesId)
     {
@@ -57,7 +54,7 @@ public static class PlayerRepository
             www.SetRequestHeader("Authorization", loginToken);
             await www.SendWebRequest();
 
-            if (www.result == UnityWebRequest.Result.ConnectionError)
+            if (www.result != UnityWebRequest.Result.Success)
             {
                 Debug.Log(www.error);
 
