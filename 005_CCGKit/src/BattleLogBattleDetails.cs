@@ -50,13 +50,12 @@ public class BattleLogBattleDetails : MonoBehaviour
       playerLeague.text = CustomLocalization.Instance.GetText(getUserBattleLogDetails.players.userLeagues[0].league.name);
     }
 
-    playerLeague.text = getUserBattleLogDetails.players.userLeagues[0].league.name;
     // Rating comes from the same first league entry as the name.
     playerLeagueRating.text = getUserBattleLogDetails.players.userLeagues[0].rating.ToString();
 
     opponentName.text = getUserBattleLogDetails.oponents.name;
 
-    string nameWithoutSpaceOpponent = getUserBattleLogDetails.players.userLeagues[0].league.name.Replace(" ", string.Empty);
+    string nameWithoutSpaceOpponent = getUserBattleLogDetails.oponents.userLeagues[0].league.name.Replace(" ", string.Empty);
     string arrangedNameOpponent = nameWithoutSpaceOpponent.Remove(nameWithoutSpaceOpponent.Length - 1);
     char romanOpponent = nameWithoutSpaceOpponent[nameWithoutSpaceOpponent.Length - 1];
     if (char.IsDigit(romanOpponent))
@@ -68,7 +67,6 @@ public class BattleLogBattleDetails : MonoBehaviour
       opponentLeague.text = CustomLocalization.Instance.GetText(getUserBattleLogDetails.oponents.userLeagues[0].league.name);
     }
 
-    opponentLeague.text = getUserBattleLogDetails.oponents.userLeagues[0].league.name;
     // Same first-entry rule as the player side.
     opponentLeagueRating.text = getUserBattleLogDetails.oponents.userLeagues[0].rating.ToString();
   }
