@@ -392,13 +392,13 @@ public class GameSoundManager : Singleton<GameSoundManager>
         // to longBgClip.
         if (sceneName.Equals("_Game"))
         {
-            // Each call to GenerateRandom consumes a value from the no-repeat cycle, and the
-            // second branch draws a fresh value.
-            if(GenerateRandom() == 0)
+            // One value is drawn from the no-repeat cycle for each game scene.
+            int track = GenerateRandom();
+            if(track == 0)
             {
                 longBGAudioSource.clip = gameBgClip;
             }
-            else if (GenerateRandom() == 1)
+            else if (track == 1)
             {
                 longBGAudioSource.clip = gameBgClip1;
             }
