@@ -258,7 +258,11 @@ public class LeagueManager : MonoBehaviour
 
         var settings = new JsonSerializerSettings();
         settings.NullValueHandling = NullValueHandling.Ignore;
-        // Deserialized without a null or empty check on the reply.
+        // A failed request gives null, which leaves the series data as it was.
+        if (string.IsNullOrEmpty(result))
+        {
+            return;
+        }
         getAllSeriesData = JsonConvert.DeserializeObject<GetAllSeriesData>(result, settings);
     }
 
