@@ -28,9 +28,18 @@ public partial class ServerRpcManager : NetworkBehaviour
         Debug.LogError("it should called  AI");
     }
 
+    /// <summary>
+    /// Whether the player of the net id is one the sender of this object's RPCs plays: its own, or
+    /// the AI that the host's object registered.
+    /// </summary>
+    bool IsSendersPlayer(int netId) => Server.Instance.gameState.players.Find(x => x.netId == netId) is PlayerInfo player && !IsRemotePlayer(player);
+
     [Rpc(RpcSources.InputAuthority, RpcTargets.StateAuthority)]
     public void Rpc_OnGameEnding (int playerid, CCGKit.EndGameType type)
     {
+        // A player ends the game for itself only, and wins only once the other's life is out.
+        if (!IsSendersPlayer(playerid) || type == CCGKit.EndGameType.Win && Server.Instance.gameState.players.Find(x => x.netId != playerid)?.namedStats["Life"].effectiveValue > 0)
+            return;
         MonoBehaviour.print("Ending the game");
         StartCoroutine(Server.Instance.EndGame(playerid, type));
     }
@@ -40,6 +49,8 @@ public partial class ServerRpcManager : NetworkBehaviour
     {
         CCGKit.ChangeCardFinishMessage receivedMessage = JsonUtility.FromJson<CCGKit.ChangeCardFinishMessage>(JsonConvert.DeserializeObject<EventData>(receivedata, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore }).obj);
 
+        if (!IsSendersPlayer(playerid))
+            return;
         if (receivedMessage.cradid == null)
         {
             Server.Instance.SwitchCard(new List<int>(), playerid);
@@ -57,6 +68,8 @@ public partial class ServerRpcManager : NetworkBehaviour
     {
         print("PLayer Attacked");
         FightPlayerMessage receivedMessage = JsonUtility.FromJson<FightPlayerMessage>(JsonConvert.DeserializeObject<EventData>(receivedata, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore }).obj);
+        if (!IsSendersPlayer(receivedMessage.attackingPlayerNetId))
+            return;
         if (PhotonNetworkManager.Instance.AI && receivedMessage.attackingPlayerNetId != 99)
         {// AI
             Debug.Log("AI sent -> OnFightPlayer");

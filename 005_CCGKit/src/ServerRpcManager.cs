@@ -395,6 +395,8 @@ public partial class ServerRpcManager : NetworkBehaviour
             NullValueHandling = NullValueHandling.Ignore
         });
         MoveCardMessage msg = JsonUtility.FromJson<MoveCardMessage>(NetMsg.obj.ToString());
+        if (!IsSendersPlayer(msg.playerNetId))
+            return;
         if(msg.playerNetId == 99)
         {
             OnlineMultiplayerManager.Instance.demoAiPlayer.OnMoveCards(msg);
@@ -472,7 +474,7 @@ public partial class ServerRpcManager : NetworkBehaviour
         FightCreatureMessage fightCreatureMessage = JsonUtility.FromJson<FightCreatureMessage>(NetMsg.obj);
 
 
-        if (fightCreatureMessage != null)
+        if (fightCreatureMessage != null && IsSendersPlayer(fightCreatureMessage.attackingPlayerNetId))
         {
             Server.Instance.candraw = false;
             RuntimeCard attackingCard = Server.Instance.gameState.players.Find(x => x.netId == fightCreatureMessage.attackingPlayerNetId).namedZones["Board"].cards.Find(x => x.instanceId == fightCreatureMessage.attackingCardInstanceId);
@@ -617,7 +619,8 @@ public partial class ServerRpcManager : NetworkBehaviour
     {
         print("Surrrender the Game");
 
-        Server.Instance.LeaveRoom(playerid);
+        if (IsSendersPlayer(playerid))
+            Server.Instance.LeaveRoom(playerid);
 
     }
 

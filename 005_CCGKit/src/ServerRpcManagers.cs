@@ -834,6 +834,8 @@ public partial class ServerRpcManager : NetworkBehaviour
     [Rpc(RpcSources.InputAuthority, RpcTargets.StateAuthority)]
     public void Rpc_OnHookChange(int playerNetId, int cardInstanceId, int attack, int life, bool toHand)
     {
+        if (!IsSendersPlayer(playerNetId))
+            return;
         RuntimeCard card = Server.Instance.gameState.players.Find(x => x.netId == playerNetId).namedZones["Board"].cards.Find(x => x.instanceId == cardInstanceId);
         // A card the server does not hold on the board (its full board refused the play) takes no
         // change; the client's board follows the server's at the next sync.
