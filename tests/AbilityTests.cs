@@ -537,4 +537,31 @@ public class AbilityTests
         Application.logMessageReceived -= log;
         Assert.Empty(Host.Exceptions);
     }
+
+    // I5: a support card on the attacked side fires its ability as its own card: the AI's support
+    // card beside the attacked "Fire 1" (which has no ability) gives its owner 1 mana, and the
+    // fight goes on.
+    [Fact]
+    public void ASupportCardOfTheAttackedSideFiresAsItself()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 0);
+        var mine = AfterAnAITurn(human, 0);
+        var theirs = human.opponentBoardCards.Single();
+        var ai = Server(99);
+        var support = ai.namedZones["Hand"].cards[0];
+        support.creatureAbilities = ScriptableObject.CreateInstance<CreatureAbilities>();
+        support.creatureAbilities.IDAbilities = new List<IDAbility> { new IDAbility { AbilityID = "S-EX-AB-NE-M1N-100-01P", timeToUseAbilties = TimeToUseAbilties.SupportCard } };
+        ai.namedZones["Hand"].cards.Remove(support);
+        ai.namedZones["Board"].cards.Insert(0, support);
+        int mana = ai.namedStats["Mana"].effectiveValue;
+
+        mine.OnMouseDown();
+        Object.FindObjectOfType<TargetingArrow>().OnCardSelected(theirs);
+        mine.OnMouseUp();
+        Host.RunFor(1);
+
+        Assert.Equal(mana + 1, ai.namedStats["Mana"].effectiveValue);
+        Assert.Equal(new[] { support }, ai.namedZones["Board"].cards);
+    }
 }

@@ -549,7 +549,7 @@ public partial class ServerRpcManager : NetworkBehaviour
                         if (cr.timeToUseAbilties == TimeToUseAbilties.SupportCard)
                         {
                             Debug.Log("Support Card Used");
-                            cr.ParseAbilityID(attackedCard, attackingCard);
+                            cr.ParseAbilityID(c, attackingCard);
                         }
 
                     }
