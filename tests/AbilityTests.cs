@@ -538,6 +538,10 @@ public class AbilityTests
         Assert.Empty(Host.Exceptions);
     }
 
+    /// <summary>The server's ability message as it reaches the human's client.</summary>
+    static void CardUpdate(DemoHumanPlayer human, AbilityData data) =>
+        human.manager.Rpc_OnCardUpdate(JsonConvert.SerializeObject(new EventData { obj = JsonUtility.ToJson(data) }));
+
     // I5: a support card on the attacked side fires its ability as its own card: the AI's support
     // card beside the attacked "Fire 1" (which has no ability) gives its owner 1 mana, and the
     // fight goes on.
@@ -563,5 +567,29 @@ public class AbilityTests
 
         Assert.Equal(mana + 1, ai.namedStats["Mana"].effectiveValue);
         Assert.Equal(new[] { support }, ai.namedZones["Board"].cards);
+    }
+
+    // I2: an ability message whose invoking card is no longer on the board (destroyed) still
+    // applies its values and completes: an attack change on the invoker's side and on the target
+    // side, a heal, mana for the target player, and the server hears that the ability is done.
+    [Fact]
+    public void AnAbilityOfACardGoneFromTheBoardStillAppliesAndCompletes()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 0);
+        var mine = AfterAnAITurn(human, 0);
+        var theirs = human.opponentBoardCards.Single();
+        int mana = human.manaStat.effectiveValue;
+        CCGKit.Server.Instance.canAbility = false;
+
+        CardUpdate(human, new AbilityData { invokerPlayerId = 99, invokerCardInstanceId = 1000, invokerCardsInstanceId = new[] { theirs.card.instanceId }, attackVal = new[] { 1 }, targetMana = 1 });
+        Host.RunFor(0.5f);
+        CardUpdate(human, new AbilityData { invokerPlayerId = 99, invokerCardInstanceId = 1000, targetCardsInstanceId = new[] { mine.card.instanceId }, attackVal = new[] { -1 }, healVal = new[] { 1 } });
+        Host.RunFor(0.5f);
+
+        Assert.Equal((3, 1, 3), (theirs.card.namedStats["Attack"].effectiveValue, mine.card.namedStats["Attack"].effectiveValue, mine.card.namedStats["Life"].effectiveValue));
+        Assert.Equal(mana + 1, human.manaStat.effectiveValue);
+        Assert.True(CCGKit.Server.Instance.canAbility);
+        Assert.Empty(Host.Exceptions);
     }
 }

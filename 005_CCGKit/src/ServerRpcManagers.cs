@@ -133,7 +133,7 @@ public partial class ServerRpcManager : NetworkBehaviour
                             }
 
                             var tempModifier = new Modifier(msg.attackVal[i], 0);
-                            if (InvokedAbilityCard.creatureAbilities != null)
+                            if (InvokedAbilityCard?.creatureAbilities != null)
                             {
                                 InvokedAbilityCard.creatureAbilities.UpdateAttack(msg.attackVal[i], tempCard.card, InvokedAbilityCard);
                             }
@@ -169,7 +169,7 @@ public partial class ServerRpcManager : NetworkBehaviour
                                 isBuff = false;
                                 setIcon = StateIcons.AttackReduction;
                             }
-                            if (InvokedAbilityCard.creatureAbilities != null)
+                            if (InvokedAbilityCard?.creatureAbilities != null)
                                 InvokedAbilityCard.creatureAbilities.UpdateAttack(msg.attackVal[i], tempCard.card, InvokedAbilityCard);
                             else
                                 tempCard.card.namedStats["Attack"].AddModifier(tempModifier);
@@ -209,7 +209,10 @@ public partial class ServerRpcManager : NetworkBehaviour
                             }
 
                             // UpdateLife shows and applies the capped value.
-                            InvokedAbilityCard.creatureAbilities.UpdateLife(total, tempCard.card, InvokedAbilityCard);
+                            if (InvokedAbilityCard?.creatureAbilities != null)
+                                InvokedAbilityCard.creatureAbilities.UpdateLife(total, tempCard.card, InvokedAbilityCard);
+                            else
+                                tempCard.card.namedStats["Life"].AddModifier(new Modifier(total, 0));
                             // The break stops the search after the first matching card, so each
                             // value is applied only once.
                             break;
@@ -229,7 +232,10 @@ public partial class ServerRpcManager : NetworkBehaviour
                         {
                             // Target healing has no cap against originalValue, unlike invoker
                             // healing.
-                            InvokedAbilityCard.creatureAbilities.UpdateLife(msg.healVal[i], tempCard.card, InvokedAbilityCard);
+                            if (InvokedAbilityCard?.creatureAbilities != null)
+                                InvokedAbilityCard.creatureAbilities.UpdateLife(msg.healVal[i], tempCard.card, InvokedAbilityCard);
+                            else
+                                tempCard.card.namedStats["Life"].AddModifier(new Modifier(msg.healVal[i], 0));
                             break;
                         }
                     }
@@ -251,7 +257,7 @@ public partial class ServerRpcManager : NetworkBehaviour
                             // negative. The same value goes to the visual effect and to the Life
                             // modifier.
                             var tempModifier = new Modifier(msg.damageVal[i], 0);
-                            if (InvokedAbilityCard.creatureAbilities != null)
+                            if (InvokedAbilityCard?.creatureAbilities != null)
                             {
 
                                 InvokedAbilityCard.creatureAbilities.UpdateLife(msg.damageVal[i], tempCard.card, InvokedAbilityCard);
@@ -307,8 +313,9 @@ public partial class ServerRpcManager : NetworkBehaviour
             }
         }
         // Invoker mana goes through ManaDelay, which runs on its own timer and does not hold up
-        // this coroutine.
-        if (msg.invokerMana != 0)
+        // this coroutine. An invoking card no longer on the board changes none here; the next
+        // turn's start brings the server's mana.
+        if (msg.invokerMana != 0 && InvokedAbilityCard != null)
         {
             var tempModifier = new Modifier(msg.invokerMana, 1);
             ManaDelay(InvokedAbilityCard, tempModifier);
@@ -320,7 +327,7 @@ public partial class ServerRpcManager : NetworkBehaviour
             var tempModifier = new Modifier(msg.targetMana, 1);
             // When the local player owns the invoking card, the "target" is the opponent. The 0.2
             // s wait comes before the base mana changes.
-            if (localPlayer.playerInfo == InvokedAbilityCard.ownerPlayer)
+            if (localPlayer.playerInfo.netId == msg.invokerPlayerId)
             {
                 Debug.Log("Opponent Mana");
                 yield return new WaitForSeconds(0.2f);
@@ -339,13 +346,13 @@ public partial class ServerRpcManager : NetworkBehaviour
         {
             Debug.Log("HP Modified for Invoker");
             var tempModifier = new Modifier(msg.invokerHP, 0);
-            InvokedAbilityCard.ownerPlayer.namedStats["Life"].AddModifier(tempModifier);
+            (overKillLocalPlayer ? localPlayer.playerInfo : localPlayer.opponentInfo).namedStats["Life"].AddModifier(tempModifier);
 
             setIcon = StateIcons.DamagePenetration;
             isBuff = true;
             // Player HP changes are shown on the invoking card as a damage-penetration buff icon.
             // overKillLocalPlayer picks which side's card that icon belongs to.
-            stateHandler.SetCardStateIcon(overKillLocalPlayer, InvokedAbilityCard.instanceId, setIcon, isBuff);
+            stateHandler.SetCardStateIcon(overKillLocalPlayer, msg.invokerCardInstanceId, setIcon, isBuff);
         }
         if (msg.targetHP != 0)
         {
@@ -366,7 +373,7 @@ public partial class ServerRpcManager : NetworkBehaviour
 
             setIcon = StateIcons.DamagePenetration;
             isBuff = true;
-            stateHandler.SetCardStateIcon(overKillLocalPlayer, InvokedAbilityCard.instanceId, setIcon, isBuff);
+            stateHandler.SetCardStateIcon(overKillLocalPlayer, msg.invokerCardInstanceId, setIcon, isBuff);
         }
         if (InvokedAbilityCard != null)
             InvokedAbilityCard.waitedfordestroy = 0;
