@@ -592,4 +592,23 @@ public class AbilityTests
         Assert.True(CCGKit.Server.Instance.canAbility);
         Assert.Empty(Host.Exceptions);
     }
+
+    // I4: healing stops at the card's original life: "Dual Spike", at 6 life over its 4 after its
+    // entry hook, healed by 2 keeps its 6.
+    [Fact]
+    public void AHealStopsAtTheOriginalLife()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 12);
+        UntilMyTurn(human);
+        var spike = Play(human, 12);
+        Host.Step();
+        int id = spike.card.instanceId;
+
+        CardUpdate(human, new AbilityData { invokerPlayerId = 1, invokerCardInstanceId = id, invokerCardsInstanceId = new[] { id }, healVal = new[] { 2 } });
+        Host.RunFor(0.5f);
+
+        Assert.Equal((6, "6"), (spike.card.namedStats["Life"].effectiveValue, spike.healthText.text));
+        Assert.Empty(Host.Exceptions);
+    }
 }

@@ -201,7 +201,7 @@ public partial class ServerRpcManager : NetworkBehaviour
 
                             if (total > originalValue)
                             {
-                                total = originalValue - effectiveValue;
+                                total = Mathf.Max(originalValue - effectiveValue, 0);
                             }
                             else
                             {
