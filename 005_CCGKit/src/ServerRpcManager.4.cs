@@ -143,10 +143,8 @@ public partial class ServerRpcManager : NetworkBehaviour
         {
             Debug.Log("==> Matching Time : " + SocketHandler.Instance.totalTimer);
 
+            SocketHandler.Instance.EmitSendAvrageMatchTimeSocketEvent();
         }
-        // This runs whether or not SocketHandler.Instance exists; the check above guards only the
-        // log.
-        SocketHandler.Instance.EmitSendAvrageMatchTimeSocketEvent();
     }
 
     [Rpc(RpcSources.InputAuthority, RpcTargets.StateAuthority)]
