@@ -537,4 +537,78 @@ public class AbilityTests
         Application.logMessageReceived -= log;
         Assert.Empty(Host.Exceptions);
     }
+
+    /// <summary>The server's ability message as it reaches the human's client.</summary>
+    static void CardUpdate(DemoHumanPlayer human, AbilityData data) =>
+        human.manager.Rpc_OnCardUpdate(JsonConvert.SerializeObject(new EventData { obj = JsonUtility.ToJson(data) }));
+
+    // I5: a support card on the attacked side fires its ability as its own card: the AI's support
+    // card beside the attacked "Fire 1" (which has no ability) gives its owner 1 mana, and the
+    // fight goes on.
+    [Fact]
+    public void ASupportCardOfTheAttackedSideFiresAsItself()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 0);
+        var mine = AfterAnAITurn(human, 0);
+        var theirs = human.opponentBoardCards.Single();
+        var ai = Server(99);
+        var support = ai.namedZones["Hand"].cards[0];
+        support.creatureAbilities = ScriptableObject.CreateInstance<CreatureAbilities>();
+        support.creatureAbilities.IDAbilities = new List<IDAbility> { new IDAbility { AbilityID = "S-EX-AB-NE-M1N-100-01P", timeToUseAbilties = TimeToUseAbilties.SupportCard } };
+        ai.namedZones["Hand"].cards.Remove(support);
+        ai.namedZones["Board"].cards.Insert(0, support);
+        int mana = ai.namedStats["Mana"].effectiveValue;
+
+        mine.OnMouseDown();
+        Object.FindObjectOfType<TargetingArrow>().OnCardSelected(theirs);
+        mine.OnMouseUp();
+        Host.RunFor(1);
+
+        Assert.Equal(mana + 1, ai.namedStats["Mana"].effectiveValue);
+        Assert.Equal(new[] { support }, ai.namedZones["Board"].cards);
+    }
+
+    // I2: an ability message whose invoking card is no longer on the board (destroyed) still
+    // applies its values and completes: an attack change on the invoker's side and on the target
+    // side, a heal, mana for the target player, and the server hears that the ability is done.
+    [Fact]
+    public void AnAbilityOfACardGoneFromTheBoardStillAppliesAndCompletes()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 0);
+        var mine = AfterAnAITurn(human, 0);
+        var theirs = human.opponentBoardCards.Single();
+        int mana = human.manaStat.effectiveValue;
+        CCGKit.Server.Instance.canAbility = false;
+
+        CardUpdate(human, new AbilityData { invokerPlayerId = 99, invokerCardInstanceId = 1000, invokerCardsInstanceId = new[] { theirs.card.instanceId }, attackVal = new[] { 1 }, targetMana = 1 });
+        Host.RunFor(0.5f);
+        CardUpdate(human, new AbilityData { invokerPlayerId = 99, invokerCardInstanceId = 1000, targetCardsInstanceId = new[] { mine.card.instanceId }, attackVal = new[] { -1 }, healVal = new[] { 1 } });
+        Host.RunFor(0.5f);
+
+        Assert.Equal((3, 1, 3), (theirs.card.namedStats["Attack"].effectiveValue, mine.card.namedStats["Attack"].effectiveValue, mine.card.namedStats["Life"].effectiveValue));
+        Assert.Equal(mana + 1, human.manaStat.effectiveValue);
+        Assert.True(CCGKit.Server.Instance.canAbility);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // I4: healing stops at the card's original life: "Dual Spike", at 6 life over its 4 after its
+    // entry hook, healed by 2 keeps its 6.
+    [Fact]
+    public void AHealStopsAtTheOriginalLife()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 12);
+        UntilMyTurn(human);
+        var spike = Play(human, 12);
+        Host.Step();
+        int id = spike.card.instanceId;
+
+        CardUpdate(human, new AbilityData { invokerPlayerId = 1, invokerCardInstanceId = id, invokerCardsInstanceId = new[] { id }, healVal = new[] { 2 } });
+        Host.RunFor(0.5f);
+
+        Assert.Equal((6, "6"), (spike.card.namedStats["Life"].effectiveValue, spike.healthText.text));
+        Assert.Empty(Host.Exceptions);
+    }
 }
