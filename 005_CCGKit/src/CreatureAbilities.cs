@@ -710,12 +710,12 @@ public class CreatureAbilities : ScriptableObject
             float abilityVal = (float)AbilityValue;
             float CalculatedValue = 0;
             // In this branch the amount is derived from the base life. Base 10 at +20 gives 12,
-            // and with current life 8 the amount becomes 8 + 12 = 20.
+            // and with current life 8 the amount becomes 12 - 8 = 4.
             if (valueType == ValueType.Absolute)       //checking percentage or absolute
             {
                 CalculatedValue = targetCards[i].namedStats["Life"].originalValue * (((abilityVal + 100.00f) / 100.00f));
 
-                abilityVal = targetCards[i].namedStats["Life"].effectiveValue + CalculatedValue;
+                abilityVal = CalculatedValue - targetCards[i].namedStats["Life"].effectiveValue;
             }
 
             var originalhp = targetCards[i].namedStats["Life"].effectiveValue;
@@ -727,12 +727,11 @@ public class CreatureAbilities : ScriptableObject
                 Debug.Log("ChangeTo="+hpIncreaseto.ToString());
                 Debug.Log("OG HP=" + OGhp.ToString());
                 Debug.Log("currentHP HP=" + originalhp.ToString());
-                // This returns from the whole method, not just this card. Remaining cards are
-                // skipped and no ability data is sent.
+                // Only this card is skipped: it keeps its id with an amount of 0.
                 if (originalhp >= OGhp)
                 {
                     // Current HP is already at max, so don't increase HP
-                    return;
+                    continue;
                 }
 
                 // A heal never goes above base life. Base 10, current 7 and amount 5 give 3.
@@ -988,15 +987,15 @@ public class CreatureAbilities : ScriptableObject
 
         TargetPlayer.namedStats["Life"].AddModifier(modifier);
 
-        // The broadcast always carries AbilityValue, even when a failed roll applied 0.
+        // The broadcast carries the amount applied, 0 when a failed roll applied 0.
         if(InvokerCard.ownerPlayer== TargetPlayer)
         {
-            SetAbilityData(InvokerCard.ownerPlayer.netId, InvokerCard.instanceId, CardName, null, null, null, null, null, 0, 0, AbilityValue, 0);
+            SetAbilityData(InvokerCard.ownerPlayer.netId, InvokerCard.instanceId, CardName, null, null, null, null, null, 0, 0, modifier.value, 0);
 
         }
         else
         {
-            SetAbilityData(InvokerCard.ownerPlayer.netId, InvokerCard.instanceId, CardName, null, null, null, null, null, 0, 0, 0, AbilityValue, TargetPlayer.netId);
+            SetAbilityData(InvokerCard.ownerPlayer.netId, InvokerCard.instanceId, CardName, null, null, null, null, null, 0, 0, 0, modifier.value, TargetPlayer.netId);
         }
     }
 
