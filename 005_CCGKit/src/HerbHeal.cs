@@ -45,25 +45,25 @@ public class HerbHeal : CreatureAbilities
                     ItemsGenerator.instance.WriteMessage((cd.namedStats["Life"].originalValue - cd.namedStats["Life"].effectiveValue).ToString());
                     if (cd.namedStats["Life"].originalValue > life)
                     {
-                        // When HealValue covers the gap, the full HealValue is applied. Otherwise
-                        // only the gap is applied.
+                        // When HealValue covers the gap, only the gap is applied. Otherwise the
+                        // full HealValue is applied.
                         if(HealValue>=cd.namedStats["Life"].originalValue - life)
                         {
-                            UpdateLife(HealValue, card.card, creature.card);
+                            UpdateLife(cd.namedStats["Life"].originalValue - life, card.card, creature.card);
                             m++;
                         }
                         else
                         {
-                            UpdateLife(cd.namedStats["Life"].originalValue - life, card.card, creature.card);
+                            UpdateLife(HealValue, card.card, creature.card);
                             m++;
                         }
                     }
                 }
             }
-            // Reached only when fewer than cardCount heals happened.
+            // Reached only when fewer than cardCount heals happened: true when any did.
             if (cachedCreatures.Count == 0)
                 return false;
-            return true;
+            return m > 0;
         }
     }
     public override bool checkAbilities(int currentBoardZoneCount, int opponentBoardZoneCount)

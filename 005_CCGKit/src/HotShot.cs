@@ -20,14 +20,14 @@ public class HotShot : CreatureAbilities
                 temp.Sort((x, y) => x.CardRank.CompareTo(y.CardRank));
                 cachedCreatures = temp;
             }
-        DammageCards(opponentCards,creature,cachedCreatures);
+        bool damaged = DammageCards(opponentCards,creature,cachedCreatures);
 
-        // The result depends on the searched list, not on whether damage happened.
+        // The result is whether damage happened; an empty searched list damages nothing.
         if (cachedCreatures.Count == 0)
             return false;
-        return true;
+        return damaged;
     }
-    public void DammageCards(List<BoardCreature> opponentCards,BoardCreature creature,List<BoardCreature> creatures)
+    public bool DammageCards(List<BoardCreature> opponentCards,BoardCreature creature,List<BoardCreature> creatures)
     {
         foreach(var card in creatures)
         {
@@ -38,11 +38,12 @@ public class HotShot : CreatureAbilities
                 {
                     UpdateLife(-ConstantValue, card.card, creature.card);
                     // Only the first qualifying card is hit.
-                    return;
+                    return true;
                 }
                 
             }
             
         }
+        return false;
     }
 }
