@@ -101,7 +101,7 @@ public class DoubleAttack : CreatureAbilities
                 {
                     if (item.creatureAbilities.CardName == CardName)
                     {
-                        var v = ItemsGenerator.instance.cards.Find(x => x.card == item);
+                        var v = ItemsGenerator.instance.returnCardInstanceid(item);
                         if (!v.isAbilityUse)
                             Creature = v;
                     }
@@ -111,6 +111,8 @@ public class DoubleAttack : CreatureAbilities
 
         UpdateNumberofAttack(ConstantValue, SelectCard, Creature);
         ShowMessageAbilityUsed(Creature);
+        // The caster is found again at the next use.
+        Creature = null;
      
     }
     /// <summary>
