@@ -35,9 +35,9 @@ namespace CCGKit
 
             Debug.Log("current opponent name " + state.currentOpponent.nickname);
 
-            // The definition must have Family and Kind string properties. Otherwise this throws
-            // before the modifier is applied.
-            Debug.Log("target card name " + c.GetStringProperty("Family") + c.GetStringProperty("Kind"));
+            // A definition without Family or Kind string properties logs them as empty.
+            Debug.Log("target card name " + (c.properties.Find(x => x.name == "Family" && x is StringProperty) as StringProperty)?.value
+                + (c.properties.Find(x => x.name == "Kind" && x is StringProperty) as StringProperty)?.value);
 
             // The value is evaluated for the card's owner and then negated; for example, 2 becomes
             // a modifier of -2.
