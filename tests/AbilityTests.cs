@@ -537,4 +537,102 @@ public class AbilityTests
         Application.logMessageReceived -= log;
         Assert.Empty(Host.Exceptions);
     }
+
+    // The server's life and buff helpers apply and send what they apply: a heal of two cards
+    // passes over the one at full life and heals the other; an "Absolute" -50 takes half the base
+    // life (2 → 1), not a heal; a point buff ("AI", +2) adds its value; a player's life change
+    // whose roll fails sends 0.
+    [Fact]
+    public void ServerHelpersApplyAndSendTheirAmounts()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, FiveEach(10, 0));
+        var fang = AfterAnAITurn(human, 10);
+        var fire = Play(human, 0);
+        var theirs = human.opponentBoardCards.Single();
+        var board = Server(1).namedZones["Board"].cards;
+        var (sFang, sFire) = (board.Single(x => x.instanceId == fang.card.instanceId), board.Single(x => x.instanceId == fire.card.instanceId));
+        var ability = sFang.creatureAbilities;
+        foreach (var card in new[] { sFang, fang.card })
+            card.namedStats["Life"].AddModifier(new Modifier(-1));
+
+        ability.ChangeLifeCards(sFang, Server(1), sFire, 2, Element.Neutral, 100, 1, ValueType.Point);
+        Host.RunFor(0.5f);
+        Assert.Equal((3, 3), (sFang.namedStats["Life"].effectiveValue, fang.card.namedStats["Life"].effectiveValue));
+        Assert.Equal((2, 2), (sFire.namedStats["Life"].effectiveValue, fire.card.namedStats["Life"].effectiveValue));
+
+        ability.ChangeLifeCards(sFang, Server(99), null, 1, Element.Neutral, 100, -50, ValueType.Absolute);
+        Host.RunFor(0.5f);
+        Assert.Equal((1, 1), (Server(99).namedZones["Board"].cards.Single().namedStats["Life"].effectiveValue, theirs.card.namedStats["Life"].effectiveValue));
+
+        new IDAbility { AbilityID = "S-DS-AI-NE-B1N-100-02P" }.ParseAbilityID(sFang);
+        Host.RunFor(0.5f);
+        Assert.Equal((5, 5), (sFang.namedStats["Attack"].effectiveValue, fang.card.namedStats["Attack"].effectiveValue));
+
+        int life = Server(99).namedStats["Life"].effectiveValue;
+        ability.ChangePlayerHealth(sFang, Server(99), -3, 0);
+        Host.RunFor(0.5f);
+        Assert.Equal((life, life), (Server(99).namedStats["Life"].effectiveValue, human.opponentInfo.namedStats["Life"].effectiveValue));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // The old abilities: Herb Heal heals the missing life up to its value (1 of a gap of 2, then
+    // the gap of 1 for a value of 5), and neither it nor Hot Shot reports success when no card
+    // qualifies (Herb Heal with every card at full life, Hot Shot with no opponent at or below
+    // its threshold).
+    [Fact]
+    public void OldAbilitiesHealUpToTheGapAndReportWhetherTheyActed()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 10);
+        var fang = AfterAnAITurn(human, 10);
+        var theirs = human.opponentBoardCards.Single();
+        var life = fang.card.namedStats["Life"];
+        life.AddModifier(new Modifier(-2));
+        var herb = ScriptableObject.CreateInstance<HerbHeal>();
+        (herb.HealValue, herb.cardCount) = (1, 1);
+        var own = new List<BoardCreature> { fang };
+        var opponents = new List<BoardCreature> { theirs };
+
+        Assert.True(herb.CheckCards(fang, opponents, own));
+        Assert.Equal((2, "2"), (life.effectiveValue, fang.healthText.text));
+        herb.HealValue = 5;
+        Assert.True(herb.CheckCards(fang, opponents, own));
+        Assert.Equal(3, life.effectiveValue);
+        Assert.False(herb.CheckCards(fang, opponents, own));
+
+        var shot = ScriptableObject.CreateInstance<HotShot>();
+        (shot.value, shot.ConstantValue) = (1, 1);
+        Assert.False(shot.CheckCards(fang, opponents, own));
+        Assert.Equal(2, theirs.card.namedStats["Life"].effectiveValue);
+        shot.value = 2;
+        Assert.True(shot.CheckCards(fang, opponents, own));
+        Assert.Equal(1, theirs.card.namedStats["Life"].effectiveValue);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // A double attack picked on the other side finds its caster again each time: after a use
+    // by "Fire 1", the next pick credits the unused "Fire Fang" that has the ability.
+    [Fact]
+    public void DoubleAttackFindsItsCasterAtEachUse()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, FiveEach(10, 0));
+        var fang = AfterAnAITurn(human, 10);
+        var fire = Play(human, 0);
+        var twice = ScriptableObject.CreateInstance<DoubleAttack>();
+        (twice.CardName, twice.ConstantValue) = ("Fire Fang", 1);
+        (fang.isAbilityUse, fire.isAbilityUse) = (false, false);
+
+        twice.CheckCards(fire, human.opponentBoardCards.ToList());
+        ItemsGenerator.instance.selectingItem = null;
+        twice.GetSelectedCard(fang);
+        Assert.True(fire.isAbilityUse);
+        Assert.False(fang.isAbilityUse);
+
+        twice.GetSelectedCard(fire);
+        Assert.True(fang.isAbilityUse);
+        Assert.Equal(2, fire.card.namedStats["NumberOfAttacksPerTurn"].effectiveValue);
+        Assert.Empty(Host.Exceptions);
+    }
 }

@@ -232,4 +232,19 @@ public class CardRulesTests
         deck.RemoveCards(card);
         Assert.Equal(new[] { 1, 2 }, deck.cards.Select(e => e.amount));
     }
+
+    // A decrease effect on a card whose definition has no Family or Kind still takes its value:
+    // Metal 3 takes 1 life from such an Earth 3.
+    [Fact]
+    public void ADecreaseEffectResolvesOnACardWithoutFamilyOrKind()
+    {
+        var config = Config();
+        config.GetCard(3).properties.RemoveAll(p => p.name == "Family" || p.name == "Kind");
+        var (state, solver, me, foe) = Game(config, new[] { 4 }, new[] { 3 });
+        var foeEarth = Play(solver, foe, 3);
+
+        Play(solver, me, 4);
+
+        Assert.Equal(3, foeEarth.namedStats["Life"].effectiveValue);
+    }
 }
