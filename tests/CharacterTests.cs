@@ -148,4 +148,38 @@ public class CharacterTests
         Assert.Equal(64, Width(File.ReadAllBytes(picture)));
         Assert.Empty(Host.Exceptions);
     }
+
+    // A part the server answers with an error (here: not found) is neither put on nor cached: the
+    // player's trousers bundle, and the lip and eye textures of the player and the opponent.
+    [Fact]
+    public void PartsTheServerAnswersWithAnErrorAreNeitherPutOnNorCached()
+    {
+        using var backend = new BackendFixture();
+        Host.Load(() => new GameObject("OnlineMultiplayerManager").AddComponent<OnlineMultiplayerManager>());
+        string outfit = Outfit(backend.Server), missing = backend.Server.FileUrl("tex/missing.png");
+        backend.Server.Files.Remove("bundles/jeans");
+        GetCharacterFromWELRANIX player = null;
+        GetopponentCloths opponent = null;
+        Host.Load(() =>
+        {
+            player = Model(new GameObject("Player")).AddComponent<GetCharacterFromWELRANIX>();
+            opponent = Opponent().GetComponent<GetopponentCloths>();
+        });
+        player._CharacterData = JsonUtility.FromJson<SavingCharacterDataClass>(outfit);
+
+        player.StartCoroutine(player.GetAssetBundle(null, null, "Legs", "0", "jeans", 0));
+        foreach (string type in new[] { "Lip", "Eyes" })
+        {
+            player.StartCoroutine(player.GetAssetBundle(null, missing, type, "0", type + "_red", 0));
+            opponent.StartCoroutine(opponent.GetAssetBundle(null, missing, type, "0", type + "_red", 0));
+        }
+        Host.RunFor(5);
+
+        Assert.Equal("MDpant", player.GetComponent<Equipment>().wornLegs.name);
+        Assert.DoesNotContain(player.GetComponent<ItemDatabase>().itemList, x => x.ItemName == "jeans");
+        foreach (string folder in new[] { "player", "Opponent" })
+            foreach (string type in new[] { "Lip", "Eyes" })
+                Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, folder, type + "_red.png")));
+        Assert.Empty(Host.Exceptions);
+    }
 }

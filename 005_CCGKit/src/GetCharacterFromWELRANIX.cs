@@ -309,10 +309,10 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
                 {
                     yield return INEWuwr.SendWebRequest();
 
-                    // Only network errors skip binding, and then the part keeps its current
+                    // Any failed request skips binding, and then the part keeps its current
                     // texture. On success the PNG is written only if no file is there yet, and it
                     // is bound in either case.
-                    if (INEWuwr.isNetworkError)
+                    if (INEWuwr.result != UnityWebRequest.Result.Success)
                         Debug.Log(INEWuwr.error);
                     else
                     {
@@ -361,7 +361,7 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
                 {
                     yield return SkinuwrS.SendWebRequest();
 
-                    if (SkinuwrS.isNetworkError)
+                    if (SkinuwrS.result != UnityWebRequest.Result.Success)
                         Debug.Log(SkinuwrS.error);
                     else
                     {
@@ -406,7 +406,7 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
                 {
                     yield return EyeuwrE.SendWebRequest();
 
-                    if (EyeuwrE.isNetworkError)
+                    if (EyeuwrE.result != UnityWebRequest.Result.Success)
                         Debug.Log(EyeuwrE.error);
                     else
                     {
@@ -501,7 +501,7 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
                         if (!string.IsNullOrEmpty(uwr.error))
                         {
                             Debug.Log(uwr.error);
-                            yield return null;
+                            yield break;
                         }
 
                         if (this.gameObject.GetComponent<ItemDatabase>().itemList.All(x => x.ItemName != tempname))

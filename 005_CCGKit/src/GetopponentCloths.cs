@@ -276,7 +276,7 @@ public class GetopponentCloths : MonoBehaviour
                     using (UnityWebRequest uwr = UnityWebRequestTexture.GetTexture(iosurl))
                     {
                         yield return uwr.SendWebRequest();
-                        if (uwr.isNetworkError)
+                        if (uwr.result != UnityWebRequest.Result.Success)
                         {
                             Debug.Log(uwr.error);
                         }
@@ -344,7 +344,7 @@ public class GetopponentCloths : MonoBehaviour
                     using (UnityWebRequest uwr = UnityWebRequestTexture.GetTexture(iosurl))
                     {
                         yield return uwr.SendWebRequest();
-                        if (uwr.isNetworkError)
+                        if (uwr.result != UnityWebRequest.Result.Success)
                         {
                             Debug.Log(uwr.error);
                         }
