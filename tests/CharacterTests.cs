@@ -1,6 +1,10 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using Backend;
 using CCGKit;
 using UnityEngine;
@@ -180,6 +184,41 @@ public class CharacterTests
         foreach (string folder in new[] { "player", "Opponent" })
             foreach (string type in new[] { "Lip", "Eyes" })
                 Assert.False(File.Exists(Path.Combine(Application.persistentDataPath, folder, type + "_red.png")));
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // An opponent's bundle that is never found (a host answering each request with not found) is
+    // tried a few times, two seconds apart, and then left; the other parts go on.
+    [Fact]
+    public void OpponentsBundleThatKeepsFailingIsTriedOnlyAFewTimes()
+    {
+        using var backend = new BackendFixture();
+        var notFound = new TcpListener(IPAddress.Loopback, 0);
+        notFound.Start();
+        int tries = 0;
+        Task.Run(async () =>
+        {
+            while (true)
+            {
+                using TcpClient client = await notFound.AcceptTcpClientAsync();
+                await client.GetStream().ReadAsync(new byte[4096]);
+                Interlocked.Increment(ref tries);
+                await client.GetStream().WriteAsync(Encoding.ASCII.GetBytes("HTTP/1.1 404 Not Found\r\nContent-Length: 0\r\nConnection: close\r\n\r\n"));
+            }
+        });
+        Host.Load(() => new GameObject("OnlineMultiplayerManager").AddComponent<OnlineMultiplayerManager>());
+        string outfit = Outfit(backend.Server);
+        OnlineMultiplayerManager.Instance.data.data[0].items[0].assetLinkWindows = "http://127.0.0.1:" + ((IPEndPoint)notFound.LocalEndpoint).Port + "/bundles/jeans";
+        GameObject model = null;
+        Host.Load(() => model = Opponent());
+
+        model.GetComponent<GetopponentCloths>().updatecloth(outfit);
+        Host.RunFor(20);
+        notFound.Stop();
+
+        Assert.Equal(4, tries);
+        Assert.Equal("MDpant", model.GetComponent<Equipment>().wornLegs.name);
+        Assert.Equal("hoodie", model.GetComponent<Equipment>().wornChest.name);
         Assert.Empty(Host.Exceptions);
     }
 }

@@ -254,7 +254,7 @@ public class GetopponentCloths : MonoBehaviour
     /// Downloads or reuses one outfit part. Texture types use iosurl on every platform and cache a
     /// PNG under Opponent. Mesh types look up their bundle link in the multiplayer item data.
     /// </summary>
-    public IEnumerator GetAssetBundle(string androidURL, string iosurl, string itemtype, string i, string clothname, int CharacterIndex)
+    public IEnumerator GetAssetBundle(string androidURL, string iosurl, string itemtype, string i, string clothname, int CharacterIndex, int retries = 0)
     {
         string tempname = clothname;
         NeedtoDownload = true;
@@ -417,9 +417,14 @@ public class GetopponentCloths : MonoBehaviour
                             yield return uwr.SendWebRequest();
                             if (uwr.result != UnityWebRequest.Result.Success)
                             {
-                                // Each failure starts a fresh download with the same arguments as
-                                // a separate coroutine, and this one ends without waiting for it.
-                                StartCoroutine(GetAssetBundle(androidURL, iosurl, itemtype, i, clothname, CharacterIndex));
+                                // A failure waits two seconds and starts a fresh download with the
+                                // same arguments as a separate coroutine, three times at most, and
+                                // this one ends without waiting for it.
+                                if (retries < 3)
+                                {
+                                    yield return new WaitForSeconds(2);
+                                    StartCoroutine(GetAssetBundle(androidURL, iosurl, itemtype, i, clothname, CharacterIndex, retries + 1));
+                                }
                             }
                             else
                             {
