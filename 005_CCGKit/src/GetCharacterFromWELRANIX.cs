@@ -133,10 +133,10 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
             {
                 if (CharacterData.myItemObj[i].ItemType == "Legs")
                 {
-                    // The worn item's name is read before the || is evaluated, so
+                    // The worn item's name is read before the && is evaluated, so
                     // equipment.wornLegs must be non-null here. The same holds for chest, boots
                     // and hair below.
-                    if (CharacterData.myItemObj[i].ItemName == equipment.wornLegs.name || !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
+                    if (CharacterData.myItemObj[i].ItemName == equipment.wornLegs.name && !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
                     {
                         print(CharacterData.myItemObj[i].ItemType + "LOADED! -sam");
                         itemsLoaded++;
@@ -151,7 +151,7 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
                 }
                 if (CharacterData.myItemObj[i].ItemType == "Chest")
                 {
-                    if (CharacterData.myItemObj[i].ItemName == equipment.wornChest.name || !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
+                    if (CharacterData.myItemObj[i].ItemName == equipment.wornChest.name && !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
                     {
                         print(CharacterData.myItemObj[i].ItemType + "LOADED! -sam");
                         itemsLoaded++;
@@ -164,7 +164,7 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
                 }
                 if (CharacterData.myItemObj[i].ItemType == "Feet")
                 {
-                    if (CharacterData.myItemObj[i].ItemName == equipment.wornBoots.name || !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
+                    if (CharacterData.myItemObj[i].ItemName == equipment.wornBoots.name && !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
                     {
                         print(CharacterData.myItemObj[i].ItemType + "LOADED! -sam");
                         itemsLoaded++;
@@ -177,7 +177,7 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
                 }
                 if (CharacterData.myItemObj[i].ItemType == "Hair")
                 {
-                    if (CharacterData.myItemObj[i].ItemName == equipment.wornHair.name || !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
+                    if (CharacterData.myItemObj[i].ItemName == equipment.wornHair.name && !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
                     {
                         print(CharacterData.myItemObj[i].ItemType + "LOADED! -sam");
                         itemsLoaded++;

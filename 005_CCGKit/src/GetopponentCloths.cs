@@ -115,10 +115,10 @@ public class GetopponentCloths : MonoBehaviour
                
                 if (CharacterData.myItemObj[i].ItemType == "Legs")
                 {
-                    // The worn-name comparison runs first, so wornLegs must be non-null even
-                    // though any non-empty ItemName is enough to count. An empty name counts only
+                    // The worn-name comparison runs first, so wornLegs must be non-null. A
+                    // non-empty ItemName counts once that item is worn. An empty name counts only
                     // when the default mesh is worn.
-                    if (CharacterData.myItemObj[i].ItemName == equipment.wornLegs.name || !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
+                    if (CharacterData.myItemObj[i].ItemName == equipment.wornLegs.name && !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
                     {
                         print(CharacterData.myItemObj[i].ItemType + "LOADED! -fentaria");
                         itemsLoaded++;
@@ -131,7 +131,7 @@ public class GetopponentCloths : MonoBehaviour
                 }
                 if (CharacterData.myItemObj[i].ItemType == "Chest")
                 {
-                    if (CharacterData.myItemObj[i].ItemName == equipment.wornChest.name || !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
+                    if (CharacterData.myItemObj[i].ItemName == equipment.wornChest.name && !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
                     {
                         print(CharacterData.myItemObj[i].ItemType + "LOADED! -fentaria");
                         itemsLoaded++;
@@ -144,7 +144,7 @@ public class GetopponentCloths : MonoBehaviour
                 }
                 if (CharacterData.myItemObj[i].ItemType == "Feet")
                 {
-                    if (CharacterData.myItemObj[i].ItemName == equipment.wornBoots.name || !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
+                    if (CharacterData.myItemObj[i].ItemName == equipment.wornBoots.name && !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
                     {
                         print(CharacterData.myItemObj[i].ItemType + "LOADED! -fentaria");
                         itemsLoaded++;
@@ -157,7 +157,7 @@ public class GetopponentCloths : MonoBehaviour
                 }
                 if (CharacterData.myItemObj[i].ItemType == "Hair")
                 {
-                    if (CharacterData.myItemObj[i].ItemName == equipment.wornHair.name || !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
+                    if (CharacterData.myItemObj[i].ItemName == equipment.wornHair.name && !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
                     {
                         print(CharacterData.myItemObj[i].ItemType + "LOADED! -fentaria");
                         itemsLoaded++;
