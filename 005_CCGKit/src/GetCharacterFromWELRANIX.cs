@@ -133,10 +133,10 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
             {
                 if (CharacterData.myItemObj[i].ItemType == "Legs")
                 {
-                    // The worn item's name is read before the || is evaluated, so
+                    // The worn item's name is read before the && is evaluated, so
                     // equipment.wornLegs must be non-null here. The same holds for chest, boots
                     // and hair below.
-                    if (CharacterData.myItemObj[i].ItemName == equipment.wornLegs.name || !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
+                    if (CharacterData.myItemObj[i].ItemName == equipment.wornLegs.name && !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
                     {
                         print(CharacterData.myItemObj[i].ItemType + "LOADED! -sam");
                         itemsLoaded++;
@@ -151,7 +151,7 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
                 }
                 if (CharacterData.myItemObj[i].ItemType == "Chest")
                 {
-                    if (CharacterData.myItemObj[i].ItemName == equipment.wornChest.name || !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
+                    if (CharacterData.myItemObj[i].ItemName == equipment.wornChest.name && !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
                     {
                         print(CharacterData.myItemObj[i].ItemType + "LOADED! -sam");
                         itemsLoaded++;
@@ -164,7 +164,7 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
                 }
                 if (CharacterData.myItemObj[i].ItemType == "Feet")
                 {
-                    if (CharacterData.myItemObj[i].ItemName == equipment.wornBoots.name || !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
+                    if (CharacterData.myItemObj[i].ItemName == equipment.wornBoots.name && !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
                     {
                         print(CharacterData.myItemObj[i].ItemType + "LOADED! -sam");
                         itemsLoaded++;
@@ -177,7 +177,7 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
                 }
                 if (CharacterData.myItemObj[i].ItemType == "Hair")
                 {
-                    if (CharacterData.myItemObj[i].ItemName == equipment.wornHair.name || !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
+                    if (CharacterData.myItemObj[i].ItemName == equipment.wornHair.name && !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
                     {
                         print(CharacterData.myItemObj[i].ItemType + "LOADED! -sam");
                         itemsLoaded++;
@@ -309,10 +309,10 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
                 {
                     yield return INEWuwr.SendWebRequest();
 
-                    // Only network errors skip binding, and then the part keeps its current
+                    // Any failed request skips binding, and then the part keeps its current
                     // texture. On success the PNG is written only if no file is there yet, and it
                     // is bound in either case.
-                    if (INEWuwr.isNetworkError)
+                    if (INEWuwr.result != UnityWebRequest.Result.Success)
                         Debug.Log(INEWuwr.error);
                     else
                     {
@@ -361,7 +361,7 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
                 {
                     yield return SkinuwrS.SendWebRequest();
 
-                    if (SkinuwrS.isNetworkError)
+                    if (SkinuwrS.result != UnityWebRequest.Result.Success)
                         Debug.Log(SkinuwrS.error);
                     else
                     {
@@ -406,7 +406,7 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
                 {
                     yield return EyeuwrE.SendWebRequest();
 
-                    if (EyeuwrE.isNetworkError)
+                    if (EyeuwrE.result != UnityWebRequest.Result.Success)
                         Debug.Log(EyeuwrE.error);
                     else
                     {
@@ -501,7 +501,7 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
                         if (!string.IsNullOrEmpty(uwr.error))
                         {
                             Debug.Log(uwr.error);
-                            yield return null;
+                            yield break;
                         }
 
                         if (this.gameObject.GetComponent<ItemDatabase>().itemList.All(x => x.ItemName != tempname))

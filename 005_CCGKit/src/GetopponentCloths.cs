@@ -115,10 +115,10 @@ public class GetopponentCloths : MonoBehaviour
                
                 if (CharacterData.myItemObj[i].ItemType == "Legs")
                 {
-                    // The worn-name comparison runs first, so wornLegs must be non-null even
-                    // though any non-empty ItemName is enough to count. An empty name counts only
+                    // The worn-name comparison runs first, so wornLegs must be non-null. A
+                    // non-empty ItemName counts once that item is worn. An empty name counts only
                     // when the default mesh is worn.
-                    if (CharacterData.myItemObj[i].ItemName == equipment.wornLegs.name || !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
+                    if (CharacterData.myItemObj[i].ItemName == equipment.wornLegs.name && !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
                     {
                         print(CharacterData.myItemObj[i].ItemType + "LOADED! -fentaria");
                         itemsLoaded++;
@@ -131,7 +131,7 @@ public class GetopponentCloths : MonoBehaviour
                 }
                 if (CharacterData.myItemObj[i].ItemType == "Chest")
                 {
-                    if (CharacterData.myItemObj[i].ItemName == equipment.wornChest.name || !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
+                    if (CharacterData.myItemObj[i].ItemName == equipment.wornChest.name && !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
                     {
                         print(CharacterData.myItemObj[i].ItemType + "LOADED! -fentaria");
                         itemsLoaded++;
@@ -144,7 +144,7 @@ public class GetopponentCloths : MonoBehaviour
                 }
                 if (CharacterData.myItemObj[i].ItemType == "Feet")
                 {
-                    if (CharacterData.myItemObj[i].ItemName == equipment.wornBoots.name || !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
+                    if (CharacterData.myItemObj[i].ItemName == equipment.wornBoots.name && !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
                     {
                         print(CharacterData.myItemObj[i].ItemType + "LOADED! -fentaria");
                         itemsLoaded++;
@@ -157,7 +157,7 @@ public class GetopponentCloths : MonoBehaviour
                 }
                 if (CharacterData.myItemObj[i].ItemType == "Hair")
                 {
-                    if (CharacterData.myItemObj[i].ItemName == equipment.wornHair.name || !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
+                    if (CharacterData.myItemObj[i].ItemName == equipment.wornHair.name && !string.IsNullOrEmpty(CharacterData.myItemObj[i].ItemName))
                     {
                         print(CharacterData.myItemObj[i].ItemType + "LOADED! -fentaria");
                         itemsLoaded++;
@@ -254,7 +254,7 @@ public class GetopponentCloths : MonoBehaviour
     /// Downloads or reuses one outfit part. Texture types use iosurl on every platform and cache a
     /// PNG under Opponent. Mesh types look up their bundle link in the multiplayer item data.
     /// </summary>
-    public IEnumerator GetAssetBundle(string androidURL, string iosurl, string itemtype, string i, string clothname, int CharacterIndex)
+    public IEnumerator GetAssetBundle(string androidURL, string iosurl, string itemtype, string i, string clothname, int CharacterIndex, int retries = 0)
     {
         string tempname = clothname;
         NeedtoDownload = true;
@@ -276,7 +276,7 @@ public class GetopponentCloths : MonoBehaviour
                     using (UnityWebRequest uwr = UnityWebRequestTexture.GetTexture(iosurl))
                     {
                         yield return uwr.SendWebRequest();
-                        if (uwr.isNetworkError)
+                        if (uwr.result != UnityWebRequest.Result.Success)
                         {
                             Debug.Log(uwr.error);
                         }
@@ -344,7 +344,7 @@ public class GetopponentCloths : MonoBehaviour
                     using (UnityWebRequest uwr = UnityWebRequestTexture.GetTexture(iosurl))
                     {
                         yield return uwr.SendWebRequest();
-                        if (uwr.isNetworkError)
+                        if (uwr.result != UnityWebRequest.Result.Success)
                         {
                             Debug.Log(uwr.error);
                         }
@@ -417,9 +417,14 @@ public class GetopponentCloths : MonoBehaviour
                             yield return uwr.SendWebRequest();
                             if (uwr.result != UnityWebRequest.Result.Success)
                             {
-                                // Each failure starts a fresh download with the same arguments as
-                                // a separate coroutine, and this one ends without waiting for it.
-                                StartCoroutine(GetAssetBundle(androidURL, iosurl, itemtype, i, clothname, CharacterIndex));
+                                // A failure waits two seconds and starts a fresh download with the
+                                // same arguments as a separate coroutine, three times at most, and
+                                // this one ends without waiting for it.
+                                if (retries < 3)
+                                {
+                                    yield return new WaitForSeconds(2);
+                                    StartCoroutine(GetAssetBundle(androidURL, iosurl, itemtype, i, clothname, CharacterIndex, retries + 1));
+                                }
                             }
                             else
                             {
