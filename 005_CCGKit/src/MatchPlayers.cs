@@ -45,6 +45,7 @@ public class MatchPlayers : MonoBehaviour
 			{
 				min = 1;
 			}
+			startWithAi = false;
 		}
         else
         {
@@ -91,12 +92,13 @@ public class MatchPlayers : MonoBehaviour
                 if (clientManager == null)
                     clientManager = FindObjectOfType<ClientManager>();
 
-                // Either runner reporting two players sets StartGame, and this is checked every
-                // second.
+                // Either runner reporting two players sets StartGame, checked every second, and
+                // ends the countdown so the PVP match is not turned into an AI one below.
                 if (clientManager._instanceRunner.ActivePlayers.Count() == 2 || clientManager.runnerPrefab.ActivePlayers.Count() == 2)
                 {
                     // Hosting PVP match
                     FindObjectOfType<NetworkSceneManagerDefault>().StartGame = true;
+                    yield break;
                 }
             }
 
