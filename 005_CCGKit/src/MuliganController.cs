@@ -484,11 +484,15 @@ public class MuliganController : MonoBehaviour
                         mobj.transform.Find("CostIcon").gameObject.SetActive(false);
                         // cd is read in step with netmsg, so it needs at least as many entries.
                         // Only the local player's card gets its original and base stats
-                        // overwritten from cd before display. This assumes the card has two stats.
-                        card.stats[0].originalValue = cd[cind].attack;
-                        card.stats[0].baseValue = cd[cind].attack;
-                        card.stats[1].originalValue = cd[cind].life;
-                        card.stats[1].baseValue = cd[cind].life;
+                        // overwritten from cd before display, and only a card with attack and
+                        // life (two stats); spell and ability cards keep theirs.
+                        if (card.stats.Count > 1)
+                        {
+                            card.stats[0].originalValue = cd[cind].attack;
+                            card.stats[0].baseValue = cd[cind].attack;
+                            card.stats[1].originalValue = cd[cind].life;
+                            card.stats[1].baseValue = cd[cind].life;
+                        }
                         string cost = "";
                         Cost payResourceCost = card.costs.Find(x => x as PayResourceCost != null);
                         if (payResourceCost != null)
