@@ -127,6 +127,8 @@ public class PlaceholderModel
 
         var card = _data.Item2.card;
         _cardSeries = GetIntProperty();
+        // A pooled model may hold the mana of its previous card; a card without a cost has 0.
+        _cardMana = 0;
 
 
         // When league locking is off, or in casual all-cards mode, the fixed mana cap applies
