@@ -73,7 +73,7 @@ public class _CardViewImage : MonoBehaviour
 
             // Retrieve card from hand zone and treat it as proper CardType,
             // that contains images needed to build the card view
-            var cardType = config.cardTypes.Find (x => x.id == card.cardId);
+            var cardType = card.cardType;
             // The artwork comes from the card type's properties, not from the card itself.
             pictureSprite.sprite = Resources.Load<Sprite> (cardType.GetStringProperty ("Picture"));
             backgroundSprite.sprite = Resources.Load<Sprite> (cardType.GetStringProperty ("Background"));
