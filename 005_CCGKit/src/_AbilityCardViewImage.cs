@@ -30,18 +30,26 @@ public class _AbilityCardViewImage : _CardViewImage
         base.Awake();
     }
 
+    System.Action<int, int> onDefenseStatChanged;
+
     public override void PopulateWithInfo(RuntimeCard card)
     {
         base.PopulateWithInfo(card);
+        if (defenseStat != null) defenseStat.onValueChanged -= onDefenseStatChanged;
         defenseStat = card.namedStats["Life"];
         defenseText.text = defenseStat.effectiveValue.ToString();
 
         // Shows effectiveValue rather than newValue, so the text always matches the stat's current
         // effective value.
-        defenseStat.onValueChanged += (int oldValue, int newValue) =>
+        defenseStat.onValueChanged += onDefenseStatChanged = (int oldValue, int newValue) =>
         {
             defenseText.text = defenseStat.effectiveValue.ToString();
         };
+    }
+
+    void OnDestroy()
+    {
+        if (defenseStat != null) defenseStat.onValueChanged -= onDefenseStatChanged;
     }
 
     public override void PopulateWithLibraryInfo(Card card)
@@ -107,6 +115,13 @@ public class _AbilityCardViewImage : _CardViewImage
         base.PopulateWithLibraryInfo(card);
         // The library path shows stats[0], while the runtime path above uses the named Life stat.
         defenseText.text = card.stats[0].effectiveValue.ToString();
+
+        // StartCoroutine throws on an inactive object, so inactive views are never added to the
+        // filter.
+        if (gameObject.activeSelf == true)
+        {
+            StartCoroutine(WaitForInfo());
+        }
     }
 
     private IEnumerator WaitForInfo()

@@ -71,29 +71,39 @@ public class _CreatureCardViewImage : _CardViewImage
         }
     }
 
+    System.Action<int, int> onAttackStatChanged, onDefenseStatChanged;
+
     public override void PopulateWithInfo(RuntimeCard card)
     {
         base.PopulateWithInfo(card);
 
+        if (attackStat != null) attackStat.onValueChanged -= onAttackStatChanged;
+        if (defenseStat != null) defenseStat.onValueChanged -= onDefenseStatChanged;
         attackStat = card.namedStats["Attack"];
         defenseStat = card.namedStats["Life"];
 
          attackText.text = attackStat.effectiveValue.ToString();
          defenseText.text = defenseStat.effectiveValue.ToString();
 
-        // These handlers are anonymous and never removed, so populating again stacks another
-        // subscriber on each Stat.
-        attackStat.onValueChanged += (oldValue, newValue) =>
+        // The handlers are kept, so populating again or destroying the view removes them from
+        // the Stats.
+        attackStat.onValueChanged += onAttackStatChanged = (oldValue, newValue) =>
         {
             attackText.text = attackStat.effectiveValue.ToString();
 
         };
 
-        defenseStat.onValueChanged += (oldValue, newValue) =>
+        defenseStat.onValueChanged += onDefenseStatChanged = (oldValue, newValue) =>
         {
             defenseText.text = defenseStat.effectiveValue.ToString();
 
         };
+    }
+
+    void OnDestroy()
+    {
+        if (attackStat != null) attackStat.onValueChanged -= onAttackStatChanged;
+        if (defenseStat != null) defenseStat.onValueChanged -= onDefenseStatChanged;
     }
 
     public override void PopulateWithLibraryInfo(Card card)
