@@ -49,13 +49,14 @@ public class _BoardAbilityCard : BoardCreature
             }
             ((TMP_Text)nameText).text = CustomLocalization.Instance.GetText (_card.name);
 
-            // Cast with "as", so a card without a PayResourceCost makes cost null and the next use
-            // of cost.value throws.
+            // Cast with "as", so a card without a PayResourceCost makes cost null and the mana
+            // text is left as it is.
             var cost = _card.costs.Find (x => x is PayResourceCost) as PayResourceCost;
 
             // if I am summoning an ability card from deck, I can still oobtain value by costs
             
-            ((TMP_Text)manaText).text = cost.value.ToString();
+            if (cost != null)
+                ((TMP_Text)manaText).text = cost.value.ToString();
 
             // The ability card's remaining lifetime is kept in the "Life" stat and is counted down
             // each end of turn.
