@@ -537,4 +537,21 @@ public class AbilityTests
         Application.logMessageReceived -= log;
         Assert.Empty(Host.Exceptions);
     }
+
+    // An ability card whose definition has no resource cost (Fire Wall's taken away) is set up on
+    // the board all the same: its life shows.
+    [Fact]
+    public void AnAbilityCardWithoutCostIsSetUpOnTheBoard()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 7);
+        UntilMyTurn(human);
+        GameManager.Instance.config.GetCard(7).costs.Clear();
+        var wall = Object.Instantiate(Host.Prefab("BoardAbilityCard", go => Host.Fill(go.AddComponent<_BoardAbilityCard>()))).GetComponent<_BoardAbilityCard>();
+
+        wall.PopulateWithInfo(human.playerHandCards[0].card);
+        Assert.Equal("3", wall.healthText.text);
+        Host.RunFor(0.5f);
+        Assert.Empty(Host.Exceptions);
+    }
 }

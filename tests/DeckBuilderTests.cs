@@ -518,4 +518,48 @@ public class DeckBuilderTests
         Assert.Equal(1, pressed);
         Assert.Empty(Host.Exceptions);
     }
+
+    // A library model reused from the pool for a card without a resource cost takes mana 0, not
+    // the mana of the costly card it held before.
+    [Fact]
+    public void APooledModelForACardWithoutCostIsOpen()
+    {
+        Engine.Fresh();
+        GameManager.Instance.Initialize();
+        var config = GameManager.Instance.config;
+        var costly = (Card)config.GetCard(0).Clone();
+        costly.costs = new List<Cost> { new PayResourceCost { statId = 1, value = 9 } };
+        var free = (Card)config.GetCard(0).Clone();
+        free.costs = new List<Cost>();
+        var model = new PlaceholderModel(Tuple.Create(config.cardTypes[0], new LibraryCards(costly, 0, 1)), 0, false);
+        Assert.True(model.IsDeckBuilderCardLocked);
+
+        model.UpdateModel(Tuple.Create(config.cardTypes[0], new LibraryCards(free, 0, 1)), 0, false);
+        Assert.Equal((false, true), (model.IsDeckBuilderCardLocked, model.IsButtonInteractable));
+    }
+
+    // The image card views: an ability card shown from the library registers with the deck
+    // filter, as a creature does; a runtime card shows the art of its own card type (Water 2 and
+    // Earth 3 are creatures, Fire Wall an ability).
+    [Fact]
+    public void ImageCardViewsRegisterWithTheFilterAndShowTheirTypesArt()
+    {
+        Engine.Fresh();
+        GameManager.Instance.Initialize();
+        var config = GameManager.Instance.config;
+        var filter = Add<DeckFilter>("Filter");
+        var ability = Host.Fill(Add<_AbilityCardViewImage>("Ability"));
+        ability.PopulateWithLibraryInfo(config.GetCard(7));
+        Host.RunFor(0.3f);
+        Assert.Contains(filter.cards, x => x.cardObject == ability.gameObject);
+
+        var view = Host.Fill(Add<_CardViewImage>("Card"));
+        foreach (int cardId in new[] { 1, 3, 7 })
+        {
+            view.PopulateWithInfo(new RuntimeCard { cardId = cardId });
+            Assert.Equal(config.cardTypes.Find(t => t.id == config.GetCard(cardId).cardTypeId).GetStringProperty("Background"), view.backgroundSprite.sprite.name);
+        }
+        Host.RunFor(0.2f);
+        Assert.Empty(Host.Exceptions);
+    }
 }

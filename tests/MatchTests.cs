@@ -297,4 +297,48 @@ public class MatchTests
         Assert.Equal(new[] { 99, 99, 1 }, Sent<EndGameMessage>("winnerPlayerIndex").Select(x => x.winnerPlayerIndex));
         Assert.False(human.IsGameStarted());
     }
+
+    // A casual matching run after a league one on the same component counts down its own two
+    // minutes: the league run's early AI start does not carry over.
+    [Fact]
+    public void ACasualMatchingAfterALeagueOneCountsDownItsOwnTime()
+    {
+        using var backend = new BackendFixture();
+        (backend.Server.FreeMatchingTime, backend.Server.LeagueMatchingTime) = (2, 1);
+        backend.SignIn();
+        GameManager.Instance.Initialize();
+        GameManager.Instance.playerDecks = new List<Deck> { new Deck { cards = { new DeckEntry { id = 0, amount = 20 } } } };
+        OnlineMultiplayerManager.mode = OnlineMultiplayerManager.GameMode.League;
+        Host.Load(() => new GameObject("LeagueManager").AddComponent<LeagueManager>());
+        LeagueManager.Instance.playerLeagueData = new PlayerLeagueData { currentLeague = new GameLeague { name = GameLeaguesNames.Trial } };
+        LeagueManager.Instance.GetUserDetailsAPI_New();
+        Assert.True(Host.RunUntil(() => LeagueManager.Instance.casualMatchingTime == 2 && LeagueManager.Instance.leagueAiMatchingTime == 1, 10));
+        MatchPlayers matching = Toss(h => { });
+        matching.StartMatching();
+        Host.RunFor(2);
+        matching.StopCoroutine(matching.sliderCoroutine);
+
+        OnlineMultiplayerManager.mode = OnlineMultiplayerManager.GameMode.Casual;
+        matching.StartMatching();
+        Assert.True(Host.RunUntil(() => matching != null && matching.buttonText.text == "00:59", 65));
+        Assert.False(Object.FindObjectOfType<NetworkSceneManagerDefault>().StartGame);
+    }
+
+    // The offline mulligan builds the cards it is given, spells and abilities (without attack
+    // and life) as well as creatures.
+    [Fact]
+    public void TheOfflineMulliganBuildsSpellAndAbilityCards()
+    {
+        using var backend = new BackendFixture();
+        GameEventManager.EventlistP1.Clear();
+        BattleTests.Battle(backend);
+        MuliganController mulligan = GameUI.Instance.mulliganpannel.GetComponent<MuliganController>();
+        // Once the online mulligan's cards are all dealt.
+        Assert.True(Host.RunUntil(() => GameEventManager.EventlistP1.Exists(x => x.eventcode == OnlineMultiplayerManager.Instance.mulligan), 10));
+        mulligan.StartCoroutine(mulligan.instanceCard(new[] { 5, 7 }, new[] { new cardData(), new cardData() }));
+        Host.RunFor(2.2f);
+        Assert.Contains(mulligan.playerMulliganCardParent[0].GetComponentsInChildren<MuliganCard>(true), x => x.CardId == 5);
+        Assert.Contains(mulligan.playerMulliganCardParent[1].GetComponentsInChildren<MuliganCard>(true), x => x.CardId == 7);
+        Assert.Empty(Host.Exceptions);
+    }
 }
