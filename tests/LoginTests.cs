@@ -98,4 +98,24 @@ public class LoginTests
         stopped.Stop();
         Assert.Null(BackendFixture.Await(PlayerRepository.GetLeaguedata(deadApi, token)));
     }
+
+    // A3: logging goes on in the file after an upload that gets no answer (here the file had gone,
+    // so there was nothing to send).
+    [Fact]
+    public void GameLoggerGoesOnAfterAnUnansweredUpload()
+    {
+        using var backend = new BackendFixture();
+        backend.SignIn();
+        GameLogger logger = null;
+        Host.Load(() => logger = new GameObject("GameLogger").AddComponent<GameLogger>());
+        string file = Path.Combine(Application.persistentDataPath, "GameLogs", "GameClientLog.txt");
+        string Read() { using var reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)); return reader.ReadToEnd(); }
+
+        File.Delete(file);
+        logger.UploadLogFile();
+        Host.RunFor(1);
+        Debug.Log("after the upload");
+        Assert.Contains("after the upload", Read());
+        Assert.Empty(Host.Exceptions);
+    }
 }

@@ -19,6 +19,10 @@ public class GameLogger : MonoBehaviour
         // The newest instance wins: an older logger is destroyed rather than the new one.
         if (instance != null)
         {
+            // The older one is destroyed only at the end of the frame, so its file is let go now
+            // for this one to open.
+            Application.logMessageReceived -= instance.HandleLog;
+            instance.logWriter?.Close();
             Destroy(instance.gameObject);
             instance = this;
         }
@@ -96,7 +100,7 @@ public class GameLogger : MonoBehaviour
 
     /// <summary>
     /// Stops logging to the file and closes the writer so the file can be read for upload; the log
-    /// is cleared, and logging starts again, only if the server returns a non-empty response.
+    /// is cleared only if the server returns a non-empty response, otherwise logging goes on in it.
     /// </summary>
     public async void UploadLogFile()
     {
@@ -113,6 +117,10 @@ public class GameLogger : MonoBehaviour
         if (!string.IsNullOrEmpty(response))
         {
             ClearLogs();
+        }
+        else
+        {
+            InitializeLogger();
         }
     }
 }
