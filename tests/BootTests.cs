@@ -80,4 +80,21 @@ public class BootTests
         Host.RunFor(0.2f);
         Assert.Equal("_Home", SceneManager.GetActiveScene().name);
     }
+
+    // A1: the splash that starts a frame before the login exists waits for it, then loads home.
+    [Fact]
+    public void SplashStartedBeforeTheLoginWaitsForIt()
+    {
+        using var backend = new BackendFixture();
+        UserRegisterationManager.instance = null;
+        Host.Load(() => Host.Fill(new GameObject("VideoSplash").AddComponent<VideoSplash>()));
+        Host.Step();
+        Host.Load(() =>
+        {
+            new GameObject("UserDataManager").AddComponent<UserDataManager>();
+            new GameObject("UserRegisterationManager").AddComponent<UserRegisterationManager>();
+        });
+        Assert.True(Host.RunUntil(() => SceneManager.GetActiveScene().name == "_Home", 30));
+        Assert.Empty(Host.Exceptions);
+    }
 }

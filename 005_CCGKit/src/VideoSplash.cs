@@ -58,7 +58,7 @@ public class VideoSplash : MonoBehaviour
             {
                 userRegisteration = UserRegisterationManager.instance;
             }
-            if (!userRegisteration.getUserDetail || !userRegisteration.Getdeck || !userRegisteration.Settoken)
+            if (!userRegisteration || !userRegisteration.getUserDetail || !userRegisteration.Getdeck || !userRegisteration.Settoken)
             {
                 animationTime += Time.deltaTime;
                 var sliderValuee = animationTime / 50;
