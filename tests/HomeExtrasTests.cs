@@ -256,4 +256,22 @@ public class HomeExtrasTests
         Assert.Equal("last tip", tips.tipAreaText.text);
         Assert.Empty(Host.Exceptions);
     }
+
+    // D12: with the server gone, the battle log and top battle tabs stay empty.
+    [Fact]
+    public void LeaderboardBattleTabsStayEmptyWhenTheServerIsGone()
+    {
+        using var backend = new BackendFixture();
+        HomeScene home = Home(backend);
+        LeaderboardManager board = home.leaderboardManager;
+        board.leagueButtons = Enumerable.Range(0, 6).Select(i => Make<Button>("League" + i)).ToList();
+        board.topBattleLeagueButtons = Enumerable.Range(0, 6).Select(i => Make<Button>("Top" + i)).ToList();
+        backend.Server.Stop();
+
+        board.OnClickBattleLog();
+        board.OnClickTopBattles(2);
+        Host.RunFor(1);
+        Assert.Equal((0, 0), (board.battleLogContent.transform.childCount, board.topBattlesContent.transform.childCount));
+        Assert.Empty(Host.Exceptions);
+    }
 }

@@ -439,6 +439,7 @@ public class LeaderboardManager : MonoBehaviour
         if (request.error != null)
         {
             Debug.Log(request.error);
+            yield break;
         }
         else
         {
@@ -486,6 +487,7 @@ public class LeaderboardManager : MonoBehaviour
         if (request.error != null)
         {
             Debug.Log(request.error);
+            yield break;
         }
         else
         {
