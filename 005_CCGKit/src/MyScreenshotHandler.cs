@@ -95,7 +95,7 @@ public class MyScreenshotHandler : MonoBehaviour
         www.SetRequestHeader("Authorization", PlayerPrefs.GetString("LoginToken"));
 
         www.SendWebRequest();
-        // Polling isDone ends on failure too, so the response text is parsed either way.
+        // Polling isDone ends on failure too, so the response text is parsed only on success.
         while (!www.isDone)
         {
             yield return null; // Wait for the next frame
@@ -104,7 +104,10 @@ public class MyScreenshotHandler : MonoBehaviour
         Debug.Log(www.downloadHandler.text);
         data = new ImageData();
 
-        data = JsonUtility.FromJson<ImageData>(www.downloadHandler.text);
+        if (www.result == UnityWebRequest.Result.Success)
+        {
+            data = JsonUtility.FromJson<ImageData>(www.downloadHandler.text);
+        }
 
         if (data.success)
         {
@@ -149,11 +152,18 @@ public class MyScreenshotHandler : MonoBehaviour
         }
 
         Debug.Log(www.downloadHandler.text);
+        update = new UpdateData();
 
-        update = JsonUtility.FromJson<UpdateData>(www.downloadHandler.text);
+        if (www.result == UnityWebRequest.Result.Success)
+        {
+            update = JsonUtility.FromJson<UpdateData>(www.downloadHandler.text);
+        }
 
-        // Unlike the upload path, success is not checked before Location is used.
-        StartCoroutine(OnlineMultiplayerManager.Instance.updateprofileimage(update.data.Location));
+        // As on the upload path, a failed overwrite leaves the profile image unchanged.
+        if (update.success)
+        {
+            StartCoroutine(OnlineMultiplayerManager.Instance.updateprofileimage(update.data.Location));
+        }
 
     }
 
