@@ -516,4 +516,82 @@ public class BattleTests : System.IDisposable
         Assert.True(cards[0].IsClicked && cards[0].selectedImage.enabled);
         Assert.False(cards[1].IsClicked || cards[1].selectedImage.enabled);
     }
+
+    /// <summary>The result screen as the match scene holds it, kept from starting: its panels' texts.</summary>
+    static GameResultHandler Result()
+    {
+        var go = new GameObject("Result");
+        go.SetActive(false);
+        var result = Host.Fill(go.AddComponent<GameResultHandler>());
+        foreach (var field in typeof(GameResultHandler).GetFields().Where(f => f.FieldType == typeof(TextMeshProUGUI[])))
+            field.SetValue(result, new[] { new GameObject(field.Name).AddComponent<TextMeshProUGUI>() });
+        return result;
+    }
+
+    // H6: the result screen reads the server's dot-decimal fuel and xeta alike in a language
+    // that writes a decimal comma.
+    [Fact]
+    public void TheResultScreenReadsTheServersFuelInAnyLanguage()
+    {
+        using var backend = new BackendFixture();
+        backend.SignIn();
+        backend.Server.SetFuel(UserStatics.walletAddress, 12.5);
+        Host.Load(() => new GameObject("LeagueManager").AddComponent<LeagueManager>());
+        LeagueManager.Instance.GetUserDetailsAPI_New();
+        Assert.True(Host.RunUntil(() => LeagueManager.Instance.getUserDetails != null, 5));
+        var culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            var result = Result();
+            result.setdata("0", "0", "0", "1000", "0", "", "Trial");
+            Assert.Equal(("12", "0"), (result.fuelText[0].text, result.xetaText[0].text));
+        }
+        finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+    }
+
+    // H6: while the duel's end details cannot be had, the result screen asks again each second,
+    // ten times, and then stops.
+    [Fact]
+    public void TheFuelWonIsAskedForAgainAtAPauseAFewTimes()
+    {
+        Engine.Fresh();
+        var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+        probe.Start();
+        string api = $"http://127.0.0.1:{((System.Net.IPEndPoint)probe.LocalEndpoint).Port}/";
+        probe.Stop();
+        var server = new System.Net.HttpListener();
+        server.Prefixes.Add(api);
+        server.Start();
+        int asked = 0;
+        System.Threading.Tasks.Task.Run(async () =>
+        {
+            try
+            {
+                while (server.IsListening)
+                {
+                    var call = await server.GetContextAsync();
+                    System.Threading.Interlocked.Increment(ref asked);
+                    call.Response.StatusCode = 503;
+                    call.Response.Close();
+                }
+            }
+            catch (System.Exception) { }
+        });
+        System.Environment.SetEnvironmentVariable("GAME_API_URL", api + "api/");
+        try
+        {
+            var result = Result();
+            result.StartCoroutine(result.GetWinnerFuelAmount(7));
+            Host.RunFor(2.5f);
+            Assert.InRange(asked, 2, 3);
+            Host.RunFor(15);
+            Assert.Equal(11, asked);
+        }
+        finally
+        {
+            System.Environment.SetEnvironmentVariable("GAME_API_URL", null);
+            server.Close();
+        }
+    }
 }

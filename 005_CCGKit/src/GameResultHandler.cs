@@ -86,10 +86,10 @@ public class GameResultHandler : MonoBehaviour
 
         // The server string is parsed as a float, truncated toward zero and shown with the
         // culture's group separator, e.g. "1234.7" becomes "1,234".
-        long _fuelint = (int)float.Parse(LeagueManager.Instance.getUserDetails.data.battle_data.fuel);
+        long _fuelint = (int)float.Parse(LeagueManager.Instance.getUserDetails.data.battle_data.fuel, System.Globalization.CultureInfo.InvariantCulture);
         Fuel = _fuelint.ToString("#,##0");
 
-        xeta = ((long)(int)float.Parse(LeagueManager.Instance.getUserDetails.data.battle_data.xeta)).ToString("#,##0");
+        xeta = ((long)(int)float.Parse(LeagueManager.Instance.getUserDetails.data.battle_data.xeta, System.Globalization.CultureInfo.InvariantCulture)).ToString("#,##0");
         
 
         pointsToAdd.text = "+ " + _pointsToAdd;
@@ -153,7 +153,7 @@ public class GameResultHandler : MonoBehaviour
 
     //Fuel getdata consumption
     #region Fun_GetDataFormAPI
-    public IEnumerator GetWinnerFuelAmount(int duelID)
+    public IEnumerator GetWinnerFuelAmount(int duelID, int retries = 0)
     {
 
         using (UnityWebRequest www = UnityWebRequest.Get(UserRegisterationManager.currentAPI + "battle/get-duel-end-details/" + duelID))
@@ -161,14 +161,15 @@ public class GameResultHandler : MonoBehaviour
             www.SetRequestHeader("Authorization", PlayerPrefs.GetString("LoginToken"));
             yield return www.SendWebRequest();
 
-            // A failed request starts a fresh request for any nonzero duel ID. For ID 0 there is
-            // no second request.
+            // A failed request starts a fresh request a second later, up to ten times, for any
+            // nonzero duel ID. For ID 0 there is no second request.
             if (www.result != UnityWebRequest.Result.Success)
             {
 
-                if (duelID != 0)
+                if (duelID != 0 && retries < 10)
                 {
-                    StartCoroutine(GetWinnerFuelAmount(duelID));
+                    yield return new WaitForSeconds(1f);
+                    StartCoroutine(GetWinnerFuelAmount(duelID, retries + 1));
                 }
 
             }

@@ -468,10 +468,10 @@ public class HomeScene : BaseScene
     public void ShowPlayerData() {
         // Fuel and xeta come as strings and are parsed as float, then truncated. For example,
         // "1234.9" becomes 1234 and shows "1,234".
-        long fuelData = (int)float.Parse(LeagueManager.Instance.getUserDetails.data.battle_data.fuel);
+        long fuelData = (int)float.Parse(LeagueManager.Instance.getUserDetails.data.battle_data.fuel, System.Globalization.CultureInfo.InvariantCulture);
         fuel1.text = fuel.text = fuelData.ToString("#,##0");
 
-        long xetaData = (int)float.Parse(LeagueManager.Instance.getUserDetails.data.battle_data.xeta);
+        long xetaData = (int)float.Parse(LeagueManager.Instance.getUserDetails.data.battle_data.xeta, System.Globalization.CultureInfo.InvariantCulture);
         xeta1.text = xeta.text = xetaData.ToString("#,##0");
 
         winStreak.text = LeagueManager.Instance.getUserDetails.data.battle_data.winStreak;
