@@ -257,16 +257,21 @@ public class HomeExtrasTests
         Assert.Empty(Host.Exceptions);
     }
 
-    // D12: with the server gone, the battle log and top battle tabs stay empty.
+    // D12: with the server gone, the leaderboard starts without the player's details, and the
+    // battle log and top battle tabs stay empty.
     [Fact]
-    public void LeaderboardBattleTabsStayEmptyWhenTheServerIsGone()
+    public void LeaderboardStartsAndItsBattleTabsStayEmptyWithTheServerGone()
     {
         using var backend = new BackendFixture();
         HomeScene home = Home(backend);
         LeaderboardManager board = home.leaderboardManager;
+        backend.Server.Stop();
+        board.Start();
+        Host.RunFor(1);
+        Assert.Empty(Host.Exceptions);
+
         board.leagueButtons = Enumerable.Range(0, 6).Select(i => Make<Button>("League" + i)).ToList();
         board.topBattleLeagueButtons = Enumerable.Range(0, 6).Select(i => Make<Button>("Top" + i)).ToList();
-        backend.Server.Stop();
 
         board.OnClickBattleLog();
         board.OnClickTopBattles(2);

@@ -56,6 +56,10 @@ public class LeaderboardManager : MonoBehaviour
     private async void GetUserDetailsAPI()
     {
         string responseText = await PlayerRepository.GetUserDetailsAPI(UserRegisterationManager.currentAPI, authToken);
+        if (string.IsNullOrEmpty(responseText))
+        {
+            return;
+        }
         var settings = new Newtonsoft.Json.JsonSerializerSettings();
         settings.NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore;
         getUserDetails = JsonConvert.DeserializeObject<TCGServerClasses.GetUserDetails>(responseText, settings);
