@@ -256,4 +256,27 @@ public class HomeExtrasTests
         Assert.Equal("last tip", tips.tipAreaText.text);
         Assert.Empty(Host.Exceptions);
     }
+
+    // D12: with the server gone, the leaderboard starts without the player's details, and the
+    // battle log and top battle tabs stay empty.
+    [Fact]
+    public void LeaderboardStartsAndItsBattleTabsStayEmptyWithTheServerGone()
+    {
+        using var backend = new BackendFixture();
+        HomeScene home = Home(backend);
+        LeaderboardManager board = home.leaderboardManager;
+        backend.Server.Stop();
+        board.Start();
+        Host.RunFor(1);
+        Assert.Empty(Host.Exceptions);
+
+        board.leagueButtons = Enumerable.Range(0, 6).Select(i => Make<Button>("League" + i)).ToList();
+        board.topBattleLeagueButtons = Enumerable.Range(0, 6).Select(i => Make<Button>("Top" + i)).ToList();
+
+        board.OnClickBattleLog();
+        board.OnClickTopBattles(2);
+        Host.RunFor(1);
+        Assert.Equal((0, 0), (board.battleLogContent.transform.childCount, board.topBattlesContent.transform.childCount));
+        Assert.Empty(Host.Exceptions);
+    }
 }
