@@ -22,23 +22,23 @@ public class CrystalChargerFusion : CreatureAbilities
         List<RuntimeCard> otherPlayerCards = targetPlayer.namedZones["Board"].cards;
         List<RuntimeCard> PlayerCards = invokerPlayer.namedZones["Board"].cards;
 
-        if (AttackCardCount > otherPlayerCards.Count)
+        // The clamp goes to a local: the asset field keeps its configured count for later invokes.
+        int attackCardCount = AttackCardCount;
+        if (attackCardCount > otherPlayerCards.Count)
         {
-            // The clamp writes back to the asset field, so a smaller board lowers the count for
-            // every later invoke as well.
-            AttackCardCount = otherPlayerCards.Count;
+            attackCardCount = otherPlayerCards.Count;
         }
 
 
         Dictionary<int, RuntimeCard> dupCard = new Dictionary<int, RuntimeCard>();
         int val = 0;
         int valCount = 0;
-        Debug.Log("AttackCardCount="+AttackCardCount);
+        Debug.Log("AttackCardCount="+attackCardCount);
         Debug.Log("Target Cards="+otherPlayerCards.Count);
         List<RuntimeCard> cardChosen = new List<RuntimeCard>();
         // The loop redraws until it finds an unused index. It ends only because the count was
         // clamped to the board size above.
-        while (val < AttackCardCount)
+        while (val < attackCardCount)
         {
 
             valCount = UnityEngine.Random.Range(0, otherPlayerCards.Count);

@@ -41,15 +41,16 @@ public class HolyTearsFusion : CreatureAbilities
         Dictionary<int, RuntimeCard> dupCard = new Dictionary<int, RuntimeCard>();
         List<RuntimeCard> cardChosen = new List<RuntimeCard>();
 
-        // The clamp overwrites the asset field, so it carries over to later invokes. The retry
-        // loop below needs it to terminate.
-        if(DebuffCardCount> otherPlayerCards.Count)
+        // The clamp goes to a local, so the asset field keeps its configured count for later
+        // invokes. The retry loop below needs it to terminate.
+        int debuffCardCount = DebuffCardCount;
+        if(debuffCardCount> otherPlayerCards.Count)
         {
-            DebuffCardCount = otherPlayerCards.Count;
+            debuffCardCount = otherPlayerCards.Count;
         }
             
         
-        while (val < DebuffCardCount)
+        while (val < debuffCardCount)
         {
 
             valCount = UnityEngine.Random.Range(0, otherPlayerCards.Count);
@@ -89,12 +90,13 @@ public class HolyTearsFusion : CreatureAbilities
             return;
         }
         // The cap is Count-1 because the invoker is excluded. Without it the draw loop would never
-        // finish.
-        if (BuffCardCount > PlayerCards.Count-1)
+        // finish. It goes to a local, so the asset field keeps its configured count.
+        int buffCardCount = BuffCardCount;
+        if (buffCardCount > PlayerCards.Count-1)
         {
-            BuffCardCount = PlayerCards.Count-1;
+            buffCardCount = PlayerCards.Count-1;
         }
-        while (val < BuffCardCount)
+        while (val < buffCardCount)
         {
 
             valCount = UnityEngine.Random.Range(0, PlayerCards.Count);

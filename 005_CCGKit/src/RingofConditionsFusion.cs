@@ -21,13 +21,14 @@ public class RingofConditionsFusion : CreatureAbilities
         List<RuntimeCard> selectedCards = new List<RuntimeCard>();
         int l = 0;
         int index = 0;
-        // This clamp writes to the asset field itself, so a small board lowers TargetCardNumber
-        // for every later invoke of this asset.
-        if (cards.Count < TargetCardNumber)
-            TargetCardNumber = cards.Count;
+        // The clamp goes to a local, so a small board leaves TargetCardNumber as configured for
+        // later invokes of this asset.
+        int targetCardNumber = TargetCardNumber;
+        if (cards.Count < targetCardNumber)
+            targetCardNumber = cards.Count;
         // Draws are repeated until unique indices are found. The clamp above guarantees the loop
         // can finish; with an empty board it never runs.
-        while(l < TargetCardNumber)
+        while(l < targetCardNumber)
         {
             index = Random.Range(0, cards.Count);
 

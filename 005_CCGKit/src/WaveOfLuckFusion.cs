@@ -19,12 +19,13 @@ public class WaveOfLuckFusion : CreatureAbilities
         Dictionary<int, RuntimeCard> slectedTargets = new Dictionary<int, RuntimeCard>();
         var finalTargets = new List<RuntimeCard>();
         int index = (0);
-        // The clamp overwrites the asset field, so later invokes keep the smaller count.
-        if (cards.Count < targetNumber)
-            targetNumber = cards.Count;
+        // The clamp goes to a local, so later invokes keep the configured count.
+        int targets = targetNumber;
+        if (cards.Count < targets)
+            targets = cards.Count;
         // The loop uses != and not <, so it relies on the clamp above. An empty board gives 0
         // targets and skips the loop.
-        while (l != targetNumber)
+        while (l != targets)
         {
            
             index = Random.Range(0,cards.Count);
