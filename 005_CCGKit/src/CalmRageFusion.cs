@@ -42,7 +42,7 @@ public class CalmRageFusion : CreatureAbilities
         Debug.Log("Damage=" + AbilityDamage);
         // One shared modifier instance is added to every target card. Example: value 20 plus
         // BoostAmount 10 gives 30 on each card.
-        Modifier debuff = new Modifier((int)AbilityDamage);
+        Modifier debuff = new Modifier(Mathf.RoundToInt(AbilityDamage));
 
 
         List<RuntimeCard> cards = targetPlayer.namedZones["Board"].cards;

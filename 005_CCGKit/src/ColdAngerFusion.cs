@@ -33,8 +33,8 @@ public class ColdAngerFusion : CreatureAbilities
         // records.
         SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, null, values1, values2, null, null);
 
-        Modifier buff2 = new Modifier((int)value);
-        Modifier buff3 = new Modifier((int)value);
+        Modifier buff2 = new Modifier(Mathf.RoundToInt(value));
+        Modifier buff3 = new Modifier(Mathf.RoundToInt(value));
 
         List<RuntimeCard> cardList2 = new List<RuntimeCard>();    
         foreach (RuntimeCard card in cardList)

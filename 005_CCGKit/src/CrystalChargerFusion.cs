@@ -54,7 +54,7 @@ public class CrystalChargerFusion : CreatureAbilities
             
         }
 
-        Modifier debuff = new Modifier((int)value);
+        Modifier debuff = new Modifier(Mathf.RoundToInt(value));
         
 
         int[] values1 = new int[cardChosen.Count];

@@ -22,7 +22,7 @@ public class CureToRestoreFusion : CreatureAbilities
         List<RuntimeCard> cards = targetPlayer.namedZones["Board"].cards;
         int[] values1 = new int[cards.Count];
         int[] values2 = new int[cards.Count];
-        Modifier debuff = new Modifier((int)value);
+        Modifier debuff = new Modifier(Mathf.RoundToInt(value));
         for (int i = cards.Count - 1; i >= 0; i--)
         {
             values1[i] = cards[i].instanceId;

@@ -38,7 +38,7 @@ public class EarthWaveFusion : CreatureAbilities
         {
             int[] values1 = new int[1];
             int[] values2 = new int[1];
-            Modifier buff = new Modifier((int)value);
+            Modifier buff = new Modifier(Mathf.RoundToInt(value));
             
             invokerCard.namedStats["Attack"].AddModifier(buff);
             values1[0] = invokerCard.instanceId;

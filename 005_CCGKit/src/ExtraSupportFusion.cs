@@ -16,7 +16,7 @@ public class ExtraSupportFusion : CreatureAbilities
         List<RuntimeCard> cardList = targetPlayer.namedZones["Board"].cards;
 
         int index = Random.Range(0, cardList.Count);
-        Modifier buff = new Modifier((int)value);
+        Modifier buff = new Modifier(Mathf.RoundToInt(value));
 
         cardList[index].namedStats["Life"].AddModifier(buff);
 

@@ -29,7 +29,7 @@ public class HeatAndHealFusion : CreatureAbilities
 
         values2[0] = Mathf.RoundToInt(value);
 
-        Modifier debuff1 = new Modifier((int)value, duration);
+        Modifier debuff1 = new Modifier(Mathf.RoundToInt(value), duration);
         cardList[val].namedStats["Life"].AddModifier(debuff1);
 
         Debug.Log("After Cards=" + targetPlayer.namedZones["Board"].cards.Count);

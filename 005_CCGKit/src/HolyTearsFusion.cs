@@ -26,7 +26,7 @@ public class HolyTearsFusion : CreatureAbilities
         int[] values1 = new int[otherPlayerCards.Count];
         int[] values2 = new int[otherPlayerCards.Count];
 
-        Modifier debuff1 = new Modifier((int)value);
+        Modifier debuff1 = new Modifier(Mathf.RoundToInt(value));
         for (int i = otherPlayerCards.Count - 1; i >= 0; i--)
         {
             values1[i] = otherPlayerCards[i].instanceId;

@@ -27,9 +27,8 @@ public class InfernoRageFusion : CreatureAbilities
             // 100, minus the original.
             float modificationValue = (initialValue * ((value + 100) / 100)) - initialValue;
 
-            // The cast to int truncates toward zero, but line 29 reports the rounded value, so the
-            // two can differ by one.
-            Modifier modifier = new Modifier((int)modificationValue, 0);
+            // Rounded, as the reported value is.
+            Modifier modifier = new Modifier(Mathf.RoundToInt(modificationValue), 0);
             invokerCard.namedStats["Attack"].AddModifier(modifier);
             cardsId = new int [1];
             tempVals= new int[1];

@@ -26,7 +26,7 @@ public class MetalBlessFusion : CreatureAbilities
             cardsId = new int[cards.Count];
             tempVals=new int[cards.Count];
             // One modifier instance is shared by every card in the loop.
-            Modifier modifier = new Modifier((int)value, 0);
+            Modifier modifier = new Modifier(Mathf.RoundToInt(value), 0);
             Debug.Log("Metal Bless Target Card Count="+cards.Count);
             // Each index is written at its own position, so reporting order matches board order
             // even though the loop runs backwards.

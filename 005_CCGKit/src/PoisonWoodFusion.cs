@@ -15,9 +15,8 @@ public class PoisonWoodFusion : CreatureAbilities
         // Both arrays are sized to the board, so an empty board sends empty arrays.
         int[] cardsId=new int[cards.Count];
         int[] tempVals=new int[cards.Count];
-        // One modifier instance is shared by all targets. The cast truncates while the report
-        // rounds.
-        Modifier modifier = new Modifier((int)value, 0);
+        // One modifier instance is shared by all targets. It rounds, as the report does.
+        Modifier modifier = new Modifier(Mathf.RoundToInt(value), 0);
         for (int i = cards.Count - 1; i >= 0; i--)
         {
             cardsId[i] =cards[i].instanceId;

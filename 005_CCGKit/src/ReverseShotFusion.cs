@@ -13,7 +13,7 @@ public class ReverseShotFusion : CreatureAbilities
         int[] cardsId=new int [1];
         int[] tempVals=new int[1];
 
-        Modifier modifier = new Modifier((int)value, 0);
+        Modifier modifier = new Modifier(Mathf.RoundToInt(value), 0);
         // targetCard must be non-null, because its stats are read without a check.
         targetCard.namedStats["Life"].AddModifier(modifier);
         cardsId[0]= targetCard.instanceId;

@@ -42,7 +42,7 @@ public class RingofConditionsFusion : CreatureAbilities
             }
         }
 
-        Modifier modifier = new Modifier((int)value, 0);
+        Modifier modifier = new Modifier(Mathf.RoundToInt(value), 0);
         int[] cardsId = new int[targetCards.Count];
         int[] tempVals = new int[targetCards.Count];
         for (int i = selectedCards.Count - 1; i >= 0; i--)

@@ -15,7 +15,7 @@ public class SpiritOfSeaFusion : CreatureAbilities
         Debug.Log("Spirt of Sea invoked");
         cardsId = new int[1];
         tempVals = new int[1];
-        Modifier modifier = new Modifier((int)value, 0);
+        Modifier modifier = new Modifier(Mathf.RoundToInt(value), 0);
         // Applied to invokerCard, not targetCard, so the target may be null here.
         invokerCard.namedStats["Life"].AddModifier(modifier);
         tempVals[0] = Mathf.RoundToInt(value);

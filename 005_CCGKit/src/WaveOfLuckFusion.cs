@@ -38,7 +38,7 @@ public class WaveOfLuckFusion : CreatureAbilities
             }
         }
         // Unlike the other fusions, this modifier carries duration.
-        Modifier modifier = new Modifier((int)value, duration);
+        Modifier modifier = new Modifier(Mathf.RoundToInt(value), duration);
         int[] cardsId = new int[finalTargets.Count];
         int[] tempVals = new int[finalTargets.Count];
         // Index-aligned writes keep cardsId and tempVals in selection order.
