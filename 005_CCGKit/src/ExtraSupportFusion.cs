@@ -4,7 +4,8 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 
 /// <summary>
-/// Adds value to the Life of one random card on the target player's board. An empty board throws.
+/// Adds value to the Life of one random card on the target player's board. It does nothing when
+/// that board is empty.
 /// </summary>
 [CreateAssetMenu(fileName = "ExtraSupport", menuName = "CreatureAbility/Fusion/ExtraSupport")]
 public class ExtraSupportFusion : CreatureAbilities
@@ -14,6 +15,10 @@ public class ExtraSupportFusion : CreatureAbilities
         base.CardAbilityInvoke(invokerCard, invokerPlayer, targetCard, targetPlayer);
 
         List<RuntimeCard> cardList = targetPlayer.namedZones["Board"].cards;
+        if (cardList.Count <= 0)
+        {
+            return;
+        }
 
         int index = Random.Range(0, cardList.Count);
         Modifier buff = new Modifier(Mathf.RoundToInt(value));

@@ -53,7 +53,9 @@ public class RingofConditionsFusion : CreatureAbilities
         }
         SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, cardsId, null, null, tempVals, null);
         // The extra target is drawn independently, so it may be a card already hit above. An empty
-        // board throws here.
+        // board has none.
+        if (cards.Count == 0)
+            return;
         index = Random.Range(0, cards.Count);
         // ExtraDamageAmount is applied as given. Whether it heals or hurts depends on its sign.
         modifier = new Modifier(ExtraDamageAmount, 0);
