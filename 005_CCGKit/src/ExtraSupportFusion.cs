@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 [CreateAssetMenu(fileName = "ExtraSupport", menuName = "CreatureAbility/Fusion/ExtraSupport")]
 public class ExtraSupportFusion : CreatureAbilities
 {
-    public override  void CardAbilityInvoke(RuntimeCard invokerCard, PlayerInfo invokerPlayer, RuntimeCard targetCard, PlayerInfo targetPlayer)
+    public override async void CardAbilityInvoke(RuntimeCard invokerCard, PlayerInfo invokerPlayer, RuntimeCard targetCard, PlayerInfo targetPlayer)
     {
         base.CardAbilityInvoke(invokerCard, invokerPlayer, targetCard, targetPlayer);
 
@@ -42,9 +42,8 @@ public class ExtraSupportFusion : CreatureAbilities
             return 42; // value is discarded
         });
 
-        // Blocks the calling thread for two seconds, which stalls the frame if this runs on
-        // Unity's main thread.
-        x.Wait(); // waits until the Task completes
+        // Awaited, so the calling thread (Unity's main thread) is not held up for the two seconds.
+        await x; // waits until the Task completes
 
 
         //end delay
