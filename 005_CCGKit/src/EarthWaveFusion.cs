@@ -21,13 +21,13 @@ public class EarthWaveFusion : CreatureAbilities
             List<RuntimeCard> opponentCards = targetPlayer.namedZones["Board"].cards;
             int[] values1 = new int[opponentCards.Count];
             int[] values2 = new int[opponentCards.Count];
-            Modifier debuff = new Modifier(DamageAmount);
+            Modifier debuff = new Modifier(-DamageAmount);
 
 
             for (int i = opponentCards.Count - 1; i >= 0; i--)
             {
                 values1[i] = opponentCards[i].instanceId;
-                values2[i] = DamageAmount;
+                values2[i] = -DamageAmount;
                 opponentCards[i].namedStats["Life"].AddModifier(debuff);
             }
             Debug.Log("Earth Wave Fusion Ability1 Invoked");

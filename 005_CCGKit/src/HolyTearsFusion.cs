@@ -63,7 +63,7 @@ public class HolyTearsFusion : CreatureAbilities
             }
         
         }
-        Modifier debuff = new Modifier(DebuffAttackAmount);
+        Modifier debuff = new Modifier(-DebuffAttackAmount);
 
         values1 = new int[cardChosen.Count];
         values2 = new int[cardChosen.Count];
@@ -73,7 +73,7 @@ public class HolyTearsFusion : CreatureAbilities
         for (int i = dupCard.Count-1; i >= 0; i--)
         {
             values1[i] = cardChosen[i].instanceId;
-            values2[i] = DebuffAttackAmount;
+            values2[i] = -DebuffAttackAmount;
             cardChosen[i].namedStats["Attack"].AddModifier(debuff);
         }
         SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, values1, null, null, null, values2);

@@ -57,12 +57,12 @@ public class RingofConditionsFusion : CreatureAbilities
         if (cards.Count == 0)
             return;
         index = Random.Range(0, cards.Count);
-        // ExtraDamageAmount is applied as given. Whether it heals or hurts depends on its sign.
-        modifier = new Modifier(ExtraDamageAmount, 0);
+        // ExtraDamageAmount is taken off the card's Life.
+        modifier = new Modifier(-ExtraDamageAmount, 0);
         cardsId = new int[1];
         tempVals = new int[1];
         cardsId[0] = cards[index].instanceId;
-        tempVals[0] = ExtraDamageAmount;
+        tempVals[0] = -ExtraDamageAmount;
         cards[index].namedStats["Life"].AddModifier(modifier);
         // Sent as a second, separate ability report after the first.
         SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, cardsId, null, null, tempVals, null);
