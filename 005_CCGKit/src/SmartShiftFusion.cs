@@ -19,9 +19,8 @@ public class SmartShiftFusion : CreatureAbilities
         {
             Debug.Log("Less then 10");
             changeInMana = (int)value;
-            // The base increases by 2, not by value, while value is what gets reported as
-            // changeInMana.
-            invokerPlayer.namedStats["Mana"].baseValue += 2;
+            // The base increases by value, which is what gets reported as changeInMana.
+            invokerPlayer.namedStats["Mana"].baseValue += changeInMana;
         }
         else
         {
