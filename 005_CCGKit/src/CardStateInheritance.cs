@@ -212,9 +212,8 @@ public class CardAdvantageStates : CardStates
                     advantageStateDuration = new Dictionary<CardAdvantageState, int>();
                  
                 }
-                // Dictionary.Add throws if Unusal already has an entry, so a second apply without
-                // removing the first one fails here.
-                advantageStateDuration.Add(CardAdvantageState.Unusal,duration);
+                // A second apply before the first is removed sets the duration anew.
+                advantageStateDuration[CardAdvantageState.Unusal] = duration;
                 Debug.Log("Unusal State applied, you will avoid damage");
                 break;
             case CardAdvantageState.ActionRestore:
