@@ -537,4 +537,123 @@ public class AbilityTests
         Application.logMessageReceived -= log;
         Assert.Empty(Host.Exceptions);
     }
+
+    /// <summary>A fusion ability as its asset would hold it, value 1 unless set.</summary>
+    static T Fusion<T>(System.Action<T> set) where T : CreatureAbilities
+    {
+        var ability = ScriptableObject.CreateInstance<T>();
+        ability.value = 1;
+        set(ability);
+        return ability;
+    }
+
+    /// <summary>How many cards of the board the invoke changes the stat of.</summary>
+    static int Hit(List<RuntimeCard> board, string stat, System.Action invoke)
+    {
+        var before = board.Select(x => x.namedStats[stat].effectiveValue).ToArray();
+        invoke();
+        return board.Where((x, i) => x.namedStats[stat].effectiveValue != before[i]).Count();
+    }
+
+    // The fusions' target counts stay as their assets hold them: invoked first against the
+    // human's empty board (which Ring of Conditions and Extra Support pass over) and Holy Tears'
+    // boost among the human's two "Fire 1", each later reaches three of the AI's five creatures.
+    [Fact]
+    public void FusionTargetCountsHoldAfterSmallerBoards()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, FiveEach(0, 0));
+        OnlineMultiplayerManager.currentType = OnlineMultiplayerManager.GameType.GameType1;
+        for (int turn = 0; turn < 5; turn++)
+        {
+            UntilMyTurn(human);
+            human.gameUI.endTurnButton.OnMouseDown();
+        }
+        UntilMyTurn(human);
+        Host.RunFor(0.5f);
+        var (me, ai) = (Server(1), Server(99));
+        var (mine, theirs) = (me.namedZones["Board"].cards, ai.namedZones["Board"].cards);
+        Assert.Equal(5, theirs.Count);
+        var crystal = Fusion<CrystalChargerFusion>(x => (x.AttackCardCount, x.CardCount) = (3, 0));
+        var tears = Fusion<HolyTearsFusion>(x => (x.value, x.DebuffCardCount, x.BuffCardCount, x.DebuffAttackAmount, x.BuffAttackAmount) = (0, 3, 3, 1, 1));
+        var ring = Fusion<RingofConditionsFusion>(x => (x.TargetCardNumber, x.ExtraDamageAmount) = (3, 0));
+        var wave = Fusion<WaveOfLuckFusion>(x => x.targetNumber = 3);
+
+        foreach (var fusion in new CreatureAbilities[] { crystal, tears, ring, wave, Fusion<ExtraSupportFusion>(x => { }) })
+            fusion.CardAbilityInvoke(theirs[0], ai, null, me);
+        Play(human, 0);
+        Play(human, 0);
+        tears.CardAbilityInvoke(mine[0], me, null, me);
+
+        foreach (var fusion in new CreatureAbilities[] { crystal, ring, wave })
+            Assert.Equal(3, Hit(theirs, "Life", () => fusion.CardAbilityInvoke(mine[0], me, null, ai)));
+        Assert.Equal(3, Hit(theirs, "Attack", () => tears.CardAbilityInvoke(mine[0], me, null, ai)));
+        Assert.Equal(3, Hit(theirs, "Attack", () => tears.CardAbilityInvoke(theirs[0], ai, null, me)));
+        Host.RunFor(0.5f);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // The fusions' amounts go the way their names say: Earth Wave's damage and Holy Tears' attack
+    // debuff take 1 from the AI's "Fire 1" (life 2, attack 2) on both sides, Ring of Conditions'
+    // extra damage 1 from the human's own, and Smart Shift raises mana by its value, 3.
+    [Fact]
+    public void FusionAmountsChangeCardsAndManaAsNamed()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 0);
+        AfterAnAITurn(human, 0);
+        var theirs = human.opponentBoardCards.Single().card;
+        var (me, ai) = (Server(1), Server(99));
+        var (mine, target) = (me.namedZones["Board"].cards.Single(), ai.namedZones["Board"].cards.Single());
+        var mana = me.namedStats["Mana"].effectiveValue;
+
+        Fusion<EarthWaveFusion>(x => x.DamageAmount = 1).CardAbilityInvoke(mine, me, null, ai);
+        Fusion<HolyTearsFusion>(x => (x.value, x.DebuffAttackAmount) = (0, 1)).CardAbilityInvoke(mine, me, null, ai);
+        Fusion<RingofConditionsFusion>(x => (x.value, x.ExtraDamageAmount) = (0, 1)).CardAbilityInvoke(mine, me, null, me);
+        Fusion<SmartShiftFusion>(x => x.value = 3).CardAbilityInvoke(mine, me, null, ai);
+        Host.RunFor(1);
+
+        Assert.Equal((1, 1), (target.namedStats["Life"].effectiveValue, target.namedStats["Attack"].effectiveValue));
+        Assert.Equal((1, 1), (theirs.namedStats["Life"].effectiveValue, theirs.namedStats["Attack"].effectiveValue));
+        Assert.Equal(1, mine.namedStats["Life"].effectiveValue);
+        Assert.Equal(mana + 3, me.namedStats["Mana"].effectiveValue);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // Extra Support's delay after its boost holds up no frame: the invoke returns at once.
+    [Fact]
+    public void ExtraSupportDoesNotBlockTheCaller()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 0);
+        UntilMyTurn(human);
+        Play(human, 0);
+        var card = Server(1).namedZones["Board"].cards.Single();
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+
+        Fusion<ExtraSupportFusion>(x => { }).CardAbilityInvoke(card, Server(1), null, Server(1));
+
+        Assert.InRange(clock.ElapsedMilliseconds, 0, 1000);
+        Assert.Equal(3, card.namedStats["Life"].effectiveValue);
+        Assert.Empty(Host.Exceptions);
+    }
+
+    // I3: "Unusal" put on a creature a second time, before the first is taken off, reaches the
+    // client again like any state.
+    [Fact]
+    public void AStateAppliedTwiceReachesTheClientTwice()
+    {
+        using var backend = new BackendFixture();
+        var human = AbilityBattle(backend, 0);
+        UntilMyTurn(human);
+        var mine = Play(human, 0);
+        var card = Server(1).namedZones["Board"].cards.Single();
+
+        card.cardAdvantageStates.ApplyCardAdvantageState(card, card, CardAdvantageState.Unusal, 2);
+        card.cardAdvantageStates.ApplyCardAdvantageState(card, card, CardAdvantageState.Unusal, 2);
+        Host.RunFor(0.5f);
+
+        Assert.Equal(new[] { CardAdvantageState.Unusal, CardAdvantageState.Unusal }, mine.card.cardAdvantageStates.advantageStates);
+        Assert.Empty(Host.Exceptions);
+    }
 }
