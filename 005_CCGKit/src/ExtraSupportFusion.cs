@@ -4,19 +4,24 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 
 /// <summary>
-/// Adds value to the Life of one random card on the target player's board. An empty board throws.
+/// Adds value to the Life of one random card on the target player's board. It does nothing when
+/// that board is empty.
 /// </summary>
 [CreateAssetMenu(fileName = "ExtraSupport", menuName = "CreatureAbility/Fusion/ExtraSupport")]
 public class ExtraSupportFusion : CreatureAbilities
 {
-    public override  void CardAbilityInvoke(RuntimeCard invokerCard, PlayerInfo invokerPlayer, RuntimeCard targetCard, PlayerInfo targetPlayer)
+    public override async void CardAbilityInvoke(RuntimeCard invokerCard, PlayerInfo invokerPlayer, RuntimeCard targetCard, PlayerInfo targetPlayer)
     {
         base.CardAbilityInvoke(invokerCard, invokerPlayer, targetCard, targetPlayer);
 
         List<RuntimeCard> cardList = targetPlayer.namedZones["Board"].cards;
+        if (cardList.Count <= 0)
+        {
+            return;
+        }
 
         int index = Random.Range(0, cardList.Count);
-        Modifier buff = new Modifier((int)value);
+        Modifier buff = new Modifier(Mathf.RoundToInt(value));
 
         cardList[index].namedStats["Life"].AddModifier(buff);
 
@@ -37,9 +42,8 @@ public class ExtraSupportFusion : CreatureAbilities
             return 42; // value is discarded
         });
 
-        // Blocks the calling thread for two seconds, which stalls the frame if this runs on
-        // Unity's main thread.
-        x.Wait(); // waits until the Task completes
+        // Awaited, so the calling thread (Unity's main thread) is not held up for the two seconds.
+        await x; // waits until the Task completes
 
 
         //end delay

@@ -26,7 +26,7 @@ public class HolyTearsFusion : CreatureAbilities
         int[] values1 = new int[otherPlayerCards.Count];
         int[] values2 = new int[otherPlayerCards.Count];
 
-        Modifier debuff1 = new Modifier((int)value);
+        Modifier debuff1 = new Modifier(Mathf.RoundToInt(value));
         for (int i = otherPlayerCards.Count - 1; i >= 0; i--)
         {
             values1[i] = otherPlayerCards[i].instanceId;
@@ -41,15 +41,16 @@ public class HolyTearsFusion : CreatureAbilities
         Dictionary<int, RuntimeCard> dupCard = new Dictionary<int, RuntimeCard>();
         List<RuntimeCard> cardChosen = new List<RuntimeCard>();
 
-        // The clamp overwrites the asset field, so it carries over to later invokes. The retry
-        // loop below needs it to terminate.
-        if(DebuffCardCount> otherPlayerCards.Count)
+        // The clamp goes to a local, so the asset field keeps its configured count for later
+        // invokes. The retry loop below needs it to terminate.
+        int debuffCardCount = DebuffCardCount;
+        if(debuffCardCount> otherPlayerCards.Count)
         {
-            DebuffCardCount = otherPlayerCards.Count;
+            debuffCardCount = otherPlayerCards.Count;
         }
             
         
-        while (val < DebuffCardCount)
+        while (val < debuffCardCount)
         {
 
             valCount = UnityEngine.Random.Range(0, otherPlayerCards.Count);
@@ -62,7 +63,7 @@ public class HolyTearsFusion : CreatureAbilities
             }
         
         }
-        Modifier debuff = new Modifier(DebuffAttackAmount);
+        Modifier debuff = new Modifier(-DebuffAttackAmount);
 
         values1 = new int[cardChosen.Count];
         values2 = new int[cardChosen.Count];
@@ -72,7 +73,7 @@ public class HolyTearsFusion : CreatureAbilities
         for (int i = dupCard.Count-1; i >= 0; i--)
         {
             values1[i] = cardChosen[i].instanceId;
-            values2[i] = DebuffAttackAmount;
+            values2[i] = -DebuffAttackAmount;
             cardChosen[i].namedStats["Attack"].AddModifier(debuff);
         }
         SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, values1, null, null, null, values2);
@@ -89,12 +90,13 @@ public class HolyTearsFusion : CreatureAbilities
             return;
         }
         // The cap is Count-1 because the invoker is excluded. Without it the draw loop would never
-        // finish.
-        if (BuffCardCount > PlayerCards.Count-1)
+        // finish. It goes to a local, so the asset field keeps its configured count.
+        int buffCardCount = BuffCardCount;
+        if (buffCardCount > PlayerCards.Count-1)
         {
-            BuffCardCount = PlayerCards.Count-1;
+            buffCardCount = PlayerCards.Count-1;
         }
-        while (val < BuffCardCount)
+        while (val < buffCardCount)
         {
 
             valCount = UnityEngine.Random.Range(0, PlayerCards.Count);

@@ -21,13 +21,14 @@ public class RingofConditionsFusion : CreatureAbilities
         List<RuntimeCard> selectedCards = new List<RuntimeCard>();
         int l = 0;
         int index = 0;
-        // This clamp writes to the asset field itself, so a small board lowers TargetCardNumber
-        // for every later invoke of this asset.
-        if (cards.Count < TargetCardNumber)
-            TargetCardNumber = cards.Count;
+        // The clamp goes to a local, so a small board leaves TargetCardNumber as configured for
+        // later invokes of this asset.
+        int targetCardNumber = TargetCardNumber;
+        if (cards.Count < targetCardNumber)
+            targetCardNumber = cards.Count;
         // Draws are repeated until unique indices are found. The clamp above guarantees the loop
         // can finish; with an empty board it never runs.
-        while(l < TargetCardNumber)
+        while(l < targetCardNumber)
         {
             index = Random.Range(0, cards.Count);
 
@@ -41,7 +42,7 @@ public class RingofConditionsFusion : CreatureAbilities
             }
         }
 
-        Modifier modifier = new Modifier((int)value, 0);
+        Modifier modifier = new Modifier(Mathf.RoundToInt(value), 0);
         int[] cardsId = new int[targetCards.Count];
         int[] tempVals = new int[targetCards.Count];
         for (int i = selectedCards.Count - 1; i >= 0; i--)
@@ -52,14 +53,16 @@ public class RingofConditionsFusion : CreatureAbilities
         }
         SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, cardsId, null, null, tempVals, null);
         // The extra target is drawn independently, so it may be a card already hit above. An empty
-        // board throws here.
+        // board has none.
+        if (cards.Count == 0)
+            return;
         index = Random.Range(0, cards.Count);
-        // ExtraDamageAmount is applied as given. Whether it heals or hurts depends on its sign.
-        modifier = new Modifier(ExtraDamageAmount, 0);
+        // ExtraDamageAmount is taken off the card's Life.
+        modifier = new Modifier(-ExtraDamageAmount, 0);
         cardsId = new int[1];
         tempVals = new int[1];
         cardsId[0] = cards[index].instanceId;
-        tempVals[0] = ExtraDamageAmount;
+        tempVals[0] = -ExtraDamageAmount;
         cards[index].namedStats["Life"].AddModifier(modifier);
         // Sent as a second, separate ability report after the first.
         SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, cardsId, null, null, tempVals, null);
