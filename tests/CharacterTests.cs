@@ -86,7 +86,8 @@ public class CharacterTests
     }
 
     // E1: the saved outfit is downloaded and put on, then the picture goes up as a new avatar;
-    // with an avatar on record, the next picture overwrites it at the same address.
+    // with an avatar on record, the next picture overwrites it at the same address; with the
+    // server gone, neither overwriting nor uploading anew changes the picture on record.
     [Fact]
     public void PlayerIsDressedFromTheSavedOutfitAndItsPictureUploaded()
     {
@@ -124,6 +125,16 @@ public class CharacterTests
         shot.takeScreenshot();
         Assert.True(Host.RunUntil(() => Width(backend.Server.Files[key]) == 128, 10));
         Assert.Equal(backend.Server.FileUrl(key), LeagueManager.Instance.userDetails.data.tcgAvatar);
+
+        backend.Server.Stop();
+
+        shot.takeScreenshot();
+        Host.RunFor(3);
+        Assert.Equal(backend.Server.FileUrl(key), LeagueManager.Instance.userDetails.data.tcgAvatar);
+        LeagueManager.Instance.userDetails.data.tcgAvatar = "";
+        shot.takeScreenshot();
+        Host.RunFor(3);
+        Assert.Equal("", LeagueManager.Instance.userDetails.data.tcgAvatar);
         Assert.Empty(Host.Exceptions);
     }
 
@@ -219,46 +230,6 @@ public class CharacterTests
         Assert.Equal(4, tries);
         Assert.Equal("MDpant", model.GetComponent<Equipment>().wornLegs.name);
         Assert.Equal("hoodie", model.GetComponent<Equipment>().wornChest.name);
-        Assert.Empty(Host.Exceptions);
-    }
-
-    // E1: with the server gone, neither overwriting the picture nor uploading a new one changes the
-    // profile picture on record.
-    [Fact]
-    public void APictureThatCannotGoUpLeavesTheProfilePicture()
-    {
-        using var backend = new BackendFixture();
-        backend.SignIn();
-        Host.Load(() =>
-        {
-            new GameObject("OnlineMultiplayerManager").AddComponent<OnlineMultiplayerManager>();
-            new GameObject("PhotonNetworkManager").AddComponent<PhotonNetworkManager>();
-            new GameObject("LeagueManager").AddComponent<LeagueManager>();
-        });
-        File.WriteAllText(Application.persistentDataPath + "/SavingCharacterDataClass.json", Outfit(backend.Server));
-        MyScreenshotHandler shot = null;
-        Host.Load(() =>
-        {
-            var root = new GameObject("Player");
-            GameObject model = Model(root);
-            shot = Host.Fill(new GameObject("Camera").AddComponent<MyScreenshotHandler>());
-            shot.transform.SetParent(root.transform);
-            shot.isPlayer = true;
-            shot.camera.targetTexture = new RenderTexture(64, 64, 24);
-            model.GetComponent<DefaultClothes>().screenshotHandler = shot;
-            model.AddComponent<GetCharacterFromWELRANIX>();
-        });
-        Assert.True(Host.RunUntil(() => LeagueManager.Instance.userDetails?.data.tcgAvatar != null, 30));
-        string avatar = LeagueManager.Instance.userDetails.data.tcgAvatar;
-        backend.Server.Stop();
-
-        shot.takeScreenshot();
-        Host.RunFor(3);
-        Assert.Equal(avatar, LeagueManager.Instance.userDetails.data.tcgAvatar);
-        LeagueManager.Instance.userDetails.data.tcgAvatar = "";
-        shot.takeScreenshot();
-        Host.RunFor(3);
-        Assert.Equal("", LeagueManager.Instance.userDetails.data.tcgAvatar);
         Assert.Empty(Host.Exceptions);
     }
 }

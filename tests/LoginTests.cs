@@ -35,7 +35,8 @@ public class LoginTests
         Assert.Equal("NEW DECK", (string)JArray.Parse(File.ReadAllText(Application.persistentDataPath + "/decks.json"))[0]["name"]);
     }
 
-    // A3: every log line goes to the file; the upload posts it to the server, which keeps it.
+    // A3: every log line goes to the file; the upload posts it to the server, which keeps it; after
+    // an upload that gets no answer (the file had gone, so there was nothing to send) logging goes on.
     [Fact]
     public void GameLoggerWritesUploadsAndClearsTheLog()
     {
@@ -58,6 +59,12 @@ public class LoginTests
         Assert.Contains("second line", Read());
         logger.ClearLogs();
         Assert.DoesNotContain("second line", Read());
+
+        File.Delete(file);
+        logger.UploadLogFile();
+        Host.RunFor(1);
+        Debug.Log("after the upload");
+        Assert.Contains("after the upload", Read());
         Assert.Empty(Host.Exceptions);
     }
 
@@ -97,25 +104,5 @@ public class LoginTests
         string deadApi = stopped.Start();
         stopped.Stop();
         Assert.Null(BackendFixture.Await(PlayerRepository.GetLeaguedata(deadApi, token)));
-    }
-
-    // A3: logging goes on in the file after an upload that gets no answer (here the file had gone,
-    // so there was nothing to send).
-    [Fact]
-    public void GameLoggerGoesOnAfterAnUnansweredUpload()
-    {
-        using var backend = new BackendFixture();
-        backend.SignIn();
-        GameLogger logger = null;
-        Host.Load(() => logger = new GameObject("GameLogger").AddComponent<GameLogger>());
-        string file = Path.Combine(Application.persistentDataPath, "GameLogs", "GameClientLog.txt");
-        string Read() { using var reader = new StreamReader(new FileStream(file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite)); return reader.ReadToEnd(); }
-
-        File.Delete(file);
-        logger.UploadLogFile();
-        Host.RunFor(1);
-        Debug.Log("after the upload");
-        Assert.Contains("after the upload", Read());
-        Assert.Empty(Host.Exceptions);
     }
 }
