@@ -335,9 +335,8 @@ public static class PlayerRepository
     /// </summary>
     public static async Task<string> UploadLoggerFile(string apiUrl,string loginToken)
     {
-        string path;
-        path = Application.persistentDataPath + "/GameLogs";
-        string filePath = (Path.Combine(path, "GameClientLog.txt"));
+        string path = Application.persistentDataPath + "/GameLogs";
+        string filePath = Path.Combine(path, "GameClientLog.txt");
         Debug.Log(filePath);
 
         if (!File.Exists(filePath))
