@@ -16,16 +16,16 @@ public class SetBackGroundReSize : MonoBehaviour
     /// </summary>
     public void ScreenResolution()
     {
-        float num = (float)Screen.width / (float)Screen.height;
-        if (num <= 2.17f && num > 1.78f)
+        float aspectRatio = (float)Screen.width / Screen.height;
+        if (aspectRatio <= 2.17f && aspectRatio > 1.78f)
         {
             RawImageObj.sizeDelta = new Vector2(2131.2f, 1198.8f);
         }
-        else if (num <= 1.78f && num > 1.6f)
+        else if (aspectRatio <= 1.78f && aspectRatio > 1.6f)
         {
             RawImageObj.sizeDelta = new Vector2(1920f, 1080f);
         }
-        else if (num < 1.6f)
+        else if (aspectRatio < 1.6f)
         {
             RawImageObj.sizeDelta = new Vector2(2246.4f, 1263.6f);
         }
