@@ -9,6 +9,6 @@ public class SampleScene : MonoBehaviour
 	/// </summary>
 	private void Update()
 	{
-		base.transform.Rotate(0f, RotateY * Time.deltaTime, 0f);
+		transform.Rotate(0f, RotateY * Time.deltaTime, 0f);
 	}
 }
