@@ -37,7 +37,7 @@ public class SplashScreenUiController : MonoBehaviour
     public void HandleLoginButton()
     {
         // Without a button parent there is nothing to toggle.
-        if (!(loginButtonParent != null))
+        if (loginButtonParent == null)
         {
             return;
         }
