@@ -17,8 +17,7 @@ public class StoneCannon : CreatureAbilities
 	/// <returns>returns true for run card ability otherwise false</returns>
 	public override bool CheckCards(BoardCreature creature, List<BoardCreature> opponentCards, List<BoardCreature> ownerCard = null, int handzoneCard = 0)
 	{
-		var result = Decrease(opponentCards, creature);
-		return result;
+		return Decrease(opponentCards, creature);
 	}
 
 	/// <summary>
