@@ -19,10 +19,9 @@ public class WoodAbsorb : CreatureAbilities
 		{
 			if (element == opponentcard.elementType.CurrentElement)
 			{
-				RuntimeCard runtimeCards = runtimeCard;
-				if (runtimeCards.namedStats["Life"].originalValue > runtimeCards.namedStats["Life"].effectiveValue)
+				if (runtimeCard.namedStats["Life"].originalValue > runtimeCard.namedStats["Life"].effectiveValue)
 				{
-					int diffrence = runtimeCards.namedStats["Life"].originalValue - runtimeCards.namedStats["Life"].effectiveValue;
+					int diffrence = runtimeCard.namedStats["Life"].originalValue - runtimeCard.namedStats["Life"].effectiveValue;
 					// Heal capped at the missing life: original 10, effective 4 heals 3 with
 					// ConstantValue 3, or 6 with 8.
 					if (ConstantValue < diffrence)
