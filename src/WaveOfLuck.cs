@@ -12,7 +12,7 @@ public class WaveOfLuck : CreatureAbilities
 	/// </summary>
 	/// <param name="creature">creature that needs to be check</param>
 	/// <returns>returns true for run card ability otherwise false</returns>
-	public override bool CheckCards(BoardCreature creature, List<BoardCreature> opponentCards, List<BoardCreature> ownerCard = null, int h = 0)
+	public override bool CheckCards(BoardCreature creature, List<BoardCreature> opponentCards, List<BoardCreature> ownerCard = null, int handzoneCard = 0)
 	{
 
 		DammageCards(opponentCards, creature);
