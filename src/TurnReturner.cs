@@ -31,10 +31,10 @@ public class TurnReturner : CreatureAbilities
 				{
 					var abilityCard = card.card;
 					// Missing life: original 8, effective 5 gives 3, which restores the card to 8.
-					var currentHealth = abilityCard.namedStats["Life"].originalValue - abilityCard.namedStats["Life"].effectiveValue;
-					if (currentHealth > 0)
+					var missingLife = abilityCard.namedStats["Life"].originalValue - abilityCard.namedStats["Life"].effectiveValue;
+					if (missingLife > 0)
 					{
-						UpdateLife(currentHealth, card.card, creature.card);
+						UpdateLife(missingLife, card.card, creature.card);
 						// Only the first damaged one in rank order is restored.
 						break;
 					}

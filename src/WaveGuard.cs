@@ -42,10 +42,10 @@ public class WaveGuard : CreatureAbilities
 				else
 				{
 					// Missing life; undamaged cards are skipped and do not count toward nbCard.
-					int currentHealth = card.card.namedStats["Life"].originalValue - card.card.namedStats["Life"].effectiveValue;
-					if (currentHealth > 0)
+					int missingLife = card.card.namedStats["Life"].originalValue - card.card.namedStats["Life"].effectiveValue;
+					if (missingLife > 0)
 					{
-						UpdateLife(currentHealth, card.card, creature.card);
+						UpdateLife(missingLife, card.card, creature.card);
 						cardCount++;
 					}
 				}
