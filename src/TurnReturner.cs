@@ -13,9 +13,9 @@ public class TurnReturner : CreatureAbilities
 	/// <returns>returns true for run card ability otherwise false</returns>
 	public override bool CheckCards(BoardCreature creature, List<BoardCreature> opponentCards, List<BoardCreature> ownerCard, int handzoneCard = 0)
 	{
-		var sortedplayer = ItemsGenerator.instance.returnCurrentPlayer();
+		var currentPlayer = ItemsGenerator.instance.returnCurrentPlayer();
 		// RuntimeCards of the current player; Contains below compares these, not board creatures.
-		var runtimecardPlayer = ItemsGenerator.instance.returnCards(sortedplayer);
+		var runtimecardPlayer = ItemsGenerator.instance.returnCards(currentPlayer);
 		var sortedCard = ItemsGenerator.instance.cards;
 		if (sortedCard.Count == 0 && ItemsGenerator.instance.returnAllCreature().Count > 0)
 		{
@@ -57,8 +57,8 @@ public class TurnReturner : CreatureAbilities
 	{
 		// Ignores board counts; available when the current player has at least one Ability-type
 		// card.
-		var sortedplayer = ItemsGenerator.instance.returnCurrentPlayer();
-		var runtimecardPlayer = ItemsGenerator.instance.returnCards(sortedplayer);
+		var currentPlayer = ItemsGenerator.instance.returnCurrentPlayer();
+		var runtimecardPlayer = ItemsGenerator.instance.returnCards(currentPlayer);
 
 		int abilityCardCount = 0;
 		foreach (var card in runtimecardPlayer)
