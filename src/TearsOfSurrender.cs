@@ -30,8 +30,8 @@ public class TearsOfSurrender : CreatureAbilities
 				// Current life is parsed from the health label.
 				int currentlife = int.Parse(cards.healthText.text);
 				// Half of the original life, rounded down: 9 gives 4.
-				var maxLife = runtimecard.namedStats["Life"].originalValue / 2;
-				var result = maxLife - currentlife;
+				var halfOriginalLife = runtimecard.namedStats["Life"].originalValue / 2;
+				var result = halfOriginalLife - currentlife;
 				// Cards at full life are skipped.
 				if (currentlife != runtimecard.namedStats["Life"].originalValue)
 				{
@@ -39,13 +39,13 @@ public class TearsOfSurrender : CreatureAbilities
 					// current 3 becomes 8.
 					if (cards.card.namedStats["Life"].effectiveValue > 0 && result >= 0)
 					{
-						UpdateLife(maxLife, cards.card, creature.card);
+						UpdateLife(halfOriginalLife, cards.card, creature.card);
 					}
 					else
 					{
 						// Above half it regains twice the half minus current life: original 10,
 						// current 7 regains 3; original 9, current 7 regains 1.
-						var passResult = maxLife - Mathf.Abs(result);
+						var passResult = halfOriginalLife - Mathf.Abs(result);
 						UpdateLife(passResult, cards.card, creature.card);
 					}
 				   
