@@ -15,7 +15,7 @@ public class WaveOfLuckFusion : CreatureAbilities
         base.CardAbilityInvoke(invokerCard, invokerPlayer, targetCard, targetPlayer);
         var cards = targetPlayer.namedZones["Board"].cards;
 
-        int l = 0;
+        int selectedCount = 0;
         Dictionary<int, RuntimeCard> slectedTargets = new Dictionary<int, RuntimeCard>();
         var finalTargets = new List<RuntimeCard>();
         int index = (0);
@@ -25,7 +25,7 @@ public class WaveOfLuckFusion : CreatureAbilities
             targets = cards.Count;
         // The loop uses != and not <, so it relies on the clamp above. An empty board gives 0
         // targets and skips the loop.
-        while (l != targets)
+        while (selectedCount != targets)
         {
            
             index = Random.Range(0,cards.Count);
@@ -34,7 +34,7 @@ public class WaveOfLuckFusion : CreatureAbilities
             {
                 slectedTargets.Add(index, cards[index]);
                 finalTargets.Add(cards[index]);
-                l++;
+                selectedCount++;
             }
         }
         // Unlike the other fusions, this modifier carries duration.
