@@ -18,7 +18,7 @@ public class WaveOfLuckFusion : CreatureAbilities
         int selectedCount = 0;
         Dictionary<int, RuntimeCard> slectedTargets = new Dictionary<int, RuntimeCard>();
         var finalTargets = new List<RuntimeCard>();
-        int index = (0);
+        int index = 0;
         // The clamp goes to a local, so later invokes keep the configured count.
         int targets = targetNumber;
         if (cards.Count < targets)
