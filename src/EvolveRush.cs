@@ -43,17 +43,17 @@ public class EvolveRush : CreatureAbilities
         }
         // Then damages the first two opponent cards in rank order; the check uses originalValue,
         // so cards already at zero life can still be hit.
-        var a = 0;
+        var hits = 0;
         foreach (var item in creatures)
         {
             if ( item != null && item.card.cardType.name != "Ability" && item.card.namedStats["Life"].originalValue > 0 )
             { 
-                if (a == 2)
+                if (hits == 2)
                     break;
                 if (opponentcards.Contains(item))
                 {
                     UpdateLife(-DamageCard, item.card, thisCreature.card);
-                    a++;
+                    hits++;
                 }
             }
 

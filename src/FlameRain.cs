@@ -21,21 +21,21 @@ public class FlameRain : CreatureAbilities
             copy.Sort((x, y) => x.CardRank.CompareTo(y.CardRank));
             localcards = copy;
         }
-        int a = 0;
+        int hits = 0;
         foreach (var item in localcards)
         {
             if ( item != null && item.card.cardType.name != "Ability" && item.card.namedStats["Life"].effectiveValue > 0)
             {
                 // Checked before each hit so no more than nbCard cards take damage; the early
                 // return skips the empty-list check.
-                if (a >= nbCard)
+                if (hits >= nbCard)
                 {
                     return true;
                 }
                 if (opponentCards.Contains(item))
                 {
                     UpdateLife(-Dammage, item.card, creature.card);
-                    a ++;
+                    hits ++;
                 }
                 
             }
