@@ -35,12 +35,12 @@ public class FiordTerror : CreatureAbilities
         {
             if ( item != null && item.card.cardType.name != "Ability" && item.card.namedStats["Attack"].effectiveValue > 0 && opponentCards.Contains(item))
             {
-                int value = item.card.namedStats["Attack"].effectiveValue;
+                int attack = item.card.namedStats["Attack"].effectiveValue;
                 // Example: attack 50 at percent 30 gives a reduction of 15; integer math
                 // truncates.
-                int valu = value * percent /100;
+                int reduction = attack * percent /100;
                 
-                UpdateAttack(-valu, item.card, thiscreature.card);
+                UpdateAttack(-reduction, item.card, thiscreature.card);
                 return;
             }
 
