@@ -37,9 +37,9 @@ public class FireGazer : CreatureAbilities
             if ( item != null && item.card.cardType.name != "Ability" && item.card.namedStats["Life"].effectiveValue > 0 && ownercards.Contains(item))
             {
                 var card = item.card;
-                int value = int.Parse(item.healthText.text);
-                if (card.namedStats["Life"].originalValue > value)
-                {   var change = card.namedStats["Life"].originalValue - value;
+                int shownLife = int.Parse(item.healthText.text);
+                if (card.namedStats["Life"].originalValue > shownLife)
+                {   var change = card.namedStats["Life"].originalValue - shownLife;
                     if (ConstantValue < change)
                     {
                         UpdateLife(ConstantValue, item.card, thisCreature.card);
