@@ -18,9 +18,9 @@ public class DualSpike : CreatureAbilities
         RuntimeCard c = card.card;
 
         var life = c.namedStats["Life"].effectiveValue;
-        var at = c.namedStats["Attack"].effectiveValue;
+        var attack = c.namedStats["Attack"].effectiveValue;
         int add = (life * boostpercent)/100;
-        int minus = -(decreasepercent * at) / 100;
+        int minus = -(decreasepercent * attack) / 100;
         UpdateAttackAndLife(add, c, c, minus);
     }
 }
