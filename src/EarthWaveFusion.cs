@@ -19,33 +19,33 @@ public class EarthWaveFusion : CreatureAbilities
         if(invokerCard.currentEffectCreature==0)
         {
             List<RuntimeCard> opponentCards = targetPlayer.namedZones["Board"].cards;
-            int[] values1 = new int[opponentCards.Count];
-            int[] values2 = new int[opponentCards.Count];
+            int[] targetCardIds = new int[opponentCards.Count];
+            int[] damageVals = new int[opponentCards.Count];
             Modifier debuff = new Modifier(-DamageAmount);
 
 
             for (int i = opponentCards.Count - 1; i >= 0; i--)
             {
-                values1[i] = opponentCards[i].instanceId;
-                values2[i] = -DamageAmount;
+                targetCardIds[i] = opponentCards[i].instanceId;
+                damageVals[i] = -DamageAmount;
                 opponentCards[i].namedStats["Life"].AddModifier(debuff);
             }
             Debug.Log("Earth Wave Fusion Ability1 Invoked");
-            SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, values1, null, null, values2, null);
+            SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, targetCardIds, null, null, damageVals, null);
         }
         
         if (invokerCard.currentEffectCreature > 0)
         {
-            int[] values1 = new int[1];
-            int[] values2 = new int[1];
+            int[] invokerCardIds = new int[1];
+            int[] attackVals = new int[1];
             Modifier buff = new Modifier(Mathf.RoundToInt(value));
             
             invokerCard.namedStats["Attack"].AddModifier(buff);
-            values1[0] = invokerCard.instanceId;
-            values2[0] = Mathf.RoundToInt(value);
+            invokerCardIds[0] = invokerCard.instanceId;
+            attackVals[0] = Mathf.RoundToInt(value);
             
             Debug.Log("Earth Wave Fusion Ability2 Invoked");
-            SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, null, values1, null, null, values2);
+            SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, null, invokerCardIds, null, null, attackVals);
         }
         // The counter advances on every call, so the damage branch runs only once per card.
         invokerCard.currentEffectCreature++;

@@ -25,12 +25,12 @@ public class ExtraSupportFusion : CreatureAbilities
 
         cardList[index].namedStats["Life"].AddModifier(buff);
 
-        int[] values1 = new int [1];
-        int[] values2 = new int[1];
-        values1[0] = cardList[index].instanceId;
-        values2[0] = Mathf.RoundToInt(value);
+        int[] targetCardIds = new int [1];
+        int[] lifeVals = new int[1];
+        targetCardIds[0] = cardList[index].instanceId;
+        lifeVals[0] = Mathf.RoundToInt(value);
 
-        SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, values1, null, null, values2, null);
+        SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, targetCardIds, null, null, lifeVals, null);
 
 
         //delay play invoke
