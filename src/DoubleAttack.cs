@@ -29,13 +29,13 @@ public class DoubleAttack : CreatureAbilities
         // only when the current opponent is this local player.
         if (GameObject.FindObjectOfType<DemoAIPlayer>()!=null)
         {
-            WecanSelectMessage df = new WecanSelectMessage();
+            WecanSelectMessage selectMessage = new WecanSelectMessage();
            
 
 
             // The event carries the shared sequence id from GameEventManager so the opponent can
             // replay events in order.
-            EventData eventData = new EventData { obj = JsonConvert.SerializeObject(df), eventcode = OnlineMultiplayerManager.Instance.WecanSelect, eventSquenceId = GameEventManager.eventSquenceId };
+            EventData eventData = new EventData { obj = JsonConvert.SerializeObject(selectMessage), eventcode = OnlineMultiplayerManager.Instance.WecanSelect, eventSquenceId = GameEventManager.eventSquenceId };
             GameEventManager.EventlistP1.Add(eventData);
             object[] content = new object[] { JsonConvert.SerializeObject(eventData) };
 
@@ -44,8 +44,8 @@ public class DoubleAttack : CreatureAbilities
         {
             if (GameUI.Instance.player.gameState.currentOpponent.netId == GameUI.Instance.player.playerInfo.netId)
             {
-                WecanSelectMessage df = new WecanSelectMessage();
-                EventData eventData = new EventData { obj = JsonConvert.SerializeObject(df), eventcode = OnlineMultiplayerManager.Instance.WecanSelect, eventSquenceId = GameEventManager.eventSquenceId };
+                WecanSelectMessage selectMessage = new WecanSelectMessage();
+                EventData eventData = new EventData { obj = JsonConvert.SerializeObject(selectMessage), eventcode = OnlineMultiplayerManager.Instance.WecanSelect, eventSquenceId = GameEventManager.eventSquenceId };
                 GameEventManager.EventlistP1.Add(eventData);
                 object[] content = new object[] { JsonConvert.SerializeObject(eventData) };
             }
@@ -92,18 +92,18 @@ public class DoubleAttack : CreatureAbilities
         // the current player's cards with this same ability that has not been used yet.
         if (Creature == null)
         { // for sending opponent card
-            var payers = OnlineMultiplayerManager.Instance.AllMainDemoHumanPlayer[0].gameState.players.Find(x => x.netId == GameUI.Instance.player.gameState.currentPlayer.netId);
-            var card = ItemsGenerator.instance.returnCards(payers);
-            foreach (var item in card)
+            var currentPlayer = OnlineMultiplayerManager.Instance.AllMainDemoHumanPlayer[0].gameState.players.Find(x => x.netId == GameUI.Instance.player.gameState.currentPlayer.netId);
+            var cards = ItemsGenerator.instance.returnCards(currentPlayer);
+            foreach (var item in cards)
             {
                 item.SetupCreatureAbilitie();
                 if (item.creatureAbilities != null)
                 {
                     if (item.creatureAbilities.CardName == CardName)
                     {
-                        var v = ItemsGenerator.instance.returnCardInstanceid(item);
-                        if (!v.isAbilityUse)
-                            Creature = v;
+                        var boardCreature = ItemsGenerator.instance.returnCardInstanceid(item);
+                        if (!boardCreature.isAbilityUse)
+                            Creature = boardCreature;
                     }
                 }
             }
