@@ -165,7 +165,7 @@ public class GameSoundManager : Singleton<GameSoundManager>
     private int enterFirstTime = 0;
     private int destroyCardOne = 0;
     private int Lenght = 3;
-    List<int> list = new List<int>();
+    List<int> usedTracks = new List<int>();
     #endregion
 
     #region Unity Event Functions///////////////////////////////////////////////////////
@@ -369,15 +369,15 @@ public class GameSoundManager : Singleton<GameSoundManager>
         int value = UnityEngine.Random.Range(0, 3);
         // Clearing at three entries keeps the while loop below from spinning forever once every
         // value is taken.
-        if (list.Count == 3)
+        if (usedTracks.Count == 3)
         {
-            list.Clear();
+            usedTracks.Clear();
         }
-        while (list.Contains(value))
+        while (usedTracks.Contains(value))
         {
             value = UnityEngine.Random.Range(0, 3);
         }
-        list.Add(value);
+        usedTracks.Add(value);
         return value;
     }
 
