@@ -654,10 +654,10 @@ public class GameSoundManager : Singleton<GameSoundManager>
     /// </summary>
     private int GetRandom()
     {
-        int num = Random.Range(0, 4);
-        if (num == 0)
+        int roll = Random.Range(0, 4);
+        if (roll == 0)
             return 1;
-        else if (num == 1)
+        else if (roll == 1)
             return 2;
         else
             return 0;
