@@ -900,15 +900,14 @@ public class GameSoundManager : Singleton<GameSoundManager>
     {
         Debug.Log("Player Card Exposion");
         gamePlayAudioSourceMulti.PlayOneShot(AttackExplosion);
-        ServerRpcManager[] SRPC4 = FindObjectsOfType<ServerRpcManager>();
-        foreach (ServerRpcManager SRPC1 in SRPC4)
+        foreach (ServerRpcManager rpcManager in FindObjectsOfType<ServerRpcManager>())
         {
             // Only the instance this client controls sends the RPCs, so each client reports
             // ability completion once for its own player and not for every player in the scene.
-            if(SRPC1.gameObject.GetComponent<NetworkObject>().HasInputAuthority)
+            if(rpcManager.gameObject.GetComponent<NetworkObject>().HasInputAuthority)
             {
-                SRPC1.Rpc_AbilityDone();
-                SRPC1.Rpc_PlayerResumeInteraction(0);
+                rpcManager.Rpc_AbilityDone();
+                rpcManager.Rpc_PlayerResumeInteraction(0);
             }               
         }
     }
