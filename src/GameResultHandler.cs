@@ -81,7 +81,7 @@ public class GameResultHandler : MonoBehaviour
     public void setdata(string ratings,string win,string draw,string next,string Battle,string Fuel,string League,string xeta = "",string rank = "",string _pointsToAdd = "",string _pointsToDeduct = "")
     {
         string leaguename = getLeagueNane(League);
-        string num = getLeagueNum(League);
+        string leagueNumber = getLeagueNum(League);
 
 
         // The server string is parsed as a float, truncated toward zero and shown with the
@@ -106,7 +106,7 @@ public class GameResultHandler : MonoBehaviour
             nextText[i].text = next;
             TotalBattle[i].text = Battle;
             currentLeague[i].text =CustomLocalization.Instance.GetText( leaguename.Trim());
-            currentLeaguetext_2[i].text = num;
+            currentLeaguetext_2[i].text = leagueNumber;
             fuelText[i].text = Fuel;
             xetaText[i].text = xeta;
             rankText[i].text = rank;
@@ -175,8 +175,8 @@ public class GameResultHandler : MonoBehaviour
             }
             else
             {
-                var _DuelIDResponse = JsonConvert.DeserializeObject<GetFuelData>(www.downloadHandler.text);
-                fuelAmount = _DuelIDResponse.data.fuel_won;
+                var duelEndDetails = JsonConvert.DeserializeObject<GetFuelData>(www.downloadHandler.text);
+                fuelAmount = duelEndDetails.data.fuel_won;
                 fuelAMount.text = fuelAmount.ToString();
             }
             yield return null;
