@@ -35,7 +35,7 @@ public class GetopponentCloths : MonoBehaviour
 
     public Equipment equipment;
     public bool areAllCharacterItemsLoaded = false;
-    string dat;
+    string outfitJson;
     public GameObject parentObject;
     private void Awake()
     {
@@ -63,7 +63,7 @@ public class GetopponentCloths : MonoBehaviour
     /// </summary>
     public void updatecloth(string data)
     {
-        dat = data;
+        outfitJson = data;
         _CharacterData = JsonUtility.FromJson<SavingCharacterDataClass>(data);
         areAllCharacterItemsLoaded = false;
         StartCoroutine(processIenum());
@@ -214,7 +214,7 @@ public class GetopponentCloths : MonoBehaviour
                 // list once the last missing type is seen.
                 if (areShoesLoaded && isHairLoaded && isPantsLoaded && isShirtLoaded && eyes && skin && lips)
                 {
-                    GetComponent<DefaultClothes>().ApplySavedProperties(dat);
+                    GetComponent<DefaultClothes>().ApplySavedProperties(outfitJson);
                     // Waits one second after applying the saved properties before reporting
                     // loaded.
                     yield return new WaitForSeconds(1);
