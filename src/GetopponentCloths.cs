@@ -370,20 +370,20 @@ public class GetopponentCloths : MonoBehaviour
 
                 // i must parse to a valid index into _CharacterData.myItemObj, or int.Parse or the
                 // indexer throws. Only the first group that contains the item ID is searched.
-                foreach (var item in OnlineMultiplayerManager.Instance.data.data)
+                foreach (var category in OnlineMultiplayerManager.Instance.data.data)
                 {
-                    if (item.items.Find(x => x.id == _CharacterData.myItemObj[int.Parse(i)].ItemID) != null)
+                    if (category.items.Find(x => x.id == _CharacterData.myItemObj[int.Parse(i)].ItemID) != null)
                     {
-                        tempurl = item.items.Find(x => x.id == _CharacterData.myItemObj[int.Parse(i)].ItemID).assetLinkWindows;
+                        tempurl = category.items.Find(x => x.id == _CharacterData.myItemObj[int.Parse(i)].ItemID).assetLinkWindows;
                         // When the item has no Windows link, the last non-empty link in the same
                         // group is used instead.
                         if (string.IsNullOrEmpty(tempurl))
                         {
-                            foreach (var Items in item.items)
+                            foreach (var categoryItem in category.items)
                             {
-                                if (!string.IsNullOrEmpty(Items.assetLinkWindows))
+                                if (!string.IsNullOrEmpty(categoryItem.assetLinkWindows))
                                 {
-                                    tempurl = Items.assetLinkWindows;
+                                    tempurl = categoryItem.assetLinkWindows;
                                 }
 
                             }
@@ -512,10 +512,10 @@ public class GetopponentCloths : MonoBehaviour
                 if (bundle != null)
                 {
                     Debug.Log("bundle name" + bundle.name);
-                    GameObject _obj = bundle.LoadAsset<GameObject>(bundle.name);
+                    GameObject bundleAsset = bundle.LoadAsset<GameObject>(bundle.name);
                     // The new item gets a random ID from 0 to 999, and its prefab is the asset
                     // named after the bundle itself.
-                    gameObject.GetComponent<ItemDatabase>().itemList.Add(new Item(UnityEngine.Random.Range(0, 1000), clothName, "", clothName, name, _obj, "", "", ""));
+                    gameObject.GetComponent<ItemDatabase>().itemList.Add(new Item(UnityEngine.Random.Range(0, 1000), clothName, "", clothName, name, bundleAsset, "", "", ""));
                 }
                 // Unload(false) frees the bundle but keeps the loaded prefab, so the registered
                 // item stays usable.
@@ -631,11 +631,11 @@ public class GetopponentCloths : MonoBehaviour
     /// </summary>
     public Texture2D LoadTextuerfromFIle(string name)
     {
-        string url = OpponentTexturePath(name);
-        if (url == null)
+        string filePath = OpponentTexturePath(name);
+        if (filePath == null)
             return null;
             byte[] fileData;
-            fileData = File.ReadAllBytes(url);
+            fileData = File.ReadAllBytes(filePath);
             if (fileData != null)
             {
                 // The 4x4 DXT5 size is only a placeholder, because LoadImage resizes the texture
