@@ -305,20 +305,20 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
                     yield break;
                 }
                 
-                using (UnityWebRequest INEWuwr = UnityWebRequestTexture.GetTexture(iosurl))
+                using (UnityWebRequest uwr = UnityWebRequestTexture.GetTexture(iosurl))
                 {
-                    yield return INEWuwr.SendWebRequest();
+                    yield return uwr.SendWebRequest();
 
                     // Any failed request skips binding, and then the part keeps its current
                     // texture. On success the PNG is written only if no file is there yet, and it
                     // is bound in either case.
-                    if (INEWuwr.result != UnityWebRequest.Result.Success)
-                        Debug.Log(INEWuwr.error);
+                    if (uwr.result != UnityWebRequest.Result.Success)
+                        Debug.Log(uwr.error);
                     else
                     {
                         // The texture is re-encoded to PNG so that LoadTextuerfromFIle can read it
                         // back with LoadImage.
-                        byte[] textureBytes = ((DownloadHandlerTexture)INEWuwr.downloadHandler).texture.EncodeToPNG();
+                        byte[] textureBytes = ((DownloadHandlerTexture)uwr.downloadHandler).texture.EncodeToPNG();
 
                         string savefilePath = Application.persistentDataPath + "/player/" + tempname + ".png";
                         // The /player/ folder is created on the first texture write.
@@ -334,10 +334,10 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
 
                         }
                         
-                        INEWuwr.Dispose();
+                        uwr.Dispose();
                         JustBindCall(itemtype, tempname, i, CharacterIndex);
                     }
-                    INEWuwr.Dispose();
+                    uwr.Dispose();
                 }
                 yield break;
             case "Skin":
@@ -357,15 +357,15 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
                 }
 
 
-                using (UnityWebRequest SkinuwrS = UnityWebRequestTexture.GetTexture(iosurl))
+                using (UnityWebRequest uwr = UnityWebRequestTexture.GetTexture(iosurl))
                 {
-                    yield return SkinuwrS.SendWebRequest();
+                    yield return uwr.SendWebRequest();
 
-                    if (SkinuwrS.result != UnityWebRequest.Result.Success)
-                        Debug.Log(SkinuwrS.error);
+                    if (uwr.result != UnityWebRequest.Result.Success)
+                        Debug.Log(uwr.error);
                     else
                     {
-                        byte[] textureBytesSkin = ((DownloadHandlerTexture)SkinuwrS.downloadHandler).texture.EncodeToPNG();
+                        byte[] textureBytesSkin = ((DownloadHandlerTexture)uwr.downloadHandler).texture.EncodeToPNG();
 
                         string savefilePathSkin = Application.persistentDataPath + "/player/" + tempname + ".png";
                         if (!Directory.Exists(Application.persistentDataPath + "/player/"))
@@ -380,10 +380,10 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
 
                         }
 
-                        SkinuwrS.Dispose();
+                        uwr.Dispose();
                         JustBindCall(itemtype, tempname, i, CharacterIndex);
                     }
-                    SkinuwrS.Dispose();
+                    uwr.Dispose();
                 }
                 yield break;
             case "Eyes":
@@ -402,15 +402,15 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
                     yield break;
                 }
 
-                using (UnityWebRequest EyeuwrE = UnityWebRequestTexture.GetTexture(iosurl))
+                using (UnityWebRequest uwr = UnityWebRequestTexture.GetTexture(iosurl))
                 {
-                    yield return EyeuwrE.SendWebRequest();
+                    yield return uwr.SendWebRequest();
 
-                    if (EyeuwrE.result != UnityWebRequest.Result.Success)
-                        Debug.Log(EyeuwrE.error);
+                    if (uwr.result != UnityWebRequest.Result.Success)
+                        Debug.Log(uwr.error);
                     else
                     {
-                        byte[] textureBytesEyes = ((DownloadHandlerTexture)EyeuwrE.downloadHandler).texture.EncodeToPNG();
+                        byte[] textureBytesEyes = ((DownloadHandlerTexture)uwr.downloadHandler).texture.EncodeToPNG();
 
                         string savefilePathEyes = Application.persistentDataPath + "/player/" + tempname + ".png";
                         if (!Directory.Exists(Application.persistentDataPath + "/player/"))
@@ -424,10 +424,10 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
                             File.WriteAllBytes(savefilePathEyes, textureBytesEyes);
 
                         }
-                        EyeuwrE.Dispose();
+                        uwr.Dispose();
                         JustBindCall(itemtype, tempname, i, CharacterIndex);
                     }
-                    EyeuwrE.Dispose();
+                    uwr.Dispose();
                 }
                 yield break;
         }
