@@ -436,15 +436,15 @@ public class GetCharacterFromWELRANIX : MonoBehaviour
         // The bundle URL comes from the online catalogue. The first category holding an item with
         // this ItemID wins, and its assetLinkWindows is used. If none matches, tempurl stays empty
         // and nothing is bound.
-        foreach (var cdata in OnlineMultiplayerManager.Instance.data.data)
+        foreach (var category in OnlineMultiplayerManager.Instance.data.data)
         {
 
 
             // i is the list index that processIenum passed as a string, so it is parsed back to
             // index _CharacterData.myItemObj.
-            if (cdata.items.Find(x => x.id == _CharacterData.myItemObj[int.Parse(i)].ItemID) != null)
+            if (category.items.Find(x => x.id == _CharacterData.myItemObj[int.Parse(i)].ItemID) != null)
             {
-                tempurl = cdata.items.Find(x => x.id == _CharacterData.myItemObj[int.Parse(i)].ItemID).assetLinkWindows;
+                tempurl = category.items.Find(x => x.id == _CharacterData.myItemObj[int.Parse(i)].ItemID).assetLinkWindows;
                 break;
             }
         }
