@@ -331,8 +331,8 @@ public class EditInputField : BaseScene
     public void EditeUserName(string name)
     {
         EventManager.OnInvokeInnerButtonClickSoundEvent();
-        MyClassOfPostingName LevelUppost = new MyClassOfPostingName();
-        string StringPostData = JsonUtility.ToJson((MyClassOfPostingName)LevelUppost.GetNamedata(name));
+        MyClassOfPostingName namePost = new MyClassOfPostingName();
+        string StringPostData = JsonUtility.ToJson(namePost.GetNamedata(name));
         Debug.Log(StringPostData);
         // The name is stored locally before the server responds, so it stays in PlayerPrefs even
         // if the request fails.
