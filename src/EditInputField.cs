@@ -9,7 +9,6 @@ using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
 using System.Linq;
 using UnityEngine.Events;
-using UnityEngine.Events;
 
 using CCGKit;
 public class EditInputField : BaseScene
