@@ -35,7 +35,7 @@ public class ExtraSupportFusion : CreatureAbilities
 
         //delay play invoke
 
-        var x = Task.Run(async () => {
+        var delay = Task.Run(async () => {
 
 
             await Task.Delay(2000);
@@ -43,7 +43,7 @@ public class ExtraSupportFusion : CreatureAbilities
         });
 
         // Awaited, so the calling thread (Unity's main thread) is not held up for the two seconds.
-        await x; // waits until the Task completes
+        await delay; // waits until the Task completes
 
 
         //end delay
