@@ -86,8 +86,8 @@ public class GameResultHandler : MonoBehaviour
 
         // The server string is parsed as a float, truncated toward zero and shown with the
         // culture's group separator, e.g. "1234.7" becomes "1,234".
-        long _fuelint = (int)float.Parse(LeagueManager.Instance.getUserDetails.data.battle_data.fuel, System.Globalization.CultureInfo.InvariantCulture);
-        Fuel = _fuelint.ToString("#,##0");
+        long wholeFuel = (int)float.Parse(LeagueManager.Instance.getUserDetails.data.battle_data.fuel, System.Globalization.CultureInfo.InvariantCulture);
+        Fuel = wholeFuel.ToString("#,##0");
 
         xeta = ((long)(int)float.Parse(LeagueManager.Instance.getUserDetails.data.battle_data.xeta, System.Globalization.CultureInfo.InvariantCulture)).ToString("#,##0");
         
