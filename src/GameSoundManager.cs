@@ -165,7 +165,7 @@ public class GameSoundManager : Singleton<GameSoundManager>
     private int enterFirstTime = 0;
     private int destroyCardOne = 0;
     private int Lenght = 3;
-    List<int> list = new List<int>();
+    List<int> usedTracks = new List<int>();
     #endregion
 
     #region Unity Event Functions///////////////////////////////////////////////////////
@@ -369,15 +369,15 @@ public class GameSoundManager : Singleton<GameSoundManager>
         int value = UnityEngine.Random.Range(0, 3);
         // Clearing at three entries keeps the while loop below from spinning forever once every
         // value is taken.
-        if (list.Count == 3)
+        if (usedTracks.Count == 3)
         {
-            list.Clear();
+            usedTracks.Clear();
         }
-        while (list.Contains(value))
+        while (usedTracks.Contains(value))
         {
             value = UnityEngine.Random.Range(0, 3);
         }
-        list.Add(value);
+        usedTracks.Add(value);
         return value;
     }
 
@@ -654,10 +654,10 @@ public class GameSoundManager : Singleton<GameSoundManager>
     /// </summary>
     private int GetRandom()
     {
-        int num = Random.Range(0, 4);
-        if (num == 0)
+        int roll = Random.Range(0, 4);
+        if (roll == 0)
             return 1;
-        else if (num == 1)
+        else if (roll == 1)
             return 2;
         else
             return 0;
@@ -900,15 +900,14 @@ public class GameSoundManager : Singleton<GameSoundManager>
     {
         Debug.Log("Player Card Exposion");
         gamePlayAudioSourceMulti.PlayOneShot(AttackExplosion);
-        ServerRpcManager[] SRPC4 = FindObjectsOfType<ServerRpcManager>();
-        foreach (ServerRpcManager SRPC1 in SRPC4)
+        foreach (ServerRpcManager rpcManager in FindObjectsOfType<ServerRpcManager>())
         {
             // Only the instance this client controls sends the RPCs, so each client reports
             // ability completion once for its own player and not for every player in the scene.
-            if(SRPC1.gameObject.GetComponent<NetworkObject>().HasInputAuthority)
+            if(rpcManager.gameObject.GetComponent<NetworkObject>().HasInputAuthority)
             {
-                SRPC1.Rpc_AbilityDone();
-                SRPC1.Rpc_PlayerResumeInteraction(0);
+                rpcManager.Rpc_AbilityDone();
+                rpcManager.Rpc_PlayerResumeInteraction(0);
             }               
         }
     }
