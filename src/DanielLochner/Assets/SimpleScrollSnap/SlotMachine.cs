@@ -6,12 +6,11 @@ public class SlotMachine : MonoBehaviour
 	private SimpleScrollSnap[] slots;
 	public void Spin()
 	{
-		SimpleScrollSnap[] array = slots;
-		foreach (SimpleScrollSnap simpleScrollSnap in array)
+		foreach (SimpleScrollSnap slot in slots)
 		{
 			// Each slot gets its own random upward kick of 2500 to 4999, since the int max is
 			// exclusive.
-			simpleScrollSnap.Velocity += (float)Random.Range(2500, 5000) * Vector2.up;
+			slot.Velocity += Random.Range(2500, 5000) * Vector2.up;
 		}
 	}
 }
