@@ -7,6 +7,6 @@ public class Rotator : MonoBehaviour
 	private void Update()
 	{
 		// Spins about the local up axis at rotationSpeed degrees per second.
-		base.transform.Rotate(Vector3.up, rotationSpeed * Time.deltaTime);
+		transform.Rotate(Vector3.up, rotationSpeed * Time.deltaTime);
 	}
 }
