@@ -21,7 +21,7 @@ public class FileUI : MonoBehaviour
 		toggle.onValueChanged.AddListener(delegate(bool isOn)
 		{
 			// All four labels share one colour: white while on, black while off.
-			nameText.color = (dateModifiedText.color = (sizeText.color = (kindText.color = (isOn ? Color.white : Color.black))));
+			nameText.color = dateModifiedText.color = sizeText.color = kindText.color = isOn ? Color.white : Color.black;
 		});
 	}
 }
