@@ -16,7 +16,7 @@ public static class CombatAnimation
 
         // Puts the attacker at sorting order 1 so it draws over order-0 cards while it lunges.
         SortingGroup sourceSortingGroup = source.GetComponent<SortingGroup>();
-        int originalSortingLayer = sourceSortingGroup.sortingOrder;
+        int originalSortingOrder = sourceSortingGroup.sortingOrder;
         sourceSortingGroup.sortingOrder = 1;
 
 
@@ -42,7 +42,7 @@ public static class CombatAnimation
                     // The attacker goes back to its place and drawing order, then the fight is over.
                     source.transform.DOMove(originalPosition, 0.35f).OnComplete(() =>
                     {
-                        sourceSortingGroup.sortingOrder = originalSortingLayer;
+                        sourceSortingGroup.sortingOrder = originalSortingOrder;
                         onCompleteCallback?.Invoke();
                     });
                 });
