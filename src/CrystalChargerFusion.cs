@@ -31,24 +31,24 @@ public class CrystalChargerFusion : CreatureAbilities
 
 
         Dictionary<int, RuntimeCard> dupCard = new Dictionary<int, RuntimeCard>();
-        int val = 0;
-        int valCount = 0;
+        int chosenCount = 0;
+        int randomIndex = 0;
         Debug.Log("AttackCardCount="+attackCardCount);
         Debug.Log("Target Cards="+otherPlayerCards.Count);
         List<RuntimeCard> cardChosen = new List<RuntimeCard>();
         // The loop redraws until it finds an unused index. It ends only because the count was
         // clamped to the board size above.
-        while (val < attackCardCount)
+        while (chosenCount < attackCardCount)
         {
 
-            valCount = UnityEngine.Random.Range(0, otherPlayerCards.Count);
+            randomIndex = UnityEngine.Random.Range(0, otherPlayerCards.Count);
 
-            if (!dupCard.ContainsKey(valCount))
+            if (!dupCard.ContainsKey(randomIndex))
             {
-                Debug.Log("Count=" + val);
-                dupCard.Add(valCount, otherPlayerCards[valCount]);
-                cardChosen.Add(otherPlayerCards[valCount]);
-                val++;
+                Debug.Log("Count=" + chosenCount);
+                dupCard.Add(randomIndex, otherPlayerCards[randomIndex]);
+                cardChosen.Add(otherPlayerCards[randomIndex]);
+                chosenCount++;
                 
             }
             
