@@ -21,12 +21,12 @@ public class CureToRestore : CreatureAbilities
             {
                 var card = item.card;
                 // int.Parse throws if the health label is not a plain integer.
-                int value = int.Parse(item.healthText.text);
+                int shownLife = int.Parse(item.healthText.text);
                 ItemsGenerator.instance.WriteMessage((card.namedStats["Life"].originalValue - card.namedStats["Life"].effectiveValue).ToString());
-                if (card.namedStats["Life"].originalValue > value && item.card.namedStats["Life"].effectiveValue > 0)
+                if (card.namedStats["Life"].originalValue > shownLife && item.card.namedStats["Life"].effectiveValue > 0)
                 {
                     // Example: original 50, displayed 30 gives a heal of 20.
-                    var change = card.namedStats["Life"].originalValue - value;
+                    var change = card.namedStats["Life"].originalValue - shownLife;
                     UpdateLife(change, item.card, null);
                     used = true;
                 }
