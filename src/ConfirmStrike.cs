@@ -26,19 +26,19 @@ public class ConfirmStrike : CreatureAbilities
             
             tempcard = creatures;
         }
-        int f = 0;
+        int hits = 0;
         foreach (BoardCreature element in tempcard)
         {
             if (opponentCards.Contains(element))
             {
                 // The check happens before striking, so once nbcard hits land it returns at the
                 // next opponent card. If nbcard is 0, nothing is hit.
-                if (f >= nbcard)
+                if (hits >= nbcard)
                     return true;
                 if (element.card.namedStats["Life"].effectiveValue > 0)
                 {
                     UpdateLife(-ConstantValue, element.card, creature.card);
-                    f++;
+                    hits++;
                 }
             }
         }
