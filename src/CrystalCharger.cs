@@ -30,9 +30,9 @@ public class CrystalCharger : CreatureAbilities
         {
             // Only the count is used here; the list itself is fetched again inside IncreaseEffect
             // through ownerCard.
-            var boardcards = ItemsGenerator.instance.returnCards(currentPlayer).Count;
+            var boardCardCount = ItemsGenerator.instance.returnCards(currentPlayer).Count;
 
-            if (boardcards > 4)
+            if (boardCardCount > 4)
             {
                 IncreaseEffect(ownerCard, creature, sortedCards);
             }
