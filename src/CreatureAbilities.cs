@@ -664,7 +664,7 @@ public class CreatureAbilities : ScriptableObject
         {
             NetworkObject playerNetworkObject = playerRef.Value;
             Debug.Log("TempObject=" +playerNetworkObject.Name);
-            (playerNetworkObject).gameObject.GetComponent<ServerRpcManager>().Rpc_OnCardUpdate(JsonConvert.SerializeObject(DataReceived));
+            playerNetworkObject.gameObject.GetComponent<ServerRpcManager>().Rpc_OnCardUpdate(JsonConvert.SerializeObject(DataReceived));
             Debug.Log("Is it ending??");
         }
     }
@@ -707,7 +707,7 @@ public class CreatureAbilities : ScriptableObject
             // 70% of rolls pass.
             float rand = UnityEngine.Random.Range(0f, 1f);
             Modifier modifier = new Modifier(0);
-            float abilityVal = (float)AbilityValue;
+            float abilityVal = AbilityValue;
             float CalculatedValue = 0;
             // In this branch the amount is derived from the base life. Base 10 at +20 gives 12,
             // and with current life 8 the amount becomes 12 - 8 = 4.
@@ -723,7 +723,7 @@ public class CreatureAbilities : ScriptableObject
                     
             if (abilityVal > 0)
             {
-                float hpIncreaseto=(float)originalhp + abilityVal;
+                float hpIncreaseto=originalhp + abilityVal;
                 Debug.Log("ChangeTo="+hpIncreaseto.ToString());
                 Debug.Log("OG HP=" + OGhp.ToString());
                 Debug.Log("currentHP HP=" + originalhp.ToString());
@@ -826,7 +826,7 @@ public class CreatureAbilities : ScriptableObject
             listofopponentCards[i] = targetCards[i].instanceId;
             float rand = UnityEngine.Random.Range(0f, 1f);
             Modifier modifier = new Modifier(0);
-            float abilityVal = (float)AbilityValue;
+            float abilityVal = AbilityValue;
             float BuffValue = abilityVal;
             float CalculatedValue = 0f;
             // This branch derives the buff from the base attack; any other valueType keeps the
