@@ -653,18 +653,18 @@ public class CreatureAbilities : ScriptableObject
     void SendRPC(AbilityData data)
     {
         Debug.Log("Card Abilty RPC Created");
-        EventData DataReceived = new EventData();
-        DataReceived.obj = JsonConvert.SerializeObject(data);
-        DataReceived.eventcode = OnlineMultiplayerManager.Instance.OnActivateAbility;
-        DataReceived.eventSquenceId = GameEventManager.eventSquenceId;
+        EventData eventData = new EventData();
+        eventData.obj = JsonConvert.SerializeObject(data);
+        eventData.eventcode = OnlineMultiplayerManager.Instance.OnActivateAbility;
+        eventData.eventSquenceId = GameEventManager.eventSquenceId;
        
         
-        GameEventManager.EventlistP1.Add(DataReceived);
+        GameEventManager.EventlistP1.Add(eventData);
         foreach (var playerRef in ServerRunnerManager.Instance._playerMap)
         {
             NetworkObject playerNetworkObject = playerRef.Value;
             Debug.Log("TempObject=" +playerNetworkObject.Name);
-            playerNetworkObject.gameObject.GetComponent<ServerRpcManager>().Rpc_OnCardUpdate(JsonConvert.SerializeObject(DataReceived));
+            playerNetworkObject.gameObject.GetComponent<ServerRpcManager>().Rpc_OnCardUpdate(JsonConvert.SerializeObject(eventData));
             Debug.Log("Is it ending??");
         }
     }
