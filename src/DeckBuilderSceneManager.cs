@@ -152,16 +152,16 @@ public class DeckBuilderSceneManager : MonoBehaviour
     //#################################################################################### Save Deck            
     public void SaveDeckWithoutValidation()
     {
-        string jsonString = Application.persistentDataPath + "/decks.json";
-        print(jsonString);
+        string decksPath = Application.persistentDataPath + "/decks.json";
+        print(decksPath);
 
-        string JsonSave = Newtonsoft.Json.JsonConvert.SerializeObject(GameManager.Instance.playerDecks);
+        string decksJson = Newtonsoft.Json.JsonConvert.SerializeObject(GameManager.Instance.playerDecks);
         // The file is overwritten each time rather than appended to.
-        StreamWriter writer = new StreamWriter(jsonString);
-        writer.WriteLine(JsonSave);
+        StreamWriter writer = new StreamWriter(decksPath);
+        writer.WriteLine(decksJson);
         // The upload runs as a coroutine, so the local file is written whether or not the request
         // later succeeds.
-        StartCoroutine(UploadDeckJson(JsonSave));
+        StartCoroutine(UploadDeckJson(decksJson));
 
         writer.Close();
         if (DeckBuilderScene.Singleton != null) DeckBuilderScene.Singleton.ShowExitPopUp(false);
