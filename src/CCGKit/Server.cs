@@ -680,7 +680,7 @@ namespace CCGKit
                 msg.recipientNetId = player.netId;
                 msg.isRecipientTheActivePlayer = player == gameState.currentPlayer;
                 msg.turn = currentTurn;
-                msg.player = this.GetPlayerNetworkState(player); ;
+                msg.player = this.GetPlayerNetworkState(player);
                 msg.opponent = this.GetOpponentNetworkState(players.Find(x => x != player));
 
                 string payload = JsonUtility.ToJson(msg);
