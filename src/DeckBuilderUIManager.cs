@@ -516,16 +516,16 @@ public class DeckBuilderUIManager : MonoBehaviour {
                     // shows the Genesis sign; all others get the Normal set and hide it.
                     if (series.Contains("Genesis"))
                     {
-                        greenCircle = Resources.Load<Sprite>(string.Format("{0}", $"Images/Cards/Creature/Circles/Genesis/Green"));
-                        blueCircle = Resources.Load<Sprite>(string.Format("{0}", $"Images/Cards/Creature/Circles/Genesis/Blue"));
-                        pinkCircle = Resources.Load<Sprite>(string.Format("{0}", $"Images/Cards/Creature/Circles/Genesis/Pink"));
+                        greenCircle = Resources.Load<Sprite>("Images/Cards/Creature/Circles/Genesis/Green");
+                        blueCircle = Resources.Load<Sprite>("Images/Cards/Creature/Circles/Genesis/Blue");
+                        pinkCircle = Resources.Load<Sprite>("Images/Cards/Creature/Circles/Genesis/Pink");
                         cardPreviewData.genesisCardSignImage.gameObject.SetActive(true);
                     }
                     else
                     {
-                        greenCircle = Resources.Load<Sprite>(string.Format("{0}", $"Images/Cards/Creature/Circles/Normal/Green"));
-                        blueCircle = Resources.Load<Sprite>(string.Format("{0}", $"Images/Cards/Creature/Circles/Normal/Blue"));
-                        pinkCircle = Resources.Load<Sprite>(string.Format("{0}", $"Images/Cards/Creature/Circles/Normal/Pink"));
+                        greenCircle = Resources.Load<Sprite>("Images/Cards/Creature/Circles/Normal/Green");
+                        blueCircle = Resources.Load<Sprite>("Images/Cards/Creature/Circles/Normal/Blue");
+                        pinkCircle = Resources.Load<Sprite>("Images/Cards/Creature/Circles/Normal/Pink");
                         cardPreviewData.genesisCardSignImage.gameObject.SetActive(false);
                     }
                     cardPreviewData.SetAllImage(gfx, bg, bro, pic, bfx, blueCircle, pinkCircle, greenCircle);
@@ -573,9 +573,9 @@ public class DeckBuilderUIManager : MonoBehaviour {
                         bro = Resources.Load<Sprite>(string.Format($"Images/Cards/Creature/Sprites/Ultraman/{libraryCard.GetStringProperty("BottomBorder")}"));
                         bg = Resources.Load<Sprite>(string.Format($"Images/Cards/Creature/Backgrounds/Ultraman/{libraryCard.GetStringProperty("Background")}"));
 
-                        greenCircle = Resources.Load<Sprite>(string.Format("{0}", $"Images/Cards/Creature/Circles/Normal/Green"));
-                        blueCircle = Resources.Load<Sprite>(string.Format("{0}", $"Images/Cards/Creature/Circles/Normal/Blue"));
-                        pinkCircle = Resources.Load<Sprite>(string.Format("{0}", $"Images/Cards/Creature/Circles/Normal/Pink"));
+                        greenCircle = Resources.Load<Sprite>("Images/Cards/Creature/Circles/Normal/Green");
+                        blueCircle = Resources.Load<Sprite>("Images/Cards/Creature/Circles/Normal/Blue");
+                        pinkCircle = Resources.Load<Sprite>("Images/Cards/Creature/Circles/Normal/Pink");
                         cardPreviewData.SetAllImage(gfx, bg, bro, pic, bfx, blueCircle, pinkCircle, greenCircle);
                     }
                     break;
