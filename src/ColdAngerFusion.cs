@@ -27,34 +27,34 @@ public class ColdAngerFusion : CreatureAbilities
         int[] values1 = new int[1];
         int[] values2 = new int[1];
         values1[0] = cardList[index].instanceId;
-        values2[0] = (RandomBoost);
+        values2[0] = RandomBoost;
 
         // Each effect sends its own SetAbilityData call, so clients receive three separate ability
         // records.
         SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, null, values1, values2, null, null);
 
-        Modifier buff2 = new Modifier(Mathf.RoundToInt(value));
-        Modifier buff3 = new Modifier(Mathf.RoundToInt(value));
+        Modifier lifeBuff = new Modifier(Mathf.RoundToInt(value));
+        Modifier attackBuff = new Modifier(Mathf.RoundToInt(value));
 
-        List<RuntimeCard> cardList2 = new List<RuntimeCard>();    
+        List<RuntimeCard> waterCards = new List<RuntimeCard>();    
         foreach (RuntimeCard card in cardList)
         {
 
             if (card.elementType.CurrentElement == Element.Water)
             {
-                cardList2.Add(card);
-                card.namedStats["Attack"].AddModifier(buff3);
-                card.namedStats["Life"].AddModifier(buff2);
+                waterCards.Add(card);
+                card.namedStats["Attack"].AddModifier(attackBuff);
+                card.namedStats["Life"].AddModifier(lifeBuff);
             }
 
         }
 
-        values1 = new int[cardList2.Count];
-        values2 = new int[cardList2.Count];
-        int[] values3 = new int[cardList2.Count];
-        for (int i = 0; i < cardList2.Count; i++)
+        values1 = new int[waterCards.Count];
+        values2 = new int[waterCards.Count];
+        int[] values3 = new int[waterCards.Count];
+        for (int i = 0; i < waterCards.Count; i++)
         {
-            values1[i] = cardList2[i].instanceId;
+            values1[i] = waterCards[i].instanceId;
             values2[i] = Mathf.RoundToInt(value);
             values3[i] = Mathf.RoundToInt(value);
         }
@@ -72,9 +72,9 @@ public class ColdAngerFusion : CreatureAbilities
         // the current value. Example: 40 becomes 80.
         values4[0] = cardList[index].namedStats["Life"].effectiveValue;
 
-        Modifier buff4 = new Modifier(cardList[index].namedStats["Life"].effectiveValue);
+        Modifier doublingBuff = new Modifier(cardList[index].namedStats["Life"].effectiveValue);
 
-        cardList[index].namedStats["Life"].AddModifier(buff4);
+        cardList[index].namedStats["Life"].AddModifier(doublingBuff);
 
         SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, values1, null, null, values4, null);
     }
