@@ -42,30 +42,30 @@ namespace CCGKit
         public bool IsTrue(RuntimeCard card)
         {
             // statId is used directly as a key into card.stats, not searched for by id.
-            var s = card.stats[statId];
+            var stat = card.stats[statId];
             // Compares against the effective value, so active modifiers count. For example, 0 <= 0
             // is true for LessThanOrEqualTo.
             switch (op)
             {
                 case ConditionOperator.LessThan:
                     {
-                        return s.effectiveValue < value;
+                        return stat.effectiveValue < value;
                     }
                 case ConditionOperator.LessThanOrEqualTo:
                     {
-                        return s.effectiveValue <= value;
+                        return stat.effectiveValue <= value;
                     }
                 case ConditionOperator.EqualTo:
                     {
-                        return s.effectiveValue == value;
+                        return stat.effectiveValue == value;
                     }
                 case ConditionOperator.GreaterThanOrEqualTo:
                     {
-                        return s.effectiveValue >= value;
+                        return stat.effectiveValue >= value;
                     }
                 case ConditionOperator.GreaterThan:
                     {
-                        return s.effectiveValue > value;
+                        return stat.effectiveValue > value;
                     }
             }
             // Reached only by an unlisted operator, which here counts as false even though it
