@@ -62,12 +62,12 @@ public class DeckBuilderSceneManager : MonoBehaviour
         foreach (Transform item in deckListContent.transform)
             Destroy(item.gameObject);
 
-        playerDecksTemp = GameManager.Instance.playerDecks.Where(obj => obj.gameMode == OnlineMultiplayerManager.mode.ToString()).ToList();
+        playerDecksTemp = GameManager.Instance.playerDecks.Where(deck => deck.gameMode == OnlineMultiplayerManager.mode.ToString()).ToList();
 
         // Casual decks are further split by casual mode type; other modes ignore that field.
         if(OnlineMultiplayerManager.mode == OnlineMultiplayerManager.GameMode.Casual)
         {
-            playerDecksTemp = playerDecksTemp.Where(obj => obj.casualModeType == OnlineMultiplayerManager.casualModeType.ToString()).ToList();
+            playerDecksTemp = playerDecksTemp.Where(deck => deck.casualModeType == OnlineMultiplayerManager.casualModeType.ToString()).ToList();
         }
 
         foreach (Deck deck in playerDecksTemp)
@@ -242,10 +242,10 @@ public class DeckBuilderSceneManager : MonoBehaviour
     string CheckDeckNameAndUpdate(string name)
     {
         int completeIndex = 0;
-        playerDecksTemp = GameManager.Instance.playerDecks.Where(obj => obj.gameMode == OnlineMultiplayerManager.mode.ToString()).ToList();
+        playerDecksTemp = GameManager.Instance.playerDecks.Where(deck => deck.gameMode == OnlineMultiplayerManager.mode.ToString()).ToList();
         if (OnlineMultiplayerManager.mode == OnlineMultiplayerManager.GameMode.Casual)
         {
-            playerDecksTemp = playerDecksTemp.Where(obj => obj.casualModeType == OnlineMultiplayerManager.casualModeType.ToString()).ToList();
+            playerDecksTemp = playerDecksTemp.Where(deck => deck.casualModeType == OnlineMultiplayerManager.casualModeType.ToString()).ToList();
         }
         bool nameChanged = true;
         // The scan restarts after each rename, because a new numbered name may already be taken by
