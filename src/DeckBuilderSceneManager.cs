@@ -62,12 +62,12 @@ public class DeckBuilderSceneManager : MonoBehaviour
         foreach (Transform item in deckListContent.transform)
             Destroy(item.gameObject);
 
-        playerDecksTemp = GameManager.Instance.playerDecks.Where(obj => obj.gameMode == OnlineMultiplayerManager.mode.ToString()).ToList();
+        playerDecksTemp = GameManager.Instance.playerDecks.Where(deck => deck.gameMode == OnlineMultiplayerManager.mode.ToString()).ToList();
 
         // Casual decks are further split by casual mode type; other modes ignore that field.
         if(OnlineMultiplayerManager.mode == OnlineMultiplayerManager.GameMode.Casual)
         {
-            playerDecksTemp = playerDecksTemp.Where(obj => obj.casualModeType == OnlineMultiplayerManager.casualModeType.ToString()).ToList();
+            playerDecksTemp = playerDecksTemp.Where(deck => deck.casualModeType == OnlineMultiplayerManager.casualModeType.ToString()).ToList();
         }
 
         foreach (Deck deck in playerDecksTemp)
@@ -152,16 +152,16 @@ public class DeckBuilderSceneManager : MonoBehaviour
     //#################################################################################### Save Deck            
     public void SaveDeckWithoutValidation()
     {
-        string jsonString = Application.persistentDataPath + "/decks.json";
-        print(jsonString);
+        string decksPath = Application.persistentDataPath + "/decks.json";
+        print(decksPath);
 
-        string JsonSave = Newtonsoft.Json.JsonConvert.SerializeObject(GameManager.Instance.playerDecks);
+        string decksJson = Newtonsoft.Json.JsonConvert.SerializeObject(GameManager.Instance.playerDecks);
         // The file is overwritten each time rather than appended to.
-        StreamWriter writer = new StreamWriter(jsonString);
-        writer.WriteLine(JsonSave);
+        StreamWriter writer = new StreamWriter(decksPath);
+        writer.WriteLine(decksJson);
         // The upload runs as a coroutine, so the local file is written whether or not the request
         // later succeeds.
-        StartCoroutine(UploadDeckJson(JsonSave));
+        StartCoroutine(UploadDeckJson(decksJson));
 
         writer.Close();
         if (DeckBuilderScene.Singleton != null) DeckBuilderScene.Singleton.ShowExitPopUp(false);
@@ -242,10 +242,10 @@ public class DeckBuilderSceneManager : MonoBehaviour
     string CheckDeckNameAndUpdate(string name)
     {
         int completeIndex = 0;
-        playerDecksTemp = GameManager.Instance.playerDecks.Where(obj => obj.gameMode == OnlineMultiplayerManager.mode.ToString()).ToList();
+        playerDecksTemp = GameManager.Instance.playerDecks.Where(deck => deck.gameMode == OnlineMultiplayerManager.mode.ToString()).ToList();
         if (OnlineMultiplayerManager.mode == OnlineMultiplayerManager.GameMode.Casual)
         {
-            playerDecksTemp = playerDecksTemp.Where(obj => obj.casualModeType == OnlineMultiplayerManager.casualModeType.ToString()).ToList();
+            playerDecksTemp = playerDecksTemp.Where(deck => deck.casualModeType == OnlineMultiplayerManager.casualModeType.ToString()).ToList();
         }
         bool nameChanged = true;
         // The scan restarts after each rename, because a new numbered name may already be taken by
