@@ -47,7 +47,7 @@ public class _BoardAbilityCard : BoardCreature
                     }
                 }
             }
-            ((TMP_Text)nameText).text = CustomLocalization.Instance.GetText (_card.name);
+            nameText.text = CustomLocalization.Instance.GetText (_card.name);
 
             // Cast with "as", so a card without a PayResourceCost makes cost null and the mana
             // text is left as it is.
@@ -56,13 +56,13 @@ public class _BoardAbilityCard : BoardCreature
             // if I am summoning an ability card from deck, I can still oobtain value by costs
             
             if (cost != null)
-                ((TMP_Text)manaText).text = cost.value.ToString();
+                manaText.text = cost.value.ToString();
 
             // The ability card's remaining lifetime is kept in the "Life" stat and is counted down
             // each end of turn.
             healthStat = card.namedStats ["Life"];
 
-            ((TMP_Text)healthText).text = healthStat.effectiveValue.ToString ();
+            healthText.text = healthStat.effectiveValue.ToString ();
             // Unlike the other views, the picture comes from the "Border" property, loaded from
             // the Ability sprite folder.
             pictureSprite.sprite = Resources.Load<Sprite> (string.Format("Images/Cards/Ability/Sprites/{0}", _card.GetStringProperty ("Border")));
