@@ -59,28 +59,28 @@ public class _AbilityCardViewImage : _CardViewImage
         // matches, element keeps its previous value.
         foreach (RuntimeKeyword keyword in card.keywords)
         {
-            if (keyword.valueId == 2)
+            if (keyword.valueId == (int)Keywords.Fire)
             {
                 element = Element.Fire;
                 break;
             }
-            if (keyword.valueId == 3)
+            if (keyword.valueId == (int)Keywords.Water)
             {
                 element = Element.Water;
                 break;
             }
-            if (keyword.valueId == 4)
+            if (keyword.valueId == (int)Keywords.Tree)
             {
                 element = Element.Tree;
                 break;
             }
-            if (keyword.valueId == 5)
+            if (keyword.valueId == (int)Keywords.Earth)
             {
                 element = Element.Earth;
                 break;
             }
 
-            if (keyword.valueId == 6)
+            if (keyword.valueId == (int)Keywords.Metal)
             {
                 element = Element.Metal;
                 break;

@@ -113,23 +113,23 @@ public class _CreatureCardViewImage : _CardViewImage
                     foreach (var runtimeKeyword in card.keywords) {
                         // The first keyword with a valueId from 2 to 6 sets the element; without
                         // one, element stays at its default.
-                        if (runtimeKeyword.valueId == 2) {
+                        if (runtimeKeyword.valueId == (int)Keywords.Fire) {
                         element = Element.Fire;
 
                         break;
-                       } else if (runtimeKeyword.valueId == 3) {
+                       } else if (runtimeKeyword.valueId == (int)Keywords.Water) {
                         element = Element.Water;
 
                         break;
-                    } else if (runtimeKeyword.valueId == 4) {
+                    } else if (runtimeKeyword.valueId == (int)Keywords.Tree) {
                          element = Element.Tree;
 
                         break;
-                    } else if (runtimeKeyword.valueId == 5) {
+                    } else if (runtimeKeyword.valueId == (int)Keywords.Earth) {
                          element = Element.Earth;
 
                         break;
-                    } else if (runtimeKeyword.valueId == 6) {
+                    } else if (runtimeKeyword.valueId == (int)Keywords.Metal) {
                          element = Element.Metal;
 
                         break;
