@@ -191,10 +191,10 @@ public class _CreatureCardViewImage : _CardViewImage
 
         yield return new WaitForSeconds(0.2f);
 
-         DeckFilter part = DeckFilter.Singleton;
-            if (part != null)
+         DeckFilter deckFilter = DeckFilter.Singleton;
+            if (deckFilter != null)
             {
-                part.AddCardToList(cardClass, element, gameObject, this);
+                deckFilter.AddCardToList(cardClass, element, gameObject, this);
                 
             }
     }
