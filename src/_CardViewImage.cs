@@ -193,13 +193,13 @@ public class _CardViewImage : MonoBehaviour
             switch (card.cardTypeId) {
                 case 0:
                     pictureSprite.sprite = card.SpritePicture;
-                    var name = card.GetStringProperty("SerieName");
+                    var serieName = card.GetStringProperty("SerieName");
                     
-                    if (name == "Ultraman-Genesis" || name == "Astroboy-Genesis")
+                    if (serieName == "Ultraman-Genesis" || serieName == "Astroboy-Genesis")
                     {
-                       // string.Replace returns a new string that is discarded here, so name still
+                       // string.Replace returns a new string that is discarded here, so serieName still
                        // contains "Genesis" at the check below.
-                       name.Replace("-Genesis","");
+                       serieName.Replace("-Genesis","");
                         backgroundSprite.sprite = card.SpriteBackground;
                       
                     }
@@ -211,10 +211,10 @@ public class _CardViewImage : MonoBehaviour
                     BottomBorderSprite.sprite = card.SpriteBottomBorder;
                     if (!string.IsNullOrEmpty(card.GetStringProperty("IconBorder")))
                     {
-                      var spr = card.SpriteIconBorder;
-                        iconBorderSpriteMana.sprite = spr;
-                        iconBorderSpriteAttack.sprite = spr;
-                        iconBorderSpriteHealth.sprite = spr;
+                      var iconBorder = card.SpriteIconBorder;
+                        iconBorderSpriteMana.sprite = iconBorder;
+                        iconBorderSpriteAttack.sprite = iconBorder;
+                        iconBorderSpriteHealth.sprite = iconBorder;
                         iconBorderSpriteMana.gameObject.SetActive(true);
                         iconBorderSpriteAttack.gameObject.SetActive(true);
                         iconBorderSpriteHealth.gameObject.SetActive(true);
@@ -227,7 +227,7 @@ public class _CardViewImage : MonoBehaviour
                     }
                     // Both branches assign the same icons; only the Genesis sign's visibility
                     // differs.
-                    if (name.Contains("Genesis"))
+                    if (serieName.Contains("Genesis"))
                     {
                         iconSpriteMana.sprite = card.SpriteMana;
                         iconSpriteAttack.sprite = card.SpriteAttack;
