@@ -46,12 +46,12 @@ public class CalmRageFusion : CreatureAbilities
 
 
         List<RuntimeCard> cards = targetPlayer.namedZones["Board"].cards;
-        int[] values1 = new int[cards.Count];
-        int[] values2 = new int[cards.Count];
+        int[] targetCardIds = new int[cards.Count];
+        int[] damageValues = new int[cards.Count];
         for (int i = 0; i < cards.Count; i++)
         {
-            values1[i] = cards[i].instanceId;
-            values2[i] = Mathf.RoundToInt(AbilityDamage);
+            targetCardIds[i] = cards[i].instanceId;
+            damageValues[i] = Mathf.RoundToInt(AbilityDamage);
         }
 
         for (int i = cards.Count - 1; i >= 0; i--)
@@ -59,6 +59,6 @@ public class CalmRageFusion : CreatureAbilities
             cards[i].namedStats["Life"].AddModifier(debuff);
         }
 
-        SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, values1, null, null, values2, null);
+        SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, targetCardIds, null, null, damageValues, null);
     }
 }
