@@ -11,10 +11,10 @@ public class CameraShake : MonoBehaviour
 
 	public bool isAnimationPlaying;
 
-	public void cameraShakem (GameObject CreatureTransform)
+	public void cameraShakem (GameObject target)
 	{
 		// Only creatures on the board shake the camera; any other object is ignored.
-		if (CreatureTransform.GetComponent<BoardCreature> () != null) {
+		if (target.GetComponent<BoardCreature> () != null) {
 			NewShake ();
 		}
 	}
