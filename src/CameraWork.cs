@@ -41,8 +41,7 @@ public class CameraWork : MonoBehaviour
     {
 
       VfxHandlerScript.Instance.cameraShake.canIPlayAnimation = false;
-      Vector3 v3 = new Vector3(0, 0, 6.81f);
-      transform.DORotate(v3, 0.5f);
+      transform.DORotate(new Vector3(0, 0, 6.81f), 0.5f);
       // The yield waits only for the first path. Shake comes back on while the second path and the
       // rest of the chain are still moving.
       yield return transform.DOPath(pathval2, 0.5f, pathsystem, PathMode.Full3D, 10).OnComplete(() =>
@@ -99,8 +98,7 @@ public class CameraWork : MonoBehaviour
 
       VfxHandlerScript.Instance.cameraShake.canIPlayAnimation = false;
       // Mirrors the player focus with the opposite roll and pathval9 then pathval8.
-      Vector3 v31 = new Vector3(0, 0, -6.81f);
-      transform.DORotate(v31, 0.5f);
+      transform.DORotate(new Vector3(0, 0, -6.81f), 0.5f);
       yield return transform.DOPath(pathval9, 0.5f, pathsystem, PathMode.Full3D, 10).OnComplete(() =>
       {
         transform.DOPath(pathval8, 0.5f, pathsystem, PathMode.Full3D, 10).OnComplete(() => FocusBattlefield());
@@ -136,11 +134,9 @@ public class CameraWork : MonoBehaviour
       // The tweens last one second but return at once, so shake is re-enabled before they finish.
       VfxHandlerScript.Instance.cameraShake.canIPlayAnimation = false;
       rotate = false;
-      Vector3 v3 = new Vector3(0f, 0f, -15f);
-      transform.DOMove(v3, 1f);
+      transform.DOMove(new Vector3(0f, 0f, -15f), 1f);
 
-      Vector3 v3z = new Vector3(0f, 0f, 0f);
-      transform.DORotate(v3z, 1f);
+      transform.DORotate(Vector3.zero, 1f);
 
       cam.DOFieldOfView(50, 1f);
       VfxHandlerScript.Instance.cameraShake.canIPlayAnimation = true;
@@ -151,10 +147,8 @@ public class CameraWork : MonoBehaviour
     if (isDynamic == 1)
     {
       VfxHandlerScript.Instance.cameraShake.canIPlayAnimation = false;
-      Vector3 v3 = new Vector3(0, -2.3f, -10f);
-      transform.DOMove(v3, 1.5f);
-      Vector3 v3z = new Vector3(-13, 0, 0);
-      transform.DORotate(v3z, 1.5f);
+      transform.DOMove(new Vector3(0, -2.3f, -10f), 1.5f);
+      transform.DORotate(new Vector3(-13, 0, 0), 1.5f);
 
       // Returns 2.5 s later, one second after the 1.5 s tilt ends.
       Invoke("MoveBackCam", 2.5f);
@@ -167,10 +161,8 @@ public class CameraWork : MonoBehaviour
     {
 
       VfxHandlerScript.Instance.cameraShake.canIPlayAnimation = false;
-      Vector3 v3 = new Vector3(0, -1, -10f);
-      transform.DOMove(v3, 1.5f);
-      Vector3 v3z = new Vector3(-13, 0, 0);
-      transform.DORotate(v3z, 1.5f);
+      transform.DOMove(new Vector3(0, -1, -10f), 1.5f);
+      transform.DORotate(new Vector3(-13, 0, 0), 1.5f);
       Invoke("MoveBackCam", 2.5f);
       VfxHandlerScript.Instance.cameraShake.canIPlayAnimation = true;
     }
