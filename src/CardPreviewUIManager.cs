@@ -66,26 +66,26 @@ public class CardPreviewUIManager : MonoBehaviour
         cardTopTextJP.text = cardBottomText_Jp;
         // The first child of bottom_Tottori must hold a TMP_Text. Elements other than the five
         // below leave its colour unchanged.
-        var eq2 = bottom_Tottori.gameObject.transform.GetChild(0).GetComponent<TMPro.TMP_Text>();
+        var tottoriText = bottom_Tottori.gameObject.transform.GetChild(0).GetComponent<TMPro.TMP_Text>();
         if (cardElement.Equals("Fire"))
         {
-            eq2.color = new Color(1, 0.258f, 0.568f, 1);
+            tottoriText.color = new Color(1, 0.258f, 0.568f, 1);
         }
         else if (cardElement.Equals("Water"))
         {
-            eq2.color = new Color(0.65f, 0.788f, 1, 1);
+            tottoriText.color = new Color(0.65f, 0.788f, 1, 1);
         }
         else if (cardElement.Equals("Tree"))
         {
-            eq2.color = new Color(0.011f, 0.878f, 0.047f, 1);
+            tottoriText.color = new Color(0.011f, 0.878f, 0.047f, 1);
         }
         else if (cardElement.Equals("Earth"))
         {
-            eq2.color = new Color(0.878f, 0.533f, 0.011f, 1);
+            tottoriText.color = new Color(0.878f, 0.533f, 0.011f, 1);
         }
         else if (cardElement.Equals("Metal"))
         {
-            eq2.color = new Color(1, 0.901f, 0, 1);
+            tottoriText.color = new Color(1, 0.901f, 0, 1);
         }
         // The raw name is compared with the localized "HAYATA". Only the preview name is replaced,
         // and the name on the card is unchanged.
@@ -97,14 +97,14 @@ public class CardPreviewUIManager : MonoBehaviour
         {
             // Each space becomes a line break before lookup, so "Red Fire Dragon" is looked up as
             // "Red\nFire\nDragon". Repeated spaces give empty lines.
-            string[] eq = cardSecondaryName.Split(" ");
-            string result = eq[0];
-            for (int index = 1; index < eq.Length; index++)
+            string[] nameParts = cardSecondaryName.Split(" ");
+            string secondaryName = nameParts[0];
+            for (int index = 1; index < nameParts.Length; index++)
             {
-                result += "\n"  + eq[index];
+                secondaryName += "\n"  + nameParts[index];
             }
 
-            cardSecondaryNameTextOnCard.text = CustomLocalization.Instance.GetText(result);
+            cardSecondaryNameTextOnCard.text = CustomLocalization.Instance.GetText(secondaryName);
             cardSecondaryNameTextOnCard.gameObject.SetActive(true);
         }
         else
