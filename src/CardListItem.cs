@@ -266,14 +266,14 @@ public class CardListItem : MonoBehaviour
 			if (!string.IsNullOrEmpty (this.card.GetStringProperty ("SecondaryName"))) {
 				// Each space in the secondary name becomes a line break, e.g. "Red Fire Lord"
 				// turns into three lines.
-				var SecondName = this.card.GetStringProperty ("SecondaryName").Split (" ");
-				var newstring = SecondName[0];
+				var nameParts = this.card.GetStringProperty ("SecondaryName").Split (" ");
+				var secondaryName = nameParts[0];
 
-				for (int i = 1; i < SecondName.Length; i++) {
-					newstring += "\n" + SecondName[i];
+				for (int i = 1; i < nameParts.Length; i++) {
+					secondaryName += "\n" + nameParts[i];
 				}
 
-				cardSecondaryNameText.text = CustomLocalization.Instance.GetText(newstring);
+				cardSecondaryNameText.text = CustomLocalization.Instance.GetText(secondaryName);
 
 				cardSecondaryNameText.gameObject.SetActive (true);
 			} else {
@@ -287,8 +287,8 @@ public class CardListItem : MonoBehaviour
 			// "-Genesis" stripped.
 			if(collectionname == "Ultraman-Genesis" || collectionname == "Astroboy-Genesis" || collectionname == "CryptoNinja-Genesis")
 			{
-                var extraPart = collectionname.Replace("-Genesis", "");
-				backgroundSprite.sprite = Resources.Load<Sprite>(string.Format("Images/Cards/Creature/Backgrounds/" + extraPart + "/{0}", this.card.GetStringProperty ("Background")));
+                var baseSerieName = collectionname.Replace("-Genesis", "");
+				backgroundSprite.sprite = Resources.Load<Sprite>(string.Format("Images/Cards/Creature/Backgrounds/" + baseSerieName + "/{0}", this.card.GetStringProperty ("Background")));
 			}
 			else
 			{
