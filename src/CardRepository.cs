@@ -21,16 +21,16 @@ public class CardRepository
             {
                 if (card.GetIntProperty("Serie") != -1)
                 {
-                    int nb = 4;
+                    int copies = 4;
                     if (initSingleCopy)
                     {
-                        nb = 1;
+                        copies = 1;
                     }
                     else
                     {
-                        nb = card.GetIntProperty("MaxCopies");
+                        copies = card.GetIntProperty("MaxCopies");
                     }
-                    for (int i = 0; i < nb; i++)
+                    for (int i = 0; i < copies; i++)
                     {
                         LibraryCards tmpCard = new LibraryCards(
                                               card, // card
@@ -52,50 +52,50 @@ public class CardRepository
                 UnityEngine.Debug.LogError("Own Crafted card Count: " + cardCount);
                 for (int i = 0; i < UserDataManager.Instance.userCraftCardSets[x].data.Count; i++)
                 {
-                    var cards = GameManager.Instance.config.cards.Find(c => c.id == UserDataManager.Instance.userCraftCardSets[x].data[i].id);
+                    var configCard = GameManager.Instance.config.cards.Find(c => c.id == UserDataManager.Instance.userCraftCardSets[x].data[i].id);
                     CCGKit.Card card = new CCGKit.Card();
-                    card.id = cards.id;
-                    card.keywords = cards.keywords;
-                    card.name = cards.name;
-                    card.properties = new List<Property>(cards.properties);
+                    card.id = configCard.id;
+                    card.keywords = configCard.keywords;
+                    card.name = configCard.name;
+                    card.properties = new List<Property>(configCard.properties);
 
                     // Stats are cloned one by one so changing a crafted card's values does not
                     // change the shared config card; the other lists are copied shallowly.
-                    card.stats = new List<Stat>(cards.stats.Count);
-                    foreach (var stat in cards.stats)
+                    card.stats = new List<Stat>(configCard.stats.Count);
+                    foreach (var stat in configCard.stats)
                     {
                         card.stats.Add((Stat)stat.Clone());
                     }
 
-                    card.abilities = new List<Ability>(cards.abilities);
-                    card.costs = new List<Cost>(cards.costs);
-                    card.SpritePicture = cards.SpritePicture;
-                    card.SpriteBackground = cards.SpriteBackground;
-                    card.SpriteAttack = cards.SpriteAttack;
-                    card.SpriteBottomBorder = cards.SpriteBottomBorder;
-                    card.SpriteHealth = cards.SpriteHealth;
-                    card.SpriteMana = cards.SpriteMana;
-                    card.SpriteIconBorder = cards.SpriteIconBorder;
+                    card.abilities = new List<Ability>(configCard.abilities);
+                    card.costs = new List<Cost>(configCard.costs);
+                    card.SpritePicture = configCard.SpritePicture;
+                    card.SpriteBackground = configCard.SpriteBackground;
+                    card.SpriteAttack = configCard.SpriteAttack;
+                    card.SpriteBottomBorder = configCard.SpriteBottomBorder;
+                    card.SpriteHealth = configCard.SpriteHealth;
+                    card.SpriteMana = configCard.SpriteMana;
+                    card.SpriteIconBorder = configCard.SpriteIconBorder;
 
-                    card.cardTypeId = cards.cardTypeId;
+                    card.cardTypeId = configCard.cardTypeId;
 
                     // The first stat is taken as attack and is set on both the original and base
                     // value; a card with no stats (a spell) keeps none.
                     if (card.stats.Count > 0)
                     {
                         CCGKit.Stat attackStat = card.stats[0];
-                        int i1 = UserDataManager.Instance.userCraftCardSets[x].data[i].attack;
-                        card.stats[0].originalValue = i1;
-                        attackStat.baseValue = i1;
+                        int craftedAttack = UserDataManager.Instance.userCraftCardSets[x].data[i].attack;
+                        card.stats[0].originalValue = craftedAttack;
+                        attackStat.baseValue = craftedAttack;
                     }
 
                     // Life is set only when a second stat exists.
                     if (card.stats.Count > 1)
                     {
                         CCGKit.Stat lifeStat = card.stats[1];
-                        int i2 = UserDataManager.Instance.userCraftCardSets[x].data[i].life;
-                        card.stats[1].originalValue = i2;
-                        lifeStat.baseValue = i2;
+                        int craftedLife = UserDataManager.Instance.userCraftCardSets[x].data[i].life;
+                        card.stats[1].originalValue = craftedLife;
+                        lifeStat.baseValue = craftedLife;
                     }
 
                     card.UID = UserDataManager.Instance.userCraftCardSets[x].data[i].UID;
