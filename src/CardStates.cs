@@ -39,16 +39,16 @@ public class CardStates
     protected void SendCardState(CardEffectState data)
     {
         Debug.Log("Sending Message to Client");
-        EventData DATA = new EventData();
-        DATA.obj = JsonConvert.SerializeObject(data);
-        DATA.eventcode = OnlineMultiplayerManager.Instance.OnActivateAbility;
-        DATA.eventSquenceId = GameEventManager.eventSquenceId;
+        EventData eventData = new EventData();
+        eventData.obj = JsonConvert.SerializeObject(data);
+        eventData.eventcode = OnlineMultiplayerManager.Instance.OnActivateAbility;
+        eventData.eventSquenceId = GameEventManager.eventSquenceId;
         // The packet is serialized twice. obj holds the payload JSON, and the whole envelope is
         // serialized again for each RPC.
-        GameEventManager.EventlistP1.Add(DATA);
+        GameEventManager.EventlistP1.Add(eventData);
         foreach (var p in ServerRunnerManager.Instance._playerMap.Values)
         {
-            p.gameObject.GetComponent<ServerRpcManager>().Rpc_OnCardStateUpdate(JsonConvert.SerializeObject(DATA));
+            p.gameObject.GetComponent<ServerRpcManager>().Rpc_OnCardStateUpdate(JsonConvert.SerializeObject(eventData));
 
         
         }
@@ -69,15 +69,15 @@ public class CardStates
             {
                 affectCardCount = invokerCardList.Count-1;
             }
-            int tempCounter = 0;
+            int randomIndex = 0;
             // If affectCardCount is zero or negative, nothing is picked and an empty list is
             // returned.
             while (count < affectCardCount)
             {
-                tempCounter = UnityEngine.Random.Range(0, invokerCardList.Count);
-                if (invokerCardList[tempCounter] != invokerCard)
+                randomIndex = UnityEngine.Random.Range(0, invokerCardList.Count);
+                if (invokerCardList[randomIndex] != invokerCard)
                 {
-                    TargetList.Add(invokerCardList[tempCounter]);
+                    TargetList.Add(invokerCardList[randomIndex]);
                     count++;
                 }
                 
@@ -99,10 +99,10 @@ public class CardStates
     public bool AvoideChance()
     {
         
-        float val = UnityEngine.Random.Range(0f, 1f);
-        Debug.Log("Chance was="+val);
+        float chance = UnityEngine.Random.Range(0f, 1f);
+        Debug.Log("Chance was="+chance);
         // Returns true with about a 50% chance.
-        if (val >= 0.5)
+        if (chance >= 0.5)
         {
             return true;
         }
@@ -123,36 +123,36 @@ public class CardStates
     {
 
         Debug.Log("Preparing Data to be sent to Client");
-        AbilityData Example = new AbilityData();
-        Example.invokerPlayerId = playerID;
-        Example.invokerCardInstanceId = CardId;
-        Example.AbilityName = abilityName;
-        Example.invokerCardsInstanceId = invokerCardIds;
-        Example.targetCardsInstanceId = targetCardIds;
-        Example.healVal = healVals;
-        Example.damageVal = damageVals;
-        Example.attackVal = attackVals;
-        Example.invokerMana = invokerMana;
-        Example.targetMana = targetMana;
-        Example.invokerHP = invokerHp;
-        Example.targetHP = targetHp;
-        Example.targetPlayerId = targetPlayerId;
-        SendRPC(Example);
+        AbilityData abilityData = new AbilityData();
+        abilityData.invokerPlayerId = playerID;
+        abilityData.invokerCardInstanceId = CardId;
+        abilityData.AbilityName = abilityName;
+        abilityData.invokerCardsInstanceId = invokerCardIds;
+        abilityData.targetCardsInstanceId = targetCardIds;
+        abilityData.healVal = healVals;
+        abilityData.damageVal = damageVals;
+        abilityData.attackVal = attackVals;
+        abilityData.invokerMana = invokerMana;
+        abilityData.targetMana = targetMana;
+        abilityData.invokerHP = invokerHp;
+        abilityData.targetHP = targetHp;
+        abilityData.targetPlayerId = targetPlayerId;
+        SendRPC(abilityData);
     }
     void SendRPC(AbilityData data)
     {
         Debug.Log("Card Abilty RPC Created");
-        EventData DATA = new EventData();
-        DATA.obj = JsonConvert.SerializeObject(data);
+        EventData eventData = new EventData();
+        eventData.obj = JsonConvert.SerializeObject(data);
         // This uses the Server event code, while SendCardState uses the OnlineMultiplayerManager
         // one.
-        DATA.eventcode = Server.Instance.OnActivateAbility;
-        DATA.eventSquenceId = GameEventManager.eventSquenceId;
-        GameEventManager.EventlistP1.Add(DATA);
+        eventData.eventcode = Server.Instance.OnActivateAbility;
+        eventData.eventSquenceId = GameEventManager.eventSquenceId;
+        GameEventManager.EventlistP1.Add(eventData);
         foreach (var p in ServerRunnerManager.Instance._playerMap.Values)
         {
             Debug.Log("TempObject=" + p.Name);
-            p.gameObject.GetComponent<ServerRpcManager>().Rpc_OnCardUpdate(JsonConvert.SerializeObject(DATA));
+            p.gameObject.GetComponent<ServerRpcManager>().Rpc_OnCardUpdate(JsonConvert.SerializeObject(eventData));
             Debug.Log("Is it ending??");
         }
     }
