@@ -124,13 +124,13 @@ public class CardDisadvantageStates : CardStates
     {
         // Halves the attack from the base value, not the current one. It rounds toward zero: base
         // 5 gives 2.5, and the cast makes it -2.
-        float val = targetCard.namedStats["Attack"].originalValue * 0.5f;
-        val = -val;
+        float attackChange = targetCard.namedStats["Attack"].originalValue * 0.5f;
+        attackChange = -attackChange;
        
-        Modifier currentCardstateModifier = new Modifier((int)val);
+        Modifier currentCardstateModifier = new Modifier((int)attackChange);
         targetCard.namedStats["Attack"].AddModifier(currentCardstateModifier);
         int[] targetCardIds = new int[] { targetCard.instanceId};
-        int[] damageValueList = new int[] { (int)val};
+        int[] damageValueList = new int[] { (int)attackChange};
         // damageValueList goes in the sixth array slot, so clients receive it as attack values,
         // not damage.
         SetAbilityData(invokerCard.ownerPlayer.netId, invokerCard.instanceId, "ReduceAttackPower", targetCard.ownerPlayer.netId, targetCardIds, null,null, null, damageValueList);
@@ -139,13 +139,13 @@ public class CardDisadvantageStates : CardStates
     CardEffectState ReduceHealth(RuntimeCard invokerCard,RuntimeCard targetCard, CardEffectState tempData)
     {
         // Same halving applied to base Life: base 7 becomes -3.
-        float val = targetCard.namedStats["Life"].originalValue * 0.5f;
-        val = -val;
+        float lifeChange = targetCard.namedStats["Life"].originalValue * 0.5f;
+        lifeChange = -lifeChange;
         
-        Modifier currentCardstateModifier = new Modifier((int)val);
+        Modifier currentCardstateModifier = new Modifier((int)lifeChange);
         targetCard.namedStats["Life"].AddModifier(currentCardstateModifier);
         int[] targetCardIds = new int[] { targetCard.instanceId };
-        int[] damageValueList = new int[] { (int)val };
+        int[] damageValueList = new int[] { (int)lifeChange };
         SetAbilityData(invokerCard.ownerPlayer.netId, invokerCard.instanceId, "ReduceHealth", targetCard.ownerPlayer.netId, targetCardIds, null, null, damageValueList);
         return tempData;
     }
@@ -162,14 +162,14 @@ public class CardDisadvantageStates : CardStates
     public void DestroyCard(RuntimeCard targetCard)
     {
         Debug.Log("Destroy Card Called");
-        int val = targetCard.namedStats["Life"].effectiveValue;
+        int lifeChange = targetCard.namedStats["Life"].effectiveValue;
 
-        val=-val;
+        lifeChange=-lifeChange;
      
-        Modifier currentCardstateModifier = new Modifier(val);
+        Modifier currentCardstateModifier = new Modifier(lifeChange);
         targetCard.namedStats["Life"].AddModifier(currentCardstateModifier);
         int[] targetCardIds = new int[] { targetCard.instanceId };
-        int[] damageValueList = new int[] { val };
+        int[] damageValueList = new int[] { lifeChange };
         SetAbilityData(targetCard.ownerPlayer.netId, targetCard.instanceId, "ReduceHealth", targetCard.ownerPlayer.netId, targetCardIds, null, null, damageValueList);
 
     }
