@@ -30,14 +30,14 @@ namespace CCGKit
         public override void Resolve(GameState state, RuntimeCard card)
         {
             // The card definition is looked up only for the log lines below.
-            var c = state.config.GetCard(card.cardId);
+            var definition = state.config.GetCard(card.cardId);
             Debug.Log("current player name " + state.currentPlayer.nickname);
 
             Debug.Log("current opponent name " + state.currentOpponent.nickname);
 
             // A definition without Family or Kind string properties logs them as empty.
-            Debug.Log("target card name " + (c.properties.Find(x => x.name == "Family" && x is StringProperty) as StringProperty)?.value
-                + (c.properties.Find(x => x.name == "Kind" && x is StringProperty) as StringProperty)?.value);
+            Debug.Log("target card name " + (definition.properties.Find(x => x.name == "Family" && x is StringProperty) as StringProperty)?.value
+                + (definition.properties.Find(x => x.name == "Kind" && x is StringProperty) as StringProperty)?.value);
 
             // The value is evaluated for the card's owner and then negated; for example, 2 becomes
             // a modifier of -2.
