@@ -139,17 +139,17 @@ public class _CardViewImage : MonoBehaviour
         /// <summary>
         /// Fills the cache on a miss; a null key would throw in TryGetValue.
         /// </summary>
-        string GetJapanText(IDictionary<string, string> data, string key)
+        string GetJapanText(IDictionary<string, string> cache, string key)
         {
-            if (data.TryGetValue(key, out var newValue))
+            if (cache.TryGetValue(key, out var cachedValue))
             {
-                return newValue;
+                return cachedValue;
             }
             else
             {
                 string value = CustomLocalization.Instance.GetText(key);
 
-                data.Add(key, value);
+                cache.Add(key, value);
                 return value;
             }
         }
