@@ -27,11 +27,11 @@ public class AwakeningFusion : CreatureAbilities
         List<RuntimeCard> invokerCards =  invokerCard.ownerPlayer.namedZones["Board"].cards;
         int cardCountOfSameElement = 0;
         
-        foreach (RuntimeCard invokerCardtemp in invokerCards)
+        foreach (RuntimeCard boardCard in invokerCards)
         {
             // The count includes the invoker itself, so CommonElementCount 1 is always met while
             // the invoker is on the board; elementType must be set.
-            if(invokerCardtemp.elementType.CurrentElement == invokerCard.elementType.CurrentElement)
+            if(boardCard.elementType.CurrentElement == invokerCard.elementType.CurrentElement)
             {
                 cardCountOfSameElement ++;
             }
