@@ -35,15 +35,15 @@ public class BattleLogBattleDetails : MonoBehaviour
 
     playerName.text = getUserBattleLogDetails.players.name;
 
-    // With spaces removed, a trailing digit is read as a tier. For example, "Gold 2" becomes
+    // With spaces removed, a trailing digit is read as a lastChar. For example, "Gold 2" becomes
     // "Gold2": the key "Gold" is localized and " 2" is appended. Names without a trailing digit
     // are localized whole. An empty name makes Remove throw.
     string nameWithoutSpace = getUserBattleLogDetails.players.userLeagues[0].league.name.Replace(" ", string.Empty);
     string arrangedName = nameWithoutSpace.Remove(nameWithoutSpace.Length - 1);
-    char roman = nameWithoutSpace[nameWithoutSpace.Length - 1];
-    if (char.IsDigit(roman))
+    char lastChar = nameWithoutSpace[nameWithoutSpace.Length - 1];
+    if (char.IsDigit(lastChar))
     {
-      playerLeague.text = CustomLocalization.Instance.GetText(arrangedName) + " " + roman.ToString();
+      playerLeague.text = CustomLocalization.Instance.GetText(arrangedName) + " " + lastChar.ToString();
     }
     else
     {
@@ -57,10 +57,10 @@ public class BattleLogBattleDetails : MonoBehaviour
 
     string nameWithoutSpaceOpponent = getUserBattleLogDetails.oponents.userLeagues[0].league.name.Replace(" ", string.Empty);
     string arrangedNameOpponent = nameWithoutSpaceOpponent.Remove(nameWithoutSpaceOpponent.Length - 1);
-    char romanOpponent = nameWithoutSpaceOpponent[nameWithoutSpaceOpponent.Length - 1];
-    if (char.IsDigit(romanOpponent))
+    char lastCharOpponent = nameWithoutSpaceOpponent[nameWithoutSpaceOpponent.Length - 1];
+    if (char.IsDigit(lastCharOpponent))
     {
-      opponentLeague.text = CustomLocalization.Instance.GetText(arrangedNameOpponent) + " " + romanOpponent.ToString();
+      opponentLeague.text = CustomLocalization.Instance.GetText(arrangedNameOpponent) + " " + lastCharOpponent.ToString();
     }
     else
     {
