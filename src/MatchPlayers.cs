@@ -33,9 +33,9 @@ public class MatchPlayers : MonoBehaviour
     {
         var min = 60;
         var leaguemins = LeagueManager.Instance.leagueAiMatchingTime;
-        // In mode 0 the countdown lasts casualMatchingTime minutes, with a non-positive value
+        // In casual mode the countdown lasts casualMatchingTime minutes, with a non-positive value
         // giving 1 minute.
-        if ((int)OnlineMultiplayerManager.mode == 0)
+        if (OnlineMultiplayerManager.mode == OnlineMultiplayerManager.GameMode.Casual)
         {
 			if (LeagueManager.Instance.casualMatchingTime > 0)
 			{
