@@ -61,7 +61,7 @@ public class MetalBlessFusion : CreatureAbilities
             int diff = (Mathf.RoundToInt(val)) - currentAttackPower;
 
             Debug.Log("Diff=" + diff);
-            Modifier modifier = new Modifier((int)diff, 0);
+            Modifier modifier = new Modifier(diff, 0);
             invokerCard.namedStats["Attack"].AddModifier(modifier);
             cardsId[0] = invokerCard.instanceId;
             tempVals[0] = diff;

@@ -210,7 +210,7 @@ public class MuliganCard : MonoBehaviour
 	{
 		attackText.text = card.stats[0].effectiveValue.ToString();
 		HealthText.text = card.stats[1].effectiveValue.ToString();
-		Debug.LogError((object)("cardname : " + card.name));
+		Debug.LogError("cardname : " + card.name);
 		NameText.text = CustomLocalization.Instance.GetText(card.name);
 
 		foreach (CCGKit.RuntimeKeyword keyword in card.keywords)
@@ -467,7 +467,7 @@ public class MuliganCard : MonoBehaviour
 	public void OnMouseDown()
 	{
 		IsClicked = !IsClicked;
-		Debug.LogError((object)"Clicked");
+		Debug.LogError("Clicked");
 		EventManager.OnInvokeGamePlayCardSelectionSound();
 		CCGKit.CardSelectedMessage cardSelectedMessage = new CCGKit.CardSelectedMessage();
 		Object.FindObjectOfType<DemoHumanPlayer>();
@@ -519,12 +519,12 @@ public class MuliganCard : MonoBehaviour
 			{
 				BorderImage.color = highlitedColor;
 				selectedImage.enabled = true;
-				Debug.LogError((object)"Select card");
+				Debug.LogError("Select card");
 				ActiveAllSelectionBG(isActive: true);
 			}
 			else
 			{
-				Debug.LogError((object)"DselectCard card");
+				Debug.LogError("DselectCard card");
 				BorderImage.color = normalColor;
 				selectedImage.enabled = false;
 				ActiveAllSelectionBG(isActive: false);

@@ -95,7 +95,7 @@ public class ProfileCreationSwipeController : MonoBehaviour
                         
                         // Each step away shrinks the card by 5%, so a card two steps away scales
                         // to 0.9.
-                        float scale = 1 - ((float)difference * 0.05f);
+                        float scale = 1 - (difference * 0.05f);
                         AvatarsSelectable[j].transform.localScale = Vector2.Lerp(AvatarsSelectable[j].transform.localScale, new Vector2(scale, scale), scrollSpeed);
                         AvatarsSelectable[j].GetComponent<Image>().color = Color.white;
                     }

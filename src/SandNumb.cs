@@ -96,7 +96,7 @@ public class SandNumb : CreatureAbilities
 				{
 					playerNet = playerNetId,
 					cardInstanceId = creature.card.instanceId,
-					cardID=(int)creature.card.cardId,
+					cardID=creature.card.cardId,
 					abilityName = CardName
 				};
 
