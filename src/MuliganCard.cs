@@ -156,7 +156,7 @@ public class MuliganCard : MonoBehaviour
 			{
 				if (gameObject.transform.childCount <= 0)
 				{
-					base.transform.SetParent(gameObject.transform);
+					transform.SetParent(gameObject.transform);
 					break;
 				}
 			}
@@ -183,7 +183,7 @@ public class MuliganCard : MonoBehaviour
 			{
 				if (gameObject2.transform.childCount <= 0)
 				{
-					base.transform.SetParent(gameObject2.transform);
+					transform.SetParent(gameObject2.transform);
 					break;
 				}
 			}
@@ -196,8 +196,8 @@ public class MuliganCard : MonoBehaviour
 		}
 		// Scale and position are set after reparenting because SetParent keeps world position.
 		// Zeroing localPosition centres the card inside its slot.
-		base.transform.localScale = new Vector3(0.4f, 0.4f, 0f);
-		base.transform.localPosition = Vector3.zero;
+		transform.localScale = new Vector3(0.4f, 0.4f, 0f);
+		transform.localPosition = Vector3.zero;
 		SetupCard(isOwnpalyerCard);
 	}
 
@@ -442,7 +442,7 @@ public class MuliganCard : MonoBehaviour
 	private IEnumerator SetCardPositionWithDelay(float delay)
 	{
 		yield return new WaitForSeconds(delay);
-		base.transform.position = new Vector3(base.transform.position.x, 0f, base.transform.position.z);
+		transform.position = new Vector3(transform.position.x, 0f, transform.position.z);
 	}
 
 	public void GetDeckEntry(CCGKit.Card _card)

@@ -61,19 +61,19 @@ public class SelfDestroyAfterSomeTime : MonoBehaviour, IPointerEnterHandler, IEv
         {
             // The tween has zero duration. Player and additional cards jump to x -225, other cards
             // to x 225, and y is kept.
-            base.transform.DOLocalMove(new Vector3(-225f, base.transform.localPosition.y, 0f), 0f);
+            transform.DOLocalMove(new Vector3(-225f, transform.localPosition.y, 0f), 0f);
         }
         else if (!isPlayer && isAdditional)
         {
-            base.transform.DOLocalMove(new Vector3(-225f, base.transform.localPosition.y, 0f), 0f);
+            transform.DOLocalMove(new Vector3(-225f, transform.localPosition.y, 0f), 0f);
         }
         else if (!isPlayer && !isAdditional)
         {
-            base.transform.DOLocalMove(new Vector3(225f, base.transform.localPosition.y, 0f), 0f);
+            transform.DOLocalMove(new Vector3(225f, transform.localPosition.y, 0f), 0f);
         }
         // Yields before destroying, so the instant move can apply first.
         yield return new WaitForSeconds(0f);
-        Object.Destroy(base.gameObject);
+        Object.Destroy(gameObject);
     }
 
     public void OnPointerEnter(PointerEventData eventData)
