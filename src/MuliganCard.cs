@@ -145,18 +145,17 @@ public class MuliganCard : MonoBehaviour
 			StartCoroutine(WaitTosetupCard());
 			yield break;
 		}
-		MuliganController component = GameUI.Instance.mulliganpannel.GetComponent<MuliganController>();
+		MuliganController controller = GameUI.Instance.mulliganpannel.GetComponent<MuliganController>();
 		bool isOwnpalyerCard = false;
 		if (player.playernetId == playerid)
 		{
-			var playerMulliganCardParent = component.playerMulliganCardParent;
 			// Takes the first slot with no children. If every slot is filled, the card keeps its
 			// current parent and is still scaled and re-centred below.
-			foreach (GameObject gameObject in playerMulliganCardParent)
+			foreach (GameObject slot in controller.playerMulliganCardParent)
 			{
-				if (gameObject.transform.childCount <= 0)
+				if (slot.transform.childCount <= 0)
 				{
-					transform.SetParent(gameObject.transform);
+					transform.SetParent(slot.transform);
 					break;
 				}
 			}
@@ -167,7 +166,7 @@ public class MuliganCard : MonoBehaviour
 			HealthText.transform.parent.gameObject.SetActive(value: true);
 			// The side string passed to GetCard must match the slot list used: "player" with the
 			// own-slot list, "opponent" with the opponent-slot list.
-			component.GetCard(this, "player");
+			controller.GetCard(this, "player");
 		}
 		else
 		{
@@ -177,13 +176,12 @@ public class MuliganCard : MonoBehaviour
 			iconBorderSpriteAttack.gameObject.SetActive(value: false);
 			iconBorderSpriteHealth.gameObject.SetActive(value: false);
 			iconBorderSpriteMana.gameObject.SetActive(value: false);
-			component.GetCard(this, "opponent");
-			var opponentMulliganCardParent = component.opponentMulliganCardParent;
-			foreach (GameObject gameObject2 in opponentMulliganCardParent)
+			controller.GetCard(this, "opponent");
+			foreach (GameObject slot in controller.opponentMulliganCardParent)
 			{
-				if (gameObject2.transform.childCount <= 0)
+				if (slot.transform.childCount <= 0)
 				{
-					transform.SetParent(gameObject2.transform);
+					transform.SetParent(slot.transform);
 					break;
 				}
 			}
