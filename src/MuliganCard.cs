@@ -294,39 +294,39 @@ public class MuliganCard : MonoBehaviour
 					// Each space becomes a line break before the text is localized, so the
 					// localization key is the multi-line form. For example "Iron Fist" is looked
 					// up as "Iron\nFist".
-					string[] array = card.GetStringProperty("SecondaryName").Split(" ");
-					string text = array[0];
-					for (int i = 1; i < array.Length; i++)
+					string[] words = card.GetStringProperty("SecondaryName").Split(" ");
+					string secondaryName = words[0];
+					for (int i = 1; i < words.Length; i++)
 					{
-						text = text + "\n" + array[i];
+						secondaryName = secondaryName + "\n" + words[i];
 					}
-					secondaryNameText.text = CustomLocalization.Instance.GetText(text);
+					secondaryNameText.text = CustomLocalization.Instance.GetText(secondaryName);
 					secondaryNameText.gameObject.SetActive(value: true);
 				}
 				else
 				{
 					secondaryNameText.gameObject.SetActive(value: false);
 				}
-				string stringProperty = card.GetStringProperty("SerieName");
-				creatureSprite.sprite = Resources.Load<Sprite>(string.Format("Images/Cards/Creature/Sprites/" + stringProperty + "/{0}", card.GetStringProperty("Picture")));
+				string seriesName = card.GetStringProperty("SerieName");
+				creatureSprite.sprite = Resources.Load<Sprite>(string.Format("Images/Cards/Creature/Sprites/" + seriesName + "/{0}", card.GetStringProperty("Picture")));
 				// These three Genesis series reuse the background folder of their base series, so
 				// "Astroboy-Genesis" loads from Backgrounds/Astroboy.
-				if (stringProperty == "Ultraman-Genesis" || stringProperty == "Astroboy-Genesis" || stringProperty == "CryptoNinja-Genesis")
+				if (seriesName == "Ultraman-Genesis" || seriesName == "Astroboy-Genesis" || seriesName == "CryptoNinja-Genesis")
 				{
-					string text2 = stringProperty.Replace("-Genesis", "");
-					creatureBackground.sprite = Resources.Load<Sprite>(string.Format("Images/Cards/Creature/Backgrounds/" + text2 + "/{0}", card.GetStringProperty("Background")));
+					string baseSeriesName = seriesName.Replace("-Genesis", "");
+					creatureBackground.sprite = Resources.Load<Sprite>(string.Format("Images/Cards/Creature/Backgrounds/" + baseSeriesName + "/{0}", card.GetStringProperty("Background")));
 				}
 				else
 				{
-					creatureBackground.sprite = Resources.Load<Sprite>(string.Format("Images/Cards/Creature/Backgrounds/" + stringProperty + "/{0}", card.GetStringProperty("Background")));
+					creatureBackground.sprite = Resources.Load<Sprite>(string.Format("Images/Cards/Creature/Backgrounds/" + seriesName + "/{0}", card.GetStringProperty("Background")));
 				}
-				BottomBorderSprite.sprite = Resources.Load<Sprite>(string.Format("Images/Cards/Creature/Sprites/" + stringProperty + "/{0}", card.GetStringProperty("BottomBorder")));
+				BottomBorderSprite.sprite = Resources.Load<Sprite>(string.Format("Images/Cards/Creature/Sprites/" + seriesName + "/{0}", card.GetStringProperty("BottomBorder")));
 				// With no IconBorder the stat backgrounds shrink to 0.85 and the border images are
 				// hidden. With one they are restored to scale 1, but the border images are not
 				// turned on again here.
 				if (!string.IsNullOrEmpty(card.GetStringProperty("IconBorder")))
 				{
-					Sprite sprite = Resources.Load<Sprite>(string.Format("Images/Cards/Creature/Sprites/" + stringProperty + "/{0}", card.GetStringProperty("IconBorder")));
+					Sprite sprite = Resources.Load<Sprite>(string.Format("Images/Cards/Creature/Sprites/" + seriesName + "/{0}", card.GetStringProperty("IconBorder")));
 					iconBorderSpriteMana.sprite = sprite;
 					iconBorderSpriteHealth.sprite = sprite;
 					iconBorderSpriteAttack.sprite = sprite;
@@ -346,7 +346,7 @@ public class MuliganCard : MonoBehaviour
 				// Matches any series name containing "Genesis", which is wider than the three
 				// names above. The Genesis sign is shown only on the owner's own cards, so an
 				// opponent never sees it.
-				if (stringProperty.Contains("Genesis"))
+				if (seriesName.Contains("Genesis"))
 				{
 					iconSpriteMana.sprite = Resources.Load<Sprite>($"Images/Cards/Creature/Circles/Genesis/{"Green"}");
 					iconSpriteAttack.sprite = Resources.Load<Sprite>($"Images/Cards/Creature/Circles/Genesis/{"Blue"}");
