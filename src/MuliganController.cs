@@ -55,11 +55,11 @@ public class MuliganController : MonoBehaviour
 
         // Each call adds one entry. Calling it twice for the same player adds duplicates, and the
         // card loops then build that player's cards twice.
-        MuliganPlayer mm = new MuliganPlayer();
-        mm.playerId = playerId;
-        mm.config = config;
-        mm.zone = zone;
-        muliganPlayers.Add(mm);
+        MuliganPlayer muliganPlayer = new MuliganPlayer();
+        muliganPlayer.playerId = playerId;
+        muliganPlayer.config = config;
+        muliganPlayer.zone = zone;
+        muliganPlayers.Add(muliganPlayer);
     }
 
     void CmdspawnObj(GameObject obj, string cardname, string health, string attack, string _cardKind, Sprite creatureSprite, Sprite background, Element element, int CardId, int playerid, string cost, int j, bool active = true)
@@ -115,7 +115,7 @@ public class MuliganController : MonoBehaviour
     /// </summary>
     IEnumerator EnableCard()
     {
-        List<int> objs = new List<int>();
+        List<int> opponentCardIds = new List<int>();
         // There are five slots, so both card-parent lists and every zone need at least five
         // entries.
         for (int j = 0; j < 5; j++)
@@ -195,7 +195,7 @@ public class MuliganController : MonoBehaviour
                     Card card = muliganPlayer.config.GetCard(muliganPlayer.zone.cards[j].cardId);
                     // Only the opponent's card ids are collected. When the loop ends they are sent
                     // as the mulligan event.
-                    objs.Add(muliganPlayer.zone.cards[j].cardId);
+                    opponentCardIds.Add(muliganPlayer.zone.cards[j].cardId);
                     mobj.SetActive(true);
                     // Opponent cards get no collider and no button, so the local player cannot
                     // mark them.
@@ -252,9 +252,9 @@ public class MuliganController : MonoBehaviour
         }
         // The payload is the opponent card ids as a JSON array; for example, three ids 4, 9 and 12
         // become "[4,9,12]". The event takes the current sequence id from GameEventManager.
-        EventData data = new EventData { obj = JsonConvert.SerializeObject(objs), eventcode = OnlineMultiplayerManager.Instance.mulligan, eventSquenceId = GameEventManager.eventSquenceId };
+        EventData data = new EventData { obj = JsonConvert.SerializeObject(opponentCardIds), eventcode = OnlineMultiplayerManager.Instance.mulligan, eventSquenceId = GameEventManager.eventSquenceId };
         GameEventManager.EventlistP1.Add(data);
-        Debug.LogError(data.obj.ToString() + JsonUtility.ToJson(objs) + objs.Count.ToString());
+        Debug.LogError(data.obj.ToString() + JsonUtility.ToJson(opponentCardIds) + opponentCardIds.Count.ToString());
         Debug.LogError(JsonConvert.SerializeObject(data));
     }
     bool click;
