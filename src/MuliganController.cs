@@ -330,7 +330,7 @@ public class MuliganController : MonoBehaviour
                         int index = item.zone.cards.FindIndex(d => d.cardId == muliganCard.CardId);
                         if (index != -1)
                         {
-                            RuntimeCard instanceId = item.zone.cards[index];
+                            RuntimeCard markedCard = item.zone.cards[index];
                             // Random.Range on ints excludes the upper bound, so the pick falls in
                             // [handSize, Count), a card past the first six. The zone must hold
                             // more than six cards, or the index equals Count and the lookup fails.
@@ -338,18 +338,18 @@ public class MuliganController : MonoBehaviour
                             // The loop below draws again while the chosen card's id is in the
                             // marked list. If every card past the hand is in that list, the loop
                             // never ends.
-                            int num1 = instancePlayerIds.FindIndex(d => d == item.zone.cards[random].cardId);
-                            while (num1 != -1)
+                            int markedIndex = instancePlayerIds.FindIndex(d => d == item.zone.cards[random].cardId);
+                            while (markedIndex != -1)
                             {
                                 random = Random.Range(handSize, item.zone.cards.Count);
-                                num1 = instancePlayerIds.FindIndex(d => d == item.zone.cards[random].cardId);
+                                markedIndex = instancePlayerIds.FindIndex(d => d == item.zone.cards[random].cardId);
                             }
-                            if (num1 == -1)
+                            if (markedIndex == -1)
                             {
                                 // This is a two-way swap through the saved entry, so the marked
                                 // card moves into the deck at the random index.
                                 item.zone.cards[index] = item.zone.cards[random];
-                                item.zone.cards[random] = instanceId;
+                                item.zone.cards[random] = markedCard;
                             }
                         }
                     }
@@ -374,18 +374,18 @@ public class MuliganController : MonoBehaviour
                     if (muliganCard.IsClicked)
                     {
                         int index = item.zone.cards.FindIndex(d => d.cardId == muliganCard.CardId);
-                        RuntimeCard instanceId = item.zone.cards[index];
+                        RuntimeCard markedCard = item.zone.cards[index];
                         int random = Random.Range(handSize, item.zone.cards.Count);
-                        int num1 = instanceplayerIds.FindIndex(d => d == item.zone.cards[random].cardId);
-                        while (num1 != -1)
+                        int markedIndex = instanceplayerIds.FindIndex(d => d == item.zone.cards[random].cardId);
+                        while (markedIndex != -1)
                         {
                             random = Random.Range(handSize, item.zone.cards.Count);
-                            num1 = instanceplayerIds.FindIndex(d => d == item.zone.cards[random].cardId);
+                            markedIndex = instanceplayerIds.FindIndex(d => d == item.zone.cards[random].cardId);
                         }
-                        if (num1 == -1)
+                        if (markedIndex == -1)
                         {
                             item.zone.cards[index] = item.zone.cards[random];
-                            item.zone.cards[random] = instanceId;
+                            item.zone.cards[random] = markedCard;
                         }
                     }
                 }
