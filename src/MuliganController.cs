@@ -447,8 +447,7 @@ public class MuliganController : MonoBehaviour
 
     private string SetCardClass(CCGKit.Card c)
     {
-        string Property = c.GetStringProperty("Kind");
-        return Property;
+        return c.GetStringProperty("Kind");
     }
 
     #region OfflineMulligan

@@ -22,8 +22,7 @@ public class PermanentSupportCard : CreatureAbilities
 	/// <returns>returns true for run card ability otherwise false</returns>
 	public override bool CheckCards(BoardCreature creature, List<BoardCreature> opponentCards, List<BoardCreature> ownerCard = null, int handzoneCard = 0)
 	{
-		var result = checkEffect(ownerCard, opponentCards, creature);
-		return result;
+		return checkEffect(ownerCard, opponentCards, creature);
 	}
 	/// <summary>
 	/// For OneCard targets each case walks sortedCard in rank order and applies the change to the

@@ -272,12 +272,11 @@ public partial class ServerRpcManager : NetworkBehaviour
     [Rpc(RpcSources.InputAuthority, RpcTargets.StateAuthority)]
     public void Rpc_PlayerCloths(string receivedata,int id)
     {
-        int _playerId = id;
-       var targetPlayer = Server.Instance.gameState.players.Find(x => x.netId != _playerId);
+       var targetPlayer = Server.Instance.gameState.players.Find(x => x.netId != id);
 
         if ((targetPlayer != null) && ServerRunnerManager.Instance._playerMap.TryGetValue(targetPlayer.playerRef, out NetworkObject opponentNetworkObjectss))
         {
-            ServerRunnerManager.Instance._playerMap[targetPlayer.playerRef].gameObject.GetComponent<ServerRpcManager>().playerCloths(receivedata, _playerId);
+            ServerRunnerManager.Instance._playerMap[targetPlayer.playerRef].gameObject.GetComponent<ServerRpcManager>().playerCloths(receivedata, id);
         }
 
 

@@ -802,13 +802,12 @@ public partial class ServerRpcManager : NetworkBehaviour
         var eventData = JsonConvert.DeserializeObject<EventData>(receivedata, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
 
         var msg = JsonUtility.FromJson<MoveCard>(eventData.obj.ToString());
-        int ID = msg.playerID;
 
         var localPlayer = OnlineMultiplayerManager.Instance.AllMainDemoHumanPlayer[0];
         PlayerInfo targetPlayer;
 
 
-        if (localPlayer.playerInfo.netId == ID)
+        if (localPlayer.playerInfo.netId == msg.playerID)
         {
             targetPlayer = localPlayer.playerInfo;
         }
