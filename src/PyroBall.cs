@@ -9,7 +9,7 @@ public class PyroBall : CreatureAbilities
     /// Opponent cards whose element equals NoElement are skipped.
     /// </summary>
     public Element NoElement;
-    public override bool CheckCards(BoardCreature creature, List<BoardCreature> opponentCards, List<BoardCreature> ownerCard = null, int h = 0)
+    public override bool CheckCards(BoardCreature creature, List<BoardCreature> opponentCards, List<BoardCreature> ownerCard = null, int handzoneCard = 0)
     {
         return DammageCards(opponentCards, creature);
     }

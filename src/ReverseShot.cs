@@ -5,7 +5,7 @@ using UnityEngine;
 [CreateAssetMenu(fileName = "ReverseShot", menuName = "CreatureAbility/ReverseShot")]
 public class ReverseShot : CreatureAbilities
 {
-    public override bool CheckCards(BoardCreature creature, List<BoardCreature> opponentCards, List<BoardCreature> ownerCard, int h = 0)
+    public override bool CheckCards(BoardCreature creature, List<BoardCreature> opponentCards, List<BoardCreature> ownerCard, int handzoneCard = 0)
     {
         List<BoardCreature> boardCreature;
         boardCreature = ItemsGenerator.instance.cards;

@@ -10,7 +10,7 @@ public class RingofConditions : CreatureAbilities
     /// ConstantValue hits before the next target is killed.
     /// </summary>
     public int nbCardCount;
-    public override bool CheckCards(BoardCreature creature, List<BoardCreature> opponentCards, List<BoardCreature> ownerCard, int h = 0)
+    public override bool CheckCards(BoardCreature creature, List<BoardCreature> opponentCards, List<BoardCreature> ownerCard, int handzoneCard = 0)
     {
         List<BoardCreature> boardCreature;
         boardCreature = ItemsGenerator.instance.cards;
