@@ -41,12 +41,12 @@ public class RingofConditions : CreatureAbilities
         // first and removed from the list so the loop below skips it.
         if (opponentCards.Count <= nbCardCount)
         {
-            BoardCreature b = DestroyCard(opponentCards, creature, creatures);
-            if(b != null)
+            BoardCreature destroyedCreature = DestroyCard(opponentCards, creature, creatures);
+            if(destroyedCreature != null)
             {
                 // Removing from creatures can change ItemsGenerator.instance.cards itself when
                 // that list was used.
-                creatures.Remove(b);
+                creatures.Remove(destroyedCreature);
             }
         }
 

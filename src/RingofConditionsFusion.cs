@@ -19,7 +19,7 @@ public class RingofConditionsFusion : CreatureAbilities
 
         Dictionary<int, RuntimeCard> targetCards = new Dictionary<int, RuntimeCard>();
         List<RuntimeCard> selectedCards = new List<RuntimeCard>();
-        int l = 0;
+        int pickedCount = 0;
         int index = 0;
         // The clamp goes to a local, so a small board leaves TargetCardNumber as configured for
         // later invokes of this asset.
@@ -28,7 +28,7 @@ public class RingofConditionsFusion : CreatureAbilities
             targetCardNumber = cards.Count;
         // Draws are repeated until unique indices are found. The clamp above guarantees the loop
         // can finish; with an empty board it never runs.
-        while(l < targetCardNumber)
+        while(pickedCount < targetCardNumber)
         {
             index = Random.Range(0, cards.Count);
 
@@ -38,7 +38,7 @@ public class RingofConditionsFusion : CreatureAbilities
                 targetCards.Add(index, cards[index]);
 
                 selectedCards.Add(cards[index]);
-                l++;
+                pickedCount++;
             }
         }
 
