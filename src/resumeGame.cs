@@ -22,16 +22,16 @@ public class resumeGame : MonoBehaviour
         gameUI.ispause = false;
         // Inactive objects are included. This menu's navigator is turned off and every other one
         // is turned on.
-        var FiveStarts = FindObjectsOfType<Advanced_InputNavigator>(true);
-        foreach (var star in FiveStarts)
+        var navigators = FindObjectsOfType<Advanced_InputNavigator>(true);
+        foreach (var inputNavigator in navigators)
         {
-            if (star == navigator)
+            if (inputNavigator == navigator)
             {
-                star.enabled = false;
+                inputNavigator.enabled = false;
             }
             else
             {
-                star.enabled = true;
+                inputNavigator.enabled = true;
             }
         }
     }
