@@ -8,7 +8,7 @@ public class NewDecksInputNaviagtorController : MonoBehaviour
     /// <summary>
     /// New decks are inserted from index 2 onward. Each add moves the insert point forward by one.
     /// </summary>
-    int i = 2;
+    int insertIndex = 2;
 
     // Start is called before the first frame update
     void Start()
@@ -25,21 +25,21 @@ public class NewDecksInputNaviagtorController : MonoBehaviour
         navigatable.Type = Navigatable.objecttype.EditInputField;
         navigatable.EditInputfieldobject.ButtonObject = deckButton.triggerBtnObject;
         navigatable.EditInputfieldobject.textObject = deckButton.nameText;
-        inputNav.NavigatableObjects.Insert(i, navigatable);
-        i++;
-        inputNav.NextIndex(i);
+        inputNav.NavigatableObjects.Insert(insertIndex, navigatable);
+        insertIndex++;
+        inputNav.NextIndex(insertIndex);
 
         return navigatable;
     }
 
    /// <summary>
-   /// i drops by one whichever deck is removed, so later inserts land one slot earlier.
+   /// insertIndex drops by one whichever deck is removed, so later inserts land one slot earlier.
    /// </summary>
-   public void RemoveDeck(Navigatable deckButton)
+   public void RemoveDeck(Navigatable navigatable)
     {
-        inputNav.PrevIndex(i);
-        i--;
-        inputNav.NavigatableObjects.Remove(deckButton);
+        inputNav.PrevIndex(insertIndex);
+        insertIndex--;
+        inputNav.NavigatableObjects.Remove(navigatable);
 
     }
 
