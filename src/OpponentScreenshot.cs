@@ -34,8 +34,8 @@ public class OpponentScreenshot : MonoBehaviour
 
         transform.parent.GetComponentInChildren<DefaultClothes>().setcharactertoscreenshot();
         yield return new WaitForSeconds(0.5f);
-        byte[] bye = RTImage(camera).EncodeToPNG();
-        System.IO.File.WriteAllBytes(Application.persistentDataPath + "/OpponentScreenshot.png", bye);
+        byte[] bytes = RTImage(camera).EncodeToPNG();
+        System.IO.File.WriteAllBytes(Application.persistentDataPath + "/OpponentScreenshot.png", bytes);
         alreadyTaken = true;
         // The Animator is switched on again and the clothes reset only after the capture is
         // written.
@@ -59,9 +59,9 @@ public class OpponentScreenshot : MonoBehaviour
 
         // Make a new texture and read the active Render Texture into it.
         Texture2D image = new Texture2D(camera.targetTexture.width, camera.targetTexture.height);
-        Rect ReadPixels = new Rect(0, 0, camera.targetTexture.width, camera.targetTexture.height);
+        Rect rect = new Rect(0, 0, camera.targetTexture.width, camera.targetTexture.height);
 
-        image.ReadPixels(ReadPixels, 0, 0);
+        image.ReadPixels(rect, 0, 0);
 
         // Replace the original active Render Texture.
         RenderTexture.active = currentRT;
