@@ -8,8 +8,8 @@ public static class UIExtension
     /// </summary>
     public static Vector3[] GetCorners(this RectTransform rectTransform)
     {
-        Vector3[] v = new Vector3[4]; rectTransform.GetWorldCorners(v);
-        return v;
+        Vector3[] corners = new Vector3[4]; rectTransform.GetWorldCorners(corners);
+        return corners;
     }
     public static float MaxY(this RectTransform rectTransform)
     {

@@ -120,8 +120,8 @@ public class SelfDestroyAfterSomeTime : MonoBehaviour, IPointerEnterHandler, IEv
         PointerEventData pointerEventData = new PointerEventData(EventSystem.current);
         // Reads Input.mousePosition rather than the event's own position.
         pointerEventData.position = Input.mousePosition;
-        List<RaycastResult> list = new List<RaycastResult>();
-        EventSystem.current.RaycastAll(pointerEventData, list);
-        return list;
+        List<RaycastResult> results = new List<RaycastResult>();
+        EventSystem.current.RaycastAll(pointerEventData, results);
+        return results;
     }
 }
