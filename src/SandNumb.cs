@@ -35,12 +35,12 @@ public class SandNumb : CreatureAbilities
 		// WecanSelect event is queued under the current sequence id.
 		if (FindObjectOfType<DemoAIPlayer>() != null)
         {
-            var card = new WecanSelectMessage
+            var message = new WecanSelectMessage
             {
             };
             EventData evet = new EventData
             {
-                obj = JsonConvert.SerializeObject(card),
+                obj = JsonConvert.SerializeObject(message),
                 eventcode = OnlineMultiplayerManager.Instance.WecanSelect,
                 eventSquenceId = GameEventManager.eventSquenceId
             };
@@ -57,12 +57,12 @@ public class SandNumb : CreatureAbilities
 
         else if (GameUI.Instance.player.gameState.currentOpponent.netId == GameUI.Instance.player.playerInfo.netId)
         {
-            WecanSelectMessage card = new WecanSelectMessage
+            WecanSelectMessage message = new WecanSelectMessage
             {
             };
             EventData evet = new EventData
             {
-                obj = JsonConvert.SerializeObject(card),
+                obj = JsonConvert.SerializeObject(message),
                 eventcode = OnlineMultiplayerManager.Instance.WecanSelect,
                 eventSquenceId = GameEventManager.eventSquenceId
             };
