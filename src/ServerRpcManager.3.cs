@@ -84,31 +84,31 @@ public partial class ServerRpcManager : NetworkBehaviour
     [Rpc(RpcSources.StateAuthority, RpcTargets.InputAuthority)]
     public void Rpc_OnOpponentDrewCards(string receivedata)
     {
-        CCGKit.OpponentDrewCardsMessage startTrunMessage = JsonUtility.FromJson<CCGKit.OpponentDrewCardsMessage>(JsonConvert.DeserializeObject<EventData>(receivedata, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore }).obj.ToString());
+        CCGKit.OpponentDrewCardsMessage opponentDrewCardsMessage = JsonUtility.FromJson<CCGKit.OpponentDrewCardsMessage>(JsonConvert.DeserializeObject<EventData>(receivedata, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore }).obj.ToString());
         // recipientNetId 99 marks the computer opponent; such draws go only to the AI player.
-        if (startTrunMessage.recipientNetId == 99)
+        if (opponentDrewCardsMessage.recipientNetId == 99)
         {
-            OnlineMultiplayerManager.Instance.demoAiPlayer.OnOpponentDrewCards(startTrunMessage);
+            OnlineMultiplayerManager.Instance.demoAiPlayer.OnOpponentDrewCards(opponentDrewCardsMessage);
             return;
         }
 
 
-        OnlineMultiplayerManager.Instance.AllMainDemoHumanPlayer[0].OnOpponentDrewCards(startTrunMessage);
+        OnlineMultiplayerManager.Instance.AllMainDemoHumanPlayer[0].OnOpponentDrewCards(opponentDrewCardsMessage);
     }
 
     [Rpc(RpcSources.StateAuthority, RpcTargets.InputAuthority)]
     public void Rpc_OnPlayerDrewCard(string receivedata)
     {
-        CCGKit.PlayerDrewCardsMessage cardMovedMessage = JsonUtility.FromJson<CCGKit.PlayerDrewCardsMessage>(JsonConvert.DeserializeObject<EventData>(receivedata, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore }).obj.ToString());
+        CCGKit.PlayerDrewCardsMessage playerDrewCardsMessage = JsonUtility.FromJson<CCGKit.PlayerDrewCardsMessage>(JsonConvert.DeserializeObject<EventData>(receivedata, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore }).obj.ToString());
 
-        if (cardMovedMessage.playerNetId == 99)
+        if (playerDrewCardsMessage.playerNetId == 99)
         {
-            OnlineMultiplayerManager.Instance.demoAiPlayer.OnPlayerDrewCards(cardMovedMessage);
+            OnlineMultiplayerManager.Instance.demoAiPlayer.OnPlayerDrewCards(playerDrewCardsMessage);
             return;
         }
 
         DemoHumanPlayer _player = OnlineMultiplayerManager.Instance.AllMainDemoHumanPlayer[0];
-        StartCoroutine(_player.OnPlayerDrewCard(cardMovedMessage));
+        StartCoroutine(_player.OnPlayerDrewCard(playerDrewCardsMessage));
     }
 
     [Rpc(RpcSources.StateAuthority, RpcTargets.InputAuthority)]
@@ -289,12 +289,12 @@ public partial class ServerRpcManager : NetworkBehaviour
         {
             Debug.Log("Turn Started for the Player");
             // Throws if _player is null, even though the earlier call was guarded.
-            foreach (BoardCreature i in _player.playerBoardCards)
+            foreach (BoardCreature boardCreature in _player.playerBoardCards)
             {
-                Debug.Log("Card=" + i + "Playable=" + i.card.cardDisadvantageStates.isPlayable);
-                if (i.card.cardDisadvantageStates.isPlayable == false)
+                Debug.Log("Card=" + boardCreature + "Playable=" + boardCreature.card.cardDisadvantageStates.isPlayable);
+                if (boardCreature.card.cardDisadvantageStates.isPlayable == false)
                 {
-                    i.isPlayable = false;
+                    boardCreature.isPlayable = false;
                 }
             }
         }
