@@ -71,41 +71,41 @@ public partial class ServerRpcManager : NetworkBehaviour
     [Rpc(RpcSources.StateAuthority, RpcTargets.InputAuthority)]
     public void Rpc_RemoveStateEffect(string receivedata)
     {
-        DemoHumanPlayer playerCardHandler = OnlineMultiplayerManager.Instance.AllMainDemoHumanPlayer[0];
+        DemoHumanPlayer localPlayer = OnlineMultiplayerManager.Instance.AllMainDemoHumanPlayer[0];
 
         EventData data = JsonConvert.DeserializeObject<EventData>(receivedata, new JsonSerializerSettings { NullValueHandling = NullValueHandling.Ignore });
         // The inner object is read with JsonUtility, which fills only serializable fields by name,
         // unlike the outer Newtonsoft parse.
         var msg = JsonUtility.FromJson<RemoveCardStateEffect>(data.obj.ToString());
 
-        List<BoardCreature> cardController = new List<BoardCreature>();
+        List<BoardCreature> boardCards = new List<BoardCreature>();
         bool isLocalPlayer = false;
 
         // A matching netId selects the local board cards and marks the removal as local for
         // StateHandler.
-        if (playerCardHandler.playerInfo.netId == msg.targetPlayer)
+        if (localPlayer.playerInfo.netId == msg.targetPlayer)
         {
             isLocalPlayer = true;
             Debug.Log("Get local Player Board Cards");
-            cardController = playerCardHandler.playerBoardCards;
+            boardCards = localPlayer.playerBoardCards;
         }
         else
         {
             Debug.Log("Get opponent Player Board Cards");
-            cardController = playerCardHandler.opponentBoardCards;
+            boardCards = localPlayer.opponentBoardCards;
         }
 
 
         // The search matches on the owner's netId, so it returns the first board card owned by the
         // target player rather than msg.targetCardID.
-        BoardCreature card = cardController.Find(x => x.card.ownerPlayer.netId == msg.targetPlayer);
+        BoardCreature card = boardCards.Find(x => x.card.ownerPlayer.netId == msg.targetPlayer);
         if (card == null)
         {
             Debug.LogError("Board Card not found");
             return;
         }
 
-        StateHandler stateToRemove =  FindObjectOfType<StateHandler>();
+        StateHandler stateHandler =  FindObjectOfType<StateHandler>();
         StateIcons state = StateIcons.None;
         string nameStatus="";
         // Only one enum is read per message: the advantage name when removeAdvantageState is true,
@@ -131,7 +131,7 @@ public partial class ServerRpcManager : NetworkBehaviour
         // name.
         state = (StateIcons)System.Enum.Parse(typeof(StateIcons), nameStatus);
 
-        stateToRemove.RemoveCardState(msg.targetCardID, isLocalPlayer, msg.removeAdvantageState, state);
+        stateHandler.RemoveCardState(msg.targetCardID, isLocalPlayer, msg.removeAdvantageState, state);
     }
 
     [Rpc(RpcSources.StateAuthority, RpcTargets.InputAuthority)]
