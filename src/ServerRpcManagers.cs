@@ -411,11 +411,11 @@ public partial class ServerRpcManager : NetworkBehaviour
         canAbility();
         Debug.Log("Definition on server end");
         Rpc_AbilityDone();
-        foreach (ServerRpcManager obj in FindObjectsOfType<ServerRpcManager>())
+        foreach (ServerRpcManager manager in FindObjectsOfType<ServerRpcManager>())
         {
-            if (obj.gameObject.GetComponent<NetworkObject>().HasInputAuthority)
+            if (manager.gameObject.GetComponent<NetworkObject>().HasInputAuthority)
             {
-                obj.Rpc_PlayerResumeInteraction(0);
+                manager.Rpc_PlayerResumeInteraction(0);
             }
         }
     }
@@ -736,10 +736,10 @@ public partial class ServerRpcManager : NetworkBehaviour
         else
         {
             isBuff = false;
-            int val = geteffectcard.namedStats["Life"].effectiveValue;
-            if (Mathf.Abs(value) > val)
+            int life = geteffectcard.namedStats["Life"].effectiveValue;
+            if (Mathf.Abs(value) > life)
             {
-                effect = val;
+                effect = life;
             }
             else
             {
@@ -758,22 +758,22 @@ public partial class ServerRpcManager : NetworkBehaviour
             setEffectCard = geteffectcard;
         }
 
-        BoardCreature SetRuntiminCardsetvalue = ItemsGenerator.instance.returnCardInstanceid(setEffectCard);
-        BoardCreature runtimecardgetvalue = ItemsGenerator.instance.returnCardInstanceid(geteffectcard);
-        if (SetRuntiminCardsetvalue != null && runtimecardgetvalue != null)
+        BoardCreature sourceCreature = ItemsGenerator.instance.returnCardInstanceid(setEffectCard);
+        BoardCreature targetCreature = ItemsGenerator.instance.returnCardInstanceid(geteffectcard);
+        if (sourceCreature != null && targetCreature != null)
         {
             // Each affected card gets only one effect until vfxAffectedCardId is cleared, so
             // repeated hits on one card do not stack their visuals.
             if (VfxHandlerScript.Instance.vfxAffectedCardId.Count == 0)
             {
-                DamageEffectController.Instance.vfxCreatureablilityAttack(SetRuntiminCardsetvalue.gameObject, runtimecardgetvalue.gameObject, effect, isBuff, false);
+                DamageEffectController.Instance.vfxCreatureablilityAttack(sourceCreature.gameObject, targetCreature.gameObject, effect, isBuff, false);
                 VfxHandlerScript.Instance.vfxAffectedCardId.Add(geteffectcard);
             }
             else
             {
                 if (!VfxHandlerScript.Instance.vfxAffectedCardId.Contains(geteffectcard))
                 {
-                    DamageEffectController.Instance.vfxCreatureablilityAttack(SetRuntiminCardsetvalue.gameObject, runtimecardgetvalue.gameObject, effect, isBuff, false);
+                    DamageEffectController.Instance.vfxCreatureablilityAttack(sourceCreature.gameObject, targetCreature.gameObject, effect, isBuff, false);
                     VfxHandlerScript.Instance.vfxAffectedCardId.Add(geteffectcard);
                 }
             }
