@@ -493,10 +493,10 @@ public partial class ServerRpcManager : NetworkBehaviour
                 for (int i = 0; i < attackingCard.creatureAbilities.IDAbilities.Count; i++)
                 {
 
-                    IDAbility cr = attackingCard.creatureAbilities.IDAbilities[i];
-                    if (cr.timeToUseAbilties == TimeToUseAbilties.OnAttack || cr.timeToUseAbilties == TimeToUseAbilties.OnStartTurnAndOnattack || cr.timeToUseAbilties == TimeToUseAbilties.AttackandDefence)
+                    IDAbility idAbility = attackingCard.creatureAbilities.IDAbilities[i];
+                    if (idAbility.timeToUseAbilties == TimeToUseAbilties.OnAttack || idAbility.timeToUseAbilties == TimeToUseAbilties.OnStartTurnAndOnattack || idAbility.timeToUseAbilties == TimeToUseAbilties.AttackandDefence)
                     {
-                        cr.ParseAbilityID(attackingCard, attackedCard);
+                        idAbility.ParseAbilityID(attackingCard, attackedCard);
 
                     }
 
@@ -504,18 +504,18 @@ public partial class ServerRpcManager : NetworkBehaviour
             }
             for (int j = 0; j < attackingCard.ownerPlayer.namedZones["Board"].cards.Count; j++)
             {
-                RuntimeCard c = attackingCard.ownerPlayer.namedZones["Board"].cards[j];
-                if (c.creatureAbilities != null)
+                RuntimeCard boardCard = attackingCard.ownerPlayer.namedZones["Board"].cards[j];
+                if (boardCard.creatureAbilities != null)
                 {
-                    for (int i = 0; i < c.creatureAbilities.IDAbilities.Count; i++)
+                    for (int i = 0; i < boardCard.creatureAbilities.IDAbilities.Count; i++)
                     {
 
-                        IDAbility cr = c.creatureAbilities.IDAbilities[i];
-                        Debug.Log("Time to use CA=" + c.creatureAbilities.timeToUseAbilties);
-                        if (cr.timeToUseAbilties == TimeToUseAbilties.SupportCard)
+                        IDAbility idAbility = boardCard.creatureAbilities.IDAbilities[i];
+                        Debug.Log("Time to use CA=" + boardCard.creatureAbilities.timeToUseAbilties);
+                        if (idAbility.timeToUseAbilties == TimeToUseAbilties.SupportCard)
                         {
                             Debug.Log("Support Card Invoked");
-                            cr.ParseAbilityID(c, attackedCard);
+                            idAbility.ParseAbilityID(boardCard, attackedCard);
                         }
 
                     }
@@ -527,11 +527,11 @@ public partial class ServerRpcManager : NetworkBehaviour
                 for (int i = 0; i < attackedCard.creatureAbilities.IDAbilities.Count; i++)
                 {
 
-                    IDAbility cr = attackedCard.creatureAbilities.IDAbilities[i];
-                    if (cr.timeToUseAbilties == TimeToUseAbilties.onDefence || cr.timeToUseAbilties == TimeToUseAbilties.AttackandDefence)
+                    IDAbility idAbility = attackedCard.creatureAbilities.IDAbilities[i];
+                    if (idAbility.timeToUseAbilties == TimeToUseAbilties.onDefence || idAbility.timeToUseAbilties == TimeToUseAbilties.AttackandDefence)
                     {
                         Debug.Log("Card=" + attackedCard.creatureAbilities.CardName + "On Defence Ability Invoked");
-                        cr.ParseAbilityID(attackedCard, attackingCard);
+                        idAbility.ParseAbilityID(attackedCard, attackingCard);
 
                     }
 
@@ -539,17 +539,17 @@ public partial class ServerRpcManager : NetworkBehaviour
             }
             for (int j = attackedCard.ownerPlayer.namedZones["Board"].cards.Count - 1; j >= 0; j--)
             {
-                RuntimeCard c = attackedCard.ownerPlayer.namedZones["Board"].cards[j];
-                if (c.creatureAbilities != null)
+                RuntimeCard boardCard = attackedCard.ownerPlayer.namedZones["Board"].cards[j];
+                if (boardCard.creatureAbilities != null)
                 {
-                    for (int i = 0; i < c.creatureAbilities.IDAbilities.Count; i++)
+                    for (int i = 0; i < boardCard.creatureAbilities.IDAbilities.Count; i++)
                     {
 
-                        IDAbility cr = c.creatureAbilities.IDAbilities[i];
-                        if (cr.timeToUseAbilties == TimeToUseAbilties.SupportCard)
+                        IDAbility idAbility = boardCard.creatureAbilities.IDAbilities[i];
+                        if (idAbility.timeToUseAbilties == TimeToUseAbilties.SupportCard)
                         {
                             Debug.Log("Support Card Used");
-                            cr.ParseAbilityID(c, attackingCard);
+                            idAbility.ParseAbilityID(boardCard, attackingCard);
                         }
 
                     }
