@@ -29,10 +29,10 @@ public class ProfileCreationSwipeController : MonoBehaviour
         
     }
 
-    public void SetScrollBarPosition(float val)
+    public void SetScrollBarPosition(float position)
     {
-        DG.Tweening.DOTween.To(() => scrollBar.value, (x) => scrollBar.value = x, val, 0.1f);
-        scrollPos = val;
+        DG.Tweening.DOTween.To(() => scrollBar.value, (x) => scrollBar.value = x, position, 0.1f);
+        scrollPos = position;
 
 
     }
