@@ -97,11 +97,11 @@ public partial class ServerRpcManager : NetworkBehaviour
         card.glowSprite.gameObject.SetActive(active);
     }
 
-    private static void SetInteractability(bool flag)
+    private static void SetInteractability(bool interactable)
     {
         // isInteractionPaused is stored inverted, so passing true means interaction is allowed.
-        DemoHumanPlayer.Instance.isInteractionPaused = !flag;
-        DemoHumanPlayer.Instance.gameUI.endTurnButton.SetEnabled(flag);
+        DemoHumanPlayer.Instance.isInteractionPaused = !interactable;
+        DemoHumanPlayer.Instance.gameUI.endTurnButton.SetEnabled(interactable);
     }
 
     bool IsRemotePlayer(PlayerInfo x) => x.playerRef != Object.InputAuthority;

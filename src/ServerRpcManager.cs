@@ -405,14 +405,14 @@ public partial class ServerRpcManager : NetworkBehaviour
         RuntimeZone originZone = player.zones[msg.originZoneId];
         RuntimeZone destinationZone = player.zones[msg.destinationZoneId];
         RuntimeCard card = originZone.cards.Find(x => x.instanceId == msg.cardInstanceId);
-        Card cardb = GameManager.Instance.config.GetCard(msg.cardid);
+        Card cardDefinition = GameManager.Instance.config.GetCard(msg.cardid);
 
-        Cost costConf =  cardb.costs.Find((x) => x is PayResourceCost);
+        Cost costConf =  cardDefinition.costs.Find((x) => x is PayResourceCost);
         if(costConf != null)
         {
             var cost  = costConf as PayResourceCost;
 
-            if (cardb.name == "Metal 6")
+            if (cardDefinition.name == "Metal 6")
             {
                 player.stats[cost.statId].baseValue -= cost.value-2;
             }
