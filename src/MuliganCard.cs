@@ -145,18 +145,17 @@ public class MuliganCard : MonoBehaviour
 			StartCoroutine(WaitTosetupCard());
 			yield break;
 		}
-		MuliganController component = GameUI.Instance.mulliganpannel.GetComponent<MuliganController>();
+		MuliganController controller = GameUI.Instance.mulliganpannel.GetComponent<MuliganController>();
 		bool isOwnpalyerCard = false;
 		if (player.playernetId == playerid)
 		{
-			var playerMulliganCardParent = component.playerMulliganCardParent;
 			// Takes the first slot with no children. If every slot is filled, the card keeps its
 			// current parent and is still scaled and re-centred below.
-			foreach (GameObject gameObject in playerMulliganCardParent)
+			foreach (GameObject slot in controller.playerMulliganCardParent)
 			{
-				if (gameObject.transform.childCount <= 0)
+				if (slot.transform.childCount <= 0)
 				{
-					base.transform.SetParent(gameObject.transform);
+					transform.SetParent(slot.transform);
 					break;
 				}
 			}
@@ -167,7 +166,7 @@ public class MuliganCard : MonoBehaviour
 			HealthText.transform.parent.gameObject.SetActive(value: true);
 			// The side string passed to GetCard must match the slot list used: "player" with the
 			// own-slot list, "opponent" with the opponent-slot list.
-			component.GetCard(this, "player");
+			controller.GetCard(this, "player");
 		}
 		else
 		{
@@ -177,13 +176,12 @@ public class MuliganCard : MonoBehaviour
 			iconBorderSpriteAttack.gameObject.SetActive(value: false);
 			iconBorderSpriteHealth.gameObject.SetActive(value: false);
 			iconBorderSpriteMana.gameObject.SetActive(value: false);
-			component.GetCard(this, "opponent");
-			var opponentMulliganCardParent = component.opponentMulliganCardParent;
-			foreach (GameObject gameObject2 in opponentMulliganCardParent)
+			controller.GetCard(this, "opponent");
+			foreach (GameObject slot in controller.opponentMulliganCardParent)
 			{
-				if (gameObject2.transform.childCount <= 0)
+				if (slot.transform.childCount <= 0)
 				{
-					base.transform.SetParent(gameObject2.transform);
+					transform.SetParent(slot.transform);
 					break;
 				}
 			}
@@ -196,8 +194,8 @@ public class MuliganCard : MonoBehaviour
 		}
 		// Scale and position are set after reparenting because SetParent keeps world position.
 		// Zeroing localPosition centres the card inside its slot.
-		base.transform.localScale = new Vector3(0.4f, 0.4f, 0f);
-		base.transform.localPosition = Vector3.zero;
+		transform.localScale = new Vector3(0.4f, 0.4f, 0f);
+		transform.localPosition = Vector3.zero;
 		SetupCard(isOwnpalyerCard);
 	}
 
@@ -210,7 +208,7 @@ public class MuliganCard : MonoBehaviour
 	{
 		attackText.text = card.stats[0].effectiveValue.ToString();
 		HealthText.text = card.stats[1].effectiveValue.ToString();
-		Debug.LogError((object)("cardname : " + card.name));
+		Debug.LogError("cardname : " + card.name);
 		NameText.text = CustomLocalization.Instance.GetText(card.name);
 
 		foreach (CCGKit.RuntimeKeyword keyword in card.keywords)
@@ -296,39 +294,39 @@ public class MuliganCard : MonoBehaviour
 					// Each space becomes a line break before the text is localized, so the
 					// localization key is the multi-line form. For example "Iron Fist" is looked
 					// up as "Iron\nFist".
-					string[] array = card.GetStringProperty("SecondaryName").Split(" ");
-					string text = array[0];
-					for (int i = 1; i < array.Length; i++)
+					string[] words = card.GetStringProperty("SecondaryName").Split(" ");
+					string secondaryName = words[0];
+					for (int i = 1; i < words.Length; i++)
 					{
-						text = text + "\n" + array[i];
+						secondaryName = secondaryName + "\n" + words[i];
 					}
-					secondaryNameText.text = CustomLocalization.Instance.GetText(text);
+					secondaryNameText.text = CustomLocalization.Instance.GetText(secondaryName);
 					secondaryNameText.gameObject.SetActive(value: true);
 				}
 				else
 				{
 					secondaryNameText.gameObject.SetActive(value: false);
 				}
-				string stringProperty = card.GetStringProperty("SerieName");
-				creatureSprite.sprite = Resources.Load<Sprite>(string.Format("Images/Cards/Creature/Sprites/" + stringProperty + "/{0}", card.GetStringProperty("Picture")));
+				string seriesName = card.GetStringProperty("SerieName");
+				creatureSprite.sprite = Resources.Load<Sprite>(string.Format("Images/Cards/Creature/Sprites/" + seriesName + "/{0}", card.GetStringProperty("Picture")));
 				// These three Genesis series reuse the background folder of their base series, so
 				// "Astroboy-Genesis" loads from Backgrounds/Astroboy.
-				if (stringProperty == "Ultraman-Genesis" || stringProperty == "Astroboy-Genesis" || stringProperty == "CryptoNinja-Genesis")
+				if (seriesName == "Ultraman-Genesis" || seriesName == "Astroboy-Genesis" || seriesName == "CryptoNinja-Genesis")
 				{
-					string text2 = stringProperty.Replace("-Genesis", "");
-					creatureBackground.sprite = Resources.Load<Sprite>(string.Format("Images/Cards/Creature/Backgrounds/" + text2 + "/{0}", card.GetStringProperty("Background")));
+					string baseSeriesName = seriesName.Replace("-Genesis", "");
+					creatureBackground.sprite = Resources.Load<Sprite>(string.Format("Images/Cards/Creature/Backgrounds/" + baseSeriesName + "/{0}", card.GetStringProperty("Background")));
 				}
 				else
 				{
-					creatureBackground.sprite = Resources.Load<Sprite>(string.Format("Images/Cards/Creature/Backgrounds/" + stringProperty + "/{0}", card.GetStringProperty("Background")));
+					creatureBackground.sprite = Resources.Load<Sprite>(string.Format("Images/Cards/Creature/Backgrounds/" + seriesName + "/{0}", card.GetStringProperty("Background")));
 				}
-				BottomBorderSprite.sprite = Resources.Load<Sprite>(string.Format("Images/Cards/Creature/Sprites/" + stringProperty + "/{0}", card.GetStringProperty("BottomBorder")));
+				BottomBorderSprite.sprite = Resources.Load<Sprite>(string.Format("Images/Cards/Creature/Sprites/" + seriesName + "/{0}", card.GetStringProperty("BottomBorder")));
 				// With no IconBorder the stat backgrounds shrink to 0.85 and the border images are
 				// hidden. With one they are restored to scale 1, but the border images are not
 				// turned on again here.
 				if (!string.IsNullOrEmpty(card.GetStringProperty("IconBorder")))
 				{
-					Sprite sprite = Resources.Load<Sprite>(string.Format("Images/Cards/Creature/Sprites/" + stringProperty + "/{0}", card.GetStringProperty("IconBorder")));
+					Sprite sprite = Resources.Load<Sprite>(string.Format("Images/Cards/Creature/Sprites/" + seriesName + "/{0}", card.GetStringProperty("IconBorder")));
 					iconBorderSpriteMana.sprite = sprite;
 					iconBorderSpriteHealth.sprite = sprite;
 					iconBorderSpriteAttack.sprite = sprite;
@@ -348,7 +346,7 @@ public class MuliganCard : MonoBehaviour
 				// Matches any series name containing "Genesis", which is wider than the three
 				// names above. The Genesis sign is shown only on the owner's own cards, so an
 				// opponent never sees it.
-				if (stringProperty.Contains("Genesis"))
+				if (seriesName.Contains("Genesis"))
 				{
 					iconSpriteMana.sprite = Resources.Load<Sprite>($"Images/Cards/Creature/Circles/Genesis/{"Green"}");
 					iconSpriteAttack.sprite = Resources.Load<Sprite>($"Images/Cards/Creature/Circles/Genesis/{"Blue"}");
@@ -442,7 +440,7 @@ public class MuliganCard : MonoBehaviour
 	private IEnumerator SetCardPositionWithDelay(float delay)
 	{
 		yield return new WaitForSeconds(delay);
-		base.transform.position = new Vector3(base.transform.position.x, 0f, base.transform.position.z);
+		transform.position = new Vector3(transform.position.x, 0f, transform.position.z);
 	}
 
 	public void GetDeckEntry(CCGKit.Card _card)
@@ -467,7 +465,7 @@ public class MuliganCard : MonoBehaviour
 	public void OnMouseDown()
 	{
 		IsClicked = !IsClicked;
-		Debug.LogError((object)"Clicked");
+		Debug.LogError("Clicked");
 		EventManager.OnInvokeGamePlayCardSelectionSound();
 		CCGKit.CardSelectedMessage cardSelectedMessage = new CCGKit.CardSelectedMessage();
 		Object.FindObjectOfType<DemoHumanPlayer>();
@@ -519,12 +517,12 @@ public class MuliganCard : MonoBehaviour
 			{
 				BorderImage.color = highlitedColor;
 				selectedImage.enabled = true;
-				Debug.LogError((object)"Select card");
+				Debug.LogError("Select card");
 				ActiveAllSelectionBG(isActive: true);
 			}
 			else
 			{
-				Debug.LogError((object)"DselectCard card");
+				Debug.LogError("DselectCard card");
 				BorderImage.color = normalColor;
 				selectedImage.enabled = false;
 				ActiveAllSelectionBG(isActive: false);

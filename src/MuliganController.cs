@@ -55,11 +55,11 @@ public class MuliganController : MonoBehaviour
 
         // Each call adds one entry. Calling it twice for the same player adds duplicates, and the
         // card loops then build that player's cards twice.
-        MuliganPlayer mm = new MuliganPlayer();
-        mm.playerId = playerId;
-        mm.config = config;
-        mm.zone = zone;
-        muliganPlayers.Add(mm);
+        MuliganPlayer muliganPlayer = new MuliganPlayer();
+        muliganPlayer.playerId = playerId;
+        muliganPlayer.config = config;
+        muliganPlayer.zone = zone;
+        muliganPlayers.Add(muliganPlayer);
     }
 
     void CmdspawnObj(GameObject obj, string cardname, string health, string attack, string _cardKind, Sprite creatureSprite, Sprite background, Element element, int CardId, int playerid, string cost, int j, bool active = true)
@@ -115,7 +115,7 @@ public class MuliganController : MonoBehaviour
     /// </summary>
     IEnumerator EnableCard()
     {
-        List<int> objs = new List<int>();
+        List<int> opponentCardIds = new List<int>();
         // There are five slots, so both card-parent lists and every zone need at least five
         // entries.
         for (int j = 0; j < 5; j++)
@@ -195,7 +195,7 @@ public class MuliganController : MonoBehaviour
                     Card card = muliganPlayer.config.GetCard(muliganPlayer.zone.cards[j].cardId);
                     // Only the opponent's card ids are collected. When the loop ends they are sent
                     // as the mulligan event.
-                    objs.Add(muliganPlayer.zone.cards[j].cardId);
+                    opponentCardIds.Add(muliganPlayer.zone.cards[j].cardId);
                     mobj.SetActive(true);
                     // Opponent cards get no collider and no button, so the local player cannot
                     // mark them.
@@ -252,9 +252,9 @@ public class MuliganController : MonoBehaviour
         }
         // The payload is the opponent card ids as a JSON array; for example, three ids 4, 9 and 12
         // become "[4,9,12]". The event takes the current sequence id from GameEventManager.
-        EventData data = new EventData { obj = JsonConvert.SerializeObject(objs), eventcode = OnlineMultiplayerManager.Instance.mulligan, eventSquenceId = GameEventManager.eventSquenceId };
+        EventData data = new EventData { obj = JsonConvert.SerializeObject(opponentCardIds), eventcode = OnlineMultiplayerManager.Instance.mulligan, eventSquenceId = GameEventManager.eventSquenceId };
         GameEventManager.EventlistP1.Add(data);
-        Debug.LogError(data.obj.ToString() + JsonUtility.ToJson(objs) + objs.Count.ToString());
+        Debug.LogError(data.obj.ToString() + JsonUtility.ToJson(opponentCardIds) + opponentCardIds.Count.ToString());
         Debug.LogError(JsonConvert.SerializeObject(data));
     }
     bool click;
@@ -330,7 +330,7 @@ public class MuliganController : MonoBehaviour
                         int index = item.zone.cards.FindIndex(d => d.cardId == muliganCard.CardId);
                         if (index != -1)
                         {
-                            RuntimeCard instanceId = item.zone.cards[index];
+                            RuntimeCard markedCard = item.zone.cards[index];
                             // Random.Range on ints excludes the upper bound, so the pick falls in
                             // [handSize, Count), a card past the first six. The zone must hold
                             // more than six cards, or the index equals Count and the lookup fails.
@@ -338,18 +338,18 @@ public class MuliganController : MonoBehaviour
                             // The loop below draws again while the chosen card's id is in the
                             // marked list. If every card past the hand is in that list, the loop
                             // never ends.
-                            int num1 = instancePlayerIds.FindIndex(d => d == item.zone.cards[random].cardId);
-                            while (num1 != -1)
+                            int markedIndex = instancePlayerIds.FindIndex(d => d == item.zone.cards[random].cardId);
+                            while (markedIndex != -1)
                             {
                                 random = Random.Range(handSize, item.zone.cards.Count);
-                                num1 = instancePlayerIds.FindIndex(d => d == item.zone.cards[random].cardId);
+                                markedIndex = instancePlayerIds.FindIndex(d => d == item.zone.cards[random].cardId);
                             }
-                            if (num1 == -1)
+                            if (markedIndex == -1)
                             {
                                 // This is a two-way swap through the saved entry, so the marked
                                 // card moves into the deck at the random index.
                                 item.zone.cards[index] = item.zone.cards[random];
-                                item.zone.cards[random] = instanceId;
+                                item.zone.cards[random] = markedCard;
                             }
                         }
                     }
@@ -374,18 +374,18 @@ public class MuliganController : MonoBehaviour
                     if (muliganCard.IsClicked)
                     {
                         int index = item.zone.cards.FindIndex(d => d.cardId == muliganCard.CardId);
-                        RuntimeCard instanceId = item.zone.cards[index];
+                        RuntimeCard markedCard = item.zone.cards[index];
                         int random = Random.Range(handSize, item.zone.cards.Count);
-                        int num1 = instanceplayerIds.FindIndex(d => d == item.zone.cards[random].cardId);
-                        while (num1 != -1)
+                        int markedIndex = instanceplayerIds.FindIndex(d => d == item.zone.cards[random].cardId);
+                        while (markedIndex != -1)
                         {
                             random = Random.Range(handSize, item.zone.cards.Count);
-                            num1 = instanceplayerIds.FindIndex(d => d == item.zone.cards[random].cardId);
+                            markedIndex = instanceplayerIds.FindIndex(d => d == item.zone.cards[random].cardId);
                         }
-                        if (num1 == -1)
+                        if (markedIndex == -1)
                         {
                             item.zone.cards[index] = item.zone.cards[random];
-                            item.zone.cards[random] = instanceId;
+                            item.zone.cards[random] = markedCard;
                         }
                     }
                 }
@@ -447,8 +447,7 @@ public class MuliganController : MonoBehaviour
 
     private string SetCardClass(CCGKit.Card c)
     {
-        string Property = c.GetStringProperty("Kind");
-        return Property;
+        return c.GetStringProperty("Kind");
     }
 
     #region OfflineMulligan
