@@ -265,15 +265,15 @@ public class LeaderboardManager : MonoBehaviour
 
         // The digits in the league string become the league count and the letters become the
         // league name; each field keeps its old value when nothing matches.
-        Match matchAlpha = Regex.Match(currentLeague, patternNumber);
-        if (matchAlpha.Success)
-        {
-            leagueCount = matchAlpha.Value;            
-        }
-        Match matchNumber = Regex.Match(currentLeague, patternAlpha);
+        Match matchNumber = Regex.Match(currentLeague, patternNumber);
         if (matchNumber.Success)
         {
-            leagueNameAlpha = matchNumber.Value;           
+            leagueCount = matchNumber.Value;            
+        }
+        Match matchAlpha = Regex.Match(currentLeague, patternAlpha);
+        if (matchAlpha.Success)
+        {
+            leagueNameAlpha = matchAlpha.Value;           
         }
 
         leagueText.text = HomeScene.instance.leagueText.text;
@@ -409,8 +409,8 @@ public class LeaderboardManager : MonoBehaviour
                 {
                     getAllUserList.data.rows[i].name = "NO NAME";
                 }
-                GameObject battleLogPlayerObj = Instantiate(leadrboardPlayer, Vector3.zero, Quaternion.identity, leadrboardPlayerContent.transform);
-                LeaderboardPlayerDetails playerDetails = battleLogPlayerObj.GetComponent<LeaderboardPlayerDetails>();
+                GameObject playerDetailsObj = Instantiate(leadrboardPlayer, Vector3.zero, Quaternion.identity, leadrboardPlayerContent.transform);
+                LeaderboardPlayerDetails playerDetails = playerDetailsObj.GetComponent<LeaderboardPlayerDetails>();
                 if (playerDetails != null)
                 {
                     playerDetails.userDetailsData = getAllUserList.data.rows[i];
