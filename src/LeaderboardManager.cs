@@ -82,9 +82,9 @@ public class LeaderboardManager : MonoBehaviour
         {
             // Destroy only takes effect at the end of the frame, so iterating the children here is
             // allowed.
-            foreach (Transform obj in leagueWiseLeaderBoardContent.transform)
+            foreach (Transform child in leagueWiseLeaderBoardContent.transform)
             {
-                Destroy(obj.gameObject);
+                Destroy(child.gameObject);
             }
         }
         UnityWebRequest request = new UnityWebRequest(UserRegisterationManager.currentAPI + "users/v2/get-all-user-league-rank-by-league/" + id);
@@ -376,9 +376,9 @@ public class LeaderboardManager : MonoBehaviour
 
         if (leadrboardPlayerContent.transform.childCount > 0)
         {
-            foreach (Transform obj in leadrboardPlayerContent.transform)
+            foreach (Transform child in leadrboardPlayerContent.transform)
             {
-                Destroy(obj.gameObject);
+                Destroy(child.gameObject);
             }
         }
 
@@ -431,9 +431,9 @@ public class LeaderboardManager : MonoBehaviour
 
         if (battleLogContent.transform.childCount > 0)
         {
-            foreach (Transform obj in battleLogContent.transform)
+            foreach (Transform child in battleLogContent.transform)
             {
-                Destroy(obj.gameObject);
+                Destroy(child.gameObject);
             }
         }
         UnityWebRequest request = new UnityWebRequest(UserRegisterationManager.currentAPI + "users/get-all-battles/" + serieId);
@@ -479,9 +479,9 @@ public class LeaderboardManager : MonoBehaviour
 
         if (topBattlesContent.transform.childCount > 0)
         {
-            foreach (Transform obj in topBattlesContent.transform)
+            foreach (Transform child in topBattlesContent.transform)
             {
-                Destroy(obj.gameObject);
+                Destroy(child.gameObject);
             }
         }
         UnityWebRequest request = new UnityWebRequest(UserRegisterationManager.currentAPI + "users/top-battles/" + serieId + "/" + leagueId);
