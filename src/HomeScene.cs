@@ -404,10 +404,10 @@ public class HomeScene : BaseScene
     private async void GetUserDetailsAPI() {
         var result = await PlayerRepository.GetUserDetailsAPI_New(UserRegisterationManager.currentAPI, PlayerPrefs.GetString("LoginToken"), UserStatics.walletAddress);
         if (!string.IsNullOrEmpty(result)) {
-            var resMsg = new JsonSerializerSettings {
+            var settings = new JsonSerializerSettings {
                 NullValueHandling = NullValueHandling.Ignore
             };
-            _getUserDetails = JsonConvert.DeserializeObject<GetUserDetailsResponse>(result, resMsg);
+            _getUserDetails = JsonConvert.DeserializeObject<GetUserDetailsResponse>(result, settings);
             Debug.Log("_getUserDetails avatar index : " + _getUserDetails.data.avatar_index);
             AvatarManager.instance.avatarIndex = _getUserDetails.data.avatar_index;
             avatar.sprite = AvatarManager.instance.avatarItemsListObject.avatarItems[AvatarManager.instance.avatarIndex].avatarImageFull;
@@ -651,10 +651,10 @@ public class HomeScene : BaseScene
             // attempt limit.
             StartCoroutine(CheckForUpdate());
         } else {
-            var resMsg = new JsonSerializerSettings {
+            var settings = new JsonSerializerSettings {
                 NullValueHandling = NullValueHandling.Ignore
             };
-            GetVersion GetVersionResponse = JsonConvert.DeserializeObject<GetVersion>(www.downloadHandler.text, resMsg);
+            GetVersion GetVersionResponse = JsonConvert.DeserializeObject<GetVersion>(www.downloadHandler.text, settings);
 
             if (GetVersionResponse.data.version[0].isMaintenance) {
                 OpenPopup<PopupOneButton>("_PopupOneButtonNew", popup => {
@@ -1089,10 +1089,10 @@ public class HomeScene : BaseScene
             isPlayBtnClicked = false;
             Debug.Log(www.error);
         } else {
-            var resMsg = new JsonSerializerSettings {
+            var settings = new JsonSerializerSettings {
                 NullValueHandling = NullValueHandling.Ignore
             };
-            GetBattleRestrictionStatus JSONResponse = JsonConvert.DeserializeObject<GetBattleRestrictionStatus>(www.downloadHandler.text, resMsg);
+            GetBattleRestrictionStatus JSONResponse = JsonConvert.DeserializeObject<GetBattleRestrictionStatus>(www.downloadHandler.text, settings);
 
             print("====seasonBlockTime bool : " + JSONResponse.data.seasonBlockTime);
 
@@ -1144,10 +1144,10 @@ public class HomeScene : BaseScene
             isPlayBtnClicked = false;
             Debug.Log(www.error);
         } else {
-            var resMsg = new JsonSerializerSettings {
+            var settings = new JsonSerializerSettings {
                 NullValueHandling = NullValueHandling.Ignore
             };
-            GetBattleCount JSONResponse = JsonConvert.DeserializeObject<GetBattleCount>(www.downloadHandler.text, resMsg);
+            GetBattleCount JSONResponse = JsonConvert.DeserializeObject<GetBattleCount>(www.downloadHandler.text, settings);
             // A missing count object counts as zero battles played.
             if (JSONResponse.data.battleCountResponse != null) {
                 BattleCount = JSONResponse.data.battleCountResponse.count;
