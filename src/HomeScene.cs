@@ -2105,10 +2105,10 @@ public class HomeScene : BaseScene
                         SendAgainBtn.GetComponent<Button>().interactable = true;
                     } else if (myObjectForOPT.msg.Contains("Max check attempts reached")) {
                         // Any earlier timer is stopped so only one countdown writes to the label.
-                        if (timertext != null) {
-                            StopCoroutine(timertext);
+                        if (otpLockoutTimer != null) {
+                            StopCoroutine(otpLockoutTimer);
                         }
-                        timertext = StartCoroutine(CheckForTimerActivation());
+                        otpLockoutTimer = StartCoroutine(CheckForTimerActivation());
                     } else {
                         {
                             errorTextPIN.GetComponent<Animator>().SetBool("playAnim", true);
@@ -2124,10 +2124,10 @@ public class HomeScene : BaseScene
     }
 
     public TMP_Text timerTextForOtp;
-    Coroutine timertext;
+    Coroutine otpLockoutTimer;
     /// <summary>
     /// Locks the code entry for 600 seconds and shows the time left as m:ss. For example, 599 shows
-    /// "9:59" and 60 shows "1:00". The buttons come back through DoStuff.
+    /// "9:59" and 60 shows "1:00". The buttons come back through EndOtpLockout.
     /// </summary>
     IEnumerator CheckForTimerActivation() {
         verify_Button_popup.interactable = false;
@@ -2144,7 +2144,7 @@ public class HomeScene : BaseScene
         }
         yield return new WaitForSeconds(0.2f);
 
-        DoStuff();
+        EndOtpLockout();
     }
 
     /// <summary>
@@ -2169,7 +2169,7 @@ public class HomeScene : BaseScene
         });
     }
 
-    void DoStuff() {
+    void EndOtpLockout() {
         timerTextForOtp.gameObject.SetActive(false);
         verify_Button_popup.interactable = true;
         SendAgainBtn.GetComponent<Button>().interactable = true;
