@@ -1192,22 +1192,22 @@ public class HomeScene : BaseScene
     /// Negative hours or minutes count as zero, but seconds are added as given.
     /// </summary>
     IEnumerator countdown(PopupOneButton popup) {
-        int hours;
+        int hourSeconds;
         if (timeHours > 0) {
-            hours = 3600 * timeHours;
+            hourSeconds = 3600 * timeHours;
         } else {
-            hours = 0;
+            hourSeconds = 0;
         }
-        int minutes;
+        int minuteSeconds;
         if (timeMinutes > 0) {
-            minutes = 60 * timeMinutes;
+            minuteSeconds = 60 * timeMinutes;
         } else {
-            minutes = 0;
+            minuteSeconds = 0;
         }
         // For example, 2 h 5 min 30 s gives 7200 + 300 + 30 = 7530, and the first frame shows 2, 5
         // and 30. A total of zero or less skips the loop, and the popup closes after half a
         // second.
-        int seconds = hours + minutes + timeSeconds;
+        int seconds = hourSeconds + minuteSeconds + timeSeconds;
         for (int timer = seconds; timer > 0; timer--) {
             var m = TimeSpan.FromSeconds(timer).Minutes;
             var s = TimeSpan.FromSeconds(timer).Seconds;
@@ -1264,8 +1264,8 @@ public class HomeScene : BaseScene
             }
             // The surplus is counted after the filtered removals. For example, 12 entries with a
             // limit of 10 lose 2 random entries, and a surplus of zero or less removes nothing.
-            int deckSize = playerDeck.cards.Count - LeagueManager.Instance.playerLeagueData.currentLeague.maxDeckCards;
-            for (int i = 0; i < deckSize; i++) {
+            int surplus = playerDeck.cards.Count - LeagueManager.Instance.playerLeagueData.currentLeague.maxDeckCards;
+            for (int i = 0; i < surplus; i++) {
                 playerDeck.cards.Remove(playerDeck.cards[UnityEngine.Random.Range(0, playerDeck.cards.Count)]);
             }
         }
@@ -1399,9 +1399,9 @@ public class HomeScene : BaseScene
                 PlayerPrefs.SetString("LoginToken", "");
                 string language = PlayerPrefs.GetString("NFTDuelGameLanguage");
                 if (PlayerPrefs.HasKey("isDynamic")) {
-                    int x = PlayerPrefs.GetInt("isDynamic");
+                    int isDynamic = PlayerPrefs.GetInt("isDynamic");
                     PlayerPrefs.DeleteAll();
-                    PlayerPrefs.SetInt("isDynamic", x);
+                    PlayerPrefs.SetInt("isDynamic", isDynamic);
                 } else {
                     PlayerPrefs.DeleteAll();
                 }
