@@ -1319,9 +1319,9 @@ public class HomeScene : BaseScene
     /// used.
     /// </summary>
     public IEnumerator updateData(string data) {
-        WWWForm message = new WWWForm();
-        message.AddField("json", data);
-        using (UnityWebRequest www = UnityWebRequest.Post(UserRegisterationManager.currentAPI + "users/create-update-deck", message)) {
+        WWWForm form = new WWWForm();
+        form.AddField("json", data);
+        using (UnityWebRequest www = UnityWebRequest.Post(UserRegisterationManager.currentAPI + "users/create-update-deck", form)) {
             www.SetRequestHeader("Authorization", PlayerPrefs.GetString("LoginToken"));
 
             yield return www.SendWebRequest();
@@ -1365,11 +1365,11 @@ public class HomeScene : BaseScene
     /// the splash scene.
     /// </summary>
     IEnumerator LogOutIE() {
-        WWWForm message = new WWWForm();
-        message.AddField("deviceToken", SystemInfo.deviceUniqueIdentifier);
+        WWWForm form = new WWWForm();
+        form.AddField("deviceToken", SystemInfo.deviceUniqueIdentifier);
         Debug.Log("==> deviceToken : " + SystemInfo.deviceUniqueIdentifier);
         Debug.Log("==> Authorization : " + (string.IsNullOrEmpty(PlayerPrefs.GetString("LoginToken")) ? "missing" : "present"));
-        using (UnityWebRequest www = UnityWebRequest.Post(UserRegisterationManager.currentAPI + "users/logout", message)) {
+        using (UnityWebRequest www = UnityWebRequest.Post(UserRegisterationManager.currentAPI + "users/logout", form)) {
             www.SetRequestHeader("Authorization", PlayerPrefs.GetString("LoginToken"));
 
             yield return www.SendWebRequest();
