@@ -42,21 +42,20 @@ public class InfernoRageFusion : CreatureAbilities
         {
             Debug.Log("On Attack");
             int currentInvokerCardAttack=invokerCard.namedStats["Attack"].effectiveValue;
-            // This is the target card's life, despite the variable name.
-            int currentInvokerCardLife=targetCard.namedStats["Life"].effectiveValue;
+            int targetCardLife=targetCard.namedStats["Life"].effectiveValue;
             cardsId = new int[1];
             cardsId[0] = targetCard.instanceId;
             int damage=0;
-            if(currentInvokerCardAttack>currentInvokerCardLife)
+            if(currentInvokerCardAttack>targetCardLife)
             {
                 Debug.Log("Attack Power Greater then Defence");
                 Modifier modificationMod;
                 PlayerInfo playerInfo = targetCard.ownerPlayer;
                 // Only the surplus of attack over the target card's life is applied, as a negative
                 // modifier on the target owner's player life.
-                modificationMod = new Modifier(-(currentInvokerCardAttack - currentInvokerCardLife), 0);
+                modificationMod = new Modifier(-(currentInvokerCardAttack - targetCardLife), 0);
                 playerInfo.namedStats["Life"].AddModifier(modificationMod);
-                damage = -(currentInvokerCardAttack - currentInvokerCardLife);
+                damage = -(currentInvokerCardAttack - targetCardLife);
                 SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, cardsId, null, null, null, null, 0, 0, 0, damage);
             }
             else
