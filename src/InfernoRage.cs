@@ -23,10 +23,10 @@ public class InfernoRage : CreatureAbilities
         {
             var attack = int.Parse(card.attackText.text);
             // Integer halving, so an attack of 5 gives 2.
-            int fp = attack / 2;
+            int halfAttack = attack / 2;
             if (attack>0)
             {
-                UpdateAttack(fp,cd,cd);
+                UpdateAttack(halfAttack,cd,cd);
                 cd.currentEffectCreature++;
             }
                 
