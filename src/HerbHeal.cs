@@ -22,15 +22,15 @@ public class HerbHeal : CreatureAbilities
                     temp.Sort((x, y) => x.CardRank.CompareTo(y.CardRank));
                     cachedCreatures = temp;
                 }
-            int m = 0;
+            int healedCount = 0;
             foreach (var card in cachedCreatures)
             {
                 // The count check happens at the start of the next item, so the last card in the
                 // list never sees it.
-                if (m == cardCount)
+                if (healedCount == cardCount)
                 {
                     // With a cardCount of 0, the first item returns false before any heal.
-                    if (m == 0)
+                    if (healedCount == 0)
                         return false;
                     else
                         return true;
@@ -50,12 +50,12 @@ public class HerbHeal : CreatureAbilities
                         if(HealValue>=cd.namedStats["Life"].originalValue - life)
                         {
                             UpdateLife(cd.namedStats["Life"].originalValue - life, card.card, creature.card);
-                            m++;
+                            healedCount++;
                         }
                         else
                         {
                             UpdateLife(HealValue, card.card, creature.card);
-                            m++;
+                            healedCount++;
                         }
                     }
                 }
@@ -63,7 +63,7 @@ public class HerbHeal : CreatureAbilities
             // Reached only when fewer than cardCount heals happened: true when any did.
             if (cachedCreatures.Count == 0)
                 return false;
-            return m > 0;
+            return healedCount > 0;
         }
     }
     public override bool checkAbilities(int currentBoardZoneCount, int opponentBoardZoneCount)
