@@ -33,9 +33,8 @@ public class IDAbility
         }
         char[] delimiterChar = { '-' };
 
-        string p = AbilityID;
-        Debug.Log("ID String="+p);
-        string[] SubString = p.Split(delimiterChar);
+        Debug.Log("ID String="+AbilityID);
+        string[] SubString = AbilityID.Split(delimiterChar);
 
         AbilityTargetPlayer abilityTargetplayer;
         AbilitySystem abilitySystem;
@@ -87,7 +86,6 @@ public class IDAbility
         }
 
 
-        string st = "";
         switch (SubString[2])
         {
             case "SD":
@@ -113,8 +111,7 @@ public class IDAbility
 
         Debug.Log("Parsing Element");
 
-        st = SubString[3];
-        switch (st)
+        switch (SubString[3])
         {
             case "NE":
                 abilityElement = Element.Neutral;break;
