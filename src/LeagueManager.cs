@@ -243,9 +243,9 @@ public class LeagueManager : MonoBehaviour
         }
     }
 
-    public void SetPlyerRank(int i)
+    public void SetPlyerRank(int rank)
     {
-        playerRank = i.ToString();
+        playerRank = rank.ToString();
         if (homeScene)
         {
             homeScene.Rank.text = playerRank;
@@ -320,8 +320,8 @@ public class LeagueManager : MonoBehaviour
         foreach (GameLeague league in gameLeagues)
         {
             // Example: "Pink Diamond" becomes "PinkDiamond" to match the enum spelling.
-            String temp = getUserDetails.data.league_data.leagueName.Replace(" ", "");
-            if (league.name.ToString() == temp)
+            String spacelessName = getUserDetails.data.league_data.leagueName.Replace(" ", "");
+            if (league.name.ToString() == spacelessName)
             {
                 return league;
             }
@@ -369,7 +369,7 @@ public class LeagueManager : MonoBehaviour
     /// Points needed to pass the named league's upper bound, using on-chain points rather than
     /// currentRatings.
     /// </summary>
-    public string GetNextLeagueRemainingPoints(string tmpString)
+    public string GetNextLeagueRemainingPoints(string leagueName)
     {
         // Ratings of 12300 and above are treated as the top tier.
         if (playerLeagueData.currentRatings > 12299)
@@ -378,8 +378,8 @@ public class LeagueManager : MonoBehaviour
         }
         foreach (GameLeague league in gameLeagues)
         {
-            String temp = tmpString.Replace(" ", "");
-            if (league.name.ToString() == temp)
+            String spacelessName = leagueName.Replace(" ", "");
+            if (league.name.ToString() == spacelessName)
             {
                 if (league.range.max < onChainUserdata.points)
                 {
