@@ -20,17 +20,17 @@ public class HeatAndHealFusion : CreatureAbilities
         {
             return;
         }
-        int val = UnityEngine.Random.Range(0, cardList.Count);
+        int randomIndex = UnityEngine.Random.Range(0, cardList.Count);
         int[] values1 = new int[1];
         Debug.Log("cardList=" + cardList.Count);
-        Debug.Log("randomCardVal=" + val);
-        values1[0] = cardList[val].instanceId;
+        Debug.Log("randomCardVal=" + randomIndex);
+        values1[0] = cardList[randomIndex].instanceId;
         int[] values2 = new int[1];
 
         values2[0] = Mathf.RoundToInt(value);
 
         Modifier debuff1 = new Modifier(Mathf.RoundToInt(value), duration);
-        cardList[val].namedStats["Life"].AddModifier(debuff1);
+        cardList[randomIndex].namedStats["Life"].AddModifier(debuff1);
 
         Debug.Log("After Cards=" + targetPlayer.namedZones["Board"].cards.Count);
         SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, values1, null, null, values2, null);
