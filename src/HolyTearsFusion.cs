@@ -36,8 +36,8 @@ public class HolyTearsFusion : CreatureAbilities
         SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, values1, null, null, values2, null);
 
         //randomDebuff part
-        int val = 0;
-        int valCount = 0;
+        int chosenCount = 0;
+        int randomIndex = 0;
         Dictionary<int, RuntimeCard> dupCard = new Dictionary<int, RuntimeCard>();
         List<RuntimeCard> cardChosen = new List<RuntimeCard>();
 
@@ -50,16 +50,16 @@ public class HolyTearsFusion : CreatureAbilities
         }
             
         
-        while (val < debuffCardCount)
+        while (chosenCount < debuffCardCount)
         {
 
-            valCount = UnityEngine.Random.Range(0, otherPlayerCards.Count);
+            randomIndex = UnityEngine.Random.Range(0, otherPlayerCards.Count);
 
-            if (!dupCard.ContainsKey(valCount))
+            if (!dupCard.ContainsKey(randomIndex))
             {
-                dupCard.Add(valCount, otherPlayerCards[valCount]);
-                cardChosen.Add(otherPlayerCards[valCount]);
-                val++;
+                dupCard.Add(randomIndex, otherPlayerCards[randomIndex]);
+                cardChosen.Add(otherPlayerCards[randomIndex]);
+                chosenCount++;
             }
         
         }
@@ -79,8 +79,8 @@ public class HolyTearsFusion : CreatureAbilities
         SetAbilityData(invokerPlayer.netId, invokerCard.instanceId, CardName, values1, null, null, null, values2);
         
         //Random Buff part
-        val = 0;
-        valCount = 0;
+        chosenCount = 0;
+        randomIndex = 0;
         dupCard = new Dictionary<int, RuntimeCard>();
         cardChosen = new List<RuntimeCard>();
         // The invoker is never chosen, so at least one other own card is needed.
@@ -96,16 +96,16 @@ public class HolyTearsFusion : CreatureAbilities
         {
             buffCardCount = PlayerCards.Count-1;
         }
-        while (val < buffCardCount)
+        while (chosenCount < buffCardCount)
         {
 
-            valCount = UnityEngine.Random.Range(0, PlayerCards.Count);
+            randomIndex = UnityEngine.Random.Range(0, PlayerCards.Count);
 
-            if (!dupCard.ContainsKey(valCount)  && PlayerCards[valCount]!=invokerCard)
+            if (!dupCard.ContainsKey(randomIndex)  && PlayerCards[randomIndex]!=invokerCard)
             {
-                dupCard.Add(valCount, PlayerCards[valCount]);
-                cardChosen.Add(PlayerCards[valCount]);
-                val++;
+                dupCard.Add(randomIndex, PlayerCards[randomIndex]);
+                cardChosen.Add(PlayerCards[randomIndex]);
+                chosenCount++;
             }
             
         }
