@@ -9,11 +9,11 @@ public class InfernoBarrage : CreatureAbilities
 {
     public int EventTime;
     public int Percent;
-    public override void Init(BoardCreature c, RuntimeCard opponentcard = null)
+    public override void Init(BoardCreature creature, RuntimeCard opponentcard = null)
     {
-        RuntimeCard card=c.card;
+        RuntimeCard card=creature.card;
         // The gate is turns on board, but the counter is still incremented below.
-        if (c.numTurnsOnBoard < EventTime)
+        if (creature.numTurnsOnBoard < EventTime)
         {
             UpdateAttackAndLife(ConstantValue, card, card, ConstantValue);
             card.currentEffectCreature++;
