@@ -404,10 +404,10 @@ public class HomeScene : BaseScene
     private async void GetUserDetailsAPI() {
         var result = await PlayerRepository.GetUserDetailsAPI_New(UserRegisterationManager.currentAPI, PlayerPrefs.GetString("LoginToken"), UserStatics.walletAddress);
         if (!string.IsNullOrEmpty(result)) {
-            var resMsg = new JsonSerializerSettings {
+            var settings = new JsonSerializerSettings {
                 NullValueHandling = NullValueHandling.Ignore
             };
-            _getUserDetails = JsonConvert.DeserializeObject<GetUserDetailsResponse>(result, resMsg);
+            _getUserDetails = JsonConvert.DeserializeObject<GetUserDetailsResponse>(result, settings);
             Debug.Log("_getUserDetails avatar index : " + _getUserDetails.data.avatar_index);
             AvatarManager.instance.avatarIndex = _getUserDetails.data.avatar_index;
             avatar.sprite = AvatarManager.instance.avatarItemsListObject.avatarItems[AvatarManager.instance.avatarIndex].avatarImageFull;
@@ -651,10 +651,10 @@ public class HomeScene : BaseScene
             // attempt limit.
             StartCoroutine(CheckForUpdate());
         } else {
-            var resMsg = new JsonSerializerSettings {
+            var settings = new JsonSerializerSettings {
                 NullValueHandling = NullValueHandling.Ignore
             };
-            GetVersion GetVersionResponse = JsonConvert.DeserializeObject<GetVersion>(www.downloadHandler.text, resMsg);
+            GetVersion GetVersionResponse = JsonConvert.DeserializeObject<GetVersion>(www.downloadHandler.text, settings);
 
             if (GetVersionResponse.data.version[0].isMaintenance) {
                 OpenPopup<PopupOneButton>("_PopupOneButtonNew", popup => {
@@ -1089,10 +1089,10 @@ public class HomeScene : BaseScene
             isPlayBtnClicked = false;
             Debug.Log(www.error);
         } else {
-            var resMsg = new JsonSerializerSettings {
+            var settings = new JsonSerializerSettings {
                 NullValueHandling = NullValueHandling.Ignore
             };
-            GetBattleRestrictionStatus JSONResponse = JsonConvert.DeserializeObject<GetBattleRestrictionStatus>(www.downloadHandler.text, resMsg);
+            GetBattleRestrictionStatus JSONResponse = JsonConvert.DeserializeObject<GetBattleRestrictionStatus>(www.downloadHandler.text, settings);
 
             print("====seasonBlockTime bool : " + JSONResponse.data.seasonBlockTime);
 
@@ -1144,10 +1144,10 @@ public class HomeScene : BaseScene
             isPlayBtnClicked = false;
             Debug.Log(www.error);
         } else {
-            var resMsg = new JsonSerializerSettings {
+            var settings = new JsonSerializerSettings {
                 NullValueHandling = NullValueHandling.Ignore
             };
-            GetBattleCount JSONResponse = JsonConvert.DeserializeObject<GetBattleCount>(www.downloadHandler.text, resMsg);
+            GetBattleCount JSONResponse = JsonConvert.DeserializeObject<GetBattleCount>(www.downloadHandler.text, settings);
             // A missing count object counts as zero battles played.
             if (JSONResponse.data.battleCountResponse != null) {
                 BattleCount = JSONResponse.data.battleCountResponse.count;
@@ -1192,22 +1192,22 @@ public class HomeScene : BaseScene
     /// Negative hours or minutes count as zero, but seconds are added as given.
     /// </summary>
     IEnumerator countdown(PopupOneButton popup) {
-        int hours;
+        int hourSeconds;
         if (timeHours > 0) {
-            hours = 3600 * timeHours;
+            hourSeconds = 3600 * timeHours;
         } else {
-            hours = 0;
+            hourSeconds = 0;
         }
-        int minutes;
+        int minuteSeconds;
         if (timeMinutes > 0) {
-            minutes = 60 * timeMinutes;
+            minuteSeconds = 60 * timeMinutes;
         } else {
-            minutes = 0;
+            minuteSeconds = 0;
         }
         // For example, 2 h 5 min 30 s gives 7200 + 300 + 30 = 7530, and the first frame shows 2, 5
         // and 30. A total of zero or less skips the loop, and the popup closes after half a
         // second.
-        int seconds = hours + minutes + timeSeconds;
+        int seconds = hourSeconds + minuteSeconds + timeSeconds;
         for (int timer = seconds; timer > 0; timer--) {
             var m = TimeSpan.FromSeconds(timer).Minutes;
             var s = TimeSpan.FromSeconds(timer).Seconds;
@@ -1264,8 +1264,8 @@ public class HomeScene : BaseScene
             }
             // The surplus is counted after the filtered removals. For example, 12 entries with a
             // limit of 10 lose 2 random entries, and a surplus of zero or less removes nothing.
-            int deckSize = playerDeck.cards.Count - LeagueManager.Instance.playerLeagueData.currentLeague.maxDeckCards;
-            for (int i = 0; i < deckSize; i++) {
+            int surplus = playerDeck.cards.Count - LeagueManager.Instance.playerLeagueData.currentLeague.maxDeckCards;
+            for (int i = 0; i < surplus; i++) {
                 playerDeck.cards.Remove(playerDeck.cards[UnityEngine.Random.Range(0, playerDeck.cards.Count)]);
             }
         }
@@ -1319,9 +1319,9 @@ public class HomeScene : BaseScene
     /// used.
     /// </summary>
     public IEnumerator updateData(string data) {
-        WWWForm message = new WWWForm();
-        message.AddField("json", data);
-        using (UnityWebRequest www = UnityWebRequest.Post(UserRegisterationManager.currentAPI + "users/create-update-deck", message)) {
+        WWWForm form = new WWWForm();
+        form.AddField("json", data);
+        using (UnityWebRequest www = UnityWebRequest.Post(UserRegisterationManager.currentAPI + "users/create-update-deck", form)) {
             www.SetRequestHeader("Authorization", PlayerPrefs.GetString("LoginToken"));
 
             yield return www.SendWebRequest();
@@ -1365,11 +1365,11 @@ public class HomeScene : BaseScene
     /// the splash scene.
     /// </summary>
     IEnumerator LogOutIE() {
-        WWWForm message = new WWWForm();
-        message.AddField("deviceToken", SystemInfo.deviceUniqueIdentifier);
+        WWWForm form = new WWWForm();
+        form.AddField("deviceToken", SystemInfo.deviceUniqueIdentifier);
         Debug.Log("==> deviceToken : " + SystemInfo.deviceUniqueIdentifier);
         Debug.Log("==> Authorization : " + (string.IsNullOrEmpty(PlayerPrefs.GetString("LoginToken")) ? "missing" : "present"));
-        using (UnityWebRequest www = UnityWebRequest.Post(UserRegisterationManager.currentAPI + "users/logout", message)) {
+        using (UnityWebRequest www = UnityWebRequest.Post(UserRegisterationManager.currentAPI + "users/logout", form)) {
             www.SetRequestHeader("Authorization", PlayerPrefs.GetString("LoginToken"));
 
             yield return www.SendWebRequest();
@@ -1399,9 +1399,9 @@ public class HomeScene : BaseScene
                 PlayerPrefs.SetString("LoginToken", "");
                 string language = PlayerPrefs.GetString("NFTDuelGameLanguage");
                 if (PlayerPrefs.HasKey("isDynamic")) {
-                    int x = PlayerPrefs.GetInt("isDynamic");
+                    int isDynamic = PlayerPrefs.GetInt("isDynamic");
                     PlayerPrefs.DeleteAll();
-                    PlayerPrefs.SetInt("isDynamic", x);
+                    PlayerPrefs.SetInt("isDynamic", isDynamic);
                 } else {
                     PlayerPrefs.DeleteAll();
                 }
@@ -2105,10 +2105,10 @@ public class HomeScene : BaseScene
                         SendAgainBtn.GetComponent<Button>().interactable = true;
                     } else if (myObjectForOPT.msg.Contains("Max check attempts reached")) {
                         // Any earlier timer is stopped so only one countdown writes to the label.
-                        if (timertext != null) {
-                            StopCoroutine(timertext);
+                        if (otpLockoutTimer != null) {
+                            StopCoroutine(otpLockoutTimer);
                         }
-                        timertext = StartCoroutine(CheckForTimerActivation());
+                        otpLockoutTimer = StartCoroutine(CheckForTimerActivation());
                     } else {
                         {
                             errorTextPIN.GetComponent<Animator>().SetBool("playAnim", true);
@@ -2124,10 +2124,10 @@ public class HomeScene : BaseScene
     }
 
     public TMP_Text timerTextForOtp;
-    Coroutine timertext;
+    Coroutine otpLockoutTimer;
     /// <summary>
     /// Locks the code entry for 600 seconds and shows the time left as m:ss. For example, 599 shows
-    /// "9:59" and 60 shows "1:00". The buttons come back through DoStuff.
+    /// "9:59" and 60 shows "1:00". The buttons come back through EndOtpLockout.
     /// </summary>
     IEnumerator CheckForTimerActivation() {
         verify_Button_popup.interactable = false;
@@ -2144,7 +2144,7 @@ public class HomeScene : BaseScene
         }
         yield return new WaitForSeconds(0.2f);
 
-        DoStuff();
+        EndOtpLockout();
     }
 
     /// <summary>
@@ -2169,7 +2169,7 @@ public class HomeScene : BaseScene
         });
     }
 
-    void DoStuff() {
+    void EndOtpLockout() {
         timerTextForOtp.gameObject.SetActive(false);
         verify_Button_popup.interactable = true;
         SendAgainBtn.GetComponent<Button>().interactable = true;

@@ -82,9 +82,9 @@ public class LeaderboardManager : MonoBehaviour
         {
             // Destroy only takes effect at the end of the frame, so iterating the children here is
             // allowed.
-            foreach (Transform obj in leagueWiseLeaderBoardContent.transform)
+            foreach (Transform child in leagueWiseLeaderBoardContent.transform)
             {
-                Destroy(obj.gameObject);
+                Destroy(child.gameObject);
             }
         }
         UnityWebRequest request = new UnityWebRequest(UserRegisterationManager.currentAPI + "users/v2/get-all-user-league-rank-by-league/" + id);
@@ -265,15 +265,15 @@ public class LeaderboardManager : MonoBehaviour
 
         // The digits in the league string become the league count and the letters become the
         // league name; each field keeps its old value when nothing matches.
-        Match matchAlpha = Regex.Match(currentLeague, patternNumber);
-        if (matchAlpha.Success)
-        {
-            leagueCount = matchAlpha.Value;            
-        }
-        Match matchNumber = Regex.Match(currentLeague, patternAlpha);
+        Match matchNumber = Regex.Match(currentLeague, patternNumber);
         if (matchNumber.Success)
         {
-            leagueNameAlpha = matchNumber.Value;           
+            leagueCount = matchNumber.Value;            
+        }
+        Match matchAlpha = Regex.Match(currentLeague, patternAlpha);
+        if (matchAlpha.Success)
+        {
+            leagueNameAlpha = matchAlpha.Value;           
         }
 
         leagueText.text = HomeScene.instance.leagueText.text;
@@ -376,9 +376,9 @@ public class LeaderboardManager : MonoBehaviour
 
         if (leadrboardPlayerContent.transform.childCount > 0)
         {
-            foreach (Transform obj in leadrboardPlayerContent.transform)
+            foreach (Transform child in leadrboardPlayerContent.transform)
             {
-                Destroy(obj.gameObject);
+                Destroy(child.gameObject);
             }
         }
 
@@ -409,8 +409,8 @@ public class LeaderboardManager : MonoBehaviour
                 {
                     getAllUserList.data.rows[i].name = "NO NAME";
                 }
-                GameObject battleLogPlayerObj = Instantiate(leadrboardPlayer, Vector3.zero, Quaternion.identity, leadrboardPlayerContent.transform);
-                LeaderboardPlayerDetails playerDetails = battleLogPlayerObj.GetComponent<LeaderboardPlayerDetails>();
+                GameObject playerDetailsObj = Instantiate(leadrboardPlayer, Vector3.zero, Quaternion.identity, leadrboardPlayerContent.transform);
+                LeaderboardPlayerDetails playerDetails = playerDetailsObj.GetComponent<LeaderboardPlayerDetails>();
                 if (playerDetails != null)
                 {
                     playerDetails.userDetailsData = getAllUserList.data.rows[i];
@@ -431,9 +431,9 @@ public class LeaderboardManager : MonoBehaviour
 
         if (battleLogContent.transform.childCount > 0)
         {
-            foreach (Transform obj in battleLogContent.transform)
+            foreach (Transform child in battleLogContent.transform)
             {
-                Destroy(obj.gameObject);
+                Destroy(child.gameObject);
             }
         }
         UnityWebRequest request = new UnityWebRequest(UserRegisterationManager.currentAPI + "users/get-all-battles/" + serieId);
@@ -479,9 +479,9 @@ public class LeaderboardManager : MonoBehaviour
 
         if (topBattlesContent.transform.childCount > 0)
         {
-            foreach (Transform obj in topBattlesContent.transform)
+            foreach (Transform child in topBattlesContent.transform)
             {
-                Destroy(obj.gameObject);
+                Destroy(child.gameObject);
             }
         }
         UnityWebRequest request = new UnityWebRequest(UserRegisterationManager.currentAPI + "users/top-battles/" + serieId + "/" + leagueId);
