@@ -35,7 +35,7 @@ public class BattleLogBattleDetails : MonoBehaviour
 
     playerName.text = getUserBattleLogDetails.players.name;
 
-    // With spaces removed, a trailing digit is read as a lastChar. For example, "Gold 2" becomes
+    // With spaces removed, a trailing digit is read as a tier. For example, "Gold 2" becomes
     // "Gold2": the key "Gold" is localized and " 2" is appended. Names without a trailing digit
     // are localized whole. An empty name makes Remove throw.
     string nameWithoutSpace = getUserBattleLogDetails.players.userLeagues[0].league.name.Replace(" ", string.Empty);
